@@ -1,0 +1,46 @@
+using TMPro;
+using UnityEngine;
+
+/// <summary>
+/// Lists decision trees in the shared database and adds empty ones to it.
+/// </summary>
+public class DecisionTreeEditor : BaseEditor
+{
+
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        UpdateList();
+    }
+
+    public override void NewObject()
+    {
+        base.NewObject();
+
+        // Added after base.NewObject, then refreshed so the new tree shows up.
+        DatabaseCollection.Main.treeBase.Trees.Add(new DecisionTree());
+
+        UpdateList();
+    }
+
+    public override void DeleteObject()
+    {
+
+        base.DeleteObject();
+    }
+
+    public override void UpdateList()
+    {
+
+        objectList.SendList(DatabaseCollection.Main.treeBase.GetObjectList());
+
+    }
+
+
+    public override void Close()
+    {
+        base.Close();
+
+    }
+}

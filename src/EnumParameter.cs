@@ -1,0 +1,63 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class EnumParameter : ParameterField
+{
+    public object Value;
+    public object[] Choices;
+
+
+    /// <summary>
+    /// The value must be a boxed enum; its members are listed in declaration order.
+    /// </summary>
+    public override void Initialize(string name, object value)
+    {
+        base.Initialize(name, value);
+
+        Dropdown dropdown = GetComponentInChildren<Dropdown>();
+
+        dropdown.options.Clear();
+
+        System.Array enVals = System.Enum.GetValues(value.GetType());
+
+        int n = 0;
+        int count = 0;
+        foreach(object enVal in enVals)
+        {
+            dropdown.options.Add(new Dropdown.OptionData(enVal.ToString()));
+            // Matches by name, so enum aliases with the same value select the last member that
+            // matches.
+            if(enVal.ToString() == value.ToString())
+            {
+                count = n;
+            }
+            n++;
+        }
+        Value = value;
+
+    
+        dropdown.value = count;
+    }
+
+    protected override object SetValue()
+    {
+        Dropdown dropdown = GetComponentInChildren<Dropdown>();
+
+        // Maps the dropdown index back through the same GetValues order that was used to fill the
+        // options.
+        Value = System.Enum.GetValues(Value.GetType()).GetValue(dropdown.value);
+
+        return Value;
+    }
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Component whose Start and Update are both empty.
+/// </summary>
+public class EscapeMode : MonoBehaviour
+{
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}

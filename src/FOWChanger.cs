@@ -1,0 +1,39 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class FOWChanger : MonoBehaviour
+{
+    public Slider slider;
+
+    /// <summary>
+    /// Restores the saved fog value, or stores 1 as the default on the first run.
+    /// </summary>
+    private void Start()
+    {
+        if (PlayerPrefs.HasKey("FOW"))
+        {
+            slider.value = PlayerPrefs.GetFloat("FOW");
+            Core.FOW = slider.value;
+        }
+        else
+        {
+            PlayerPrefs.SetFloat("FOW", 1);
+            slider.value = 1;
+            Core.FOW = slider.value;
+        }        
+    }
+
+    public void OnChange()
+    {
+        // A value of exactly 1 is neither applied nor saved, so moving the slider back to 1 leaves
+        // the previous value in place.
+        if (slider.value == 1) return;
+        Core.FOW = slider.value;
+        PlayerPrefs.SetFloat("FOW", slider.value);
+    }
+
+    private void Update()
+    {
+        
+    }
+}

@@ -1,0 +1,100 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class FogOfWarMesh : MonoBehaviour
+{
+    Mesh mesh;
+    MeshFilter meshFilter;
+    Vector3[] newVertices;
+    
+    int[] newTriangles;
+
+    List<Vector3> GetSquareVert(Vector3 pos)
+    {
+        return new List<Vector3>() { pos + new Vector3(0, 0, 0), pos + new Vector3(1, 0, 0), pos + new Vector3(0, 1, 0), pos + new Vector3(1, 1, 0) };
+    }
+
+    List<int> GetSquareTriangle(int shift)
+    {
+        return new List<int>() { shift, shift + 2, shift + 1, shift + 2, shift + 3, shift + 1 };
+    }
+
+    /// <summary>
+    /// Builds a grid of quads that covers every cell not yet visited; visited cells get no
+    /// triangles, so the fog has a hole there.
+    /// </summary>
+    public void RedrawFog()
+    {
+        FogOfWar f = GetComponent<FogOfWar>();
+        
+        List<Vector3> vertices = new List<Vector3>();
+
+        int ind = 0;
+
+        // Vertex grid is (StartWidth+1) by (StartHeight+1) points, laid out column by column with
+        // j varying fastest.
+        for (int i = -f.StartWidth / 2; i < f.StartWidth / 2 + 1; i++)
+            for (int j = -f.StartHeight / 2; j < f.StartHeight / 2 + 1; j++)
+            {                
+                // Corners sit half a cell off the integer centre and are scaled by 100, so with
+                // StartWidth 4 the x values run from -250 to 150.
+                vertices.Add(new Vector3(i - 0.5f,j - 0.5f) * 100);
+                ind++;
+            }
+
+        int STRIANG = f.StartHeight * f.StartWidth * 6;
+        
+        int[] triangles = new int[STRIANG];
+
+        int ind1 = 0 * 6;
+        int ind2 = 0;
+
+        for (int i = 0; i < f.StartWidth; i++)
+        {
+            for (int j = 0; j < f.StartHeight; j++)
+            {
+                if (f.GetFogState(vertices[ind2]) == FogOfWar.FogState.Visited)
+                {
+                    // Leaves these six indices at zero, which makes a degenerate triangle that
+                    // draws nothing.
+                    ind1 += 6;
+                    ind2++;
+                    continue;
+                }
+
+                // Each column holds StartHeight+1 vertices, so ind2+StartHeight+1 is the same
+                // corner one column to the right.
+                triangles[ind1] = ind2;
+                triangles[ind1 + 3] = triangles[ind1 + 2] = ind2 + 1;
+                triangles[ind1 + 4] = triangles[ind1 + 1] = ind2 + f.StartHeight + 1;
+                triangles[ind1 + 5] = ind2 + f.StartHeight + 2;
+
+                ind1 += 6;
+                ind2++;
+            }
+            // Skips the top vertex of the column, which starts no cell, so ind2 lands on the first
+            // vertex of the next column.
+            ind2++;
+        }
+
+        mesh = new Mesh();
+
+        meshFilter = gameObject.GetComponent<MeshFilter>();
+        meshFilter.mesh = mesh;
+
+        mesh.vertices = vertices.ToArray();
+        mesh.triangles = triangles;
+    }
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class HullShopRepresentation : MonoBehaviour
+{
+    public HullToSell target;
+    public int IndexAssociated;
+    public HullList view;
+    public UnityEngine.UI.Image image;
+    public UnityEngine.UI.Text Name;
+    public UnityEngine.UI.Text Price;
+
+    public void Initialize(HullToSell hl)
+    {
+        image.sprite = DatabaseCollection.Main.graphics.GetSprite(hl.Image);
+        // Keeps the image's aspect ratio by setting x scale to width/height with y at 1.
+        image.transform.localScale = new Vector3(image.sprite.texture.width / (float)image.sprite.texture.height, 1);
+        Name.text = hl.Name;
+        // No space goes before "credits", so 500 shows as "500credits".
+        Price.text = hl.Price.ToString() + "credits";
+    }
+
+    public void OnSelectThis()
+    {
+        view.Select(IndexAssociated);
+    }
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}

@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class HullTemplateParameter : ParameterField
+{
+    public object Value;
+    public List<object> Choices;
+
+
+    /// <summary>
+    /// Options show hull IDs, and the current hull is matched by ID; a null value throws.
+    /// </summary>
+    public override void Initialize(string name, object value)
+    {
+        base.Initialize(name, value);
+
+        Dropdown dropdown = GetComponentInChildren<Dropdown>();
+
+        dropdown.options.Clear();
+
+        List<object> hulls = FindObjectOfType<HullTemplateBase>().GetAll();
+
+        int n = 0;
+        int count = 0;
+        foreach (object hull in hulls)
+        {
+            dropdown.options.Add(new Dropdown.OptionData((hull as HullTemplate).ID));
+            if ((hull as HullTemplate).ID == (value as HullTemplate).ID)
+            {
+                count = n;
+            }
+            n++;
+
+        }
+
+        // Fetched again separately; the list must have the same order as the dropdown for index
+        // lookup to work.
+        Choices = FindObjectOfType<HullTemplateBase>().GetAll();
+
+        Value = value;
+
+
+        dropdown.value = count;
+    }
+
+    protected override object SetValue()
+    {
+        Dropdown dropdown = GetComponentInChildren<Dropdown>();
+        Value = Choices[dropdown.value];
+
+        return Value;
+    }
+}

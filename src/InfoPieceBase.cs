@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Info pieces can be found either by ToString link or by ID; the two lookups are not
+/// interchangeable.
+/// </summary>
+public class InfoPieceBase : MonoBehaviour
+{
+    public List<InfoPiece> Templates = new List<InfoPiece>();
+
+
+    public List<object> GetAll()
+    {
+        List<object> List = new List<object>();
+        List.AddRange(Templates);
+        return List;
+    }
+
+    public List<string> SaveDB()
+    {
+        List<string> Lines = new List<string>();
+        foreach (InfoPiece skillTemplate in Templates)
+        {
+            // Save all items
+            string MyPath = skillTemplate.SaveToFile().Replace(Core.DataPath, "");
+            Lines.Add(MyPath);
+        }
+        return Lines;
+    }
+
+    /// <summary>
+    /// Replaces the contents; each line is a path relative to the data folder.
+    /// </summary>
+    public void LoadDB(List<string> filenames)
+    {
+        Templates.Clear();
+        foreach (var filename in filenames)
+        {
+            var path = Core.DataPath + filename;
+            var paths = path.Split('/');
+            var InfoPath = paths[paths.Length - 1].Split('_');
+            InfoPiece template = new InfoPiece();
+            template.LoadFromFile(path);
+            Templates.Add(template);
+        }
+    }
+
+    public InfoPiece GetSInfoPieceFromLink(string link)
+    {
+        foreach (var template in Templates)
+        {
+            if (template.ToString() == link)
+                return template;
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Compares ID, not ToString, despite the parameter name.
+    /// </summary>
+    public InfoPiece GetInfoPieceFromID(string link)
+    {
+        foreach (var template in Templates)
+        {
+            if (template.ID == link)
+                return template;
+        }
+        return null;
+    }
+}

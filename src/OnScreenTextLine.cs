@@ -1,0 +1,42 @@
+using UnityEngine;
+using TMPro;
+
+public class OnScreenTextLine : MonoBehaviour
+{
+
+    /// <summary>
+    /// Not read by this class; lines stay until cleared.
+    /// </summary>
+    public float Duration = -1f;
+    public float FadeIn=0.5f;
+
+    float temp = 0f;
+
+    public string TextToDisplay;
+
+    public TextMeshProUGUI text;
+    void Start()
+    {
+        text.text = TextToDisplay;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+        temp +=Time.deltaTime;
+        
+
+        if (temp < FadeIn)
+        {
+            // Alpha rises linearly, so with FadeIn 0.5 it is 0.5 after 0.25 s. With FadeIn 0 the
+            // else branch is always taken.
+            text.alpha = temp / FadeIn;
+        }
+        else
+        {
+            text.alpha = 1f;
+
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// No state or behaviour beyond an empty constructor.
+/// </summary>
+public class PiracyController 
+{
+    public PiracyController()
+    {
+        
+    }
+}

@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Registry of sequence templates, looked up by ID.
+/// </summary>
+public class SequenceDatabase : MonoBehaviour
+{
+    public List<SequenceTemplate> Templates = new List<SequenceTemplate>();
+    public List<object> GetAll() { List<object> temp = new List<object>(); temp.AddRange(Templates); return temp; }
+
+    public List<string> SaveDB()
+    {
+        List<string> temp = new List<string>();
+        foreach (SequenceTemplate item in Templates)
+        {
+            string s = item.SaveToFile().Replace(Core.DataPath, "");
+            temp.Add(s);
+        }
+        return temp;
+    }
+    /// <summary>
+    /// Keeps scanning after a hit, so with duplicate IDs the last match wins; a miss is logged and
+    /// returns null.
+    /// </summary>
+    public SequenceTemplate GetByID(string ID)
+    {
+        SequenceTemplate YADEVELOPER = null;
+        foreach(SequenceTemplate item in Templates)
+        {
+            if (item.ID == ID)
+                YADEVELOPER = item;
+        }
+
+        if(YADEVELOPER is null)
+        {
+            Debug.Log("Sequence not found: " + ID);
+        }
+
+        return YADEVELOPER;
+    }
+    /// <summary>
+    /// Clears the list; names may be relative or already hold Core.DataPath.
+    /// </summary>
+    public void LoadDB(List<string> filenames)
+    {
+        Templates.Clear();
+        foreach (string item in filenames)
+        {
+            string filename = Core.DataPath + item;
+            // A name that already contains Core.DataPath is used as is, so it is not prefixed
+            // twice.
+            if (item.Contains(Core.DataPath))
+            {
+                filename = item;
+            }
+            string[] tempA = filename.Split('/');
+            string cutFilename = tempA[tempA.Length - 1];
+            string[] tempB = cutFilename.Split('_');
+            SequenceTemplate temp = new SequenceTemplate();
+            temp.LoadFromFile(filename);
+            Templates.Add(temp);
+        }
+    }
+
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// Builds Sequence objects from a script text or from a stored template.
+/// </summary>
+public static class SequenceFactory
+{
+    public static Sequence DynamicSequence (string text, Context cont, Person asker)
+    {
+        SequenceTemplate seqTemp = new SequenceTemplate();
+        // Dynamic sequences get a placeholder ID of one space. They are not stored in seqBase.
+        seqTemp.ID = " ";
+        seqTemp.Scr = text;
+        Debug.Log("dynamic sequence: " + text);
+        return new Sequence(seqTemp, cont, asker);
+    }
+
+    public static Sequence GetSequenceByID(string id, Context cont, Person asker)
+    {
+        // The result depends on what GetByID returns for an unknown ID.
+        return new Sequence(DatabaseCollection.Main.seqBase.GetByID(id), cont, asker);
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Request sent when the player talks to a station; quests compare sbs with their taker.
+/// </summary>
+public class TalkToStationRequest:DataRequest
+{
+    public SpaceBase sbs;
+    public TalkToStationRequest(SpaceBase bs)
+    {
+        this.sbs = bs;
+    }
+}
