@@ -21,6 +21,18 @@ public partial class Context
         }
     }
 
+    /// <summary>
+    /// A missing key, or a value that is not a T, gives default(T).
+    /// </summary>
+    public T GetObject<T>(string ID)
+    {
+        if (ID != null && ContextDict.ContainsKey(ID))
+        {
+            return convertInstanceOfObject<T>(ContextDict[ID]);
+        }
+        return default(T);
+    }
+
     public void Print()
     {
         foreach (var item in ContextDict.Keys)

@@ -4,14 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UIElements;
 
-public enum GoalCompletionStatus
-{
-    Completed,
-    Postponed,
-    Interrupted,
-    Failed
-}
-
 [MoonSharpUserData]
 public class ArtificialController : Controller, Interactable 
 {
@@ -562,5 +554,10 @@ public class ArtificialController : Controller, Interactable
     public void Interact()
     {
         React(DatabaseCollection.Main.treeBase.GetNodeFromID(person.OnChat).GetFirst(PlayerController.Main.person));
+    }
+
+    public float GetDistance()
+    {
+        return 5;
     }
 }

@@ -271,7 +271,7 @@ public class DecisionOption
                     {
                         // "None" is checked only after ConstructFromString returns null, so it
                         // stops the controller only if no mode by that name exists.
-                        if (NextMode == "None") ((chooser.controller as ArtificialController).StopEverything());
+                        if (NextMode == "None") (chooser.controller as ArtificialController).StopEverything();
                     }
                 }
 

@@ -75,4 +75,9 @@ public class ItemCrate : MonoBehaviour, Interactable
         if (PlayerController.Main.CheckIfShipped())
             PickUp(PlayerController.Main.person.Container.HostEntity as Ship);
     }
+
+    public float GetDistance()
+    {
+        return 5;
+    }
 }

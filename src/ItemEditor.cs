@@ -52,7 +52,7 @@ public class ItemEditor : BaseEditor
                 UpdateList();
             }
 
-            if (!(obj is EngineTemplate) && (obj as EquipmentTemplate).Type == EquipmentType.Engines)
+            if (!(obj is EngineTemplate) && (obj as EquipmentTemplate).Type == EquipmentType.Engine)
             {
                 EngineTemplate t2 = new EngineTemplate(obj as ItemTemplate);
                 int ind = ItemBase.templates.IndexOf(obj as ItemTemplate);

@@ -100,7 +100,7 @@ public static class ItemFactory
     /// Linear search over all templates; returns null when no ID matches, and the first match wins
     /// for duplicates.
     /// </summary>
-    public static Item GenerateItemFromID(string id, int quantity)
+    public static Item GenerateItemFromID(string id, int quantity = 1)
     {
         foreach (ItemTemplate it in DatabaseCollection.Main.itemTemplates.templates)
         {

@@ -407,7 +407,7 @@ public class Quest : Requestable
     /// Every quest starts in the Taken state, and the reward is scaled by current inflation, for
     /// example 100 at 1.2 inflation gives 120.
     /// </summary>
-    public Quest(QuestTemplate tmp,SpaceBase Giver)
+    public Quest(QuestTemplate tmp,SpaceBase Giver = null)
     {
         ID = tmp.ID;
         Type = tmp.Type;

@@ -502,7 +502,7 @@ public class SpaceBase: Entity {
 					return;
 				}
 
-				if (template.Type==Event.EventType.Crisis) {
+				if (template.Type==Event.EventType.Station) {
 					EventFactory.Main.GenerateEvent(template,this,this);
 				} 
 
@@ -530,7 +530,7 @@ public class SpaceBase: Entity {
 		} else {
 			var candidates = new List<ConstructionProjectTemplate>();
 			foreach (var item in DatabaseCollection.Main.cpBase.Templates) {
-				if (item.Type==ConstructionProjectType.Module) {
+				if (item.Type==ConstructionProject.ConstructionType.Module) {
 					if (item.CheckConditions()) {
 						bool dontPick = false;
 						// Skips module projects whose built object already exists on the station.

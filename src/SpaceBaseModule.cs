@@ -156,7 +156,7 @@ public class SpaceBaseModule : MonoBehaviour
             this.gameObject.AddComponent<HullShopFunctionality>();
             this.GetComponent<HullShopFunctionality>().Initialize();
         }
-        if(Type == SpaceBaseModuleType.CommandModule){
+        if(Type == SpaceBaseModuleType.Command){
             this.gameObject.AddComponent<CommandModuleFunctionality>();
             this.GetComponent<CommandModuleFunctionality>().Initialize();
         }

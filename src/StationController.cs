@@ -35,7 +35,7 @@ public class StationController : Controller
         }
 
 
-        ExecutionContext context = node.context;
+        Context context = node.context;
         Person executor = person;
         Person linked = node.asker;
 

@@ -73,7 +73,7 @@ public class TextParser
     /// Fills {id} tokens with a random entry from the string database, then, when a context is
     /// given, #key# tokens with a gold-coloured value.
     /// </summary>
-    public static string FormatWithRespectToContext(string str, Context cont)
+    public static string FormatWithRespectToContext(string str, Context cont = null)
     {
         // Replacements are applied to this copy while the match loop walks the copy taken when
         // Regex.Match ran, so later edits do not shift the matches.

@@ -39,7 +39,7 @@ public class UIMap : MonoBehaviour
     /// At most one user marker is kept: placing a new one within 10 units of the old one removes
     /// the old marker and adds nothing.
     /// </summary>
-    public void AddMarker(Transform aim, UIMarker.UIMarkerType type, int priority)
+    public void AddMarker(Transform aim, UIMarker.UIMarkerType type, int priority = 0)
     {
         UIMarker m = new UIMarker(aim,type,priority);
         UIMarker mark_to_remove = null;

@@ -231,8 +231,8 @@ public class Weapon : Equipment
 
         switch (weaponType)
         {
-            case WeaponType.Rifel:
-            case WeaponType.Laser:
+            case WeaponType.Kinetic:
+            case WeaponType.Ray:
                 {
                     ProjectileFactory.Main.CreateProjectile(req.Attacker, this, 
                         req.Attacker.transform.position 
@@ -256,8 +256,8 @@ public class Weapon : Equipment
 
         switch (weaponType)
         {
-            case WeaponType.Rifel:
-            case WeaponType.Laser:
+            case WeaponType.Kinetic:
+            case WeaponType.Ray:
                 {
                     for(int i = 0; i < NProj; i++)
                     {
