@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.InputSystem;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// The host's part: sets the data paths, registers the scenes the game loads, steps frames and
+/// runs the user's typed commands between them.
+/// </summary>
+public static class Game
+{
+    public static bool Quit { get { return UnityEngine.Runtime.QuitRequested; } }
+
+    public static void Start(string persistentFolder)
+    {
+        UnityEngine.Runtime.Reset();
+        Directory.CreateDirectory(persistentFolder);
+        Application.streamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
+        Application.persistentDataPath = persistentFolder;
+        SceneManager.RegisterScene("MainMenu", MainMenuScene.Build);
+        SceneManager.RegisterScene("PlayMode", PlayModeScene.Build);
+        SceneManager.RegisterScene("Editor", EditorScene.Build);
+        SceneManager.LoadNow("MainMenu");
+        Frames(2);
+    }
+
+    public static void Frames(int n)
+    {
+        for (int i = 0; i < n && !Quit; i++) UnityEngine.Runtime.Step();
+    }
+
+    public static void Seconds(float s) { Frames(Mathf.CeilToInt(s / UnityEngine.Time.Step)); }
+
+    /// <summary>Runs frames until the condition holds (at most the given number); true when it held.</summary>
+    public static bool Until(Func<bool> condition, int maxFrames = 3000)
+    {
+        for (int i = 0; i < maxFrames && !Quit; i++)
+        {
+            if (condition()) return true;
+            UnityEngine.Runtime.Step();
+        }
+        return condition();
+    }
+
+    static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+    /// <summary>Finds an active object by name, or by path "Parent/Child"; the last one created wins ties.</summary>
+    public static GameObject Find(string name)
+    {
+        GameObject go = GameObject.Find(name);
+        if (go != null) return go;
+        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>().Reverse())
+            if (t.name == name || t.name == name + "(Clone)") return t.gameObject;
+        throw new ArgumentException("no active object named '" + name + "'");
+    }
+
+    /// <summary>Runs one typed command, then one frame; returns what it shows.</summary>
+    public static string Run(string line)
+    {
+        string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        string rest(int from) { return string.Join(" ", w.Skip(from)); }
+        string result = "";
+        switch (w[0].ToLowerInvariant())
+        {
+            case "click":
+                Button b = Find(rest(1)).GetComponent<Button>() ?? throw new ArgumentException(rest(1) + " is not a button");
+                if (!b.interactable) throw new ArgumentException(rest(1) + " is not interactable");
+                b.onClick.Invoke();
+                break;
+            case "type":
+                GameObject f = Find(w[1]);
+                InputField input = f.GetComponent<InputField>();
+                if (input != null) { input.text = rest(2); input.onEndEdit.Invoke(input.text); }
+                else { var tmp = f.GetComponent<TMPro.TMP_InputField>(); tmp.text = rest(2); tmp.onEndEdit.Invoke(tmp.text); }
+                break;
+            case "slider": Find(w[1]).GetComponent<Slider>().value = F(w[2]); break;
+            case "toggle": Find(w[1]).GetComponent<Toggle>().isOn = w[2] == "on" || w[2] == "true"; break;
+            case "dropdown":
+                Dropdown d = Find(w[1]).GetComponent<Dropdown>();
+                int idx = d.options.FindIndex(o => o.text == rest(2));
+                d.value = idx >= 0 ? idx : int.Parse(w[2]);
+                break;
+            case "key":
+                HostInput.SetKey(w[1], true);
+                Frames(w.Length > 2 ? int.Parse(w[2]) : 1);
+                HostInput.SetKey(w[1], false);
+                break;
+            case "press": HostInput.SetKey(w[1], true); break;
+            case "release": HostInput.SetKey(w[1], false); break;
+            case "action":
+                HostInput.SetAction(w[1], w.Skip(2).ToArray());
+                break;
+            case "mouse": HostInput.MoveMouse(new Vector2(F(w[1]), F(w[2]))); break;
+            case "mouseclick":
+                if (w.Length > 3) HostInput.MoveMouse(new Vector2(F(w[2]), F(w[3])));
+                HostInput.Click(w.Length > 1 ? w[1] : "left");
+                break;
+            case "wait": Frames(w.Length > 1 ? int.Parse(w[1]) : 1); break;
+            case "waits": Seconds(F(w[1])); break;
+            case "show": result = Show(); break;
+            case "quit": Application.Quit(); break;
+            default: throw new ArgumentException("unknown command '" + w[0] + "'");
+        }
+        Frames(1);
+        return result;
+    }
+
+    /// <summary>What is on screen: the active canvases' named objects and texts, and the scene's root objects.</summary>
+    public static string Show()
+    {
+        var sb = new StringBuilder();
+        sb.AppendLine("scene: " + SceneManager.GetActiveScene().name + "  time: " + UnityEngine.Time.time.ToString("F2", CultureInfo.InvariantCulture)
+            + "  screen: " + Screen.width + "x" + Screen.height + (Screen.fullScreen ? " fullscreen " : " windowed ") + Screen.fullScreenMode);
+        foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>()) if (t.enabled && !string.IsNullOrEmpty(t.text)) sb.AppendLine("  text " + t.name + ": " + t.text.Replace("\n", " | "));
+        foreach (TMPro.TMP_Text t in UnityEngine.Object.FindObjectsOfType<TMPro.TMP_Text>()) if (t.enabled && !string.IsNullOrEmpty(t.text)) sb.AppendLine("  text " + t.name + ": " + t.text.Replace("\n", " | "));
+        foreach (Button b in UnityEngine.Object.FindObjectsOfType<Button>()) sb.AppendLine("  button " + b.name);
+        foreach (InputField i in UnityEngine.Object.FindObjectsOfType<InputField>()) sb.AppendLine("  field " + i.name + ": " + i.text);
+        foreach (Slider s in UnityEngine.Object.FindObjectsOfType<Slider>()) sb.AppendLine("  slider " + s.name + ": " + s.value.ToString(CultureInfo.InvariantCulture));
+        foreach (Toggle s in UnityEngine.Object.FindObjectsOfType<Toggle>()) sb.AppendLine("  toggle " + s.name + ": " + (s.isOn ? "on" : "off"));
+        foreach (Dropdown s in UnityEngine.Object.FindObjectsOfType<Dropdown>()) sb.AppendLine("  dropdown " + s.name + ": " + (s.options.Count > s.value && s.value >= 0 ? s.options[s.value].text : ""));
+        foreach (Entity e in UnityEngine.Object.FindObjectsOfType<Entity>())
+            sb.AppendLine("  entity " + e.name + " at " + e.transform.position + (e.GetComponent<PlayerController>() != null ? " (player)" : ""));
+        return sb.ToString();
+    }
+}
