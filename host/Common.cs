@@ -42,9 +42,12 @@ public static class Common
         GraphicsDatabase g = Ui.Add<GraphicsDatabase>("GraphicsDatabase");
         GameObject blank = Runtime.MakePrefab(new GameObject("Blank"));
         blank.AddComponent<SpriteRenderer>().sprite = Ui.Blank;
-        g.graphicObjects = new List<GameObject> { blank };
+        GameObject connector = Runtime.MakePrefab(new GameObject("Connector"));
+        connector.AddComponent<SpriteRenderer>().sprite = Ui.Blank;
+        g.graphicObjects = new List<GameObject> { blank, connector };
         GameObject gr = Runtime.MakePrefab(new GameObject("GRPrefab"));
-        gr.AddComponent<SpriteRenderer>().sprite = Ui.Blank;
+        gr.AddComponent<MeshFilter>();
+        gr.AddComponent<MeshRenderer>();
         gr.AddComponent<CSSprite>();
         g.GRPrefab = gr;
         return g;

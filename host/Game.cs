@@ -70,21 +70,19 @@ public static class Game
         {
             case "click":
                 Button b = Find(rest(1)).GetComponent<Button>() ?? throw new ArgumentException(rest(1) + " is not a button");
-                if (!b.interactable) throw new ArgumentException(rest(1) + " is not interactable");
-                b.onClick.Invoke();
+                if (!b.Click()) throw new ArgumentException(rest(1) + " is not interactable");
                 break;
             case "type":
                 GameObject f = Find(w[1]);
                 InputField input = f.GetComponent<InputField>();
-                if (input != null) { input.text = rest(2); input.onEndEdit.Invoke(input.text); }
-                else { var tmp = f.GetComponent<TMPro.TMP_InputField>(); tmp.text = rest(2); tmp.onEndEdit.Invoke(tmp.text); }
+                if (input != null) input.TypeText(rest(2));
+                else f.GetComponent<TMPro.TMP_InputField>().TypeText(rest(2));
                 break;
             case "slider": Find(w[1]).GetComponent<Slider>().value = F(w[2]); break;
             case "toggle": Find(w[1]).GetComponent<Toggle>().isOn = w[2] == "on" || w[2] == "true"; break;
             case "dropdown":
                 Dropdown d = Find(w[1]).GetComponent<Dropdown>();
-                int idx = d.options.FindIndex(o => o.text == rest(2));
-                d.value = idx >= 0 ? idx : int.Parse(w[2]);
+                if (d.options.Exists(o => o.text == rest(2))) d.Choose(rest(2)); else d.Choose(int.Parse(w[2]));
                 break;
             case "key":
                 HostInput.SetKey(w[1], true);
@@ -101,6 +99,9 @@ public static class Game
                 if (w.Length > 3) HostInput.MoveMouse(new Vector2(F(w[2]), F(w[3])));
                 HostInput.Click(w.Length > 1 ? w[1] : "left");
                 break;
+            case "browse":
+                if (w.Length < 2 || w[1] == "cancel") SimpleFileBrowser.FileBrowser.Cancel(); else SimpleFileBrowser.FileBrowser.Answer(rest(1));
+                break;
             case "wait": Frames(w.Length > 1 ? int.Parse(w[1]) : 1); break;
             case "waits": Seconds(F(w[1])); break;
             case "show": result = Show(); break;
@@ -111,21 +112,40 @@ public static class Game
         return result;
     }
 
-    /// <summary>What is on screen: the active canvases' named objects and texts, and the scene's root objects.</summary>
+    /// <summary>Whether a UI element can be seen: its canvases are enabled and it is not parked off screen, as the game hides menus.</summary>
+    public static bool OnScreen(Component c)
+    {
+        if (c is Behaviour b && !b.enabled) return false;
+        for (Transform t = c.transform; t != null; t = t.parent)
+        {
+            Canvas canvas = t.GetComponent<Canvas>();
+            if (canvas != null && !canvas.enabled) return false;
+        }
+        Vector3 p = c.transform.position;
+        return p.x > -3000 && p.x < 5000 && p.y > -3000 && p.y < 4000;
+    }
+
+    /// <summary>What is on screen: the visible texts and widgets, and the entities on the map.</summary>
     public static string Show()
     {
         var sb = new StringBuilder();
         sb.AppendLine("scene: " + SceneManager.GetActiveScene().name + "  time: " + UnityEngine.Time.time.ToString("F2", CultureInfo.InvariantCulture)
             + "  screen: " + Screen.width + "x" + Screen.height + (Screen.fullScreen ? " fullscreen " : " windowed ") + Screen.fullScreenMode);
-        foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>()) if (t.enabled && !string.IsNullOrEmpty(t.text)) sb.AppendLine("  text " + t.name + ": " + t.text.Replace("\n", " | "));
-        foreach (TMPro.TMP_Text t in UnityEngine.Object.FindObjectsOfType<TMPro.TMP_Text>()) if (t.enabled && !string.IsNullOrEmpty(t.text)) sb.AppendLine("  text " + t.name + ": " + t.text.Replace("\n", " | "));
-        foreach (Button b in UnityEngine.Object.FindObjectsOfType<Button>()) sb.AppendLine("  button " + b.name);
-        foreach (InputField i in UnityEngine.Object.FindObjectsOfType<InputField>()) sb.AppendLine("  field " + i.name + ": " + i.text);
-        foreach (Slider s in UnityEngine.Object.FindObjectsOfType<Slider>()) sb.AppendLine("  slider " + s.name + ": " + s.value.ToString(CultureInfo.InvariantCulture));
-        foreach (Toggle s in UnityEngine.Object.FindObjectsOfType<Toggle>()) sb.AppendLine("  toggle " + s.name + ": " + (s.isOn ? "on" : "off"));
-        foreach (Dropdown s in UnityEngine.Object.FindObjectsOfType<Dropdown>()) sb.AppendLine("  dropdown " + s.name + ": " + (s.options.Count > s.value && s.value >= 0 ? s.options[s.value].text : ""));
+        void List<T>(string kind, Func<T, string> value) where T : Component
+        {
+            foreach (T c in UnityEngine.Object.FindObjectsOfType<T>())
+                if (OnScreen(c) && (value == null || value(c) != "")) sb.AppendLine("  " + kind + " " + c.name + (value == null ? "" : ": " + value(c)));
+        }
+        List<Text>("text", t => t.text.Replace("\n", " | "));
+        List<TMPro.TMP_Text>("text", t => t.text.Replace("\n", " | "));
+        List<Button>("button", null);
+        List<InputField>("field", i => i.text);
+        List<Slider>("slider", s => s.value.ToString(CultureInfo.InvariantCulture));
+        List<Toggle>("toggle", t => t.isOn ? "on" : "off");
+        List<Dropdown>("dropdown", d => d.options.Count > d.value && d.value >= 0 ? d.options[d.value].text : "");
+        Entity player = PlayerController.Main != null && PlayerController.Main.person != null ? PlayerController.Main.person.Container?.HostEntity : null;
         foreach (Entity e in UnityEngine.Object.FindObjectsOfType<Entity>())
-            sb.AppendLine("  entity " + e.name + " at " + e.transform.position + (e.GetComponent<PlayerController>() != null ? " (player)" : ""));
+            sb.AppendLine("  entity " + e.name + " at " + e.transform.position + (e == player ? " (player)" : ""));
         return sb.ToString();
     }
 }

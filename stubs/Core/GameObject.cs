@@ -63,6 +63,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             Component c = (Component)Activator.CreateInstance(type, true);
+            Cloner.FillDefaults(c);
             c.m_GameObject = this;
             m_Components.Add(c);
             if (activeInHierarchy) Runtime.Awaken(c);

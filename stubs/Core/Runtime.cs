@@ -34,6 +34,8 @@ namespace UnityEngine
             Time.Reset();
             SceneManagement.SceneManager.Reset();
             InputSystem.InputSystem.Reset();
+            Physics2D.ResetState();
+            Screen.ResetState();
         }
 
         /// <summary>Builds objects as a scene file would: Awake/OnEnable wait until the build ends, when every field is set.</summary>

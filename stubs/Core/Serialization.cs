@@ -88,7 +88,7 @@ namespace UnityEngine
         public static object FromJson(string json, Type type)
         {
             if (string.IsNullOrEmpty(json)) return type.IsValueType ? Activator.CreateInstance(type) : null;
-            object o = Activator.CreateInstance(type, true);
+            object o = Cloner.New(type);
             JsonConvert.PopulateObject(json, o, Settings(false));
             return o;
         }
@@ -112,7 +112,7 @@ namespace UnityEngine
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject root = CreateTree(srcGo, map);
             foreach (var kv in map.ToArray())
-                if (kv.Key is Component sc) CopyFields(sc, kv.Value, map, 0);
+                if (kv.Key is Component sc) { CopyFields(sc, kv.Value, map, 0); FillDefaults(kv.Value); }
             root.name = srcGo.name + "(Clone)";
             Transform rt = root.transform;
             if (parent != null)
@@ -186,9 +186,31 @@ namespace UnityEngine
                 return nl;
             }
             if (t.IsValueType) return v;
-            object copy = t.IsValueType ? Activator.CreateInstance(t) : (t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t));
+            object copy = New(t);
             CopyFields(v, copy, map, depth + 1);
             return copy;
+        }
+
+        internal static object New(Type t)
+        {
+            if (t.IsValueType || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null) return Activator.CreateInstance(t, true);
+            return RuntimeHelpers.GetUninitializedObject(t);
+        }
+
+        /// <summary>As Unity's serializer does for a new component: null serialized strings, lists, arrays and serializable classes become empty ones.</summary>
+        internal static void FillDefaults(object o, int depth = 0)
+        {
+            if (depth > 7) return;
+            foreach (FieldInfo f in SerializedFields.Of(o.GetType()))
+            {
+                Type t = f.FieldType;
+                if (f.GetValue(o) != null || typeof(Object).IsAssignableFrom(t) || t.IsValueType) continue;
+                object v;
+                try { v = t == typeof(string) ? "" : t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : New(t); }
+                catch (Exception) { continue; }
+                if (!(v is string) && !t.IsArray && !(v is IList)) FillDefaults(v, depth + 1);
+                f.SetValue(o, v);
+            }
         }
     }
 }

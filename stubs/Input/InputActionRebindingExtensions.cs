@@ -180,6 +180,8 @@ namespace UnityEngine.InputSystem
             public RebindingOperation WithTargetBinding(int bindingIndex)
             {
                 m_TargetBindingIndex = bindingIndex;
+                if (action != null && bindingIndex >= 0 && bindingIndex < action.bindings.Count && action.bindings[bindingIndex].isPartOfComposite)
+                    m_ExpectedControlType = "Button";
                 return this;
             }
 

@@ -1,0 +1,399 @@
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// The "Editor" scene as the Unity scene holds it: Core, the databases, the EntityFactory with its
+/// prefabs, the map editor (MapEditor, SelectionPanel, EditRenderMode/EditorLayers, the editor
+/// camera with EditorCameraMovement), the map list and loader, the map name field, the map info
+/// panel, the ModeSelector with its editor and play groups, the pilot chooser, the
+/// PlayerController, the loading bar, InterfaceCore, UIMap, and the EditorManager with one editor
+/// prefab per template kind (EditorSceneTemplates.cs).
+/// Names to click or type into:
+/// map: MapList (dropdown), LoadMapButton, MapNameField (type: MapChooserEditor.Choose),
+/// MapInfoName, MapInfoOnInitialize, MapInfoOnLoad, MapInfoOnUnload (type), SaveMapButton
+/// (Core.SaveAll), "Place &lt;template&gt;" (SelectionPanel's buttons), Layer0..Layer13 (toggles);
+/// module: SaveModuleButton (SaveAllDBToDisk), LoadModuleButton (ReadAllDBFromDisk);
+/// test play: PilotChooser (dropdown), SwitchModeButton; BackToMenuButton;
+/// template editors: Open&lt;EditorClass&gt; (e.g. OpenItemEditor), then see EditorSceneTemplates.cs.
+/// World: mouseclick on empty space places the chosen template (hold leftShift for ten more),
+/// on an entity selects it, key delete removes it; keys w/a/s/d, "&lt;Mouse&gt;/scroll" and the right
+/// mouse button held while the mouse moves move the camera.
+/// </summary>
+public static partial class EditorScene
+{
+    /// <summary>The editor camera's starting half height in world units.</summary>
+    public const float CameraSize = 50f;
+
+    static List<GameObject> s_EditorObjects;
+    static List<GameObject> s_PlayObjects;
+
+    public static void Build()
+    {
+        var before = new HashSet<MonoBehaviour>(Object.FindObjectsOfType<MonoBehaviour>(true));
+        Prefabs.Layers();
+        s_EditorObjects = new List<GameObject>();
+        s_PlayObjects = new List<GameObject>();
+
+        // UI events come through the EventSystem (MapEditor asks it whether the pointer is over UI).
+        Ui.Add<EventSystem>("EventSystem");
+        Ui.Add<EditorNamer>("EditorNamer");
+
+        BuildCameras();
+        BuildManagers();
+        InterfaceCore ic = BuildInterface();
+        PlayerController pc = BuildPlayer(ic);
+        BuildMapEditor();
+        BuildEditorUi();
+        BuildModeUi();
+
+        // As Unity's serializer leaves the scene's components: no null strings or lists.
+        foreach (MonoBehaviour mb in Object.FindObjectsOfType<MonoBehaviour>(true))
+            if (!before.Contains(mb)) Defaults(mb);
+    }
+
+    static void Defaults(MonoBehaviour mb)
+    {
+        if (mb.GetType().Assembly == typeof(Core).Assembly) Prefabs.SerializedDefaults(mb, 0);
+    }
+
+    /// <summary>Makes a prefab asset of a built object, its game components' fields as Unity's serializer leaves them.</summary>
+    static GameObject Prefab(GameObject go)
+    {
+        foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>(true)) Defaults(mb);
+        return Runtime.MakePrefab(go);
+    }
+
+    // ---------------------------------------------------------------- helpers
+
+    static RectTransform Rt(Component c) { return (RectTransform)c.transform; }
+
+    static RectTransform Rt(GameObject go) { return (RectTransform)go.transform; }
+
+    /// <summary>A screen-space canvas covering the screen.</summary>
+    static Canvas ScreenCanvas(string name, bool active = true)
+    {
+        Canvas c = Ui.Canvas(name, null, active);
+        RectTransform rt = Rt(c);
+        rt.sizeDelta = new Vector2(Screen.width, Screen.height);
+        rt.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+        return c;
+    }
+
+    /// <summary>A UI object of the given size at the given local position.</summary>
+    static GameObject Area(string name, Transform parent, Vector2 size, Vector3 localPos, bool active = true)
+    {
+        GameObject go = Ui.UiObj(name, parent, active);
+        Rt(go).sizeDelta = size;
+        go.transform.localPosition = localPos;
+        return go;
+    }
+
+    static Button Button(string name, Transform parent, Object target, string method, object argument, string label, Vector3 localPos)
+    {
+        Button b = Ui.Button(name, parent, target, method, argument, label);
+        Rt(b).sizeDelta = new Vector2(160, 30);
+        b.transform.localPosition = localPos;
+        return b;
+    }
+
+    static TextMeshProUGUI Tmp(string name, Transform parent, string text = "")
+    {
+        TextMeshProUGUI t = Ui.UiObj(name, parent).AddComponent<TextMeshProUGUI>();
+        t.text = text;
+        return t;
+    }
+
+    /// <summary>A TextMesh Pro input field whose end of edit calls target.method.</summary>
+    static TMP_InputField TmpInput(string name, Transform parent, Object target, string method, Vector3 localPos)
+    {
+        GameObject go = Area(name, parent, new Vector2(300, 30), localPos);
+        go.AddComponent<Image>();
+        TMP_InputField f = go.AddComponent<TMP_InputField>();
+        f.textComponent = Tmp(name + "Text", go.transform);
+        if (target != null) f.onEndEdit.AddPersistentListener(target, method);
+        return f;
+    }
+
+    static AudioSource Sound(string name, Transform parent)
+    {
+        AudioSource a = Ui.Obj(name, parent).AddComponent<AudioSource>();
+        a.playOnAwake = false;
+        return a;
+    }
+
+    // ---------------------------------------------------------------- world and managers
+
+    /// <summary>
+    /// The editor camera (orthographic, tagged MainCamera, EditRenderMode's culling mask picks what
+    /// can be clicked, EditorCameraMovement moves it) and, for test play, the game camera that
+    /// follows the chosen pilot.
+    /// </summary>
+    static void BuildCameras()
+    {
+        GameObject cam = Ui.Obj("EditorCamera");
+        cam.tag = "MainCamera";
+        cam.transform.position = new Vector3(0, 0, -10);
+        Camera camera = cam.AddComponent<Camera>();
+        camera.orthographic = true;
+        camera.orthographicSize = CameraSize;
+        camera.clearFlags = CameraClearFlags.SolidColor;
+        camera.backgroundColor = Color.black;
+        camera.cullingMask = Prefabs.EditorMask;
+        cam.AddComponent<EditRenderMode>();
+        EditorCameraMovement move = cam.AddComponent<EditorCameraMovement>();
+        move.Speed = 20f;
+        move.ScrollSpeed = 10f;
+        s_EditorObjects.Add(cam);
+
+        GameObject listener = Ui.Obj("AudioListener");
+        AudioListener audioListener = listener.AddComponent<AudioListener>();
+
+        GameObject game = Ui.Obj("GameCamera", null, false);
+        game.tag = "MainCamera";
+        game.transform.position = new Vector3(0, 0, -10);
+        Camera main = game.AddComponent<Camera>();
+        main.orthographic = true;
+        main.orthographicSize = 25 * Core.FOW;
+        main.clearFlags = CameraClearFlags.SolidColor;
+        main.backgroundColor = Color.black;
+        GameObject bg = Ui.Obj("BGCamera", game.transform);
+        Camera bgCamera = bg.AddComponent<Camera>();
+        bgCamera.fieldOfView = 60 * Core.FOW;
+        bgCamera.depth = -1;
+        bgCamera.cullingMask = 1 << Prefabs.Background;
+        GameCamera gc = game.AddComponent<GameCamera>();
+        gc.MainCamera = main;
+        gc.BGCamera = bgCamera;
+        gc.Listener = audioListener;
+        gc.RelOffset = new Vector3(0, 0, -10);
+        gc.LerpPar = 0.2f;
+        gc.RotLer = 0.99f;
+        s_PlayObjects.Add(game);
+    }
+
+    /// <summary>The scene's singletons: Core, the databases, the factories and the services the map's entities use in test play.</summary>
+    static void BuildManagers()
+    {
+        Core core = Ui.Add<Core>("Core");
+        core.ExplosionPrefab = Prefabs.Explosion();
+        core.EvadeLayers = Prefabs.EvadeMask;
+
+        // The 22 template databases, read from disk in Start (and again by LoadModuleButton).
+        Common.Databases(true);
+
+        Prefabs.EntityFactory();
+        Prefabs.ProjectileFactory();
+
+        GlobalTime time = Ui.Add<GlobalTime>("GlobalTime");
+        time.TModifier = 1f / 60f;
+        Ui.Add<Economics>("Economics");
+        TechProgress tech = Ui.Add<TechProgress>("TechProgress");
+        tech.CurrentPool = new List<Technology>();
+        tech.Researched = new List<Technology>();
+        EventManager events = Ui.Add<EventManager>("EventManager");
+        events.ActiveEvents = new List<Event>();
+        events.ArchivedEvents = new List<Event>();
+        Ui.Add<EventFactory>("EventFactory");
+        Ui.Add<TimerLauncher>("TimerLauncher");
+        Ui.Add<EquipmentShopFiller>("EquipmentShopFiller");
+        Ui.Add<ResourceShopFiller>("ResourceShopFiller");
+        Ui.Add<HullShopFiller>("HullShopFiller");
+        Ui.Add<UIMap>("UIMap");
+        Ui.Add<AudioDatabase>("AudioDatabase");
+        SFXPool pool = Ui.Add<SFXPool>("SFXPool");
+        pool.listener = Object.FindObjectOfType<AudioListener>();
+        pool.Collection = new List<SFXSound>();
+        for (int i = 0; i < 4; i++)
+        {
+            SFXSound sound = Ui.Add<SFXSound>("SFX" + i, pool.transform);
+            sound.source = sound.gameObject.AddComponent<AudioSource>();
+            sound.source.playOnAwake = false;
+            pool.Collection.Add(sound);
+        }
+    }
+
+    /// <summary>
+    /// InterfaceCore with what test play uses: the in-game canvas (health bars; in the play group),
+    /// the interact label, a closed tab menu, the button sounds; and the loading bar.
+    /// </summary>
+    static InterfaceCore BuildInterface()
+    {
+        Canvas hud = ScreenCanvas("InGameUI", false);
+        s_PlayObjects.Add(hud.gameObject);
+        GameObject label = Area("InteractableLabel", hud.transform, new Vector2(200, 30), Vector3.zero);
+        Ui.Text("InteractableLabelText", label.transform);
+
+        GameObject icGo = Ui.Obj("InterfaceCore");
+        InterfaceCore ic = icGo.AddComponent<InterfaceCore>();
+        ic.InGameUICanvas = hud;
+        ic.HealthShowerPrefab = Prefabs.HealthShower();
+        ic.InteractableLabel = label;
+        ic.Button1 = Sound("Button1Sound", icGo.transform);
+        ic.Button2 = Sound("Button2Sound", icGo.transform);
+        ic.Button3 = Sound("Button3Sound", icGo.transform);
+        ic.DialogOpen = Sound("DialogOpenSound", icGo.transform);
+        ic.CommChoiceMade = Sound("CommChoiceMadeSound", icGo.transform);
+        TabMenu tab = Area("TabMenu", icGo.transform, new Vector2(Screen.width, Screen.height), Vector3.zero).AddComponent<TabMenu>();
+        tab.Menu = Area("TabMenuPanel", tab.transform, new Vector2(1600, 900), Vector3.up * 10000f);
+        tab.windows = new List<TabMenuWindow>();
+        ic.tabMenu = tab;
+
+        // Labels over the map's objects, in both modes: station module names, speech lines.
+        Canvas labels = ScreenCanvas("WorldLabels");
+        SpaceBaseModuleManager sbmm = Area("ModuleLabels", labels.transform, Vector2.zero, Vector3.zero).AddComponent<SpaceBaseModuleManager>();
+        sbmm.MarkerPrefab = Prefabs.ModuleLabel();
+        FloatUpReplicas fur = Area("Replicas", labels.transform, Vector2.zero, Vector3.zero).AddComponent<FloatUpReplicas>();
+        fur.ReplicaPrefab = Prefabs.Replica();
+
+        Canvas lbCanvas = ScreenCanvas("LoadingBar");
+        lbCanvas.sortingOrder = 30;
+        LoadingBar lb = lbCanvas.gameObject.AddComponent<LoadingBar>();
+        lb.Label = Tmp("LoadingLabel", lbCanvas.transform);
+        lb.Progress = Tmp("LoadingProgress", lbCanvas.transform);
+        lbCanvas.enabled = false;
+        return ic;
+    }
+
+    /// <summary>The PlayerController that flies the chosen pilot in test play, reading the shared input actions.</summary>
+    static PlayerController BuildPlayer(InterfaceCore ic)
+    {
+        GameObject go = Ui.Obj("PlayerController");
+        PlayerController pc = go.AddComponent<PlayerController>();
+        pc.RotateSensitivity = 50;
+        pc.RotSennsitivity = -1;
+        pc.Interactables = Prefabs.InteractablesMask;
+        pc.ConsidersColliders = Prefabs.EvadeMask;
+        InputAsset.AddPlayerInput(go, ("Roll", pc, "TryRoll"));
+        return pc;
+    }
+
+    /// <summary>MapEditor: picks on the layers of EditRenderMode's mask, places SelectionPanel's template.</summary>
+    static void BuildMapEditor()
+    {
+        MapEditor editor = Ui.Add<MapEditor>("MapEditor");
+        editor.Mask = Prefabs.EditorMask;
+        s_EditorObjects.Add(editor.gameObject);
+    }
+
+    // ---------------------------------------------------------------- editor canvas
+
+    static void BuildEditorUi()
+    {
+        Canvas canvas = ScreenCanvas("EditorUI");
+        s_EditorObjects.Add(canvas.gameObject);
+        Transform c = canvas.transform;
+        float w = Screen.width / 2f, h = Screen.height / 2f;
+
+        // Template chooser for placement: one button per entity template.
+        GameObject panel = Area("SelectionPanel", c, new Vector2(220, 700), new Vector3(-w + 120, 0, 0));
+        SelectionPanel selection = panel.AddComponent<SelectionPanel>();
+        GameObject listGo = Area("EntityTemplateList", panel.transform, new Vector2(200, 30), new Vector3(0, 330, 0));
+        EntityTemplateList list = listGo.AddComponent<EntityTemplateList>();
+        list.Representations = new List<EntityTemplateButton>();
+        list.EntityTemplateButtonPrefab = PlaceButtonPrefab();
+        list.OffsetDown = 30;
+        selection.entityList = list;
+
+        // Layer toggles: which layers the camera shows and the map editor picks.
+        GameObject layers = Area("EditorLayers", c, new Vector2(160, 420), new Vector3(w - 100, 200, 0));
+        EditorLayers el = layers.AddComponent<EditorLayers>();
+        el.LayerRepPrefab = LayerTogglePrefab();
+        el.DOffset = 30;
+        el.LayerReps = new List<LayerRepresentationEditor>();
+
+        // Map list, loader, name and info.
+        float y = h - 30;
+        Dropdown mapDropdown = Ui.Dropdown("MapList", c);
+        Rt(mapDropdown).sizeDelta = new Vector2(200, 30);
+        mapDropdown.transform.localPosition = new Vector3(-500, y, 0);
+        MapList mapList = mapDropdown.gameObject.AddComponent<MapList>();
+        InputField mapName = Ui.Input("MapNameField", c);
+        Rt(mapName).sizeDelta = new Vector2(200, 30);
+        mapName.transform.localPosition = new Vector3(-80, y, 0);
+        MapChooserEditor chooser = mapName.gameObject.AddComponent<MapChooserEditor>();
+        mapName.onEndEdit.AddPersistentListener(chooser, "Choose");
+        LoadMapFromList loader = Ui.Add<LoadMapFromList>("MapLoader", c);
+        loader.Selector = mapDropdown;
+        loader.MapName = mapName;
+        Button(("LoadMapButton"), c, loader, "LoadMap", null, "Load map", new Vector3(-300, y, 0));
+        Button save = Button("SaveMapButton", c, Object.FindObjectOfType<Core>(), "SaveAll", null, "Save map", new Vector3(120, y, 0));
+        save.onClick.AddPersistentListener(mapList, "UpdateList");
+
+        GameObject info = Area("MapInfoPanel", c, new Vector2(320, 160), new Vector3(-300, y - 90, 0));
+        MapInfoPanel mip = info.AddComponent<MapInfoPanel>();
+        mip.Name = TmpInput("MapInfoName", info.transform, mip, "ModifyName", new Vector3(0, 60, 0));
+        mip.OnInitialization = TmpInput("MapInfoOnInitialize", info.transform, mip, "ModifyOnInit", new Vector3(0, 20, 0));
+        mip.OnLoad = TmpInput("MapInfoOnLoad", info.transform, mip, "ModifyOnLoad", new Vector3(0, -20, 0));
+        mip.OnUnload = TmpInput("MapInfoOnUnload", info.transform, mip, "ModifyOnUnload", new Vector3(0, -60, 0));
+
+        // Module and scene.
+        DatabaseCollection db = Object.FindObjectOfType<DatabaseCollection>();
+        Button("SaveModuleButton", c, db, "SaveAllDBToDisk", null, "Save module", new Vector3(320, y, 0));
+        Button("LoadModuleButton", c, db, "ReadAllDBFromDisk", null, "Load module", new Vector3(500, y, 0));
+        BackFromEditor back = Ui.Add<BackFromEditor>("BackFromEditor", c);
+        Button("BackToMenuButton", c, back, "BackToMenu", null, "Main menu", new Vector3(w - 100, h - 30, 0));
+
+        // Template editors: one button per editor prefab.
+        EditorManager manager = Ui.UiObj("EditorManager", c).AddComponent<EditorManager>();
+        manager.PrefabsEditor = new List<GameObject>();
+        List<GameObject> prefabs = EditorPrefabs();
+        for (int i = 0; i < prefabs.Count; i++)
+        {
+            string cls = EditorClasses[i].Name;
+            manager.PrefabsEditor.Add(prefabs[i]);
+            Button(("Open" + cls), manager.transform, manager, "OpenEditor", i, cls.Replace("Editor", ""), new Vector3(-w + 330 + 170 * (i % 8), -h + 30 + 35 * (i / 8), 0));
+        }
+    }
+
+    /// <summary>The mode switch and the pilot chooser, shown in both modes.</summary>
+    static void BuildModeUi()
+    {
+        Canvas canvas = ScreenCanvas("ModeUI");
+        canvas.sortingOrder = 5;
+        Transform c = canvas.transform;
+        float w = Screen.width / 2f, h = Screen.height / 2f;
+
+        Dropdown pilots = Ui.Dropdown("PilotChooser", c);
+        Rt(pilots).sizeDelta = new Vector2(200, 30);
+        pilots.transform.localPosition = new Vector3(w - 420, h - 70, 0);
+        PersonToPlayChooser chooser = pilots.gameObject.AddComponent<PersonToPlayChooser>();
+        pilots.onValueChanged.AddPersistentListener(chooser, "Select");
+
+        ModeSelector mode = Ui.Add<ModeSelector>("ModeSelector", c);
+        mode.Enabled = true;
+        mode.EditorObjects = s_EditorObjects;
+        mode.PlayModeObjects = s_PlayObjects;
+        Button("SwitchModeButton", c, mode, "SwitchMode", null, "Edit / Play", new Vector3(w - 220, h - 70, 0));
+    }
+
+    /// <summary>SelectionPanel's row: EntityTemplateButton with its label, clicked to choose the template.</summary>
+    static GameObject PlaceButtonPrefab()
+    {
+        GameObject go = Ui.UiObj("PlaceButton", null);
+        Rt(go).sizeDelta = new Vector2(200, 28);
+        go.AddComponent<Image>();
+        Button b = go.AddComponent<Button>();
+        EntityTemplateButton etb = go.AddComponent<EntityTemplateButton>();
+        b.onClick.AddPersistentListener(etb, "OnChoiceMade");
+        Ui.Text("PlaceButtonLabel", go.transform);
+        EditorName.Tag(go, EditorName.Kind.Place);
+        return Prefab(go);
+    }
+
+    /// <summary>EditorLayers' row: a Toggle for one layer with its name.</summary>
+    static GameObject LayerTogglePrefab()
+    {
+        GameObject go = Ui.UiObj("LayerToggle", null);
+        Rt(go).sizeDelta = new Vector2(150, 28);
+        Toggle t = go.AddComponent<Toggle>();
+        LayerRepresentationEditor rep = go.AddComponent<LayerRepresentationEditor>();
+        t.onValueChanged.AddPersistentListener(rep, "OnChanged");
+        Ui.Text("LayerToggleLabel", go.transform);
+        EditorName.Tag(go, EditorName.Kind.Layer);
+        return Prefab(go);
+    }
+}
