@@ -217,8 +217,9 @@ public static partial class EditorScene
     }
 
     /// <summary>
-    /// InterfaceCore with what test play uses: the in-game canvas (health bars; in the play group),
-    /// the interact label, a closed tab menu, the button sounds; and the loading bar.
+    /// InterfaceCore with what test play uses: the in-game canvas (in the play group) with the
+    /// interact label and the dialogue window (DialogOption0..3), a closed tab menu, the button
+    /// sounds; the labels over station modules and ships, the boss health bars; the loading bar.
     /// </summary>
     static InterfaceCore BuildInterface()
     {
@@ -237,6 +238,20 @@ public static partial class EditorScene
         ic.Button3 = Sound("Button3Sound", icGo.transform);
         ic.DialogOpen = Sound("DialogOpenSound", icGo.transform);
         ic.CommChoiceMade = Sound("CommChoiceMadeSound", icGo.transform);
+        // The dialogue window an AI pilot's talk with the chosen pilot opens (options 1-4).
+        GameObject nvGo = Area("NodeView", hud.transform, new Vector2(900, 500), Vector3.up * 10000);
+        NodeView nv = nvGo.AddComponent<NodeView>();
+        nv.AskerInfo = Ui.Text("AskerName", nvGo.transform);
+        nv.AskerIcon = Ui.Image("AskerPortrait", nvGo.transform);
+        nv.Description = Ui.Text("NodeText", nvGo.transform);
+        nv.options = new GameObject[4];
+        for (int i = 0; i < 4; i++)
+        {
+            Button b = Button("DialogOption" + i, nvGo.transform, nv, "ChooseOption", i, "", new Vector3(0, -100 - 50 * i, 0));
+            b.gameObject.SetActive(false);
+            nv.options[i] = b.gameObject;
+        }
+        ic.nodeView = nv;
         TabMenu tab = Area("TabMenu", icGo.transform, new Vector2(Screen.width, Screen.height), Vector3.zero).AddComponent<TabMenu>();
         tab.Menu = Area("TabMenuPanel", tab.transform, new Vector2(1600, 900), Vector3.up * 10000f);
         tab.windows = new List<TabMenuWindow>();
@@ -248,6 +263,17 @@ public static partial class EditorScene
         sbmm.MarkerPrefab = Prefabs.ModuleLabel();
         FloatUpReplicas fur = Area("Replicas", labels.transform, Vector2.zero, Vector3.zero).AddComponent<FloatUpReplicas>();
         fur.ReplicaPrefab = Prefabs.Replica();
+        // Mob bases register with the boss health bars when they start.
+        BossHealthBarController bosses = Area("BossHealthBars", labels.transform, new Vector2(600, 60), new Vector3(0, -Screen.height / 2f + 60, 0)).AddComponent<BossHealthBarController>();
+        bosses.Threshold = 100;
+        GameObject bar = Ui.UiObj("BossHealthBar", null);
+        Rt(bar).sizeDelta = new Vector2(600, 40);
+        MobBaseHealthBar mbhb = bar.AddComponent<MobBaseHealthBar>();
+        mbhb.MobName = Ui.Text("BossName", bar.transform);
+        GameObject scroll = Area("BossHealth", bar.transform, new Vector2(600, 16), new Vector3(0, -20, 0));
+        scroll.AddComponent<Image>();
+        mbhb.Bar = scroll.AddComponent<Scrollbar>();
+        bosses.HealthBarPrefab = Prefab(bar);
 
         Canvas lbCanvas = ScreenCanvas("LoadingBar");
         lbCanvas.sortingOrder = 30;
@@ -258,7 +284,11 @@ public static partial class EditorScene
         return ic;
     }
 
-    /// <summary>The PlayerController that flies the chosen pilot in test play, reading the shared input actions.</summary>
+    /// <summary>
+    /// The PlayerController that flies the chosen pilot in test play, reading the shared input
+    /// actions (move, look, fire, roll; dialogue options by Enter/2, V/4, F/1). The editor has no
+    /// shops, tab menu, pause or hail panel, so Interact, TabMenu, Escape and ButtonWest are not wired.
+    /// </summary>
     static PlayerController BuildPlayer(InterfaceCore ic)
     {
         GameObject go = Ui.Obj("PlayerController");
@@ -267,7 +297,11 @@ public static partial class EditorScene
         pc.RotSennsitivity = -1;
         pc.Interactables = Prefabs.InteractablesMask;
         pc.ConsidersColliders = Prefabs.EvadeMask;
-        InputAsset.AddPlayerInput(go, ("Roll", pc, "TryRoll"));
+        InputAsset.AddPlayerInput(go,
+            ("Roll", pc, "TryRoll"),
+            ("ButtonSouth", ic, "SendButtonSouth"),
+            ("ButtonNorth", ic, "SendButtonNorth"),
+            ("ButtonEast", ic, "SendButtonEast"));
         return pc;
     }
 

@@ -130,6 +130,7 @@ public static class Game
     {
         var sb = new StringBuilder();
         sb.AppendLine("scene: " + SceneManager.GetActiveScene().name + "  time: " + UnityEngine.Time.time.ToString("F2", CultureInfo.InvariantCulture)
+            + (Core.Main != null && SceneManager.GetActiveScene().name == "PlayMode" ? (Core.Main.Paused ? "  paused" : "  running") : "")
             + "  screen: " + Screen.width + "x" + Screen.height + (Screen.fullScreen ? " fullscreen " : " windowed ") + Screen.fullScreenMode);
         void List<T>(string kind, Func<T, string> value) where T : Component
         {
@@ -145,7 +146,7 @@ public static class Game
         List<Dropdown>("dropdown", d => d.options.Count > d.value && d.value >= 0 ? d.options[d.value].text : "");
         Entity player = PlayerController.Main != null && PlayerController.Main.person != null ? PlayerController.Main.person.Container?.HostEntity : null;
         foreach (Entity e in UnityEngine.Object.FindObjectsOfType<Entity>())
-            sb.AppendLine("  entity " + e.name + " at " + e.transform.position + (e == player ? " (player)" : ""));
+            sb.AppendLine("  entity " + e.UniqueName + " (" + e.GetType().Name + ") at " + e.transform.position + (e == player ? " (player)" : ""));
         return sb.ToString();
     }
 }

@@ -82,9 +82,11 @@ public static class SettingsCanvas
         ms.onValueChanged.AddPersistentListener(msc, "OnChange");
 
         // Custom data folder: the toggle switches between the shipped data and the chosen folder,
-        // the browse button opens the (stand-in) folder dialog.
+        // the browse button opens the (stand-in) folder dialog. The selector sits on an active scene
+        // root, so its Start restores the chosen folder (Core.CustomDataFiles/CustomDataPath) when the
+        // scene loads, before a new game reads the data, not only once the settings are opened.
         GameObject custom = Ui.UiObj("CustomData", p);
-        CustomPathSelector cps = custom.AddComponent<CustomPathSelector>();
+        CustomPathSelector cps = Ui.Obj("CustomPathSelector").AddComponent<CustomPathSelector>();
         Ui.Text("CustomDataCaption", custom.transform, "Custom data folder");
         Toggle customToggle = Ui.Toggle("CustomDataToggle", custom.transform, false);
         cps.Toggler = customToggle;

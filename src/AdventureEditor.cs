@@ -29,6 +29,12 @@ public class AdventureEditor : BaseEditor
     {
 
         base.DeleteObject();
+        if (objectList.Holder.SelectedObject != null)
+        {
+            DatabaseCollection.Main.advBase.Adventures.Remove(objectList.Holder.SelectedObject as Adventure);
+            UpdateList();
+            objectList.Holder.SelectedObject = null;
+        }
     }
 
     public override void UpdateList()

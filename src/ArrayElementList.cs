@@ -62,10 +62,11 @@ public class ArrayElementList : MonoBehaviour
     }
     public void Add()
     {
+        Main.NewElement();
     }
     public void Remove()
     {
-
+        Main.DeleteSelected();
     }
     // Start is called before the first frame update
     void Start()

@@ -39,4 +39,15 @@ public class BackgroundTemplateEditor : BaseEditor
         UpdateList();
         base.NotifyOfChange(obj, Sender);
     }
+
+    public override void DeleteObject()
+    {
+        base.DeleteObject();
+        if (objectList.Holder.SelectedObject != null)
+        {
+            DecorBase.Templates.Remove(objectList.Holder.SelectedObject as BackgroundTemplate);
+            UpdateList();
+            objectList.Holder.SelectedObject = null;
+        }
+    }
 }

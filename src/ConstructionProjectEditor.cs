@@ -48,4 +48,15 @@ public class ConstructionProjectEditor : BaseEditor
         base.NotifyOfChange(obj, Sender);
 
     }
+
+    public override void DeleteObject()
+    {
+        base.DeleteObject();
+        if (objectList.Holder.SelectedObject != null)
+        {
+            DecorBase.Templates.Remove(objectList.Holder.SelectedObject as ConstructionProjectTemplate);
+            UpdateList();
+            objectList.Holder.SelectedObject = null;
+        }
+    }
 }

@@ -390,7 +390,8 @@ public class Core : MonoBehaviour
     }
 
     /// <summary>
-    /// Gives every non-player ship pilot an AI controller, places the player at the destination
+    /// Gives every non-player ship pilot an AI controller (not in edit mode, where ships stay inert
+    /// until test play starts), places the player at the destination
     /// gate, then runs map scripts.
     /// </summary>
     public void FinalizeLoading(string Destination)
@@ -406,7 +407,7 @@ public class Core : MonoBehaviour
         }
         foreach (Person p in b)
         {
-            if (p != PlayerController.Main.person)
+            if (p != PlayerController.Main.person && !IsInEditMode)
             {
                 if (p.Container.HostEntity is Ship)
                 {

@@ -28,6 +28,12 @@ public class DecisionTreeEditor : BaseEditor
     {
 
         base.DeleteObject();
+        if (objectList.Holder.SelectedObject != null)
+        {
+            DatabaseCollection.Main.treeBase.Trees.Remove(objectList.Holder.SelectedObject as DecisionTree);
+            UpdateList();
+            objectList.Holder.SelectedObject = null;
+        }
     }
 
     public override void UpdateList()

@@ -77,7 +77,7 @@ public class DecisionTreeNodeView : ParameterList
     }
     public void AddOption()
     {
-
+        options.Add();
     }
     /// <summary>
     /// Removes the option first, then the node it pointed to, then redraws the current node.

@@ -45,4 +45,15 @@ public class DecorationTemplateEditor : BaseEditor
         base.NotifyOfChange(obj, Sender);
 
     }
+
+    public override void DeleteObject()
+    {
+        base.DeleteObject();
+        if (objectList.Holder.SelectedObject != null)
+        {
+            DecorBase.Templates.Remove(objectList.Holder.SelectedObject as DecorationTemplate);
+            UpdateList();
+            objectList.Holder.SelectedObject = null;
+        }
+    }
 }

@@ -37,8 +37,8 @@ public class EditorCameraMovement : MonoBehaviour
             transform.position += Time.deltaTime * (Vector3)dirVec * Speed * GetComponent<Camera>().orthographicSize/10;
             if(Mouse.current.rightButton.isPressed)
             {
-                // Uses the zoom shift measured earlier in this frame, not the mouse movement.
-                transform.position -= (mousePositionAfter - mousePositionBefore);
+                // Drags the map: the camera moves against this frame's mouse movement.
+                transform.position -= Camera.main.ScreenToWorldPoint(Mouse.current.position.ReadValue()) - Camera.main.ScreenToWorldPoint(Mouse.current.position.ReadValue() - Mouse.current.delta.ReadValue());
             }
         }
     }

@@ -54,8 +54,8 @@ public class EquipmentTemplateRepresentation : MonoBehaviour
 
         GetComponentInChildren<Dropdown>().options = options;
 
-        GetComponentInChildren<Dropdown>().value = n;
         StartValue = n;
+        GetComponentInChildren<Dropdown>().value = n;
     }
 
     /// <summary>

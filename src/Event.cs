@@ -210,7 +210,8 @@ public class Event{
 
     /// <summary>
     /// Runs once, right after EventFactory adds the event to ActiveEvents. A raid picks its target
-    /// and crew; a station event attaches its modifier to Target.
+    /// and crew; a local event pushes its info piece to the people around; a station event attaches
+    /// its modifier to Target.
     /// </summary>
     public void OnActivate(){
         Debug.Log("Event activated ");
@@ -218,6 +219,9 @@ public class Event{
         if (Type == EventType.Raid){
             PrepareRaid();
             Debug.Log("Raid activated ");
+        }
+        if (Type == EventType.Local){
+            LocalEffect();
         }
         if (Type == EventType.Station){
             // The modifier is only applied when Modifiers parses to a non-null Modifier. Its
@@ -386,10 +390,21 @@ public class Event{
     }
 
     public bool CheckIfFinished(){
-        return false;
+        return Finished;
     }
 
+    /// <summary>
+    /// Once the game time passes TimeFinishes the event is finished: it moves from ActiveEvents to
+    /// ArchivedEvents and its OnFinishSequence runs.
+    /// </summary>
     public void Update(float time){
-
+        if (!Finished && GlobalTime.Main.GTime >= TimeFinishes){
+            Finished = true;
+            EventManager.Main.ActiveEvents.Remove(this);
+            EventManager.Main.ArchivedEvents.Add(this);
+            if (OnFinishSequence != null && OnFinishSequence != ""){
+                SequenceFactory.GetSequenceByID(OnFinishSequence, new Context(), PlayerController.Main.person).Launch();
+            }
+        }
     }
 }

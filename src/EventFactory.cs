@@ -63,6 +63,12 @@ public class EventFactory : MonoBehaviour
         ev.response1 = temp.response1;
         ev.response2 = temp.response2;
         ev.LTGoal = temp.LTGoal;
+        ev.OnFinishSequence = temp.OnFinishSequence;
+        ev.TimeStarted = GlobalTime.Main.GTime;
+        ev.TimeFinishes = ev.TimeStarted + ev.Duration;
+        if (starter != null){
+            starter.currentEvents.Add(ev); //Entity.DependentUpdate ends it.
+        }
         // The event is added to ActiveEvents before OnActivate runs, so it stays listed even when
         // raid preparation bails out early.
         EventManager.Main.ActiveEvents.Add(ev); //Add to active events.

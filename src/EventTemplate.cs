@@ -24,6 +24,7 @@ public class EventTemplate : Saveable
     public string LTGoal; //Long Term goal acquired when interacting with the event
     public string ReactionAI; //Reaction of an AI to this event, only relevant for global and other events
     public string ReactionPlayer; //Reaction of the player upon encountering the event. For station events and local, nor relevant for global
+    public string OnFinishSequence; //Follow up sequence upon resolution of the ongoing event.
     public float Duration;
     public bool Unique = false;
     public int Priority = 0;

@@ -44,4 +44,15 @@ public class EventTemplateEditor : BaseEditor
         base.NotifyOfChange(obj, Sender);
 
     }
+
+    public override void DeleteObject()
+    {
+        base.DeleteObject();
+        if (objectList.Holder.SelectedObject != null)
+        {
+            EventBase.Templates.Remove(objectList.Holder.SelectedObject as EventTemplate);
+            UpdateList();
+            objectList.Holder.SelectedObject = null;
+        }
+    }
 }

@@ -25,9 +25,6 @@ public class FOWChanger : MonoBehaviour
 
     public void OnChange()
     {
-        // A value of exactly 1 is neither applied nor saved, so moving the slider back to 1 leaves
-        // the previous value in place.
-        if (slider.value == 1) return;
         Core.FOW = slider.value;
         PlayerPrefs.SetFloat("FOW", slider.value);
     }

@@ -48,4 +48,15 @@ public class HullTemplateEditor : BaseEditor
         UpdateList();
         base.NotifyOfChange(obj, Sender);
     }
+
+    public override void DeleteObject()
+    {
+        base.DeleteObject();
+        if (objectList.Holder.SelectedObject != null)
+        {
+            HullBase.templates.Remove(objectList.Holder.SelectedObject as HullTemplate);
+            UpdateList();
+            objectList.Holder.SelectedObject = null;
+        }
+    }
 }

@@ -41,4 +41,15 @@ public class InfoPieceEditor : BaseEditor
         UpdateList();
         base.NotifyOfChange(obj, Sender);
     }
+
+    public override void DeleteObject()
+    {
+        base.DeleteObject();
+        if (objectList.Holder.SelectedObject != null)
+        {
+            InfoBase.Templates.Remove(objectList.Holder.SelectedObject as InfoPiece);
+            UpdateList();
+            objectList.Holder.SelectedObject = null;
+        }
+    }
 }

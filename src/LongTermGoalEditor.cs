@@ -40,4 +40,15 @@ public class LongTermGoalEditor : BaseEditor
         UpdateList();
         base.NotifyOfChange(obj, Sender);
     }
+
+    public override void DeleteObject()
+    {
+        base.DeleteObject();
+        if (objectList.Holder.SelectedObject != null)
+        {
+            GoalBase.Templates.Remove(objectList.Holder.SelectedObject as LongTermGoalTemplate);
+            UpdateList();
+            objectList.Holder.SelectedObject = null;
+        }
+    }
 }

@@ -22,11 +22,11 @@ public class MSChanger : MonoBehaviour
             slider.value = 1;
             Core.MouseSensitivity = slider.value;
         }
+        FirstChange = false;
     }
     public void OnChange()
     {
-        // The first change comes from Start setting the slider, and a stored value is not written
-        // back.
+        // A change fired while Start sets the slider does not write the stored value back.
         if (FirstChange)
         {
             FirstChange = false;

@@ -44,4 +44,15 @@ public class MannedShipEditor : BaseEditor
         UpdateList();
         base.NotifyOfChange(obj, Sender);
     }
+
+    public override void DeleteObject()
+    {
+        base.DeleteObject();
+        if (objectList.Holder.SelectedObject != null)
+        {
+            ShipBase.Templates.Remove(objectList.Holder.SelectedObject as MannedShipTemplate);
+            UpdateList();
+            objectList.Holder.SelectedObject = null;
+        }
+    }
 }

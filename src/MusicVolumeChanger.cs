@@ -3,16 +3,8 @@ using UnityEngine.UI;
 public class MusicVolumeChanger : MonoBehaviour
 {
     public Slider slider;
-    /// <summary>
-    /// A value of exactly 1 is never stored, including the default set in Start; dragging the
-    /// slider back to full therefore keeps the previous value.
-    /// </summary>
     public void OnChanged()
     {
-        if (slider.value == 1)
-        {
-            return;
-        }
         Core.MusicVolume = slider.value;
         PlayerPrefs.SetFloat("MusicVolume", slider.value);
         

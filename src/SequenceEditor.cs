@@ -21,6 +21,12 @@ public class SequenceEditor : BaseEditor
     public override void DeleteObject()
     {
         base.DeleteObject();
+        if (objectList.Holder.SelectedObject != null)
+        {
+            DatabaseCollection.Main.seqBase.Templates.Remove(objectList.Holder.SelectedObject as SequenceTemplate);
+            UpdateList();
+            objectList.Holder.SelectedObject = null;
+        }
     }
 
     /// <summary>

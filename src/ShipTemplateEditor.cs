@@ -56,4 +56,15 @@ public class ShipTemplateEditor : BaseEditor
         oldHull = (obj as ShipTemplate).Hull;
         base.NotifyOfChange(obj, Sender);
     }
+
+    public override void DeleteObject()
+    {
+        base.DeleteObject();
+        if (objectList.Holder.SelectedObject != null)
+        {
+            ShipBase.Templates.Remove(objectList.Holder.SelectedObject as ShipTemplate);
+            UpdateList();
+            objectList.Holder.SelectedObject = null;
+        }
+    }
 }

@@ -10,11 +10,6 @@ public class SoundVolumeChanger : MonoBehaviour
     
     public void OnChanged()
     {
-        // A value of exactly 1 returns early and is neither applied nor saved.
-        if (slider.value == 1)
-        {
-            return;
-        }
         Core.SoundVolume = slider.value;
         PlayerPrefs.SetFloat("SoundVolume", slider.value);
     }

@@ -40,4 +40,15 @@ public class SpaceBaseModuleTemplateEditor : BaseEditor
         UpdateList();
         base.NotifyOfChange(obj, Sender);
     }
+
+    public override void DeleteObject()
+    {
+        base.DeleteObject();
+        if (objectList.Holder.SelectedObject != null)
+        {
+            ModuleBase.templates.Remove(objectList.Holder.SelectedObject as SpaceBaseModuleTemplate);
+            UpdateList();
+            objectList.Holder.SelectedObject = null;
+        }
+    }
 }

@@ -44,4 +44,15 @@ public class StringCollectionEditor : BaseEditor
         UpdateList();
         base.NotifyOfChange(obj, Sender);
     }
+
+    public override void DeleteObject()
+    {
+        base.DeleteObject();
+        if (objectList.Holder.SelectedObject != null)
+        {
+            STBase.Templates.Remove(objectList.Holder.SelectedObject as StringCollection);
+            UpdateList();
+            objectList.Holder.SelectedObject = null;
+        }
+    }
 }

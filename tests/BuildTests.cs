@@ -12,6 +12,6 @@ public class BuildTests
         db.ReadAllDBFromDisk();
         MannedShipTemplate profile = db.mshipTemplates.Templates.First(t => t.Tags.Contains("playerprofile"));
         Assert.False(string.IsNullOrEmpty(profile.MapToStart));
-        Assert.NotEmpty(db.itemTemplates.Templates);
+        Assert.NotEmpty(db.itemTemplates.templates);
     }
 }

@@ -198,27 +198,28 @@ public class EditorTests
     public void TestPlayFliesTheChosenPilotAndSwitchingBackReturnsToEditing()
     {
         ToEditor();
-        LoadMap("Frontier");
-        Game.Run("click Place MSH_Freelancer");
-        ClickWorld(0, -20);
+        LoadMap("Haven");
         Game.Run("click Place MSH_Pirate");
-        ClickWorld(40, -20);
+        ClickWorld(40, -40);
         PersonToPlayChooser chooser = PersonToPlayChooser.Main;
         Assert.Equal(2, chooser.people.Count);
-        Ship pilotShip = (Ship)At(40, -20);
+        // The pilot that came with the map flies; loading in edit mode gave no ship an AI.
+        Ship pilotShip = (Ship)Core.Main.Entities["TraderVega"];
         Person pilot = pilotShip.Passengers.Passengers[0];
-        Game.Run("dropdown PilotChooser " + chooser.people.IndexOf(pilot));
+        Assert.Empty(Object.FindObjectsOfType<ArtificialController>());
+        Game.Run("dropdown PilotChooser " + pilot.Name);
         Assert.Same(pilot, chooser.PlayerPilot);
+        float y = pilotShip.transform.position.y;
 
         Game.Run("click SwitchModeButton");
         Assert.False(Core.Main.Paused);
         Assert.False(Core.Main.IsInEditMode);
         Assert.Same(pilot, PlayerController.Main.person);
-        Assert.NotNull(At(0, -20).GetComponent<ArtificialController>());
+        Assert.NotNull(At(40, -40).GetComponent<ArtificialController>());
         Assert.Null(pilotShip.GetComponent<ArtificialController>());
         Assert.Null(GameObject.Find("EditorUI"));
         Game.Run("key w 30");
-        Assert.True(pilotShip.transform.position.y > -15);
+        Assert.True(pilotShip.transform.position.y > y + 5);
 
         Game.Run("click SwitchModeButton");
         Assert.True(Core.Main.Paused);

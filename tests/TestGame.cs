@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>Starts the program as host/ does, in a fresh data folder, and plays up to a new game.</summary>
 public static class TestGame
@@ -12,10 +13,32 @@ public static class TestGame
         return folder;
     }
 
+    /// <summary>The program's start in a fresh folder: the main menu.</summary>
     public static string Start()
     {
         string folder = NewFolder();
         Game.Start(folder);
         return folder;
+    }
+
+    /// <summary>Main menu -> slots -> slot 0 -> the profile card: plays until the player's ship flies.</summary>
+    public static Ship NewGame(string folder = null)
+    {
+        if (folder == null) Start(); else Game.Start(folder);
+        Game.Run("click SlotsButton");
+        Game.Run("click Slot0");
+        Game.Run("click ProfileChoose");
+        if (!Game.Until(() => SceneManager.GetActiveScene().name == "PlayMode" && PlayerShip != null && !Core.Main.Paused && GameObject.Find("LoadingScreen") == null))
+            throw new Exception("the new game did not start: scene " + SceneManager.GetActiveScene().name + " ship " + (PlayerShip != null) + " paused " + (Core.Main != null ? Core.Main.Paused.ToString() : "no core") + " loading " + (GameObject.Find("LoadingScreen") != null));
+        return PlayerShip;
+    }
+
+    public static Ship PlayerShip
+    {
+        get
+        {
+            PlayerController pc = PlayerController.Main;
+            return pc != null && pc.person != null ? pc.person.Container?.HostEntity as Ship : null;
+        }
     }
 }

@@ -1,0 +1,79 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+    [Fact]
+    public void NewGameLoadsTheMapAndHandsTheShipToThePlayer()
+    {
+        Ship ship = TestGame.NewGame();
+        Assert.Same(ship.Passengers.Passengers[0], PlayerController.Main.person);
+        Assert.Null(ship.GetComponent<ArtificialController>());
+        foreach (Ship other in Object.FindObjectsOfType<Ship>())
+            if (other != ship && other.Passengers.Passengers.Count > 0) Assert.NotNull(other.GetComponent<ArtificialController>());
+        Assert.True(Core.Main.Entities.Count > 3);
+        Assert.False(Core.Main.Paused);
+    }
+
+    /// <summary>New game, fly off a little, earn some money, then the pause menu's Save.</summary>
+    static string PlayAndSave(out Vector3 position)
+    {
+        string folder = TestGame.NewFolder();
+        Ship ship = TestGame.NewGame(folder);
+        ship.transform.position = new Vector3(30, -20, 0);
+        ship.Passengers.Passengers[0].Money = 1234;
+        Game.Run("key escape");
+        Game.Run("click PauseSave");
+        position = ship.transform.position;
+        return folder;
+    }
+
+    [Fact]
+    public void SaveWritesTheSlot()
+    {
+        string slot = Path.Combine(PlayAndSave(out _), "Slots", "0");
+        foreach (string file in new[] { "Player.ship", "gData.info", "Haven.map", "Haven.map_info" })
+            Assert.True(File.Exists(Path.Combine(slot, file)), file);
+        Assert.True(File.Exists(File.ReadAllText(Path.Combine(slot, "Player.ship")).Trim()));
+        Assert.Contains("Haven", File.ReadAllText(Path.Combine(slot, "gData.info")));
+    }
+
+    [Fact]
+    public void ContinueBringsTheSavedGameBack()
+    {
+        string folder = PlayAndSave(out Vector3 saved);
+        int items = TestGame.PlayerShip.Cargo.Items.Count;
+        Game.Start(folder);
+        Game.Run("click SlotsButton");
+        Assert.NotEqual("New Game", Game.Find("Slot0Label").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal("New Game", Game.Find("Slot1Label").GetComponent<UnityEngine.UI.Text>().text);
+        Game.Run("click Slot0");
+        Assert.True(Game.Until(() => TestGame.PlayerShip != null && !Core.Main.Paused));
+        Ship ship = TestGame.PlayerShip;
+        Assert.Equal("Haven", Core.Main.MapName);
+        Assert.True(Vector3.Distance(saved, ship.transform.position) < 1f);
+        Assert.Equal(1234, ship.Passengers.Passengers[0].Money);
+        Assert.Equal(items, ship.Cargo.Items.Count);
+    }
+
+    [Fact]
+    public void DeletingASlotRemovesItsFolder()
+    {
+        string folder = PlayAndSave(out _);
+        Game.Start(folder);
+        Game.Run("click SlotsButton");
+        Game.Run("click Slot0Delete");
+        Assert.False(Directory.Exists(Path.Combine(folder, "Slots", "0")));
+        Assert.Equal("New Game", Game.Find("Slot0Label").GetComponent<UnityEngine.UI.Text>().text);
+    }
+
+    [Fact]
+    public void ExitQuitsTheProgram()
+    {
+        TestGame.Start();
+        Game.Run("click ExitButton");
+        Assert.True(Game.Quit);
+    }
+}
