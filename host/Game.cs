@@ -99,6 +99,11 @@ public static class Game
                 if (w.Length > 3) HostInput.MoveMouse(new Vector2(F(w[2]), F(w[3])));
                 HostInput.Click(w.Length > 1 ? w[1] : "left");
                 break;
+            case "uiclick":
+                GameObject target = Find(w[1]);
+                Vector2 at = w.Length > 3 ? new Vector2(F(w[2]), F(w[3])) : (Vector2)target.transform.position;
+                UnityEngine.EventSystems.ExecuteEvents.Execute(target, new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { position = at }, UnityEngine.EventSystems.ExecuteEvents.pointerClickHandler);
+                break;
             case "browse":
                 if (w.Length < 2 || w[1] == "cancel") SimpleFileBrowser.FileBrowser.Cancel(); else SimpleFileBrowser.FileBrowser.Answer(rest(1));
                 break;

@@ -11,7 +11,7 @@ using Object = UnityEngine.Object;
 /// up (FindObjectOfType / .Main / .instance), with the inspector fields, prefabs and UI events they
 /// need. World and managers are built here; the canvases, panels and list prefabs in PlayModeUi.cs.
 /// Names to click or type into:
-/// PauseSave, PauseSettings, PauseMainMenu, PauseResume, ConsoleField (type), ConsoleRun;
+/// PauseButton (HUD); PauseSave, PauseSettings, PauseMainMenu, PauseResume, ConsoleField (type), ConsoleRun;
 /// DeathMainMenu, DeathReload; TabInventory, TabMap, TabQuests, TabEvents, TabClose;
 /// EquipButton, ConfirmEquip, UnequipButton, DropButton, InventoryCancel; QuestTrack; EventTrack (EventWindow.Tracking: the code wires no handler);
 /// ShopBuy, ShopSell, ShopBuy10, ShopRepair, ShopClose (equipment shop); ResourceBuy, ResourceSell,
@@ -124,9 +124,8 @@ public static partial class PlayModeScene
         gc.BGCamera = bgCamera;
         gc.Listener = s_Listener;
         gc.RelOffset = new Vector3(0, 0, -10);
-        // Small on purpose: GameCamera's two SmoothDamp calls share one velocity, and from about
-        // 0.05 up the offset term runs away and the camera drifts off the ship.
-        gc.LerpPar = 0.005f;
+        // Smoothing time in seconds: the camera trails a flying ship a little and settles on it.
+        gc.LerpPar = 0.1f;
         gc.RotLer = 0.99f;
 
         // The map window's camera, panned and zoomed by MapWindow.

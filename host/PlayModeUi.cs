@@ -146,6 +146,10 @@ public static partial class PlayModeScene
         PauseMenu pause = BuildPauseMenu(m);
         ic.Pause = pause;
 
+        // The on-screen pause button (top right, under the minimap).
+        Button pauseButton = Ui.Button("PauseButton", hud.transform, ic, "OpenPauseMenu", null, "Pause");
+        pauseButton.transform.localPosition = new Vector3(Screen.width / 2f - 60, Screen.height / 2f - 320, 0);
+
         // Settings, reached from the pause menu (panel parked off screen until opened).
         Canvas settings = SettingsCanvas.Build(null, null, pause, s_Actions, true);
         settings.sortingOrder = 20;

@@ -68,8 +68,12 @@ public class AdventurePlayer : JoystickControlledMenu
     {
         InterfaceCore.Main.ButtonChoiceMade();
 
-        // Reaching ExitPoint shows nothing and does not close the window.
-        if (loc.ID == currentAdventure.ExitPoint) return;
+        // Reaching ExitPoint ends the adventure.
+        if (loc.ID == currentAdventure.ExitPoint)
+        {
+            FinishAdventure();
+            return;
+        }
 
         // A location with no transitions ends the adventure.
         if (loc.Transitions.Count == 0)

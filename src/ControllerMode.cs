@@ -65,6 +65,8 @@ public class ControllerMode
                 return new PatrolMode(temp.Arguments, context);
             case ControllerModeType.PickPointAround:
                 return new PickPointAround(temp.Arguments, context);
+            case ControllerModeType.FollowShip:
+                return new FollowShipMode(temp.Arguments, context);
             default:
                 return null;
         }
@@ -174,11 +176,12 @@ public class EndRaidWithGoal : ControllerMode
         base.Initialize(controller);
 
         // The raid roster is copied before Disband so the members can still be given new goals
-        // afterwards; this copy reads CurrentRaid before the null check below.
-        Person[] people = new Person[controller.person.CurrentRaid.people.Count];
-        controller.person.CurrentRaid.people.CopyTo(people);
+        // afterwards.
+        Person[] people = new Person[0];
         if (controller.person.CurrentRaid != null)
         {
+            people = new Person[controller.person.CurrentRaid.people.Count];
+            controller.person.CurrentRaid.people.CopyTo(people);
             UIMap.Main.RemoveMarker(controller.person.CurrentRaid.Leader.Container.HostEntity.transform);
             controller.person.CurrentRaid.Disband();
         }

@@ -496,14 +496,18 @@ public class Core : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Destroys at once, so the old entities have left the registry before a map loaded next
+    /// registers its own, which may bear the same unique names.
+    /// </summary>
     public void ClearAll()
     {
         Entity[] ts = System.Linq.Enumerable.ToArray(Entities.Values);
-        for (int i = 0; i < Entities.Count; i++)
+        for (int i = 0; i < ts.Length; i++)
         {
             if (ts[i] != null)
             {
-                Destroy(ts[i].gameObject);
+                DestroyImmediate(ts[i].gameObject);
             }
         }
     }

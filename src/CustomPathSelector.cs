@@ -33,9 +33,9 @@ public class CustomPathSelector : MonoBehaviour
         }
         else
         {
-            // The first run stores the streaming assets path as the default, but
-            // Core.CustomDataPath stays unchanged in that session.
+            // The first run stores the streaming assets path as the default.
             PlayerPrefs.SetString("CustomDataPath",Application.streamingAssetsPath);
+            Core.CustomDataPath = Application.streamingAssetsPath;
         }
         if (!Toggler.isOn)
         {

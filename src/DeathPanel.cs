@@ -40,6 +40,16 @@ public class DeathPanel : JoystickControlledMenu
 
     public void ReloadSaveGame()
     {
+        PlayerData pd = new PlayerData(Core.SlotPath + Core.ChosenSlot.ToString());
+        PlayerHandler.Main.currentPlayer = pd;
+        if (pd.MapName != "")
+        {
+            PlayerHandler.Main.StartNewGame(pd.MapName);
+        }
+        else
+        {
+            PlayerHandler.Main.StartNewGame("Test");
+        }
     }
 
     public override void OnOpen()

@@ -29,6 +29,7 @@ public class GameCamera : MonoBehaviour
     }
 
     Vector3 vel = Vector3.zero;
+    Vector3 addVel = Vector3.zero;
     Vector3 locaddVector;
 
     public void SetTarget(GameObject obj){
@@ -54,9 +55,8 @@ public class GameCamera : MonoBehaviour
             Vector3 dest = PlayerController.Main.person.Container.HostEntity.gameObject.transform.position + delta;
             
             float par = LerpPar;
-            // Both SmoothDamp calls share vel, so each one also changes the other's velocity. The
-            // offset is damped ten times more slowly than the position.
-            locaddVector = Vector3.SmoothDamp(locaddVector, addVector, ref vel, par * 10);
+            // The offset is damped ten times more slowly than the position.
+            locaddVector = Vector3.SmoothDamp(locaddVector, addVector, ref addVel, par * 10);
             transform.position = Vector3.SmoothDamp(transform.position - locaddVector, dest, ref vel, par) + locaddVector;
 
             transform.rotation = Quaternion.Slerp(transform.rotation, PlayerController.Main.person.Container.HostEntity.transform.rotation, RotLer);

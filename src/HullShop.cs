@@ -88,7 +88,8 @@ public class HullShop : JoystickControlledMenu
 
     public void Repair()
     {
-        
+        Shop.GetComponentInParent<SpaceBase>().Repair(ShipToReplace);
+        Initialize(Shop);
     }
 
     public void Buy()

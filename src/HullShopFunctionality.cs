@@ -87,7 +87,7 @@ public class HullShopFunctionality : SpaceBaseModuleFunctionality, Interactable
                 for (int i = 0; i < ((NumOfSlots - Children.Count) / 6) + 1; i++)
                 {
                     float ang = Random.Range(0f, Mathf.PI * 2f);
-                    Vector2 pos = new Vector2(Mathf.Cos(ang), Mathf.Sin(ang)) * 14f;
+                    Vector2 pos = (Vector2)transform.position + new Vector2(Mathf.Cos(ang), Mathf.Sin(ang)) * 14f;
                     GameObject ship = EntityFactory.Main.CreateMannedShipFromTemplate(Templates[Random.Range(0, Templates.Count)], pos, ang, GetComponentInParent<SpaceBase>().UniqueName, false);
 
                     Children.Add(ship.GetComponent<Ship>());

@@ -112,7 +112,7 @@ public class InterfaceCore : MonoBehaviour
 
     public void OpenPauseMenu()
     {
-    
+        Pause.Open();
     }
     public void OpenHullShop(HullShopFunctionality shop)
     {

@@ -297,7 +297,7 @@ public static class LuaFunctions
     }
     static public bool ShowFloatingText(string text, float fadein, float offsetY)
     {
-        OnScreenText.instance.ShowText(text, fadein, offsetY);
+        OnScreenText.instance.ShowText(text, offsetY, fadein);
 
         return true;
     }

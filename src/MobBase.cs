@@ -230,7 +230,13 @@ public class MobBase : Entity, Interactable, Requestable, Damageable
 
     public void Interact()
     {
-
+        Context context = new Context();
+        if (PlayerController.Main.person.PersonalContext != null)
+        {
+            context.AbsorbContext(PlayerController.Main.person.PersonalContext);
+        }
+        context.SetObject("Object", gameObject);
+        SequenceFactory.GetSequenceByID(Interaction, context, PlayerController.Main.person).Launch();
     }
 
     public void FillGraphics(string image)

@@ -31,14 +31,15 @@ public class NodeView: JoystickControlledMenu
         ToBeClosed = false;
         TargetNode = node;
         Description.text = TextParser.FormatWithRespectToContext(node.Description, node.context);
-        // Option slots beyond node.options are hidden. Options beyond the slot count are never
-        // shown.
+        // Only the options whose conditions the player meets are shown. Option slots beyond them
+        // are hidden; options beyond the slot count are never shown.
+        var available = node.GetAvailableOptions(PlayerController.Main.person);
         for(int i = 0; i < options.Length; i++)
         {
-            if (i < node.options.Count)
+            if (i < available.Count)
             {
                 options[i].SetActive(true);
-                options[i].GetComponentInChildren<Text>().text = TextParser.FormatWithRespectToContext(node.options[i].Description, node.context);
+                options[i].GetComponentInChildren<Text>().text = TextParser.FormatWithRespectToContext(available[i].Description, node.context);
             }
             else
             {
@@ -59,11 +60,12 @@ public class NodeView: JoystickControlledMenu
     /// </summary>
     public void ChooseOption (int i)
     {
-        if (i < TargetNode.options.Count)
+        var available = TargetNode.GetAvailableOptions(PlayerController.Main.person);
+        if (i < available.Count)
         {
             if (PlayerController.Main.CheckIfShipped())
             {
-                TargetNode.options[i].Choose(PlayerController.Main.person, TargetNode.asker, TargetNode.context);
+                available[i].Choose(PlayerController.Main.person, TargetNode.asker, TargetNode.context);
             }
             InterfaceCore.Main.ButtonChoiceMade();
         }

@@ -411,6 +411,7 @@ public class Quest : Requestable
     {
         ID = tmp.ID;
         Type = tmp.Type;
+        TimeToComplete = tmp.TimeToComplete;
         state = QuestState.Taken;
         Name = tmp.Name;
         Description = tmp.Description;

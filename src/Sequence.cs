@@ -51,8 +51,8 @@ public class Sequence{
         script.DoString(ScrText);
         foreach(TablePair pair in script.Globals.Pairs){
             // Filters by the type name that ToString produces. A userdata of those types would be
-            // skipped in the same way.
-            if (pair.Value.ToObject().ToString() == "MoonSharp.Interpreter.CallbackFunction" || pair.Value.ToObject().ToString() == "MoonSharp.Interpreter.Closure" || pair.Value.ToObject().ToString() == "MoonSharp.Interpreter.Table" || pair.Value.ToObject().ToString() == "MoonSharp 2.0.0.0") continue;
+            // skipped in the same way. A nil global (a null Launcher stays listed) is skipped too.
+            if (pair.Value.IsNil() || pair.Value.ToObject().ToString() == "MoonSharp.Interpreter.CallbackFunction" || pair.Value.ToObject().ToString() == "MoonSharp.Interpreter.Closure" || pair.Value.ToObject().ToString() == "MoonSharp.Interpreter.Table" || pair.Value.ToObject().ToString() == "MoonSharp " + Script.VERSION) continue;
 
             
             //Could be an entity, a sprite, depending on what we save we might need to special case here.

@@ -714,7 +714,7 @@ public class Ship : Entity, Updateable, Requestable, Damageable, CanFeedInfo
         // Cargo is dropped before Kill so the crates spawn at the ship's position.
         if (CurrentHealth <= 0)
         {
-            for (int i = 0; i < Cargo.Items.Count; i++)
+            for (int i = Cargo.Items.Count - 1; i >= 0; i--)
             {
                 Drop(Cargo.Items[i], Cargo.Items[i].Quantity);
             }

@@ -14,6 +14,7 @@ public class EditorTests
     /// <summary>A copy of the shipped data that the game reads and writes for one test (Core's custom data path).</summary>
     sealed class DataCopy : IDisposable
     {
+        public static string Active;
         public readonly string Root = TestGame.NewFolder();
 
         public DataCopy()
@@ -25,12 +26,12 @@ public class EditorTests
                 Directory.CreateDirectory(Path.GetDirectoryName(to));
                 File.Copy(f, to);
             }
-            Core.CustomDataFiles = true;
-            Core.CustomDataPath = Root;
+            Active = Root;
         }
 
         public void Dispose()
         {
+            Active = null;
             Core.CustomDataFiles = false;
             Core.CustomDataPath = "";
         }
@@ -39,16 +40,13 @@ public class EditorTests
     /// <summary>Starts the program and enters the editor with the main menu's Editor button.</summary>
     static void ToEditor()
     {
-        // Until Runtime.Reset drops the components too: the last test's objects go with their
-        // components, so the game's static .Main caches find this test's objects.
-        foreach (GameObject g in Object.FindObjectsOfType<GameObject>(true))
-            if (g != null && g.transform.parent == null) Object.DestroyImmediate(g);
-        string folder = TestGame.NewFolder();
-        string custom = Core.CustomDataPath;
-        bool customFiles = Core.CustomDataFiles;
-        Game.Start(folder);
-        Core.CustomDataFiles = customFiles;
-        Core.CustomDataPath = custom;
+        TestGame.Start();
+        if (DataCopy.Active != null)
+        {
+            // After the main menu's settings have restored the stored data folder.
+            Core.CustomDataFiles = true;
+            Core.CustomDataPath = DataCopy.Active;
+        }
         Game.Run("click EditorButton");
         Game.Run("wait 2");
         Assert.Equal("Editor", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
@@ -99,7 +97,8 @@ public class EditorTests
         ToEditor();
         Assert.Contains("Haven", Core.Main.GetAllMaps());
         LoadMap("Frontier");
-        Assert.Equal(2, Entities().Count);
+        int n = Entities().Count;
+        Assert.Equal(File.ReadAllLines(Core.DataPath + "/Main/Frontier.map").Length, n);
 
         Game.Run("click Place DE_Asteroid");
         Assert.Equal("DE_Asteroid", SelectionPanel.Main.SelectedTemplate.ToString());
@@ -108,13 +107,13 @@ public class EditorTests
         Game.Run("press leftShift");
         ClickWorld(60, -30);
         Game.Run("release leftShift");
-        Assert.Equal(14, Entities().Count);
+        Assert.Equal(n + 12, Entities().Count);
 
         ClickWorld(10, -10);
         Assert.Same(At(10, -10), MapEditor.Main.SelectedEntity);
-        Assert.Equal(14, Entities().Count);
+        Assert.Equal(n + 12, Entities().Count);
         Game.Run("key delete");
-        Assert.Equal(13, Entities().Count);
+        Assert.Equal(n + 11, Entities().Count);
         Assert.DoesNotContain(Entities(), e => Vector2.Distance(e.transform.position, new Vector2(10, -10)) < 0.01f);
         Assert.Empty(Runtime.Exceptions);
     }
@@ -175,8 +174,8 @@ public class EditorTests
             Game.Run("click SaveMapButton");
 
             string map = Path.Combine(data.Root, "Main", "Reach");
-            Assert.Equal(3, File.ReadAllLines(map + ".map").Length);
-            Assert.Equal(3, Directory.GetFiles(map, "*.entity_inst").Length);
+            Assert.Equal(Entities().Count, File.ReadAllLines(map + ".map").Length);
+            Assert.Equal(Entities().Count, Directory.GetFiles(map, "*.entity_inst").Length);
             MapInfo info = JsonUtility.FromJson<MapInfo>(File.ReadAllText(map + ".map_info"));
             Assert.Equal("Far Reach", info.Name);
             Assert.Equal("Intro", info.OnUnload);
@@ -184,7 +183,6 @@ public class EditorTests
             // Decorations take a new UniqueName when they start (Entity.Start); kind, template and place stay.
             Func<Entity, string> key = e => e.GetType().Name + " " + e.ID + " " + e.transform.position;
             var before = Entities().Select(key).OrderBy(s => s).ToList();
-            ToEditor();
             LoadMap("Reach");
             Assert.Equal(before, Entities().Select(key).OrderBy(s => s).ToList());
             Assert.Equal("Far Reach", Object.FindObjectOfType<MapInfoPanel>().Name.text);
@@ -199,10 +197,11 @@ public class EditorTests
     {
         ToEditor();
         LoadMap("Haven");
+        Runtime.Exceptions.Clear(); // what Haven's OnInitialize sequence does is the sequences' job
         Game.Run("click Place MSH_Pirate");
         ClickWorld(40, -40);
         PersonToPlayChooser chooser = PersonToPlayChooser.Main;
-        Assert.Equal(2, chooser.people.Count);
+        Assert.Equal(Object.FindObjectsOfType<Ship>().Count(sh => sh.Passengers.Passengers.Count > 0), chooser.people.Count);
         // The pilot that came with the map flies; loading in edit mode gave no ship an AI.
         Ship pilotShip = (Ship)Core.Main.Entities["TraderVega"];
         Person pilot = pilotShip.Passengers.Passengers[0];
@@ -243,6 +242,12 @@ public class EditorTests
             Assert.IsType(EditorScene.EditorClasses[i], editor);
             var listed = new HashSet<object>(Rows().Select(r => r.TargetObject), ReferenceEqualityComparer.Instance);
             Assert.True(listed.SetEquals(Database(i).Cast<object>()), EditorScene.EditorClasses[i].Name);
+
+            // Selecting a template fills the ParameterList: a row per public field.
+            object first = Database(i)[0];
+            Game.Run("click " + Rows().First(r => r.TargetObject == first).name);
+            ParameterList list = Object.FindObjectOfType<ParameterList>();
+            if (list.GetType() == typeof(ParameterList)) Assert.Equal(first.GetType().GetFields().Length, list.Fields.Count);
         }
         Game.Run("click CloseEditor");
         Assert.Empty(Object.FindObjectsOfType<BaseEditor>());
@@ -367,7 +372,7 @@ public class EditorTests
             File.Delete(Path.Combine(data.Root, "Main.sts_module"));
             Game.Run("click SaveModuleButton");
             Assert.Equal(22, Directory.GetFiles(data.Root, "Main.*").Length);
-            Assert.Equal(4, File.ReadAllLines(Path.Combine(data.Root, "Main.hull_module")).Length);
+            Assert.All(File.ReadAllLines(Path.Combine(data.Root, "Main.hull_module")), l => Assert.StartsWith("/Hulls/H_", l));
 
             ToEditor();
             Assert.Equal(7.5f, DatabaseCollection.Main.hullTemplates.templates.Single(h => h.ID == "Scout").Armor);

@@ -10,6 +10,11 @@ public class GateTests
         return Object.FindObjectsOfType<GateEntity>().Single();
     }
 
+    static Decoration Asteroid()
+    {
+        return Object.FindObjectsOfType<Decoration>().Single(d => d.ID == "Asteroid");
+    }
+
     /// <summary>Puts the ship 8 units below the map's gate, nose up, and presses Interact; plays until it stands at the other map's gate.</summary>
     static GateEntity Jump(Ship ship, string map, string arrivalGate)
     {
@@ -32,8 +37,7 @@ public class GateTests
     {
         string folder = TestGame.NewFolder();
         Ship ship = TestGame.NewGame(folder);
-        Decoration asteroid = Object.FindObjectOfType<Decoration>();
-        asteroid.transform.position = new Vector3(-77, 66, 0);
+        Asteroid().transform.position = new Vector3(-77, 66, 0);
 
         GateEntity there = Jump(ship, "Frontier", "GateToHaven");
         Assert.Equal("ToHaven", there.ID);
@@ -52,7 +56,7 @@ public class GateTests
 
         // Back in Haven, the map is as the player left it.
         Jump(ship, "Haven", "GateToFrontier");
-        Assert.Equal(new Vector3(-77, 66, 0), Object.FindObjectOfType<Decoration>().transform.position);
+        Assert.Equal(new Vector3(-77, 66, 0), Asteroid().transform.position);
         Assert.Contains(Core.Main.Entities.Values, e => e.UniqueName == "HavenStation");
     }
 }

@@ -153,7 +153,14 @@ public class SettingsTests
         foreach (string key in new[] { "MusicVolume", "SoundVolume", "FOW", "MouseSensitivity", "CustomData", "CustomDataPath" })
             Assert.False(PlayerPrefs.HasKey(key), key);
         Core.CustomDataFiles = false;
+        Core.CustomDataPath = ""; // as in a fresh program
+
+        // The next start is a first run again: the toggle alone then means the shipped data.
         Game.Start(folder);
         Assert.False(PlayerPrefs.HasKey("CustomData"));
+        Game.Run("click SettingsButton");
+        Game.Run("toggle CustomDataToggle on");
+        Assert.Equal(Application.streamingAssetsPath, Core.DataPath);
+        Core.CustomDataFiles = false;
     }
 }

@@ -1,47 +1,392 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
-using Xunit.Abstractions;
+using Object = UnityEngine.Object;
 
+/// <summary>Stations: generation, construction and research, shops and repair, harbour, inventory, crates, technologies.</summary>
 public class StationTests
 {
-    readonly ITestOutputHelper o;
-    public StationTests(ITestOutputHelper o) { this.o = o; }
+    static SpaceBase Haven { get { return Core.Main.Base["HavenStation"]; } }
+
+    static Person Player { get { return PlayerController.Main.person; } }
+
+    static T Module<T>() where T : Component { return Haven.GetComponentInChildren<T>(); }
+
+    /// <summary>Puts the ship 7 units outside the module, nose at it, and presses Interact.</summary>
+    static void Interact(Ship ship, Component module)
+    {
+        Vector3 dir = (module.transform.position - Haven.transform.position).normalized;
+        ship.transform.position = module.transform.position + dir * 7;
+        ship.transform.rotation = Quaternion.Euler(0, 0, Mathf.Atan2(dir.x, -dir.y) * Mathf.Rad2Deg);
+        ship.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+        Game.Run("key e");
+    }
+
+    /// <summary>Clicks a row of a list (rows are clones of one name, so typed clicks reach only the last).</summary>
+    static void ClickRow(Component row)
+    {
+        Assert.True(row.GetComponent<Button>().Click());
+        Game.Frames(1);
+    }
+
+    /// <summary>Runs a line of Lua in the pause menu's console, then resumes.</summary>
+    static void Console(string lua)
+    {
+        Game.Run("key escape");
+        Game.Run("type ConsoleField " + lua);
+        Game.Run("click ConsoleRun");
+        Game.Run("click PauseResume");
+    }
+
+    static int Count(Container c, string id) { return c.Items.Where(i => i.ID == id).Sum(i => i.Quantity); }
 
     [Fact]
-    public void Probe2()
+    public void StationFromTemplateLaysModulesOnTheGridWithTheirFunctionsAndAName()
     {
-        Ship ship = TestGame.NewGame();
-        SpaceBase sb = Core.Main.Base["HavenStation"];
-        for (int d = 0; d < 6; d++)
+        TestGame.NewGame();
+        Console("CreateEntity(\"SB_Haven\", 0, -80, 0)");
+        SpaceBase sb = Core.Main.Base.Values.Single(b => b.UniqueName.StartsWith("Haven") && b != Haven);
+        Assert.Equal(new Vector3(0, -80, 0), sb.transform.position);
+        Assert.Contains(sb.Name, DatabaseCollection.Main.stBase.Templates.Single(s => s.ID == "StationNames").Values);
+        Assert.Equal(new[] { "Command", "Market", "Workshop", "Harbour", "Lab", "Farm", "Smelter" }, sb.Modules.Select(m => m.ID));
+        Assert.Equal(Vector3.zero, sb.Modules[0].transform.localPosition);
+        var cells = new HashSet<Vector2Int>();
+        foreach (SpaceBaseModule m in sb.Modules)
         {
-            sb.Refresh();
-            Game.Frames(2);
-            o.WriteLine("day " + d + " project " + (sb.CurrentProject == null ? "-" : sb.CurrentProject.Name + " " + sb.CurrentProject.CurrentMoney + "/" + sb.CurrentProject.MoneyNeeded + " t" + sb.CurrentProject.CurrentTime + " site " + sb.CurrentProject.Prefab?.transform.position) + " researching " + sb.Researching.Count + " progress " + TechProgress.Main.Progress + " plasma " + TechProgress.Main.TechMap["Plasma"].ResearchDone + " modules " + sb.Modules.Count + " bases " + string.Join(",", Core.Main.Base.Keys));
+            // Grid cells CharDistance (6) apart, jittered by at most Randomness (0.5).
+            Vector2 p = m.transform.localPosition / 6f;
+            Vector2Int cell = Vector2Int.RoundToInt(p);
+            Assert.True((p - cell).magnitude * 6 <= 0.51f, m.ID + " off the grid at " + m.transform.localPosition);
+            Assert.True(cells.Add(cell), m.ID + " shares a cell");
+            Assert.NotEmpty(m.ConnectedModules);
+            Assert.NotNull(m.GetComponentInChildren<Collider2D>());
         }
-        HullShopFunctionality h = sb.GetComponentInChildren<HullShopFunctionality>();
-        foreach (Ship c in h.Children) o.WriteLine("child " + c.UniqueName + " at " + c.transform.position);
-        foreach (SpaceBase b in Core.Main.Base.Values) o.WriteLine(b.UniqueName + " " + b.Name + " modules " + string.Join(",", b.Modules.Select(m => m.ID + m.transform.position)));
+        Assert.IsType<CommandModuleFunctionality>(sb.Modules[0].GetComponent<SpaceBaseModuleFunctionality>());
+        Assert.IsType<ResourceShopFunctionality>(sb.Modules[1].GetComponent<SpaceBaseModuleFunctionality>());
+        Assert.IsType<EquipmentShopFunctionality>(sb.Modules[2].GetComponent<SpaceBaseModuleFunctionality>());
+        Assert.IsType<HullShopFunctionality>(sb.Modules[3].GetComponent<SpaceBaseModuleFunctionality>());
+        Assert.Null(sb.Modules[4].GetComponent<SpaceBaseModuleFunctionality>());
+        Assert.NotEmpty(sb.Modules[2].GetComponent<EquipmentShopFunctionality>().Items);
     }
 
     [Fact]
-    public void Probe()
+    public void DailyRefreshFundsAndCompletesProjectsPushesResearchAndExpiresModifiers()
+    {
+        TestGame.NewGame();
+        SpaceBase sb = Haven;
+        SpaceBaseSpot spot = Object.FindObjectOfType<SpaceBaseSpot>();
+        Technology plasma = TechProgress.Main.TechMap["Plasma"];
+        Modifier mod = ModifierConstructor.Construct("resource#Food:prod:3_1");
+        sb.modifiers.Add(mod);
+        Assert.Equal(6, sb.GetModulesForProduction("Food"));
+
+        // The daily refresh, as GlobalTime raises it: a new station on the free spot (Templates[1]).
+        Core.Main.DailyRefreshRequest();
+        Game.Seconds(3.1f);
+        Assert.Equal("Outpost construction", sb.CurrentProject.Name);
+        Assert.True(spot.Taken);
+        Assert.Equal(spot.transform.position, sb.CurrentProject.Prefab.transform.position);
+        Assert.NotNull(sb.CurrentProject.Prefab.GetComponent<CPSite>());
+        Assert.Equal(new[] { plasma }, sb.Researching);
+        Assert.Equal(2f * sb.Modules.Count, plasma.ResearchDone);
+        Assert.Equal(15f, TechProgress.Main.Progress);
+        Assert.Contains(mod, sb.modifiers);
+        Assert.Equal(0f, sb.Revenue);
+
+        sb.Refresh();
+        Assert.DoesNotContain(mod, sb.modifiers);
+        Assert.True(sb.CurrentProject.CurrentMoney >= 500);
+        GameObject site = sb.CurrentProject.Prefab;
+        for (int day = 0; day < 8 && sb.CurrentProject != null; day++) sb.Refresh();
+        Assert.Null(sb.CurrentProject);
+        Game.Frames(1);
+        Assert.True(site == null);
+        SpaceBase outpost = Core.Main.Base.Values.Single(b => b.ID == "Outpost" && b.UniqueName != "OutpostStation");
+        Assert.Equal(spot.transform.position, outpost.transform.position);
+        Assert.Equal(3, outpost.Modules.Count);
+
+        // With the spot taken, the next project is a module (Templates[0]) beside the others.
+        for (int day = 0; day < 10 && sb.Modules.Count == 7; day++) sb.Refresh();
+        Assert.Equal(8, sb.Modules.Count);
+        SpaceBaseModule farm = sb.Modules[7];
+        Assert.Equal("Farm", farm.ID);
+        Assert.NotEmpty(farm.ConnectedModules);
+    }
+
+    [Fact]
+    public void EquipmentShopSellsItsStockAndBuysBackWithTheStationsShare()
     {
         Ship ship = TestGame.NewGame();
-        SpaceBase sb = Core.Main.Base["HavenStation"];
-        foreach (SpaceBaseModule m in sb.Modules)
-            o.WriteLine(m.name + " " + m.ID + " " + m.Type + " at " + m.transform.position + " func " + string.Join(",", m.GetComponents<SpaceBaseModuleFunctionality>().Select(f => f.GetType().Name)));
-        foreach (Collider2D c in UnityEngine.Object.FindObjectsOfType<Collider2D>())
-            o.WriteLine(c.name + " layer " + c.gameObject.layer + " at " + c.transform.position + " r " + (c as CircleCollider2D)?.radius);
-        o.WriteLine("money " + PlayerController.Main.person.Money + " cargo " + string.Join(",", ship.Cargo.Items.Select(i => i.Name + "x" + i.Quantity)));
-        foreach (EquipmentSlot s in ship.EquipmentSlots) o.WriteLine("slot " + s.Type + " " + string.Join(",", s.localContainer.Items.Select(i => i.Name)));
-        HullShopFunctionality h = sb.GetComponentInChildren<HullShopFunctionality>();
-        o.WriteLine("hulls " + string.Join(",", h.Hulls.Select(x => x.Name + " " + x.Price)) + " children " + h.Children.Count + " templates " + h.Templates.Count);
-        EquipmentShopFunctionality e = sb.GetComponentInChildren<EquipmentShopFunctionality>();
-        o.WriteLine("equip " + string.Join(",", e.Items.Select(x => x.ItemToSell.Name + " " + x.Price)));
-        ResourceShopFunctionality r = sb.GetComponentInChildren<ResourceShopFunctionality>();
-        o.WriteLine("res " + string.Join(",", r.Items.Select(x => x.ItemToSell.Name + "x" + x.ItemToSell.Quantity + " " + x.Price)));
-        o.WriteLine("tech pool " + TechProgress.Main.CurrentPool.Count + " progress " + TechProgress.Main.Progress);
+        EquipmentShopFunctionality workshop = Module<EquipmentShopFunctionality>();
+        Interact(ship, workshop);
+        BasicShop shop = InterfaceCore.Main.EquipShop;
+        Assert.Same(shop, JoystickControlledMenu.OpenMenu);
+        Assert.Equal(Haven.Name, shop.BaseName.text);
+        Assert.Equal(workshop.ItemContainer.Items.Count, shop.ToBuy.representations.Count);
+        Assert.All(workshop.ItemContainer.Items, i => Assert.Contains("basic", i.Tags));
+
+        Player.Money = 10000;
+        ShopItem offer = shop.ToBuy.CurrentList.Last();
+        Game.Run("click EquipBuyItem");
+        Game.Run("click ShopBuy");
+        Assert.Equal(10000 - offer.Price, Player.Money);
+        Assert.Contains(offer.ItemToSell, ship.Cargo.Items);
+        Assert.DoesNotContain(offer.ItemToSell, workshop.ItemContainer.Items);
+        Assert.Equal(0.1f * offer.Price, Haven.Revenue, 2);
+        Assert.Equal(Player.Money + " credits", shop.MoneyIndicator.text);
+
+        // The ship's cargo, bought back at the worn price x0.95.
+        ShopItem back = shop.ToSell.CurrentList.Last();
+        Assert.Same(offer.ItemToSell, back.ItemToSell);
+        Assert.Equal((int)workshop.FormPrice(offer.ItemToSell, true), back.Price);
+        Game.Run("click EquipSellItem");
+        Game.Run("click ShopSell");
+        Assert.Equal(10000 - offer.Price + back.Price, Player.Money);
+        Assert.Contains(offer.ItemToSell, workshop.ItemContainer.Items);
+        Assert.DoesNotContain(offer.ItemToSell, ship.Cargo.Items);
+
+        // Too little money: BuySell does nothing.
+        Player.Money = 1;
+        Game.Run("click EquipBuyItem");
+        Game.Run("click ShopBuy");
+        Assert.Equal(1, Player.Money);
+        Game.Run("click ShopClose");
+        Assert.Null(JoystickControlledMenu.OpenMenu);
+    }
+
+    [Fact]
+    public void MarketPricesFollowSupplyAndDemandAndTradeByTenOrAChosenQuantity()
+    {
+        Ship ship = TestGame.NewGame();
+        ResourceShopFunctionality market = Module<ResourceShopFunctionality>();
+        Interact(ship, market);
+        BasicShop shop = InterfaceCore.Main.ResourceShop;
+        Assert.Same(shop, JoystickControlledMenu.OpenMenu);
+
+        // Food: 7 consumers (every module), 2 producers (the farm and the baseline).
+        ShopItem food = shop.ToBuy.CurrentList.Single(s => s.ItemToSell.ID == "Food");
+        Assert.InRange(food.ItemToSell.Quantity, 150, 209);
+        Assert.Equal((int)(10 * Mathf.Exp(0.5f) * Economics.Main.Inflation), food.Price);
+        ShopItem metals = shop.ToBuy.CurrentList.Single(s => s.ItemToSell.ID == "Metals");
+        Assert.Equal((int)(20 * Mathf.Exp(-0.1f) * Economics.Main.Inflation), metals.Price);
+        Assert.Equal((int)(10 * Mathf.Exp(0.5f) * 0.95f), shop.ToSell.CurrentList.Single(s => s.ItemToSell.ID == "Food").Price);
+
+        int stock = food.ItemToSell.Quantity, money = Player.Money;
+        ClickRow(shop.ToBuy.representations[shop.ToBuy.CurrentList.IndexOf(food)]);
+        Game.Run("click ResourceBuy10");
+        Assert.Equal(11, Count(ship.Cargo, "Food"));
+        Assert.Equal(stock - 10, Count(market.ItemContainer, "Food"));
+        Assert.Equal(money - 10 * food.Price, Player.Money);
+
+        // A chosen quantity through the QuantitySelector.
+        ShopItem cargo = shop.ToSell.CurrentList.Single(s => s.ItemToSell.ID == "Food");
+        ClickRow(shop.ToSell.representations[shop.ToSell.CurrentList.IndexOf(cargo)]);
+        Game.Run("click ResourceSell");
+        Assert.Equal("Sell", QuantitySelector.Main.ActionLabel.text);
+        Assert.Equal(11f, QuantitySelector.Main.slider.maxValue);
+        Game.Run("slider QuantitySlider 4");
+        Assert.Equal("4/11", QuantitySelector.Main.Counter.text);
+        Game.Run("click QuantityOk");
+        Assert.Equal(7, Count(ship.Cargo, "Food"));
+        Assert.Equal(money - 10 * food.Price + 4 * cargo.Price, Player.Money);
+    }
+
+    [Fact]
+    public void RepairModeRestoresEquipmentPartlyWhenMoneyIsShort()
+    {
+        Ship ship = TestGame.NewGame();
+        Interact(ship, Module<EquipmentShopFunctionality>());
+        Game.Run("click ShopRepair");
+        RepairShop repair = Object.FindObjectOfType<RepairShop>();
+        Assert.Same(repair, JoystickControlledMenu.OpenMenu);
+        Assert.Equal(ship.EquipmentSlots.Count + 1, repair.ToSell.CurrentList.Count); // fitted items and the cargo's gun
+
+        Equipment laser = (Equipment)ship.EquipmentSlots[1].localContainer.Items[0];
+        laser.Durability = laser.MaxDurability / 2;
+        Game.Run("click RepairToShop");
+        Game.Run("click ShopRepair");
+        RepairItem item = repair.ToSell.CurrentList.Single(r => r.ItemToSell == laser);
+        Assert.True(item.Price > 10);
+        ClickRow(repair.ToSell.representations[repair.ToSell.CurrentList.IndexOf(item)]);
+
+        // Half the price restores half the wear and spends all the money.
+        Player.Money = item.Price / 2;
+        float missing = laser.MaxDurability - laser.Durability;
+        Game.Run("click RepairButton");
+        Assert.Equal(0, Player.Money);
+        Assert.Equal(laser.MaxDurability - missing + missing * (item.Price / 2) / item.Price, laser.Durability, 2);
+
+        Player.Money = 5000;
+        item = repair.ToSell.CurrentList.Single(r => r.ItemToSell == laser);
+        ClickRow(repair.ToSell.representations[repair.ToSell.CurrentList.IndexOf(item)]);
+        Game.Run("click RepairButton");
+        Assert.Equal(laser.MaxDurability, laser.Durability);
+        Assert.Equal(5000 - item.Price, Player.Money);
+        Assert.Equal(Player.Money + " credits", repair.MoneyIndicator.text);
+    }
+
+    [Fact]
+    public void HarbourRepairsTheHullAndTheRepairActionServesCitizensOnly()
+    {
+        Ship ship = TestGame.NewGame();
+        HullShopFunctionality harbour = Module<HullShopFunctionality>();
+        Interact(ship, harbour);
+        Assert.Same(InterfaceCore.Main.hullShop, JoystickControlledMenu.OpenMenu);
+
+        ship.CurrentHealth = ship.MaxHealth - 100;
+        int cost = Haven.GetRepairCost(ship);
+        Assert.Equal((int)(4 * 100 * Economics.Main.Inflation / 2), cost);
+        Game.Run("click HullRepair");
+        Assert.Equal(ship.MaxHealth, ship.CurrentHealth, 1);
+        Assert.Equal(2000 - cost, Player.Money);
+
+        // Short of money: the repair buys what the money covers.
+        ship.CurrentHealth = ship.MaxHealth - 100;
+        Player.Money = cost / 4;
+        Game.Run("click HullRepair");
+        Assert.Equal(0, Player.Money);
+        Assert.Equal(ship.MaxHealth - 75, ship.CurrentHealth, 1);
+        Game.Run("click HullClose");
+
+        // The Repair action (key r) at the station: the player is no citizen.
+        Player.Money = 1000;
+        Assert.True(Game.Until(() => ship.OnBase == Haven, 100));
+        float health = ship.CurrentHealth;
+        Game.Run("key r 10");
+        Assert.Equal(health, ship.CurrentHealth);
+        Player.Tags += "|citizen";
+        Game.Run("key r 10");
+        Assert.True(ship.CurrentHealth > health + 10, "health " + ship.CurrentHealth);
+        Assert.True(Player.Money < 1000);
+    }
+
+    [Fact]
+    public void HarbourSellsHullsKeepingEquipmentAndDocksShipsAroundItself()
+    {
+        Ship ship = TestGame.NewGame();
+        HullShopFunctionality harbour = Module<HullShopFunctionality>();
+        for (int i = 0; i < 50 && !harbour.Hulls.Exists(h => h.ID == "Corvette"); i++) harbour.UpdateShop();
+        Interact(ship, harbour);
+        HullShop shop = InterfaceCore.Main.hullShop;
+        Assert.Equal(harbour.Hulls.Count, shop.List.representations.Count);
+
+        HullToSell corvette = harbour.Hulls.First(h => h.ID == "Corvette");
+        ClickRow(shop.List.representations[shop.List.CurrentList.IndexOf(corvette)]);
+        Assert.Equal("Corvette", shop.Name.text);
+        Assert.Equal("Scout", shop.OldName.text);
+
+        // Too little money: nothing happens.
+        Game.Run("click HullBuy");
+        Assert.Equal("Scout", ship.HullBase.ID);
+        Player.Money = 20000;
+        List<Item> fitted = ship.EquipmentSlots.SelectMany(s => s.localContainer.Items).ToList();
+        Game.Run("click HullBuy");
+        Assert.Equal("Corvette", ship.HullBase.ID);
+        Assert.Equal(20000 - corvette.Price, Player.Money);
+        Assert.DoesNotContain(corvette, harbour.Hulls);
+        Assert.Equal(corvette.Slots.OrderBy(t => t), ship.EquipmentSlots.Select(s => s.Type).OrderBy(t => t));
+        Assert.Equal(fitted, ship.EquipmentSlots.SelectMany(s => s.localContainer.Items));
+        Assert.Equal(ship.MaxHealth, ship.CurrentHealth);
+        Game.Run("click HullClose");
+
+        // Docked ships come around the harbour, not around the world's origin.
+        Haven.Refresh();
+        Ship docked = Assert.Single(harbour.Children);
+        Assert.Equal(14f, Vector2.Distance(docked.transform.position, harbour.transform.position), 2);
+        Assert.Equal("trader", docked.Passengers.Passengers[0].Tags.Split('|')[0]);
+    }
+
+    [Fact]
+    public void TabMenuEquipsUnequipsAndDescribesItems()
+    {
+        Ship ship = TestGame.NewGame();
+        Game.Run("key tab");
+        InventoryEquipmentWindow win = Object.FindObjectOfType<InventoryEquipmentWindow>();
+        Assert.Same(InterfaceCore.Main.tabMenu, JoystickControlledMenu.OpenMenu);
+        Assert.Equal(ship.Cargo.Items.Count, win.ItemList.representations.Count);
+
+        Item gun = ship.Cargo.Items.Single(i => i.ID == "ShrapnelGun");
+        Item laser = ship.EquipmentSlots[1].localContainer.Items[0];
+        ContainerViewItemRepresentation row = win.ItemList.representations[win.ItemList.CurrentList.IndexOf(gun)];
+
+        // The description compares the gun with both fitted weapons.
+        ExecuteEvents.Execute(row.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerEnterHandler);
+        ItemDescription d = ItemDescription.Main;
+        Assert.Equal(gun.Name, d.Label.text);
+        Assert.Equal(new[] { true, true }, d.comparisons.Select(c => c.gameObject.activeSelf));
+        Assert.Equal(laser.Name, d.comparisons[0].Label.text);
+
+        ClickRow(row);
+        Game.Run("click EquipButton");
+        Assert.True(win.OnChooseEquip);
+        Game.Run("click InventoryCancel");
+        Assert.False(win.OnChooseEquip);
+        Assert.Contains(gun, ship.Cargo.Items);
+
+        ClickRow(win.ItemList.representations[win.ItemList.CurrentList.IndexOf(gun)]);
+        Game.Run("click EquipButton");
+        Game.Run("click ConfirmEquip");
+        Assert.Same(gun, ship.EquipmentSlots[1].localContainer.Items[0]);
+        Assert.Contains(laser, ship.Cargo.Items);
+        Assert.DoesNotContain(gun, ship.Cargo.Items);
+
+        EquipmentSlotRepresentation slot = win.equipmentView.rowAttack.First(r => r.target == ship.EquipmentSlots[1]);
+        ClickRow(slot);
+        Game.Run("click UnequipButton");
+        Assert.Empty(ship.EquipmentSlots[1].localContainer.Items);
+        Assert.Contains(gun, ship.Cargo.Items);
+        Game.Run("click InventoryCancel");
+        Assert.Null(JoystickControlledMenu.OpenMenu);
+    }
+
+    [Fact]
+    public void DroppedItemLandsInACrateThatInteractPicksUp()
+    {
+        Ship ship = TestGame.NewGame();
+        Game.Run("key tab");
+        InventoryEquipmentWindow win = Object.FindObjectOfType<InventoryEquipmentWindow>();
+        Item gun = ship.Cargo.Items.Single(i => i.ID == "ShrapnelGun");
+        ClickRow(win.ItemList.representations[win.ItemList.CurrentList.IndexOf(gun)]);
+        Game.Run("click DropButton");
+        Game.Run("key tab");
+        Assert.DoesNotContain(gun, ship.Cargo.Items);
+        ItemCrate crate = Assert.Single(Core.Main.Crates);
+        Assert.Same(gun, crate.Items.Items.Single());
+        Assert.Equal("(E) " + gun.Name + " x1", crate.GetAction());
+
+        Vector3 dir = (crate.transform.position - ship.transform.position).normalized;
+        ship.transform.rotation = Quaternion.Euler(0, 0, Mathf.Atan2(-dir.x, dir.y) * Mathf.Rad2Deg);
+        ship.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+        Game.Run("key e");
+        Game.Frames(1);
+        Assert.Contains(gun, ship.Cargo.Items);
+        Assert.Empty(Core.Main.Crates);
+    }
+
+    [Fact]
+    public void InvestedResearchCompletesATechnologyThatUnlocksShopStock()
+    {
+        TestGame.NewGame();
+        EquipmentShopFunctionality workshop = Module<EquipmentShopFunctionality>();
+        bool Stocked() { return Enumerable.Range(0, 70).SelectMany(i => EquipmentShopFiller.Main.FillShop(workshop)).Any(i => i.ID == "PlasmaLance"); }
+        var conditions = new List<string> { "tech:Plasma" };
+        Assert.False(Core.Main.CheckGlobalConditions(conditions));
+        Assert.False(Stocked());
+
+        Player.Money = 10000;
+        Console("InvestIntoResearch(\"Plasma\", 5000)");
+        Assert.Equal(5000, Player.Money);
+        Assert.False(TechProgress.Main.CheckTech("Plasma"));  // exactly the research needed is not yet done
+        Console("InvestIntoResearch(\"Plasma\", 100)");
+        Assert.True(TechProgress.Main.CheckTech("Plasma"));
+        Assert.Empty(TechProgress.Main.CurrentPool);
+        Assert.True(Core.Main.CheckGlobalConditions(conditions));
+        Event ev = EventManager.Main.ActiveEvents.Single(e => e.Name == "Plasma weaponry researched");
+        Assert.Equal(Event.EventType.Global, ev.Type);
+        Assert.True(Stocked());
     }
 }

@@ -28,6 +28,7 @@ namespace UnityEngine
         /// <summary>Clears every object and timer: a fresh player (for tests).</summary>
         public static void Reset()
         {
+            foreach (GameObject go in s_Objects.ToArray()) if (!go.m_Destroyed && go.transform.parent == null) DestroyNow(go);
             foreach (GameObject go in s_Objects.ToArray()) { go.m_Destroyed = true; foreach (Component c in go.m_Components) c.m_Destroyed = true; }
             s_Objects.Clear(); s_PendingDestroy.Clear(); s_TimedDestroy.Clear(); s_Coroutines.Clear(); s_Invokes.Clear();
             Exceptions.Clear(); QuitRequested = false; s_Deferred = 0; FrameCount = 0;
