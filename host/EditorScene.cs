@@ -17,11 +17,13 @@ using Object = UnityEngine.Object;
 /// MapInfoName, MapInfoOnInitialize, MapInfoOnLoad, MapInfoOnUnload (type), SaveMapButton
 /// (Core.SaveAll), "Place &lt;template&gt;" (SelectionPanel's buttons), Layer0..Layer13 (toggles);
 /// module: SaveModuleButton (SaveAllDBToDisk), LoadModuleButton (ReadAllDBFromDisk);
-/// test play: PilotChooser (dropdown), SwitchModeButton; BackToMenuButton;
+/// test play: PilotChooser (dropdown), SwitchModeButton, DialogOption0..3; BackToMenuButton;
 /// template editors: Open&lt;EditorClass&gt; (e.g. OpenItemEditor), then see EditorSceneTemplates.cs.
 /// World: mouseclick on empty space places the chosen template (hold leftShift for ten more),
-/// on an entity selects it, key delete removes it; keys w/a/s/d, "&lt;Mouse&gt;/scroll" and the right
-/// mouse button held while the mouse moves move the camera.
+/// on an entity selects it, key delete removes it; keys w/a/s/d, "&lt;Mouse&gt;/scroll/y" and the right
+/// mouse button held while the mouse moves (press &lt;Mouse&gt;/rightButton, mouse x y) move the camera.
+/// The scene's Start runs in the frame after the load: wait a frame after EditorButton.
+/// Rows that the editor's code instantiates get their names from EditorName (EditorSceneNames.cs).
 /// </summary>
 public static partial class EditorScene
 {
@@ -45,7 +47,7 @@ public static partial class EditorScene
         BuildCameras();
         BuildManagers();
         InterfaceCore ic = BuildInterface();
-        PlayerController pc = BuildPlayer(ic);
+        BuildPlayer(ic);
         BuildMapEditor();
         BuildEditorUi();
         BuildModeUi();

@@ -50,9 +50,17 @@ public static class Game
 
     static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
-    /// <summary>Finds an active object by name, or by path "Parent/Child"; the last one created wins ties.</summary>
+    /// <summary>Finds an active object by name, or by path "Parent/Child"; the last one created wins ties, "name#n" picks the n-th (from 0) in creation order, e.g. a list row.</summary>
     public static GameObject Find(string name)
     {
+        int hash = name.LastIndexOf('#');
+        if (hash > 0 && int.TryParse(name.Substring(hash + 1), out int nth))
+        {
+            string row = name.Substring(0, hash);
+            Transform[] rows = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == row || t.name == row + "(Clone)").ToArray();
+            if (nth >= 0 && nth < rows.Length) return rows[nth].gameObject;
+            throw new ArgumentException("no active object '" + row + "' number " + nth);
+        }
         GameObject go = GameObject.Find(name);
         if (go != null) return go;
         foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>().Reverse())
@@ -94,7 +102,12 @@ public static class Game
             case "action":
                 HostInput.SetAction(w[1], w.Skip(2).ToArray());
                 break;
-            case "mouse": HostInput.MoveMouse(new Vector2(F(w[1]), F(w[2]))); break;
+            case "mouse":
+                // The move is felt as the mouse's delta for one frame, as in Unity; then the mouse rests there.
+                HostInput.MoveMouse(new Vector2(F(w[1]), F(w[2])));
+                Frames(1);
+                HostInput.MoveMouse(new Vector2(F(w[1]), F(w[2])));
+                break;
             case "mouseclick":
                 if (w.Length > 3) HostInput.MoveMouse(new Vector2(F(w[2]), F(w[3])));
                 HostInput.Click(w.Length > 1 ? w[1] : "left");
@@ -104,6 +117,7 @@ public static class Game
                 Vector2 at = w.Length > 3 ? new Vector2(F(w[2]), F(w[3])) : (Vector2)target.transform.position;
                 UnityEngine.EventSystems.ExecuteEvents.Execute(target, new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { position = at }, UnityEngine.EventSystems.ExecuteEvents.pointerClickHandler);
                 break;
+            case "hover": Hover(w.Length > 1 ? Find(rest(1)) : null); break;
             case "browse":
                 if (w.Length < 2 || w[1] == "cancel") SimpleFileBrowser.FileBrowser.Cancel(); else SimpleFileBrowser.FileBrowser.Answer(rest(1));
                 break;
@@ -115,6 +129,22 @@ public static class Game
         }
         Frames(1);
         return result;
+    }
+
+    static GameObject s_Hovered;
+
+    /// <summary>Puts the pointer over a UI object (over none when null), sending pointer exit, enter and move as the EventSystem does.</summary>
+    static void Hover(GameObject go)
+    {
+        var data = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current);
+        if (s_Hovered != null) UnityEngine.EventSystems.ExecuteEvents.ExecuteHierarchy(s_Hovered, data, UnityEngine.EventSystems.ExecuteEvents.pointerExitHandler);
+        UnityEngine.EventSystems.EventSystem.PointerOverObjects.Clear();
+        s_Hovered = go;
+        if (go == null) return;
+        UnityEngine.EventSystems.EventSystem.PointerOverObjects.Add(go);
+        data.position = go.transform.position;
+        UnityEngine.EventSystems.ExecuteEvents.ExecuteHierarchy(go, data, UnityEngine.EventSystems.ExecuteEvents.pointerEnterHandler);
+        UnityEngine.EventSystems.ExecuteEvents.ExecuteHierarchy(go, data, UnityEngine.EventSystems.ExecuteEvents.pointerMoveHandler);
     }
 
     /// <summary>Whether a UI element can be seen: its canvases are enabled and it is not parked off screen, as the game hides menus.</summary>

@@ -1,135 +1,205 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
+/// <summary>Issue 6: weapons and damage, mob bases, AI pilots - in the PlayMode scene of a new game.</summary>
 public class CombatTests
 {
-    readonly ITestOutputHelper o;
-    public CombatTests(ITestOutputHelper o) { this.o = o; }
+    static Ship Trader { get { return Core.Main.Entities.Values.OfType<Ship>().First(s => s.UniqueName == "TraderVega"); } }
 
-    [Theory]
-    [InlineData("PulseLaser")]
-    [InlineData("Autocannon")]
-    [InlineData("GravityLance")]
-    [InlineData("ShrapnelGun")]
-    [InlineData("ClusterLauncher")]
-    [InlineData("Disruptor")]
-    public void Explore3(string id)
+    /// <summary>Hull plus shields.</summary>
+    static float Health(Entity e)
     {
-        Ship player = TestGame.NewGame();
-        Ship trader = Core.Main.Entities.Values.OfType<Ship>().First(s => s.UniqueName == "TraderVega");
+        return e.CurrentHealth + ((Ship)e).Request(new GetHullHealthRequest()).OfType<GetHullHealthData>().Sum(d => d.CurrentShield);
+    }
+
+    /// <summary>Puts the trader 12 units in front of the player, at rest and waiting, with no grudge yet.</summary>
+    static ArtificialController Target(Ship player, Ship trader)
+    {
+        trader.transform.position = player.transform.position + player.transform.up * 12;
+        trader.transform.rotation = Quaternion.identity;
+        trader.Velocity = Vector2.zero;
+        trader.rigid.velocity = Vector2.zero;
+        ArtificialController ac = trader.GetComponent<ArtificialController>();
+        ac.StopEverything();
+        ac.ChangeMode(new WaitMode("60", new Context()));
+        ac.AttackMemory.Clear();
+        return ac;
+    }
+
+    static void Equip(Ship ship, string id)
+    {
         Item w = ItemFactory.GenerateItemFromID(id);
-        player.Cargo.AddItem(w);
-        player.WeaponSlots[0].Equip(player.Cargo, w);
-        Game.Seconds(0.5f);
-        float Total() => trader.CurrentHealth + trader.Request(new GetHullHealthRequest()).OfType<GetHullHealthData>().Sum(d => d.CurrentShield);
-        trader.transform.position = player.transform.position + player.transform.up * 12;
-        trader.rigid.velocity = Vector2.zero; trader.Velocity = Vector2.zero;
-        var ac = trader.GetComponent<ArtificialController>();
-        ac.StopEverything(); ac.ChangeMode(new WaitMode("30", new Context()));
-        float before = Total();
-        Game.Run("action Fire 1");
-        for (int i = 0; i < 10; i++)
-        {
-            Game.Frames(3);
-            o.WriteLine(i + " total " + Total() + " projs " + string.Join(",", UnityEngine.Object.FindObjectsOfType<Projectile>().Select(p => p.GetType().Name + "/" + p.type + "@" + p.transform.position)) + " tpos " + trader.transform.position + " " + ac.InMode + " crates " + UnityEngine.Object.FindObjectsOfType<ItemCrate>().Length);
-        }
-        Game.Run("action Fire clear");
-        o.WriteLine(id + " before " + before + " after " + Total());
+        ship.Cargo.AddItem(w);
+        ship.WeaponSlots[0].Equip(ship.Cargo, w);
     }
 
     [Fact]
-    public void Explore4()
+    public void EachWeaponTypeDamagesTheShipItHitsAndAHitPilotFightsBack()
     {
         Ship player = TestGame.NewGame();
-        Ship trader = Core.Main.Entities.Values.OfType<Ship>().First(s => s.UniqueName == "TraderVega");
-        Item w = ItemFactory.GenerateItemFromID("ChargeCannon");
-        player.Cargo.AddItem(w);
-        player.WeaponSlots[0].Equip(player.Cargo, w);
+        Ship trader = Trader;
+        // Ray, kinetic, cone (gravitational), shrapnel burst, cluster (children and splash), special.
+        foreach (string id in new[] { "PulseLaser", "Autocannon", "GravityLance", "ShrapnelGun", "ClusterLauncher", "Disruptor" })
+        {
+            Equip(player, id);
+            Game.Seconds(0.5f);
+            Target(player, trader);
+            float before = Health(trader);
+            var shots = new HashSet<Projectile>();
+            Game.Run("action Fire 1");
+            for (int i = 0; i < 40; i++)
+            {
+                if (i == 12) Game.Run("action Fire clear");
+                Game.Frames(1);
+                foreach (Projectile p in UnityEngine.Object.FindObjectsOfType<Projectile>()) if (p.Attacker == player) shots.Add(p);
+            }
+            Assert.True(Health(trader) < before, id + " did no damage");
+            var types = shots.Select(p => p.type).ToList();
+            Assert.Contains(((Weapon)player.WeaponSlots[0].localContainer.Items[0]).weaponType, types);
+            // A burst of three; a cluster bursts into its child weapon's shots.
+            if (id == "ShrapnelGun") Assert.True(types.Count(t => t == WeaponType.Shrapnel) >= 3);
+            if (id == "ClusterLauncher") Assert.Contains(WeaponType.Kinetic, types);
+        }
+
+        // The pilot fights back once it has taken more than 30 from the player.
+        ArtificialController pilot = Target(player, trader);
+        Equip(player, "PulseLaser");
         Game.Seconds(0.5f);
-        float Total() => trader.CurrentHealth + trader.Request(new GetHullHealthRequest()).OfType<GetHullHealthData>().Sum(d => d.CurrentShield);
-        trader.transform.position = player.transform.position + player.transform.up * 12;
-        trader.rigid.velocity = Vector2.zero; trader.Velocity = Vector2.zero;
-        var ac = trader.GetComponent<ArtificialController>();
-        ac.StopEverything(); ac.ChangeMode(new WaitMode("30", new Context()));
-        float before = Total();
         Game.Run("action Fire 1");
-        for (int i = 0; i < 10; i++)
-        {
-            Game.Frames(5);
-            o.WriteLine(i + " total " + Total() + " projs " + string.Join(",", UnityEngine.Object.FindObjectsOfType<Projectile>().Select(p => p.GetType().Name + "/" + p.type + "@" + p.transform.position + " ch " + p.Charged + " dmg " + p.Damage)) + " tpos " + trader.transform.position + " " + ac.InMode);
-        }
+        Assert.True(Game.Until(() => pilot.CurrentMode is BattleMode, 200));
         Game.Run("action Fire clear");
-        for (int i = 0; i < 10; i++)
-        {
-            Game.Frames(3);
-            o.WriteLine(i + " total " + Total() + " projs " + string.Join(",", UnityEngine.Object.FindObjectsOfType<Projectile>().Select(p => p.GetType().Name + "/" + p.type + "@" + p.transform.position + " ch " + p.Charged + " dmg " + p.Damage)) + " tpos " + trader.transform.position + " " + ac.InMode);
-        }
-        o.WriteLine(" before " + before + " after " + Total());
+        Assert.Contains(player, ((BattleMode)pilot.CurrentMode).Enemies);
     }
 
     [Fact]
-    public void Explore5()
+    public void AChargedShotWaitsOnTheShipWhileFireIsHeldAndHitsByTheChargeHeld()
+    {
+        Ship player = TestGame.NewGame();
+        Ship trader = Trader;
+        Equip(player, "ChargeCannon");
+        Game.Seconds(1.2f);
+        Target(player, trader);
+        float before = Health(trader);
+        Game.Run("action Fire 1");
+        Game.Frames(24);
+        Projectile shot = UnityEngine.Object.FindObjectsOfType<Projectile>().Single(p => p.Attacker == player);
+        Assert.False(shot.Charged);
+        Assert.True(Vector2.Distance(shot.transform.position, player.transform.position) < 3);
+        float full = shot.Damage;
+        Game.Run("action Fire clear");
+        Assert.True(Game.Until(() => shot.Charged, 3));
+        Assert.True(Game.Until(() => shot == null, 100));
+        float dealt = before - Health(trader);
+        // Half a second of a one-second charge: about half the weapon's damage.
+        Assert.InRange(dealt, 0.3f * full, 0.75f * full);
+    }
+
+    [Fact]
+    public void AShipKilledByFireDropsEveryItemOfItsCargo()
+    {
+        Ship player = TestGame.NewGame();
+        Ship trader = Trader;
+        // Away from the stations, which repair docked ships.
+        player.transform.position = new Vector3(-150, -110, 0);
+        Target(player, trader);
+        Game.Seconds(1);
+        Assert.Null(trader.OnBase);
+        trader.Cargo.Items.Clear();
+        foreach (string id in new[] { "Food", "Water", "Metals", "MedicalSupplies" }) trader.Cargo.AddItem(ItemFactory.GenerateItemFromID(id, 5));
+        foreach (EquipmentSlot s in trader.EquipmentSlots)
+            if (s.localContainer.Items.Count > 0 && s.localContainer.Items[0] is FieldGenerator f) f.tempCapacity = 0;
+        trader.CurrentHealth = 1;
+        Equip(player, "Autocannon");
+        Game.Seconds(0.5f);
+        Game.Run("action Fire 1");
+        Assert.True(Game.Until(() => trader == null, 200));
+        Game.Run("action Fire clear");
+        var dropped = UnityEngine.Object.FindObjectsOfType<ItemCrate>().SelectMany(c => c.Items.Items).Select(i => i.ID).OrderBy(x => x);
+        Assert.Equal(new[] { "Food", "MedicalSupplies", "Metals", "Water" }, dropped);
+    }
+
+    [Fact]
+    public void MobBaseSpawnsFiresShowsItsBarLaunchesItsInteractionAndLeavesASpot()
     {
         Ship player = TestGame.NewGame();
         MobBase nest = UnityEngine.Object.FindObjectOfType<MobBase>();
-        player.transform.position = nest.transform.position + new Vector3(0, -50, 0);
-        float hp0 = player.CurrentHealth;
-        for (int i = 0; i < 20; i++)
-        {
-            Game.Seconds(1);
-            float sh = player.Request(new GetHullHealthRequest()).OfType<GetHullHealthData>().Sum(d => d.CurrentShield);
-            o.WriteLine(i + " children " + nest.children.Count + " projs " + UnityEngine.Object.FindObjectsOfType<Projectile>().Count(p => p.Attacker == nest) + " player hp " + player.CurrentHealth + " sh " + sh + " bars " + BossHealthBarController.Main.MobBaseHealthBars.Count + " ppos " + player.transform.position + " nest hp " + nest.CurrentHealth);
-        }
-        o.WriteLine(Game.Show());
-        // interact
-        player.transform.position = nest.transform.position + new Vector3(0, -12, 0);
+        Vector3 at = nest.transform.position;
+        player.transform.position = at + new Vector3(0, -50, 0);
         player.Velocity = Vector2.zero;
-        var sw = new System.IO.StringWriter(); var old = Console.Out; Console.SetOut(sw);
-        Game.Run("key e");
+        // Its phase fires rings of shots while the player is within 80; its wave spawns a manned ship.
+        Assert.True(Game.Until(() => UnityEngine.Object.FindObjectsOfType<Projectile>().Any(p => p.Attacker == nest), 100));
+        Assert.True(Game.Until(() => nest.children.Count > 0, 1000));
+        Ship pirate = nest.children[0];
+        Assert.NotNull(pirate.GetComponent<ArtificialController>());
+        Assert.Contains("text BossName: Pirate nest", Game.Show());
+
+        // Interact (E) facing the base launches the template's Interaction sequence.
+        player.transform.position = at + new Vector3(0, -12, 0);
+        player.transform.rotation = Quaternion.identity;
+        player.Velocity = Vector2.zero;
+        Game.Frames(1);
+        TextWriter console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try { Game.Run("key e"); }
+        finally { Console.SetOut(console); }
+        Assert.Contains("The pirate nest bristles with turrets.", output.ToString());
+
+        nest.Request(new DamageRequest(nest.MaxHealth, player));
+        Assert.True(Game.Until(() => nest == null, 10));
         Game.Frames(2);
-        Console.SetOut(old);
-        o.WriteLine("interact out: " + sw);
-        nest.Request(new DamageRequest(10000, player));
-        Game.Frames(3);
-        o.WriteLine(Game.Show());
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<SpaceBaseSpot>(), s => Vector2.Distance(s.transform.position, at) < 0.1f);
+        Assert.DoesNotContain("BossName", Game.Show());
     }
 
     [Fact]
-    public void Explore2()
+    public void TraderRunsItsRouteGoalStepByStepByGameTimeAlone()
     {
-        Ship player = TestGame.NewGame();
-        o.WriteLine("player slots " + string.Join(",", player.WeaponSlots.Select(w => w.localContainer.Items.Count > 0 ? w.localContainer.Items[0].ID : "-")));
-        Ship trader = Core.Main.Entities.Values.OfType<Ship>().First(s => s.UniqueName == "TraderVega");
-        var ac = trader.GetComponent<ArtificialController>();
-        Game.Seconds(1);
-        trader.transform.position = player.transform.position + player.transform.up * 15;
-        ac.StopEverything();
-        o.WriteLine("trader hp " + trader.CurrentHealth + " mode " + ac.InMode);
-        Game.Run("action Fire 1");
-        for (int i = 0; i < 20; i++)
+        TestGame.NewGame();
+        Ship trader = Trader;
+        ArtificialController ac = trader.GetComponent<ArtificialController>();
+        SpaceBase outpost = Core.Main.Base.Values.First(b => b.UniqueName == "OutpostStation");
+        bool bought = false, sold = false;
+        int money = 0;
+        for (int i = 0; i < 1200 && !sold; i++)
         {
             Game.Frames(5);
-            var sh = trader.Request(new GetHullHealthRequest()).OfType<GetHullHealthData>().Sum(d => d.CurrentShield);
-            var ray = UnityEngine.Object.FindObjectOfType<Projectile>();
-            o.WriteLine(i + " shield " + sh + (ray != null ? " proj " + ray.GetType().Name + " at " + ray.transform.position + " up " + ray.transform.up : "") + " trader hp " + trader.CurrentHealth + " mode " + ac.InMode + " projectiles " + UnityEngine.Object.FindObjectsOfType<Projectile>().Length + " tpos " + trader.transform.position + " " + ac.InMode + " crates " + UnityEngine.Object.FindObjectsOfType<ItemCrate>().Length);
+            if (ac.Goal == null || ac.Goal.ID != "TraderRoute") continue;
+            bool carrying = trader.Cargo.Items.Any(x => x.itemType == ItemType.Resource);
+            // FindStation, Buy at Haven's market ... travel ... FindStation, Sell at the outpost's.
+            if (ac.Goal.currentStep >= 2 && ac.Goal.currentStep <= 4 && carrying) { bought = true; money = ac.person.Money; }
+            if (bought && ac.Goal.currentStep >= 6 && !carrying)
+            {
+                sold = true;
+                Assert.True(ac.person.Money > money);
+                Assert.True(Vector2.Distance(trader.transform.position, outpost.transform.position) < 60);
+            }
         }
-        Game.Run("action Fire clear");
+        Assert.True(bought && sold);
     }
 
     [Fact]
-    public void Explore()
+    public void GoalStepsFollowAShipAndEndARaidWhenThereIsNone()
     {
         Ship player = TestGame.NewGame();
-        Ship trader = Core.Main.Entities.Values.OfType<Ship>().First(s => s.UniqueName == "TraderVega");
-        var ac = trader.GetComponent<ArtificialController>();
-        trader.CurrentHealth = 100;
-        for (int i = 0; i < 120; i++)
+        Ship trader = Trader;
+        ArtificialController ac = Target(player, trader);
+        trader.transform.position = player.transform.position + new Vector3(40, 0, 0);
+        var template = new LongTermGoalTemplate { ID = "Escort", templates = new List<ModeTemplate>
         {
-            Game.Seconds(1);
-            o.WriteLine(i + " " + ac.InMode + " step " + (ac.Goal != null ? ac.Goal.ID + ":" + ac.Goal.currentStep : "-") + " pos " + trader.transform.position + " money " + ac.person.Money + " cargo " + string.Join(",", trader.Cargo.Items.Select(x => x.ID + "x" + x.Quantity)) + " slots " + string.Join(",", trader.EquipmentSlots.Select(w => w.localContainer.Items.Count > 0 ? w.localContainer.Items[0].ID : "-")) + " onbase " + (trader.OnBase != null ? trader.OnBase.UniqueName : "-") + " hp " + trader.CurrentHealth + " upg " + ac.UpgradeTimer);
-        }
+            new ModeTemplate { type = ControllerModeType.LookForShip, Arguments = "lowthreat" },
+            new ModeTemplate { type = ControllerModeType.FollowShip, Arguments = "ship_found|time:2" },
+            new ModeTemplate { type = ControllerModeType.EndRaidWithGoal, Arguments = "" },
+        } };
+        var goal = new LongTermGoal(template, new Context());
+        ac.TakeLongTermGoal(goal, true);
+        // LookForShip found the player's ship; FollowShip flies after it for its time, then the raid step ends the goal.
+        Assert.Same(player, goal.context.GetObject<Ship>("ship_found"));
+        Assert.IsType<FollowShipMode>(ac.CurrentMode);
+        Assert.True(Game.Until(() => ac.Goal == null, 300));
     }
 }

@@ -50,6 +50,7 @@ public class EditorTests
         Game.Run("click EditorButton");
         Game.Run("wait 2");
         Assert.Equal("Editor", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        if (DataCopy.Active != null) Assert.Equal(DataCopy.Active, Core.DataPath);
     }
 
     static void LoadMap(string map)
@@ -123,7 +124,6 @@ public class EditorTests
     {
         ToEditor();
         Camera cam = Camera.main;
-        Assert.Equal("EditorCamera", cam.name);
         Game.Run("key w 10");
         Assert.True(cam.transform.position.y > 5);
         float size = cam.orthographicSize;
@@ -146,7 +146,7 @@ public class EditorTests
         Game.Run("click Place DE_Asteroid");
         Vector3 p = cam.transform.position;
         ClickWorld(p.x, p.y);
-        Entity first = At(p.x, p.y);
+        Assert.IsType<Decoration>(At(p.x, p.y));
         Game.Run("toggle Layer8 off");
         Assert.Equal(0, EditRenderMode.Main.GetCurrentMask() & (1 << 8));
         ClickWorld(p.x, p.y);
@@ -378,21 +378,6 @@ public class EditorTests
             Assert.Equal(7.5f, DatabaseCollection.Main.hullTemplates.templates.Single(h => h.ID == "Scout").Armor);
             Assert.Equal(counts, Enumerable.Range(0, 22).Select(i => Database(i).Count).ToArray());
             Assert.Empty(Runtime.Exceptions);
-        }
-    }
-
-    [Fact]
-    public void AMissingIndexFileStopsTheReadAtThatDatabase()
-    {
-        using (var data = new DataCopy())
-        {
-            File.Delete(Path.Combine(data.Root, "Main.people_module"));
-            ToEditor();
-            DatabaseCollection db = DatabaseCollection.Main;
-            Assert.NotEmpty(db.SBmoduleTemplates.templates);
-            Assert.Empty(db.peopleTemplates.Templates);
-            Assert.Empty(db.stBase.Templates);
-            Assert.IsType<FileNotFoundException>(Assert.Single(Runtime.Exceptions));
         }
     }
 

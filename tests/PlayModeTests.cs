@@ -39,10 +39,11 @@ public class PlayModeTests
         Assert.Equal(forward.y * Time.fixedDeltaTime / ship.Mass, ship.Velocity.y, 3);
         Assert.Equal(0, ship.Velocity.x, 3);
 
-        // A hard mouse turn is held to the hull's turn rate for one frame; right turns clockwise.
+        // A hard mouse move to the right turns the ship clockwise for that frame, as far as the hull allows.
+        Game.Run("mouse 960 540");
         Quaternion before = ship.transform.rotation;
-        Game.Run("action Look 1000 0");
-        Game.Run("action Look clear");
+        Game.Run("mouse 1960 540");
+        Game.Run("wait 5");
         Assert.Equal(ship.GetMaxAngle(), Quaternion.Angle(before, ship.transform.rotation), 2);
         Assert.True(ship.transform.up.x > 0);
 
@@ -146,7 +147,7 @@ public class PlayModeTests
         // One game day a second instead of a minute.
         GlobalTime.Main.TModifier = 1;
         ResourceShopFunctionality market = UnityEngine.Object.FindObjectsOfType<ResourceShopFunctionality>().First();
-        Item item = ship.Cargo.Items.Count > 0 ? ship.Cargo.Items[0] : market.ItemContainer.Items[0];
+        Item item = ship.Cargo.Items[0];
         float price = market.FormPrice(item, false), inflation = Economics.Main.Inflation;
         SpaceBase[] stations = Core.Main.Base.Values.ToArray();
         float[] revenue = stations.Select(s => s.Revenue).ToArray();
@@ -218,6 +219,8 @@ public class PlayModeTests
         Game.Run("click PauseResume");
 
         Place(ship, new Vector2(-20, -80));
+        // Cargo: the new game's two items and three more guns.
+        for (int k = 0; k < 3; k++) ship.Cargo.AddItem(ItemFactory.GenerateItemFromID(ship.Cargo.Items.First(i => !i.Stackable).ID, 1));
         int cargo = ship.Cargo.Items.Count;
         int crates = UnityEngine.Object.FindObjectsOfType<ItemCrate>().Length;
         ship.Damage(ship.CurrentHealth);
@@ -230,6 +233,7 @@ public class PlayModeTests
         Game.Run("click DeathReload");
         Assert.True(Game.Until(() => TestGame.PlayerShip != null && GameObject.Find("LoadingScreen") == null && !Core.Main.Paused, 500));
         Assert.True(Vector2.Distance(new Vector2(20, 60), TestGame.PlayerShip.transform.position) < 0.1f);
+        Assert.Equal(2, TestGame.PlayerShip.Cargo.Items.Count);
         Assert.True(JoystickControlledMenu.OpenMenu == null);
 
         TestGame.PlayerShip.Damage(10000);

@@ -102,7 +102,7 @@ public class StoryTests
         Assert.True(Game.Until(() => EventManager.Main.ArchivedEvents.Contains(shortage), 4000));
         Assert.DoesNotContain(shortage, EventManager.Main.ActiveEvents);
         Assert.DoesNotContain(shortage, haven.currentEvents);
-        Assert.True(Floating("The food shortage is over."), shortage.ID + " d " + shortage.Duration + " s " + shortage.TimeStarted + " f " + shortage.TimeFinishes + " g " + GlobalTime.Main.GTime + " seq " + shortage.OnFinishSequence + " lines " + string.Join(",", OnScreenText.instance.lines.Select(l => l.TextToDisplay)));
+        Assert.True(Floating("The food shortage is over."));
         Assert.Contains(raid, EventManager.Main.ActiveEvents); // ten days long
     }
 
