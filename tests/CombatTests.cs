@@ -30,6 +30,14 @@ public class CombatTests
         return ac;
     }
 
+    /// <summary>Takes the player's ship away from the stations, which repair docked ships.</summary>
+    static Ship Away(Ship player)
+    {
+        player.transform.position = new Vector3(-150, -110, 0);
+        Game.Seconds(1);
+        return player;
+    }
+
     static void Equip(Ship ship, string id)
     {
         Item w = ItemFactory.GenerateItemFromID(id);
@@ -40,7 +48,7 @@ public class CombatTests
     [Fact]
     public void EachWeaponTypeDamagesTheShipItHitsAndAHitPilotFightsBack()
     {
-        Ship player = TestGame.NewGame();
+        Ship player = Away(TestGame.NewGame());
         Ship trader = Trader;
         // Ray, kinetic, cone (gravitational), shrapnel burst, cluster (children and splash), special.
         foreach (string id in new[] { "PulseLaser", "Autocannon", "GravityLance", "ShrapnelGun", "ClusterLauncher", "Disruptor" })
@@ -78,7 +86,7 @@ public class CombatTests
     [Fact]
     public void AChargedShotWaitsOnTheShipWhileFireIsHeldAndHitsByTheChargeHeld()
     {
-        Ship player = TestGame.NewGame();
+        Ship player = Away(TestGame.NewGame());
         Ship trader = Trader;
         Equip(player, "ChargeCannon");
         Game.Seconds(1.2f);
@@ -101,10 +109,8 @@ public class CombatTests
     [Fact]
     public void AShipKilledByFireDropsEveryItemOfItsCargo()
     {
-        Ship player = TestGame.NewGame();
+        Ship player = Away(TestGame.NewGame());
         Ship trader = Trader;
-        // Away from the stations, which repair docked ships.
-        player.transform.position = new Vector3(-150, -110, 0);
         Target(player, trader);
         Game.Seconds(1);
         Assert.Null(trader.OnBase);
@@ -149,6 +155,10 @@ public class CombatTests
         finally { Console.SetOut(console); }
         Assert.Contains("The pirate nest bristles with turrets.", output.ToString());
 
+        // The bar follows the base's health.
+        nest.Request(new DamageRequest(nest.MaxHealth / 4, player));
+        Game.Frames(1);
+        Assert.Equal(0.75f, UnityEngine.Object.FindObjectOfType<MobBaseHealthBar>().Bar.size, 2);
         nest.Request(new DamageRequest(nest.MaxHealth, player));
         Assert.True(Game.Until(() => nest == null, 10));
         Game.Frames(2);

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Resources: there are no built-in assets, so lookups find nothing (MoonSharp asks it for Lua scripts when it sees UnityEngine).
+// Stand-in for UnityEngine.Resources and TextAsset: there are no built-in assets, so lookups find nothing (MoonSharp asks for Lua scripts among them when it sees UnityEngine).
 using System;
 
 namespace UnityEngine
@@ -6,5 +6,10 @@ namespace UnityEngine
     public static class Resources
     {
         public static Object[] LoadAll(string path, Type systemTypeInstance) { return new Object[0]; }
+    }
+
+    public class TextAsset : Object
+    {
+        public string text { get { return ""; } }
     }
 }
