@@ -52,4 +52,51 @@ public static class Common
         g.GRPrefab = gr;
         return g;
     }
+
+    /// <summary>The boss health bars that mob bases register with when they start, and their bar prefab.</summary>
+    public static BossHealthBarController BossHealthBars(Transform parent, Vector3 localPos)
+    {
+        BossHealthBarController bosses = Ui.Area("BossHealthBars", parent, new Vector2(600, 60), localPos).AddComponent<BossHealthBarController>();
+        bosses.Threshold = 100;
+        GameObject bar = Ui.UiObj("BossHealthBar", null);
+        Ui.Rt(bar).sizeDelta = new Vector2(600, 40);
+        MobBaseHealthBar health = bar.AddComponent<MobBaseHealthBar>();
+        health.MobName = Ui.Text("BossName", bar.transform);
+        GameObject scroll = Ui.Area("BossHealth", bar.transform, new Vector2(600, 16), new Vector3(0, -20, 0));
+        scroll.AddComponent<UnityEngine.UI.Image>();
+        health.Bar = scroll.AddComponent<UnityEngine.UI.Scrollbar>();
+        bosses.HealthBarPrefab = Runtime.MakePrefab(bar);
+        return bosses;
+    }
+
+    /// <summary>
+    /// What a map's entities and stations look up while they play: the entity and projectile
+    /// factories, game time (one game day per minute of play), economy, research, events and
+    /// their timers, the shop fillers, the map markers, and the sound database and pool.
+    /// </summary>
+    public static void Managers(AudioListener listener, int sfxPoolSize)
+    {
+        Prefabs.EntityFactory();
+        Prefabs.ProjectileFactory();
+        Ui.Add<GlobalTime>("GlobalTime").TModifier = 1f / 60f;
+        Ui.Add<Economics>("Economics");
+        Ui.Add<TechProgress>("TechProgress");
+        Ui.Add<EventManager>("EventManager");
+        Ui.Add<EventFactory>("EventFactory");
+        Ui.Add<TimerLauncher>("TimerLauncher");
+        Ui.Add<EquipmentShopFiller>("EquipmentShopFiller");
+        Ui.Add<ResourceShopFiller>("ResourceShopFiller");
+        Ui.Add<HullShopFiller>("HullShopFiller");
+        Ui.Add<UIMap>("UIMap");
+        Ui.Add<AudioDatabase>("AudioDatabase");
+        SFXPool pool = Ui.Add<SFXPool>("SFXPool");
+        pool.listener = listener;
+        for (int i = 0; i < sfxPoolSize; i++)
+        {
+            SFXSound sound = Ui.Add<SFXSound>("SFX" + i, pool.transform);
+            sound.source = sound.gameObject.AddComponent<AudioSource>();
+            sound.source.playOnAwake = false;
+            pool.Collection.Add(sound);
+        }
+    }
 }

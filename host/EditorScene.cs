@@ -35,7 +35,6 @@ public static partial class EditorScene
 
     public static void Build()
     {
-        var before = new HashSet<MonoBehaviour>(Object.FindObjectsOfType<MonoBehaviour>(true));
         Prefabs.Layers();
         s_EditorObjects = new List<GameObject>();
         s_PlayObjects = new List<GameObject>();
@@ -51,53 +50,16 @@ public static partial class EditorScene
         BuildMapEditor();
         BuildEditorUi();
         BuildModeUi();
-
-        // As Unity's serializer leaves the scene's components: no null strings or lists.
-        foreach (MonoBehaviour mb in Object.FindObjectsOfType<MonoBehaviour>(true))
-            if (!before.Contains(mb)) Defaults(mb);
     }
 
-    static void Defaults(MonoBehaviour mb)
-    {
-        if (mb.GetType().Assembly == typeof(Core).Assembly) Prefabs.SerializedDefaults(mb, 0);
-    }
-
-    /// <summary>Makes a prefab asset of a built object, its game components' fields as Unity's serializer leaves them.</summary>
-    static GameObject Prefab(GameObject go)
-    {
-        foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>(true)) Defaults(mb);
-        return Runtime.MakePrefab(go);
-    }
+    static GameObject Prefab(GameObject go) { return Runtime.MakePrefab(go); }
 
     // ---------------------------------------------------------------- helpers
-
-    static RectTransform Rt(Component c) { return (RectTransform)c.transform; }
-
-    static RectTransform Rt(GameObject go) { return (RectTransform)go.transform; }
-
-    /// <summary>A screen-space canvas covering the screen.</summary>
-    static Canvas ScreenCanvas(string name, bool active = true)
-    {
-        Canvas c = Ui.Canvas(name, null, active);
-        RectTransform rt = Rt(c);
-        rt.sizeDelta = new Vector2(Screen.width, Screen.height);
-        rt.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
-        return c;
-    }
-
-    /// <summary>A UI object of the given size at the given local position.</summary>
-    static GameObject Area(string name, Transform parent, Vector2 size, Vector3 localPos, bool active = true)
-    {
-        GameObject go = Ui.UiObj(name, parent, active);
-        Rt(go).sizeDelta = size;
-        go.transform.localPosition = localPos;
-        return go;
-    }
 
     static Button Button(string name, Transform parent, Object target, string method, object argument, string label, Vector3 localPos)
     {
         Button b = Ui.Button(name, parent, target, method, argument, label);
-        Rt(b).sizeDelta = new Vector2(160, 30);
+        Ui.Rt(b).sizeDelta = new Vector2(160, 30);
         b.transform.localPosition = localPos;
         return b;
     }
@@ -112,7 +74,7 @@ public static partial class EditorScene
     /// <summary>A TextMesh Pro input field whose end of edit calls target.method.</summary>
     static TMP_InputField TmpInput(string name, Transform parent, Object target, string method, Vector3 localPos)
     {
-        GameObject go = Area(name, parent, new Vector2(300, 30), localPos);
+        GameObject go = Ui.Area(name, parent, new Vector2(300, 30), localPos);
         go.AddComponent<Image>();
         TMP_InputField f = go.AddComponent<TMP_InputField>();
         f.textComponent = Tmp(name + "Text", go.transform);
@@ -187,35 +149,7 @@ public static partial class EditorScene
         // The 22 template databases, read from disk in Start (and again by LoadModuleButton).
         Common.Databases(true);
 
-        Prefabs.EntityFactory();
-        Prefabs.ProjectileFactory();
-
-        GlobalTime time = Ui.Add<GlobalTime>("GlobalTime");
-        time.TModifier = 1f / 60f;
-        Ui.Add<Economics>("Economics");
-        TechProgress tech = Ui.Add<TechProgress>("TechProgress");
-        tech.CurrentPool = new List<Technology>();
-        tech.Researched = new List<Technology>();
-        EventManager events = Ui.Add<EventManager>("EventManager");
-        events.ActiveEvents = new List<Event>();
-        events.ArchivedEvents = new List<Event>();
-        Ui.Add<EventFactory>("EventFactory");
-        Ui.Add<TimerLauncher>("TimerLauncher");
-        Ui.Add<EquipmentShopFiller>("EquipmentShopFiller");
-        Ui.Add<ResourceShopFiller>("ResourceShopFiller");
-        Ui.Add<HullShopFiller>("HullShopFiller");
-        Ui.Add<UIMap>("UIMap");
-        Ui.Add<AudioDatabase>("AudioDatabase");
-        SFXPool pool = Ui.Add<SFXPool>("SFXPool");
-        pool.listener = Object.FindObjectOfType<AudioListener>();
-        pool.Collection = new List<SFXSound>();
-        for (int i = 0; i < 4; i++)
-        {
-            SFXSound sound = Ui.Add<SFXSound>("SFX" + i, pool.transform);
-            sound.source = sound.gameObject.AddComponent<AudioSource>();
-            sound.source.playOnAwake = false;
-            pool.Collection.Add(sound);
-        }
+        Common.Managers(Object.FindObjectOfType<AudioListener>(), 4);
     }
 
     /// <summary>
@@ -225,9 +159,9 @@ public static partial class EditorScene
     /// </summary>
     static InterfaceCore BuildInterface()
     {
-        Canvas hud = ScreenCanvas("InGameUI", false);
+        Canvas hud = Ui.ScreenCanvas("InGameUI", false);
         s_PlayObjects.Add(hud.gameObject);
-        GameObject label = Area("InteractableLabel", hud.transform, new Vector2(200, 30), Vector3.zero);
+        GameObject label = Ui.Area("InteractableLabel", hud.transform, new Vector2(200, 30), Vector3.zero);
         Ui.Text("InteractableLabelText", label.transform);
 
         GameObject icGo = Ui.Obj("InterfaceCore");
@@ -241,7 +175,7 @@ public static partial class EditorScene
         ic.DialogOpen = Sound("DialogOpenSound", icGo.transform);
         ic.CommChoiceMade = Sound("CommChoiceMadeSound", icGo.transform);
         // The dialogue window an AI pilot's talk with the chosen pilot opens (options 1-4).
-        GameObject nvGo = Area("NodeView", hud.transform, new Vector2(900, 500), Vector3.up * 10000);
+        GameObject nvGo = Ui.Area("NodeView", hud.transform, new Vector2(900, 500), Vector3.up * 10000);
         NodeView nv = nvGo.AddComponent<NodeView>();
         nv.AskerInfo = Ui.Text("AskerName", nvGo.transform);
         nv.AskerIcon = Ui.Image("AskerPortrait", nvGo.transform);
@@ -254,30 +188,21 @@ public static partial class EditorScene
             nv.options[i] = b.gameObject;
         }
         ic.nodeView = nv;
-        TabMenu tab = Area("TabMenu", icGo.transform, new Vector2(Screen.width, Screen.height), Vector3.zero).AddComponent<TabMenu>();
-        tab.Menu = Area("TabMenuPanel", tab.transform, new Vector2(1600, 900), Vector3.up * 10000f);
+        TabMenu tab = Ui.Area("TabMenu", icGo.transform, new Vector2(Screen.width, Screen.height), Vector3.zero).AddComponent<TabMenu>();
+        tab.Menu = Ui.Area("TabMenuPanel", tab.transform, new Vector2(1600, 900), Vector3.up * 10000f);
         tab.windows = new List<TabMenuWindow>();
         ic.tabMenu = tab;
 
         // Labels over the map's objects, in both modes: station module names, speech lines.
-        Canvas labels = ScreenCanvas("WorldLabels");
-        SpaceBaseModuleManager sbmm = Area("ModuleLabels", labels.transform, Vector2.zero, Vector3.zero).AddComponent<SpaceBaseModuleManager>();
+        Canvas labels = Ui.ScreenCanvas("WorldLabels");
+        SpaceBaseModuleManager sbmm = Ui.Area("ModuleLabels", labels.transform, Vector2.zero, Vector3.zero).AddComponent<SpaceBaseModuleManager>();
         sbmm.MarkerPrefab = Prefabs.ModuleLabel();
-        FloatUpReplicas fur = Area("Replicas", labels.transform, Vector2.zero, Vector3.zero).AddComponent<FloatUpReplicas>();
+        FloatUpReplicas fur = Ui.Area("Replicas", labels.transform, Vector2.zero, Vector3.zero).AddComponent<FloatUpReplicas>();
         fur.ReplicaPrefab = Prefabs.Replica();
         // Mob bases register with the boss health bars when they start.
-        BossHealthBarController bosses = Area("BossHealthBars", labels.transform, new Vector2(600, 60), new Vector3(0, -Screen.height / 2f + 60, 0)).AddComponent<BossHealthBarController>();
-        bosses.Threshold = 100;
-        GameObject bar = Ui.UiObj("BossHealthBar", null);
-        Rt(bar).sizeDelta = new Vector2(600, 40);
-        MobBaseHealthBar mbhb = bar.AddComponent<MobBaseHealthBar>();
-        mbhb.MobName = Ui.Text("BossName", bar.transform);
-        GameObject scroll = Area("BossHealth", bar.transform, new Vector2(600, 16), new Vector3(0, -20, 0));
-        scroll.AddComponent<Image>();
-        mbhb.Bar = scroll.AddComponent<Scrollbar>();
-        bosses.HealthBarPrefab = Prefab(bar);
+        Common.BossHealthBars(labels.transform, new Vector3(0, -Screen.height / 2f + 60, 0));
 
-        Canvas lbCanvas = ScreenCanvas("LoadingBar");
+        Canvas lbCanvas = Ui.ScreenCanvas("LoadingBar");
         lbCanvas.sortingOrder = 30;
         LoadingBar lb = lbCanvas.gameObject.AddComponent<LoadingBar>();
         lb.Label = Tmp("LoadingLabel", lbCanvas.transform);
@@ -319,15 +244,15 @@ public static partial class EditorScene
 
     static void BuildEditorUi()
     {
-        Canvas canvas = ScreenCanvas("EditorUI");
+        Canvas canvas = Ui.ScreenCanvas("EditorUI");
         s_EditorObjects.Add(canvas.gameObject);
         Transform c = canvas.transform;
         float w = Screen.width / 2f, h = Screen.height / 2f;
 
         // Template chooser for placement: one button per entity template.
-        GameObject panel = Area("SelectionPanel", c, new Vector2(220, 700), new Vector3(-w + 120, 0, 0));
+        GameObject panel = Ui.Area("SelectionPanel", c, new Vector2(220, 700), new Vector3(-w + 120, 0, 0));
         SelectionPanel selection = panel.AddComponent<SelectionPanel>();
-        GameObject listGo = Area("EntityTemplateList", panel.transform, new Vector2(200, 30), new Vector3(0, 330, 0));
+        GameObject listGo = Ui.Area("EntityTemplateList", panel.transform, new Vector2(200, 30), new Vector3(0, 330, 0));
         EntityTemplateList list = listGo.AddComponent<EntityTemplateList>();
         list.Representations = new List<EntityTemplateButton>();
         list.EntityTemplateButtonPrefab = PlaceButtonPrefab();
@@ -335,7 +260,7 @@ public static partial class EditorScene
         selection.entityList = list;
 
         // Layer toggles: which layers the camera shows and the map editor picks.
-        GameObject layers = Area("EditorLayers", c, new Vector2(160, 420), new Vector3(w - 100, 200, 0));
+        GameObject layers = Ui.Area("EditorLayers", c, new Vector2(160, 420), new Vector3(w - 100, 200, 0));
         EditorLayers el = layers.AddComponent<EditorLayers>();
         el.LayerRepPrefab = LayerTogglePrefab();
         el.DOffset = 30;
@@ -344,11 +269,11 @@ public static partial class EditorScene
         // Map list, loader, name and info.
         float y = h - 30;
         Dropdown mapDropdown = Ui.Dropdown("MapList", c);
-        Rt(mapDropdown).sizeDelta = new Vector2(200, 30);
+        Ui.Rt(mapDropdown).sizeDelta = new Vector2(200, 30);
         mapDropdown.transform.localPosition = new Vector3(-500, y, 0);
         MapList mapList = mapDropdown.gameObject.AddComponent<MapList>();
         InputField mapName = Ui.Input("MapNameField", c);
-        Rt(mapName).sizeDelta = new Vector2(200, 30);
+        Ui.Rt(mapName).sizeDelta = new Vector2(200, 30);
         mapName.transform.localPosition = new Vector3(-80, y, 0);
         MapChooserEditor chooser = mapName.gameObject.AddComponent<MapChooserEditor>();
         mapName.onEndEdit.AddPersistentListener(chooser, "Choose");
@@ -359,7 +284,7 @@ public static partial class EditorScene
         Button save = Button("SaveMapButton", c, Object.FindObjectOfType<Core>(), "SaveAll", null, "Save map", new Vector3(120, y, 0));
         save.onClick.AddPersistentListener(mapList, "UpdateList");
 
-        GameObject info = Area("MapInfoPanel", c, new Vector2(320, 160), new Vector3(-300, y - 90, 0));
+        GameObject info = Ui.Area("MapInfoPanel", c, new Vector2(320, 160), new Vector3(-300, y - 90, 0));
         MapInfoPanel mip = info.AddComponent<MapInfoPanel>();
         mip.Name = TmpInput("MapInfoName", info.transform, mip, "ModifyName", new Vector3(0, 60, 0));
         mip.OnInitialization = TmpInput("MapInfoOnInitialize", info.transform, mip, "ModifyOnInit", new Vector3(0, 20, 0));
@@ -388,13 +313,13 @@ public static partial class EditorScene
     /// <summary>The mode switch and the pilot chooser, shown in both modes.</summary>
     static void BuildModeUi()
     {
-        Canvas canvas = ScreenCanvas("ModeUI");
+        Canvas canvas = Ui.ScreenCanvas("ModeUI");
         canvas.sortingOrder = 5;
         Transform c = canvas.transform;
         float w = Screen.width / 2f, h = Screen.height / 2f;
 
         Dropdown pilots = Ui.Dropdown("PilotChooser", c);
-        Rt(pilots).sizeDelta = new Vector2(200, 30);
+        Ui.Rt(pilots).sizeDelta = new Vector2(200, 30);
         pilots.transform.localPosition = new Vector3(w - 420, h - 70, 0);
         PersonToPlayChooser chooser = pilots.gameObject.AddComponent<PersonToPlayChooser>();
         pilots.onValueChanged.AddPersistentListener(chooser, "Select");
@@ -410,7 +335,7 @@ public static partial class EditorScene
     static GameObject PlaceButtonPrefab()
     {
         GameObject go = Ui.UiObj("PlaceButton", null);
-        Rt(go).sizeDelta = new Vector2(200, 28);
+        Ui.Rt(go).sizeDelta = new Vector2(200, 28);
         go.AddComponent<Image>();
         Button b = go.AddComponent<Button>();
         EntityTemplateButton etb = go.AddComponent<EntityTemplateButton>();
@@ -424,7 +349,7 @@ public static partial class EditorScene
     static GameObject LayerTogglePrefab()
     {
         GameObject go = Ui.UiObj("LayerToggle", null);
-        Rt(go).sizeDelta = new Vector2(150, 28);
+        Ui.Rt(go).sizeDelta = new Vector2(150, 28);
         Toggle t = go.AddComponent<Toggle>();
         LayerRepresentationEditor rep = go.AddComponent<LayerRepresentationEditor>();
         t.onValueChanged.AddPersistentListener(rep, "OnChanged");

@@ -50,14 +50,14 @@ public static partial class EditorScene
     {
         string cls = editorType.Name;
         Canvas window = Ui.Canvas(cls + "Window");
-        RectTransform wr = Rt(window);
+        RectTransform wr = Ui.Rt(window);
         wr.sizeDelta = new Vector2(1200, 800);
         wr.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
-        GameObject go = Area(cls, window.transform, new Vector2(1200, 800), Vector3.zero);
+        GameObject go = Ui.Area(cls, window.transform, new Vector2(1200, 800), Vector3.zero);
         BaseEditor editor = (BaseEditor)go.AddComponent(editorType);
         Transform e = go.transform;
 
-        ObjectList objects = Area("TemplateList", e, new Vector2(220, 30), new Vector3(-480, 350, 0)).AddComponent<ObjectList>();
+        ObjectList objects = Ui.Area("TemplateList", e, new Vector2(220, 30), new Vector3(-480, 350, 0)).AddComponent<ObjectList>();
         objects.BoxPrefab = row;
         objects.offset = 30;
         objects.objectBoxes = new List<ObjectBoxEditor>();
@@ -85,7 +85,7 @@ public static partial class EditorScene
     static GameObject TemplateRowPrefab()
     {
         GameObject go = Ui.UiObj("TemplateRow", null);
-        Rt(go).sizeDelta = new Vector2(220, 28);
+        Ui.Rt(go).sizeDelta = new Vector2(220, 28);
         go.AddComponent<Image>();
         Button b = go.AddComponent<Button>();
         ObjectBoxEditor box = go.AddComponent<ObjectBoxEditor>();
@@ -128,7 +128,7 @@ public static partial class EditorScene
         /// <summary>The ParameterList "Parameters" with every field prefab set.</summary>
         public ParameterList List(Transform parent)
         {
-            ParameterList p = Area("Parameters", parent, new Vector2(600, 30), new Vector3(100, 350, 0)).AddComponent<ParameterList>();
+            ParameterList p = Ui.Area("Parameters", parent, new Vector2(600, 30), new Vector3(100, 350, 0)).AddComponent<ParameterList>();
             p.OffsetDown = 4;
             p.NonEditPrefab = NonEdit;
             p.StringPrefab = String;
@@ -157,7 +157,7 @@ public static partial class EditorScene
     static GameObject FieldRow<T>(string name, float height) where T : ParameterField
     {
         GameObject go = Ui.UiObj(name, null);
-        Rt(go).sizeDelta = new Vector2(560, height);
+        Ui.Rt(go).sizeDelta = new Vector2(560, height);
         T field = go.AddComponent<T>();
         field.Label = Ui.Text("Label", go.transform);
         field.Label.transform.localPosition = new Vector3(-200, 0, 0);
@@ -200,7 +200,7 @@ public static partial class EditorScene
     static InputField ChildInput(GameObject row, string suffix, Object target, string method, Vector3 localPos)
     {
         InputField f = Ui.Input(suffix, row.transform);
-        Rt(f).sizeDelta = new Vector2(120, 28);
+        Ui.Rt(f).sizeDelta = new Vector2(120, 28);
         f.transform.localPosition = localPos;
         if (target != null) f.onEndEdit.AddPersistentListener(target, method);
         EditorName.Tag(f.gameObject, EditorName.Kind.Param, suffix);
@@ -228,14 +228,14 @@ public static partial class EditorScene
         GameObject go = FieldRow<T>(name, 150);
         T p = go.GetComponent<T>();
 
-        ArrayElementList elements = Area("Elements", go.transform, new Vector2(240, 26), new Vector3(-40, 60, 0)).AddComponent<ArrayElementList>();
+        ArrayElementList elements = Ui.Area("Elements", go.transform, new Vector2(240, 26), new Vector3(-40, 60, 0)).AddComponent<ArrayElementList>();
         elements.Representation = ElementRowPrefab();
         elements.DownOffset = 2;
         elements.Main = p;
         elements.representations = new List<ArrayElementRepresentation>();
         p.ElementList = elements;
 
-        GameObject choice = Area("Choice", go.transform, new Vector2(200, 28), new Vector3(200, 60, 0));
+        GameObject choice = Ui.Area("Choice", go.transform, new Vector2(200, 28), new Vector3(200, 60, 0));
         Dropdown d = choice.AddComponent<Dropdown>();
         ArrayElementChooser chooser = choice.AddComponent<ArrayElementChooser>();
         chooser.Main = p;
@@ -262,7 +262,7 @@ public static partial class EditorScene
     static GameObject ElementRowPrefab()
     {
         GameObject go = Ui.UiObj("Element", null);
-        Rt(go).sizeDelta = new Vector2(240, 24);
+        Ui.Rt(go).sizeDelta = new Vector2(240, 24);
         go.AddComponent<Image>();
         Button b = go.AddComponent<Button>();
         ArrayElementRepresentation rep = go.AddComponent<ArrayElementRepresentation>();
@@ -277,12 +277,12 @@ public static partial class EditorScene
     {
         GameObject go = FieldRow<ShipEquipmentParameter>("EquipmentField", 150);
         ShipEquipmentParameter p = go.GetComponent<ShipEquipmentParameter>();
-        p.ReprParent = Area("Slots", go.transform, new Vector2(400, 26), new Vector3(60, 60, 0)).transform;
+        p.ReprParent = Ui.Area("Slots", go.transform, new Vector2(400, 26), new Vector3(60, 60, 0)).transform;
         p.representations = new List<EquipmentTemplateRepresentation>();
         p.DownOffset = 2;
 
         GameObject slot = Ui.UiObj("Slot", null);
-        Rt(slot).sizeDelta = new Vector2(400, 26);
+        Ui.Rt(slot).sizeDelta = new Vector2(400, 26);
         slot.AddComponent<Image>();
         Dropdown d = slot.AddComponent<Dropdown>();
         EquipmentTemplateRepresentation rep = slot.AddComponent<EquipmentTemplateRepresentation>();
@@ -298,7 +298,7 @@ public static partial class EditorScene
     static InputField Field(string name, Transform parent, Object target, string method, Vector3 localPos)
     {
         InputField f = Ui.Input(name, parent);
-        Rt(f).sizeDelta = new Vector2(300, 30);
+        Ui.Rt(f).sizeDelta = new Vector2(300, 30);
         f.transform.localPosition = localPos;
         if (target != null) f.onEndEdit.AddPersistentListener(target, method);
         return f;
@@ -307,18 +307,18 @@ public static partial class EditorScene
     /// <summary>SequenceViewList: the sequence's ID and its Lua script.</summary>
     static ParameterList SequenceView(Transform parent)
     {
-        GameObject go = Area("Parameters", parent, new Vector2(600, 400), new Vector3(100, 150, 0));
+        GameObject go = Ui.Area("Parameters", parent, new Vector2(600, 400), new Vector3(100, 150, 0));
         SequenceViewList v = go.AddComponent<SequenceViewList>();
         v.ID = Field("SequenceID", go.transform, v, "OnChangedID", new Vector3(0, 180, 0));
         v.Scr = Field("SequenceScript", go.transform, v, "OnChangedSeq", new Vector3(0, 0, 0));
-        Rt(v.Scr).sizeDelta = new Vector2(600, 300);
+        Ui.Rt(v.Scr).sizeDelta = new Vector2(600, 300);
         return v;
     }
 
     /// <summary>DecisionTreeNodeView: the tree's ID, the shown node's text and emotion, its options (OptionsList) and AddOption.</summary>
     static ParameterList TreeView(Transform parent)
     {
-        GameObject go = Area("Parameters", parent, new Vector2(800, 700), new Vector3(150, 0, 0));
+        GameObject go = Ui.Area("Parameters", parent, new Vector2(800, 700), new Vector3(150, 0, 0));
         DecisionTreeNodeView v = go.AddComponent<DecisionTreeNodeView>();
         Transform t = go.transform;
         v.DecisionTreeName = Field("TreeID", t, v, "OnChangedDTName", new Vector3(-200, 330, 0));
@@ -327,7 +327,7 @@ public static partial class EditorScene
         v.Exp = Field("NodeExpectation", t, v, "OnChangedNode", new Vector3(-100, 250, 0));
         v.Cur = Field("NodeCuriosity", t, v, "OnChangedNode", new Vector3(100, 250, 0));
         v.Adm = Field("NodeAdmiration", t, v, "OnChangedNode", new Vector3(300, 250, 0));
-        OptionsList options = Area("Options", t, new Vector2(800, 420), new Vector3(0, 0, 0)).AddComponent<OptionsList>();
+        OptionsList options = Ui.Area("Options", t, new Vector2(800, 420), new Vector3(0, 0, 0)).AddComponent<OptionsList>();
         options.Representation = OptionPrefab();
         options.DownOffset = 10;
         options.view = v;
@@ -342,7 +342,7 @@ public static partial class EditorScene
     static GameObject OptionPrefab()
     {
         GameObject go = Ui.UiObj("Option", null);
-        Rt(go).sizeDelta = new Vector2(190, 420);
+        Ui.Rt(go).sizeDelta = new Vector2(190, 420);
         go.AddComponent<Image>();
         DecisionOptionRepresentation o = go.AddComponent<DecisionOptionRepresentation>();
         EditorName.Tag(go, EditorName.Kind.Option);
@@ -350,7 +350,7 @@ public static partial class EditorScene
         InputField F(string suffix)
         {
             InputField f = Ui.Input(suffix, go.transform);
-            Rt(f).sizeDelta = new Vector2(180, 26);
+            Ui.Rt(f).sizeDelta = new Vector2(180, 26);
             f.transform.localPosition = new Vector3(0, y, 0);
             y -= 28;
             f.onEndEdit.AddPersistentListener(o, "UpdateObject");
@@ -386,7 +386,7 @@ public static partial class EditorScene
     /// <summary>AdventureNodeView: the adventure's ID and entry point, its locations, their states and transitions.</summary>
     static ParameterList AdventureView(Transform parent)
     {
-        GameObject go = Area("Parameters", parent, new Vector2(900, 700), new Vector3(150, 0, 0));
+        GameObject go = Ui.Area("Parameters", parent, new Vector2(900, 700), new Vector3(150, 0, 0));
         AdventureNodeView v = go.AddComponent<AdventureNodeView>();
         Transform t = go.transform;
         v.IDtext = TmpInput("AdventureID", t, v, "UpdateAdventure", new Vector3(-250, 330, 0));
@@ -417,12 +417,12 @@ public static partial class EditorScene
     /// <summary>A LocationList of ChoiceRepresentation rows (locations, states or transitions), clicked to select.</summary>
     static LocationList ChoiceList(string name, Transform parent, AdventureNodeView view, Vector3 localPos)
     {
-        LocationList l = Area(name, parent, new Vector2(260, 300), localPos).AddComponent<LocationList>();
+        LocationList l = Ui.Area(name, parent, new Vector2(260, 300), localPos).AddComponent<LocationList>();
         l.View = view;
         l.DownOffset = 30;
         l.representations = new List<ChoiceRepresentation>();
         GameObject go = Ui.UiObj("Choice", null);
-        Rt(go).sizeDelta = new Vector2(250, 28);
+        Ui.Rt(go).sizeDelta = new Vector2(250, 28);
         Image img = go.AddComponent<Image>();
         Button b = go.AddComponent<Button>();
         b.targetGraphic = img;

@@ -43,7 +43,6 @@ public static partial class PlayModeScene
         // Prefabs are made anew for each build of the scene.
         s_Markers = null;
         s_DragIcon = null;
-        var before = new HashSet<MonoBehaviour>(Object.FindObjectsOfType<MonoBehaviour>(true));
         Prefabs.Layers();
 
         // The PlayerInput's actions; the settings' key rebinding rows change the same asset.
@@ -60,23 +59,9 @@ public static partial class PlayModeScene
         BuildWorld();
         BuildPlayer();
         BuildUi();
-
-        // As Unity's serializer leaves the scene's components: no null strings or lists.
-        foreach (MonoBehaviour mb in Object.FindObjectsOfType<MonoBehaviour>(true))
-            if (!before.Contains(mb)) Defaults(mb);
     }
 
-    static void Defaults(MonoBehaviour mb)
-    {
-        if (mb.GetType().Assembly == typeof(Core).Assembly) Prefabs.SerializedDefaults(mb, 0);
-    }
-
-    /// <summary>Makes a prefab asset of a built object, its game components' fields as Unity's serializer leaves them.</summary>
-    static GameObject Prefab(GameObject go)
-    {
-        foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>(true)) Defaults(mb);
-        return Runtime.MakePrefab(go);
-    }
+    static GameObject Prefab(GameObject go) { return Runtime.MakePrefab(go); }
 
     /// <summary>
     /// GameCamera: the orthographic camera tagged "MainCamera" that follows the player's ship, with
@@ -148,44 +133,7 @@ public static partial class PlayModeScene
         // The 22 template databases (read from disk in Start) and the graphics.
         Common.Databases(true);
 
-        // Factories.
-        Prefabs.EntityFactory();
-        Prefabs.ProjectileFactory();
-
-        // Time, economy, research, events, timers.
-        GlobalTime time = Ui.Add<GlobalTime>("GlobalTime");
-        time.TModifier = 1f / 60f; // one game day per minute of play
-        Ui.Add<Economics>("Economics");
-        TechProgress tech = Ui.Add<TechProgress>("TechProgress");
-        tech.CurrentPool = new List<Technology>();
-        tech.Researched = new List<Technology>();
-        EventManager events = Ui.Add<EventManager>("EventManager");
-        events.ActiveEvents = new List<Event>();
-        events.ArchivedEvents = new List<Event>();
-        Ui.Add<EventFactory>("EventFactory");
-        Ui.Add<TimerLauncher>("TimerLauncher");
-
-        // Shop fillers the station modules ask for stock.
-        Ui.Add<EquipmentShopFiller>("EquipmentShopFiller");
-        Ui.Add<ResourceShopFiller>("ResourceShopFiller");
-        Ui.Add<HullShopFiller>("HullShopFiller");
-
-        // Map markers.
-        Ui.Add<UIMap>("UIMap");
-
-        // Sound: clips read from the Audio folder, and the pool of positional sound players.
-        Ui.Add<AudioDatabase>("AudioDatabase");
-        SFXPool pool = Ui.Add<SFXPool>("SFXPool");
-        pool.listener = s_Listener;
-        pool.Collection = new List<SFXSound>();
-        for (int i = 0; i < SfxPoolSize; i++)
-        {
-            GameObject s = Ui.Obj("SFX" + i, pool.transform);
-            SFXSound sound = s.AddComponent<SFXSound>();
-            sound.source = s.AddComponent<AudioSource>();
-            sound.source.playOnAwake = false;
-            pool.Collection.Add(sound);
-        }
+        Common.Managers(s_Listener, SfxPoolSize);
     }
 
     /// <summary>World objects that are not entities: the visual gate and the fog of war.</summary>

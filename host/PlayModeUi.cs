@@ -16,33 +16,10 @@ public static partial class PlayModeScene
 {
     // ---------------------------------------------------------------- helpers
 
-    /// <summary>A screen-space canvas whose rect covers the screen, centred on it as in Unity (UI positions are in pixels).</summary>
-    static Canvas ScreenCanvas(string name, bool active = true)
-    {
-        Canvas c = Ui.Canvas(name, null, active);
-        RectTransform rt = (RectTransform)c.transform;
-        rt.sizeDelta = new Vector2(Screen.width, Screen.height);
-        rt.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
-        return c;
-    }
-
-    static RectTransform Rt(Component c) { return (RectTransform)c.transform; }
-
-    static RectTransform Rt(GameObject go) { return (RectTransform)go.transform; }
-
-    /// <summary>A UI object of the given size at the given local position.</summary>
-    static GameObject Area(string name, Transform parent, Vector2 size, Vector3 localPos, bool active = true)
-    {
-        GameObject go = Ui.UiObj(name, parent, active);
-        Rt(go).sizeDelta = size;
-        go.transform.localPosition = localPos;
-        return go;
-    }
-
     /// <summary>A panel: an Image background of the given size at the given local position.</summary>
     static GameObject Panel(string name, Transform parent, Vector2 size, Vector3 localPos, bool active = true)
     {
-        GameObject go = Area(name, parent, size, localPos, active);
+        GameObject go = Ui.Area(name, parent, size, localPos, active);
         go.AddComponent<Image>().color = new Color(0.1f, 0.1f, 0.15f, 0.9f);
         return go;
     }
@@ -65,7 +42,7 @@ public static partial class PlayModeScene
     static GameObject RowPrefab(string name, Vector2 size)
     {
         GameObject go = Ui.UiObj(name, null);
-        Rt(go).sizeDelta = size;
+        Ui.Rt(go).sizeDelta = size;
         go.AddComponent<Image>();
         go.AddComponent<Button>();
         return go;
@@ -82,7 +59,7 @@ public static partial class PlayModeScene
         if (s_DragIcon == null)
         {
             GameObject go = Ui.UiObj("DragIcon", null);
-            Rt(go).sizeDelta = new Vector2(48, 48);
+            Ui.Rt(go).sizeDelta = new Vector2(48, 48);
             go.AddComponent<Image>().sprite = Ui.Blank;
             s_DragIcon = Prefab(go);
         }
@@ -96,14 +73,14 @@ public static partial class PlayModeScene
     /// </summary>
     static GameObject ScrollList(string name, Transform parent, Vector2 size, Vector3 localPos, string viewportName = null)
     {
-        GameObject scroll = Area(name + "Scroll", parent, size, localPos);
+        GameObject scroll = Ui.Area(name + "Scroll", parent, size, localPos);
         ScrollRect sr = scroll.AddComponent<ScrollRect>();
-        GameObject viewport = Area(viewportName ?? name + "Viewport", scroll.transform, size, Vector3.zero);
+        GameObject viewport = Ui.Area(viewportName ?? name + "Viewport", scroll.transform, size, Vector3.zero);
         viewport.AddComponent<Image>().color = new Color(0, 0, 0, 0.2f);
         viewport.AddComponent<RectMask2D>();
-        GameObject content = Area(name + "Content", viewport.transform, new Vector2(size.x, 0), new Vector3(0, size.y / 2f, 0));
-        sr.viewport = Rt(viewport);
-        sr.content = Rt(content);
+        GameObject content = Ui.Area(name + "Content", viewport.transform, new Vector2(size.x, 0), new Vector3(0, size.y / 2f, 0));
+        sr.viewport = Ui.Rt(viewport);
+        sr.content = Ui.Rt(content);
         sr.horizontal = false;
         return content;
     }
@@ -112,10 +89,10 @@ public static partial class PlayModeScene
 
     static void BuildUi()
     {
-        Canvas hud = ScreenCanvas("InGameUI");
+        Canvas hud = Ui.ScreenCanvas("InGameUI");
         BuildHud(hud.transform);
 
-        Canvas menus = ScreenCanvas("Menus");
+        Canvas menus = Ui.ScreenCanvas("Menus");
         menus.sortingOrder = 10;
         Transform m = menus.transform;
 
@@ -179,7 +156,7 @@ public static partial class PlayModeScene
         float w = Screen.width / 2f, h = Screen.height / 2f;
 
         // Label over the player's ship naming what it points at (InterfaceCore moves it off screen when idle).
-        s_InteractableLabel = Area("InteractableLabel", hud, new Vector2(300, 40), Vector3.up * 10003);
+        s_InteractableLabel = Ui.Area("InteractableLabel", hud, new Vector2(300, 40), Vector3.up * 10003);
         Ui.Text("InteractableText", s_InteractableLabel.transform);
 
         // Date and time, money, map name.
@@ -194,7 +171,7 @@ public static partial class PlayModeScene
         mapName.gameObject.AddComponent<MapNameShower>();
 
         // Minimap: markers of the minimap camera's view.
-        GameObject mini = Area("Minimap", hud, new Vector2(250, 250), new Vector3(w - 150, h - 150, 0));
+        GameObject mini = Ui.Area("Minimap", hud, new Vector2(250, 250), new Vector3(w - 150, h - 150, 0));
         mini.AddComponent<Image>().color = new Color(0, 0, 0, 0.5f);
         MapContainer(mini, s_MinimapCamera);
 
@@ -215,7 +192,7 @@ public static partial class PlayModeScene
         uem.Delay = 1;
 
         // Name of the map being travelled to.
-        GameObject travel = Area("MapTravelLabel", hud, new Vector2(600, 80), new Vector3(0, h * 3, 0));
+        GameObject travel = Ui.Area("MapTravelLabel", hud, new Vector2(600, 80), new Vector3(0, h * 3, 0));
         MapTravelLabel mtl = travel.AddComponent<MapTravelLabel>();
         mtl.Label = Tmp("MapTravelText", travel.transform);
         mtl.TimeToPosition = 1;
@@ -223,42 +200,32 @@ public static partial class PlayModeScene
         mtl.FinalPosition = new Vector2(0, h - 150);
 
         // Name labels over station modules.
-        GameObject modules = Area("ModuleLabels", hud, Vector2.zero, Vector3.zero);
+        GameObject modules = Ui.Area("ModuleLabels", hud, Vector2.zero, Vector3.zero);
         SpaceBaseModuleManager sbmm = modules.AddComponent<SpaceBaseModuleManager>();
         sbmm.MarkerPrefab = Prefabs.ModuleLabel();
 
         // Speech lines floating over ships.
-        GameObject replicas = Area("Replicas", hud, Vector2.zero, Vector3.zero);
+        GameObject replicas = Ui.Area("Replicas", hud, Vector2.zero, Vector3.zero);
         FloatUpReplicas fur = replicas.AddComponent<FloatUpReplicas>();
         fur.ReplicaPrefab = Prefabs.Replica();
 
         // Lines shown by sequences (ShowText / ClearText).
-        GameObject onScreen = Area("OnScreenText", hud, new Vector2(Screen.width, Screen.height), Vector3.zero);
+        GameObject onScreen = Ui.Area("OnScreenText", hud, new Vector2(Screen.width, Screen.height), Vector3.zero);
         OnScreenText ost = onScreen.AddComponent<OnScreenText>();
         GameObject line = Ui.UiObj("OnScreenTextLine", null);
-        Rt(line).sizeDelta = new Vector2(1200, 50);
+        Ui.Rt(line).sizeDelta = new Vector2(1200, 50);
         line.AddComponent<OnScreenTextLine>().text = line.AddComponent<TextMeshProUGUI>();
         ost.TextPrefab = Prefab(line);
 
         // Boss health bars.
-        GameObject bosses = Area("BossHealthBars", hud, new Vector2(600, 60), new Vector3(0, -h + 60, 0));
-        BossHealthBarController bhbc = bosses.AddComponent<BossHealthBarController>();
-        bhbc.Threshold = 100;
-        GameObject bar = Ui.UiObj("BossHealthBar", null);
-        Rt(bar).sizeDelta = new Vector2(600, 40);
-        MobBaseHealthBar mbhb = bar.AddComponent<MobBaseHealthBar>();
-        mbhb.MobName = Ui.Text("BossName", bar.transform);
-        GameObject scroll = Area("BossHealth", bar.transform, new Vector2(600, 16), new Vector3(0, -20, 0));
-        scroll.AddComponent<Image>();
-        mbhb.Bar = scroll.AddComponent<Scrollbar>();
-        bhbc.HealthBarPrefab = Prefab(bar);
+        Common.BossHealthBars(hud, new Vector3(0, -h + 60, 0));
     }
 
     /// <summary>Map marker prefabs (icon image with UIMapMarker), shared by the minimap and the map window.</summary>
     static GameObject MarkerPrefab(string name, Color color)
     {
         GameObject go = Ui.UiObj(name, null);
-        Rt(go).sizeDelta = new Vector2(16, 16);
+        Ui.Rt(go).sizeDelta = new Vector2(16, 16);
         Image im = go.AddComponent<Image>();
         im.sprite = Ui.Blank;
         im.color = color;
@@ -318,9 +285,9 @@ public static partial class PlayModeScene
         };
 
         // Console: runs the typed Lua as a sequence.
-        GameObject console = Area("Console", p, new Vector2(480, 80), new Vector3(0, -250, 0));
+        GameObject console = Ui.Area("Console", p, new Vector2(480, 80), new Vector3(0, -250, 0));
         PauseMenuSequenceLauncher launcher = console.AddComponent<PauseMenuSequenceLauncher>();
-        GameObject field = Area("ConsoleField", console.transform, new Vector2(380, 40), new Vector3(-50, 0, 0));
+        GameObject field = Ui.Area("ConsoleField", console.transform, new Vector2(380, 40), new Vector3(-50, 0, 0));
         field.AddComponent<Image>();
         TMP_InputField input = field.AddComponent<TMP_InputField>();
         input.textComponent = Tmp("ConsoleFieldText", field.transform);
@@ -342,7 +309,7 @@ public static partial class PlayModeScene
 
     static TabMenu BuildTabMenu(Transform parent)
     {
-        GameObject root = Area("TabMenu", parent, new Vector2(Screen.width, Screen.height), Vector3.zero);
+        GameObject root = Ui.Area("TabMenu", parent, new Vector2(Screen.width, Screen.height), Vector3.zero);
         TabMenu tab = root.AddComponent<TabMenu>();
         GameObject menu = Panel("TabMenuPanel", root.transform, new Vector2(1600, 900), Vector3.up * 10000f);
         tab.Menu = menu;
@@ -375,7 +342,7 @@ public static partial class PlayModeScene
 
     static TabMenuWindow BuildInventoryWindow(Transform parent, Image selector, Vector3 pos)
     {
-        GameObject go = Area("InventoryWindow", parent, new Vector2(1500, 800), pos);
+        GameObject go = Ui.Area("InventoryWindow", parent, new Vector2(1500, 800), pos);
         InventoryEquipmentWindow win = go.AddComponent<InventoryEquipmentWindow>();
         win.SelectorIm = selector;
         Transform w = go.transform;
@@ -394,9 +361,9 @@ public static partial class PlayModeScene
         win.ItemList = list;
 
         // Equipment slots of the ship.
-        GameObject slots = Area("EquipmentArea", w, new Vector2(700, 300), new Vector3(350, 200, 0));
-        GameObject slotsViewport = Area("EquipmentViewport", slots.transform, new Vector2(700, 300), Vector3.zero);
-        GameObject slotsContent = Area("EquipmentContent", slotsViewport.transform, new Vector2(700, 300), Vector3.zero);
+        GameObject slots = Ui.Area("EquipmentArea", w, new Vector2(700, 300), new Vector3(350, 200, 0));
+        GameObject slotsViewport = Ui.Area("EquipmentViewport", slots.transform, new Vector2(700, 300), Vector3.zero);
+        GameObject slotsContent = Ui.Area("EquipmentContent", slotsViewport.transform, new Vector2(700, 300), Vector3.zero);
         InventoryEquipmentView equip = slotsContent.AddComponent<InventoryEquipmentView>();
         equip.View = win;
         equip.rowAttack = new List<EquipmentSlotRepresentation>();
@@ -454,11 +421,11 @@ public static partial class PlayModeScene
 
     static TabMenuWindow BuildMapWindow(Transform parent, Image selector, Vector3 pos)
     {
-        GameObject go = Area("MapWindow", parent, new Vector2(1500, 800), pos);
+        GameObject go = Ui.Area("MapWindow", parent, new Vector2(1500, 800), pos);
         MapWindow win = go.AddComponent<MapWindow>();
         win.SelectorIm = selector;
         // The big map: clicking it (Macromap) puts the user marker there.
-        GameObject view = Area("MapView", go.transform, new Vector2(780, 780), Vector3.zero);
+        GameObject view = Ui.Area("MapView", go.transform, new Vector2(780, 780), Vector3.zero);
         view.AddComponent<Image>().color = new Color(0, 0, 0, 0.6f);
         win.Map = MapContainer(view, s_MapCamera);
         view.AddComponent<Macromap>();
@@ -467,7 +434,7 @@ public static partial class PlayModeScene
 
     static TabMenuWindow BuildQuestWindow(Transform parent, Image selector, Vector3 pos)
     {
-        GameObject go = Area("QuestWindow", parent, new Vector2(1500, 800), pos);
+        GameObject go = Ui.Area("QuestWindow", parent, new Vector2(1500, 800), pos);
         QuestWindow win = go.AddComponent<QuestWindow>();
         win.SelectorIm = selector;
         Transform w = go.transform;
@@ -493,7 +460,7 @@ public static partial class PlayModeScene
 
     static TabMenuWindow BuildEventWindow(Transform parent, Image selector, Vector3 pos)
     {
-        GameObject go = Area("EventWindow", parent, new Vector2(1500, 800), pos);
+        GameObject go = Ui.Area("EventWindow", parent, new Vector2(1500, 800), pos);
         EventWindow win = go.AddComponent<EventWindow>();
         win.SelectorIm = selector;
         Transform w = go.transform;
@@ -530,11 +497,11 @@ public static partial class PlayModeScene
         shop.repairShop = repair;
         Transform p = go.transform;
 
-        GameObject shopSide = Area("ShopView", p, new Vector2(650, 650), new Vector3(-380, -50, 0));
+        GameObject shopSide = Ui.Area("ShopView", p, new Vector2(650, 650), new Vector3(-380, -50, 0));
         GameObject buy = ScrollList(prefix + "Buy", shopSide.transform, new Vector2(650, 650), Vector3.zero);
         shop.ToBuy = ShoppingView(buy, shop, true, buyRow);
 
-        GameObject shipSide = Area("ShipView", p, new Vector2(650, 650), new Vector3(380, -50, 0));
+        GameObject shipSide = Ui.Area("ShipView", p, new Vector2(650, 650), new Vector3(380, -50, 0));
         GameObject sell = ScrollList(prefix + "Sell", shipSide.transform, new Vector2(650, 650), Vector3.zero);
         shop.ToSell = ShoppingView(sell, shop, false, sellRow);
 
@@ -606,7 +573,7 @@ public static partial class PlayModeScene
         view.Representation = Prefab(row);
         shop.ToSell = view;
 
-        GameObject itemView = Area("RepairItemView", p, new Vector2(650, 650), new Vector3(380, -50, 0));
+        GameObject itemView = Ui.Area("RepairItemView", p, new Vector2(650, 650), new Vector3(380, -50, 0));
         RepairItemView riv = itemView.AddComponent<RepairItemView>();
         riv.Label = Tmp("RepairViewLabel", itemView.transform);
         riv.ShortDescr = Tmp("RepairViewShort", itemView.transform);
@@ -632,9 +599,9 @@ public static partial class PlayModeScene
         HullShop shop = go.AddComponent<HullShop>();
         Transform p = go.transform;
 
-        GameObject strip = Area("HullScroll", p, new Vector2(1400, 250), new Vector3(0, 250, 0));
-        GameObject viewport = Area("HullViewport", strip.transform, new Vector2(1400, 250), Vector3.zero);
-        GameObject content = Area("HullContent", viewport.transform, new Vector2(0, 250), new Vector3(-700, 0, 0));
+        GameObject strip = Ui.Area("HullScroll", p, new Vector2(1400, 250), new Vector3(0, 250, 0));
+        GameObject viewport = Ui.Area("HullViewport", strip.transform, new Vector2(1400, 250), Vector3.zero);
+        GameObject content = Ui.Area("HullContent", viewport.transform, new Vector2(0, 250), new Vector3(-700, 0, 0));
         HullList list = content.AddComponent<HullList>();
         list.Shop = shop;
         list.representations = new List<HullShopRepresentation>();
@@ -759,7 +726,7 @@ public static partial class PlayModeScene
         ap.buttons = new List<AdventurePlayerTransition>();
         for (int i = 0; i < 4; i++)
         {
-            GameObject b = Area("AdventureOption" + i, p, new Vector2(1000, 50), new Vector3(0, -150 - 60 * i, 0));
+            GameObject b = Ui.Area("AdventureOption" + i, p, new Vector2(1000, 50), new Vector3(0, -150 - 60 * i, 0));
             Image im = b.AddComponent<Image>();
             b.AddComponent<Button>();
             AdventurePlayerTransition apt = b.AddComponent<AdventurePlayerTransition>();
@@ -775,7 +742,7 @@ public static partial class PlayModeScene
 
     static void BuildLoadingBar()
     {
-        Canvas c = ScreenCanvas("LoadingBar");
+        Canvas c = Ui.ScreenCanvas("LoadingBar");
         c.sortingOrder = 30;
         LoadingBar lb = c.gameObject.AddComponent<LoadingBar>();
         lb.Label = Tmp("LoadingLabel", c.transform);
@@ -786,20 +753,20 @@ public static partial class PlayModeScene
     /// <summary>Covers the screen until PlayerHandler.LoadLevel hides it (GameObject.Find("LoadingScreen")).</summary>
     static void BuildLoadingScreen()
     {
-        Canvas c = ScreenCanvas("LoadingScreen");
+        Canvas c = Ui.ScreenCanvas("LoadingScreen");
         c.sortingOrder = 40;
         Image back = Ui.Image("LoadingScreenBack", c.transform);
-        Rt(back).sizeDelta = new Vector2(Screen.width, Screen.height);
+        Ui.Rt(back).sizeDelta = new Vector2(Screen.width, Screen.height);
         back.color = Color.black;
         Ui.Text("LoadingScreenText", c.transform, "Loading...");
     }
 
     static void BuildBlackScreen()
     {
-        Canvas c = ScreenCanvas("BlackScreen");
+        Canvas c = Ui.ScreenCanvas("BlackScreen");
         c.sortingOrder = 35;
         Image image = Ui.Image("BlackScreenImage", c.transform);
-        Rt(image).sizeDelta = new Vector2(Screen.width, Screen.height);
+        Ui.Rt(image).sizeDelta = new Vector2(Screen.width, Screen.height);
         image.color = new Color(0, 0, 0, 1);
         BlackScreen bs = c.gameObject.AddComponent<BlackScreen>();
         bs.image = image;
@@ -811,7 +778,7 @@ public static partial class PlayModeScene
 
     static void BuildTestVersionLimiter()
     {
-        Canvas c = ScreenCanvas("TestVersionLimiter");
+        Canvas c = Ui.ScreenCanvas("TestVersionLimiter");
         c.sortingOrder = 25;
         TestVersionLimiter tvl = c.gameObject.AddComponent<TestVersionLimiter>();
         tvl.Limit = 500;

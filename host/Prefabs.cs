@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -119,7 +117,7 @@ public static class Prefabs
     public static GameObject EntityPrefab()
     {
         GameObject go = Prefab("Entity", Default);
-        Add<Entity>(go);
+        go.AddComponent<Entity>();
         go.AddComponent<CircleCollider2D>().radius = 1f;
         return go;
     }
@@ -128,13 +126,13 @@ public static class Prefabs
     public static GameObject ShipPrefab()
     {
         GameObject go = Prefab("Ship", Ships);
-        Ship s = Add<Ship>(go);
+        Ship s = go.AddComponent<Ship>();
         s.IsStatic = false;
         s.Friction = 1f;
         s.Scale = 1f;
         go.AddComponent<CircleCollider2D>().radius = 1.4f;
         Body(go, RigidbodyType2D.Dynamic);
-        AudioSource engine = Add<AudioSource>(Child("EngineSound", go));
+        AudioSource engine = Child("EngineSound", go).AddComponent<AudioSource>();
         engine.loop = true;
         engine.volume = 0f;
         s.EngineSound = engine;
@@ -145,7 +143,7 @@ public static class Prefabs
     public static GameObject DecorPrefab()
     {
         GameObject go = Prefab("Decor", Decorations);
-        Add<Decoration>(go);
+        go.AddComponent<Decoration>();
         return go;
     }
 
@@ -153,7 +151,7 @@ public static class Prefabs
     public static GameObject BGPrefab()
     {
         GameObject go = Prefab("BG", Background);
-        Add<BackgroundObject>(go);
+        go.AddComponent<BackgroundObject>();
         return go;
     }
 
@@ -161,10 +159,10 @@ public static class Prefabs
     public static GameObject BasePrefab()
     {
         GameObject go = Prefab("Base", Stations);
-        SpaceBase sb = Add<SpaceBase>(go);
+        SpaceBase sb = go.AddComponent<SpaceBase>();
         sb.ModulePrefab = ModulePrefab();
         sb.CPSitePrefab = CPSitePrefab();
-        SpaceBaseBeatify beat = Add<SpaceBaseBeatify>(go);
+        SpaceBaseBeatify beat = go.AddComponent<SpaceBaseBeatify>();
         beat.SBBPrefab = PulsePrefab();
         beat.Base = sb;
         return go;
@@ -174,7 +172,7 @@ public static class Prefabs
     public static GameObject ModulePrefab()
     {
         GameObject go = Prefab("Module", Stations);
-        Add<SpaceBaseModule>(go);
+        go.AddComponent<SpaceBaseModule>();
         return go;
     }
 
@@ -182,7 +180,7 @@ public static class Prefabs
     public static GameObject CPSitePrefab()
     {
         GameObject go = Prefab("CPSite", Default);
-        Add<CPSite>(go);
+        go.AddComponent<CPSite>();
         Sprite(Child("Graphics", go));
         return go;
     }
@@ -191,7 +189,7 @@ public static class Prefabs
     public static GameObject PulsePrefab()
     {
         GameObject go = Prefab("Pulse", Default);
-        Add<MovingDecayingObject>(go).Speed = 5f;
+        go.AddComponent<MovingDecayingObject>().Speed = 5f;
         Sprite(go);
         return go;
     }
@@ -201,7 +199,7 @@ public static class Prefabs
     {
         GameObject go = Prefab("ItemCrate", Interactables);
         go.tag = "Crate";
-        Add<ItemCrate>(go);
+        go.AddComponent<ItemCrate>();
         go.AddComponent<CircleCollider2D>().radius = 1f;
         Sprite(Child("Graphics", go));
         return go;
@@ -211,7 +209,7 @@ public static class Prefabs
     public static GameObject MBPrefab()
     {
         GameObject go = Prefab("MB", Interactables);
-        MobBase mb = Add<MobBase>(go);
+        MobBase mb = go.AddComponent<MobBase>();
         mb.layer = Mask(Ships);
         go.AddComponent<CircleCollider2D>().radius = 5.6f;
         Body(go, RigidbodyType2D.Kinematic);
@@ -222,7 +220,7 @@ public static class Prefabs
     public static GameObject IOEPrefab()
     {
         GameObject go = Prefab("IOE", Interactables);
-        Add<InteractOnlyEntity>(go);
+        go.AddComponent<InteractOnlyEntity>();
         go.AddComponent<CircleCollider2D>().radius = 1.4f;
         return go;
     }
@@ -231,7 +229,7 @@ public static class Prefabs
     public static GameObject SpaceBaseSpotPrefab()
     {
         GameObject go = Prefab("SpaceBaseSpot", Markers);
-        SpaceBaseSpot s = Add<SpaceBaseSpot>(go);
+        SpaceBaseSpot s = go.AddComponent<SpaceBaseSpot>();
         s.Scale = 1f;
         go.AddComponent<CircleCollider2D>().radius = 1f;
         return go;
@@ -241,7 +239,7 @@ public static class Prefabs
     public static GameObject SpaceGatePrefab()
     {
         GameObject go = Prefab("SpaceGate", Interactables);
-        GateEntity g = Add<GateEntity>(go);
+        GateEntity g = go.AddComponent<GateEntity>();
         g.Scale = 1f;
         go.AddComponent<CircleCollider2D>().radius = 4f;
         Sprite(Child("Graphics", go));
@@ -252,7 +250,7 @@ public static class Prefabs
     public static GameObject AuroraPrefab()
     {
         GameObject go = Prefab("Aurora", Markers);
-        AuroraRoad a = Add<AuroraRoad>(go);
+        AuroraRoad a = go.AddComponent<AuroraRoad>();
         LineRenderer lr = go.AddComponent<LineRenderer>();
         lr.useWorldSpace = true;
         lr.positionCount = 0;
@@ -268,11 +266,11 @@ public static class Prefabs
     public static GameObject Explosion()
     {
         GameObject go = Prefab("Explosion", Default);
-        CSSpriteExplosion e = Add<CSSpriteExplosion>(go);
+        CSSpriteExplosion e = go.AddComponent<CSSpriteExplosion>();
         GameObject piece = Prefab("ExplosionPiece", Default);
         piece.AddComponent<MeshFilter>();
         piece.AddComponent<MeshRenderer>();
-        Add<CSSpriteExplosionPiece>(piece);
+        piece.AddComponent<CSSpriteExplosionPiece>();
         e.PiecePrefab = piece;
         return go;
     }
@@ -281,7 +279,7 @@ public static class Prefabs
     public static GameObject HitEffect()
     {
         GameObject go = Prefab("Hit", Default);
-        Add<DecayObject>(go).LifeTime = 0.3f;
+        go.AddComponent<DecayObject>().LifeTime = 0.3f;
         Sprite(go);
         return go;
     }
@@ -292,7 +290,7 @@ public static class Prefabs
     static GameObject ShotPrefab<T>(string name, WeaponType type, float speed, float radius, GameObject hit) where T : Projectile
     {
         GameObject go = Prefab(name, Projectiles);
-        T p = Add<T>(go);
+        T p = go.AddComponent<T>();
         p.type = type;
         p.Speed = speed;
         p.Explosion = hit;
@@ -308,7 +306,7 @@ public static class Prefabs
     static GameObject RayProjectilePrefab(GameObject hit)
     {
         GameObject go = Prefab("RayProjectile", Projectiles);
-        RayProjectile p = Add<RayProjectile>(go);
+        RayProjectile p = go.AddComponent<RayProjectile>();
         p.type = WeaponType.Ray;
         p.Explosion = hit;
         p.colliders = HitMask;
@@ -325,7 +323,7 @@ public static class Prefabs
     static GameObject ConeProjectilePrefab()
     {
         GameObject go = Prefab("ConeProjectile", Projectiles);
-        ConeProjectile p = Add<ConeProjectile>(go);
+        ConeProjectile p = go.AddComponent<ConeProjectile>();
         p.type = WeaponType.Gravitational;
         go.AddComponent<MeshFilter>();
         go.AddComponent<MeshRenderer>();
@@ -338,7 +336,7 @@ public static class Prefabs
     public static GameObject HealthShower()
     {
         GameObject go = UiPrefab("HealthShower", 60, 8);
-        global::HealthShower h = Add<global::HealthShower>(go);
+        global::HealthShower h = go.AddComponent<global::HealthShower>();
         h.IndicatorPrefab = IndicatorBar();
         h.offset = new Vector3(0f, 40f, 0f);
         return go;
@@ -348,7 +346,7 @@ public static class Prefabs
     public static GameObject IndicatorBar()
     {
         GameObject go = UiPrefab("IndicatorBar", 60, 6);
-        IngameIndicatorBar b = Add<IngameIndicatorBar>(go);
+        IngameIndicatorBar b = go.AddComponent<IngameIndicatorBar>();
         GameObject bar = UiChild("Bar", go, 60, 6);
         Image img = bar.AddComponent<Image>();
         img.sprite = Ui.Blank;
@@ -361,7 +359,7 @@ public static class Prefabs
     public static GameObject ModuleLabel()
     {
         GameObject go = UiPrefab("ModuleLabel", 160, 30);
-        SpaceBaseModuleLabel l = Add<SpaceBaseModuleLabel>(go);
+        SpaceBaseModuleLabel l = go.AddComponent<SpaceBaseModuleLabel>();
         l.text = UiChild("Label", go, 160, 30).AddComponent<TMPro.TextMeshProUGUI>();
         return go;
     }
@@ -370,7 +368,7 @@ public static class Prefabs
     public static GameObject Replica()
     {
         GameObject go = UiPrefab("Replica", 300, 40);
-        Add<global::Replica>(go);
+        go.AddComponent<global::Replica>();
         UiChild("ReplicaText", go, 300, 40).AddComponent<Text>();
         return go;
     }
@@ -429,56 +427,4 @@ public static class Prefabs
         return rb;
     }
 
-    /// <summary>Adds a game component with the values Unity's serializer gives a prefab's fields.</summary>
-    static T Add<T>(GameObject go) where T : Component
-    {
-        T c = go.AddComponent<T>();
-        SerializedDefaults(c, 0);
-        return c;
-    }
-
-    /// <summary>
-    /// As Unity's serializer leaves a prefab's fields: a serialized string is never null but "",
-    /// a serialized list or array is empty rather than null, and the same holds inside the
-    /// [Serializable] objects it holds. Fields the game's code set are kept.
-    /// </summary>
-    public static void SerializedDefaults(object o, int depth)
-    {
-        if (o == null || depth > 7) return;
-        for (Type t = o.GetType(); t != null && t != typeof(object) && t.Assembly != typeof(GameObject).Assembly; t = t.BaseType)
-        {
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-            {
-                if (f.IsInitOnly || f.IsNotSerialized || f.IsDefined(typeof(CompilerGeneratedAttribute))) continue;
-                if (!f.IsPublic && !f.IsDefined(typeof(SerializeField))) continue;
-                Type ft = f.FieldType;
-                object v = f.GetValue(o);
-                if (ft == typeof(string))
-                {
-                    if (v == null) f.SetValue(o, "");
-                }
-                else if (ft.IsArray)
-                {
-                    if (v == null && ft.GetArrayRank() == 1 && IsSerializable(ft.GetElementType())) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
-                }
-                else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
-                {
-                    if (v == null && IsSerializable(ft.GetGenericArguments()[0])) f.SetValue(o, Activator.CreateInstance(ft));
-                    else if (v is IList list) foreach (object e in list) if (e != null && !(e is UnityEngine.Object) && !e.GetType().IsValueType) SerializedDefaults(e, depth + 1);
-                }
-                else if (v != null && !ft.IsValueType && !(v is UnityEngine.Object) && IsSerializable(ft))
-                {
-                    SerializedDefaults(v, depth + 1);
-                }
-            }
-        }
-    }
-
-    static bool IsSerializable(Type t)
-    {
-        if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(UnityEngine.Object).IsAssignableFrom(t)) return true;
-        if (t.IsInterface || t.IsAbstract || typeof(Delegate).IsAssignableFrom(t) || t.IsArray || t.IsGenericType) return false;
-        if (t.Namespace != null && t.Namespace.StartsWith("System")) return false;
-        return t.IsSerializable || (t.IsValueType && t.Namespace != null && t.Namespace.StartsWith("Unity"));
-    }
 }

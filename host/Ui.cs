@@ -88,6 +88,29 @@ public static class Ui
         return UiObj(name, parent).AddComponent<Dropdown>();
     }
 
+    public static RectTransform Rt(Component c) { return (RectTransform)c.transform; }
+
+    public static RectTransform Rt(GameObject go) { return (RectTransform)go.transform; }
+
+    /// <summary>A screen-space canvas whose rect covers the screen, centred on it as in Unity (UI positions are in pixels).</summary>
+    public static Canvas ScreenCanvas(string name, bool active = true)
+    {
+        Canvas c = Canvas(name, null, active);
+        RectTransform rt = Rt(c);
+        rt.sizeDelta = new Vector2(Screen.width, Screen.height);
+        rt.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+        return c;
+    }
+
+    /// <summary>A UI object of the given size at the given local position.</summary>
+    public static GameObject Area(string name, Transform parent, Vector2 size, Vector3 localPos, bool active = true)
+    {
+        GameObject go = UiObj(name, parent, active);
+        Rt(go).sizeDelta = size;
+        go.transform.localPosition = localPos;
+        return go;
+    }
+
     /// <summary>A blank placeholder sprite (missing art).</summary>
     public static Sprite Blank
     {

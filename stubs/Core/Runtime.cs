@@ -46,7 +46,9 @@ namespace UnityEngine
             s_Deferred++;
             try { build(); }
             finally { s_Deferred--; }
-            foreach (GameObject go in s_Objects.Skip(first).ToArray())
+            GameObject[] built = s_Objects.Skip(first).ToArray();
+            foreach (GameObject go in built) foreach (Component c in go.m_Components) Cloner.FillDefaults(c);
+            foreach (GameObject go in built)
                 if (go.activeInHierarchy) foreach (Component c in go.m_Components.ToArray()) Awaken(c);
         }
 

@@ -197,19 +197,23 @@ namespace UnityEngine
             return RuntimeHelpers.GetUninitializedObject(t);
         }
 
-        /// <summary>As Unity's serializer does for a new component: null serialized strings, lists, arrays and serializable classes become empty ones.</summary>
+        /// <summary>As Unity's serializer leaves an object: serialized strings, lists, arrays and serializable classes are never null, down to nested ones.</summary>
         internal static void FillDefaults(object o, int depth = 0)
         {
             if (depth > 7) return;
             foreach (FieldInfo f in SerializedFields.Of(o.GetType()))
             {
                 Type t = f.FieldType;
-                if (f.GetValue(o) != null || typeof(Object).IsAssignableFrom(t) || t.IsValueType) continue;
-                object v;
-                try { v = t == typeof(string) ? "" : t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : New(t); }
-                catch (Exception) { continue; }
-                if (!(v is string) && !t.IsArray && !(v is IList)) FillDefaults(v, depth + 1);
-                f.SetValue(o, v);
+                if (typeof(Object).IsAssignableFrom(t) || t.IsValueType) continue;
+                object v = f.GetValue(o);
+                if (v == null)
+                {
+                    try { v = t == typeof(string) ? "" : t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : New(t); }
+                    catch (Exception) { continue; }
+                    f.SetValue(o, v);
+                }
+                if (v is IList list) { foreach (object e in list) if (e != null && !(e is Object) && !(e is string) && !e.GetType().IsValueType) FillDefaults(e, depth + 1); }
+                else if (!(v is string)) FillDefaults(v, depth + 1);
             }
         }
     }
