@@ -15,16 +15,8 @@ namespace UnityEngine
             get { return s_Persistent; }
             set { s_Persistent = value; PlayerPrefs.Reload(); }
         }
-        public static string dataPath { get { return AppContext.BaseDirectory; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return false; } }
-        public static string version = "1.0";
-        public static string productName = "Game";
-        public static int targetFrameRate = -1;
         public static void Quit() { Runtime.QuitRequested = true; }
-        public static void OpenURL(string url) { }
     }
 
     public static class PlayerPrefs
@@ -56,28 +48,19 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "") { return Data.s.TryGetValue(key, out string v) ? v : defaultValue; }
         public static bool HasKey(string key) { return Data.i.ContainsKey(key) || Data.f.ContainsKey(key) || Data.s.ContainsKey(key); }
         static void DeleteIn(Store d, string key) { d.i.Remove(key); d.f.Remove(key); d.s.Remove(key); }
-        public static void DeleteKey(string key) { Set(d => DeleteIn(d, key)); }
         public static void DeleteAll() { Set(d => { d.i.Clear(); d.f.Clear(); d.s.Clear(); }); }
     }
 
     public static class Debug
     {
-        public static bool isDebugBuild { get { return true; } }
         public static void Log(object message) { Console.WriteLine(message); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
         public static void LogException(Exception exception) { Runtime.LogException(exception); }
-        public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) LogError(message); }
         public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f) { }
-        public static void Break() { }
     }
 }

@@ -12,11 +12,9 @@ namespace UnityEngine
         public Transform transform { get { return m_GameObject?.transform; } }
         public override string name { get { return m_GameObject != null ? m_GameObject.name : base.name; } set { if (m_GameObject != null) m_GameObject.name = value; else base.name = value; } }
         public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
-        public bool CompareTag(string t) { return m_GameObject.tag == t; }
 
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
@@ -51,13 +49,6 @@ namespace UnityEngine
             var m = Runtime.FindMethod(GetType(), methodName);
             return StartCoroutine((IEnumerator)m.Invoke(this, null));
         }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.m_Stopped = true; }
-        public void StopAllCoroutines() { Runtime.StopCoroutines(this); }
         public void Invoke(string methodName, float time) { Runtime.s_Invokes.Add(new Runtime.PendingInvoke { target = this, method = methodName, time = Time.time + time, repeat = -1 }); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Runtime.s_Invokes.Add(new Runtime.PendingInvoke { target = this, method = methodName, time = Time.time + time, repeat = repeatRate }); }
-        public void CancelInvoke() { Runtime.s_Invokes.RemoveAll(i => i.target == (object)this); }
-        public void CancelInvoke(string methodName) { Runtime.s_Invokes.RemoveAll(i => i.target == (object)this && i.method == methodName); }
-        public bool IsInvoking(string methodName) { return Runtime.s_Invokes.Exists(i => i.target == (object)this && i.method == methodName); }
-        public static void print(object message) { Debug.Log(message); }
     }
 }

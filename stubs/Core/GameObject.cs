@@ -49,7 +49,6 @@ namespace UnityEngine
                 return p == null ? !m_Asset : p.gameObject.activeInHierarchy;
             }
         }
-        public bool CompareTag(string t) { return tag == t; }
 
         public void SetActive(bool value)
         {
@@ -122,8 +121,6 @@ namespace UnityEngine
             }
             return Runtime.s_Objects.FirstOrDefault(g => !g.m_Destroyed && g.name == name && g.activeInHierarchy);
         }
-        public static GameObject FindWithTag(string tag) { return Runtime.s_Objects.FirstOrDefault(g => !g.m_Destroyed && g.tag == tag && g.activeInHierarchy); }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 
         public static GameObject CreatePrimitive(PrimitiveType type)
         {

@@ -73,7 +73,6 @@ namespace UnityEngine
             }
             return found.ToArray();
         }
-        public static Object[] FindObjectsOfType(Type type) { return FindObjectsOfType<Object>().Where(type.IsInstanceOfType).ToArray(); }
     }
 
     public class ScriptableObject : Object

@@ -241,10 +241,8 @@ namespace UnityEngine
             if (Done) return;
             if (!owner.gameObject.activeInHierarchy) { m_Stopped = true; return; }
             if (waitFor is WaitForSeconds && Time.time < waitUntil) return;
-            if (waitFor is WaitForSecondsRealtime && Time.unscaledTime < waitUntil) return;
             if (waitFor is Coroutine c && !c.Done) return;
             if (waitFor is AsyncOperation op && !op.isDone) return;
-            if (waitFor is CustomYieldInstruction cy && cy.keepWaiting) return;
             waitFor = null;
             while (stack.Count > 0)
             {
@@ -257,46 +255,16 @@ namespace UnityEngine
                 if (y is IEnumerator nested) { stack.Push(nested); continue; }
                 waitFor = y;
                 if (y is WaitForSeconds w) waitUntil = Time.time + w.m_Seconds;
-                if (y is WaitForSecondsRealtime wr) waitUntil = Time.unscaledTime + wr.m_Seconds;
                 return;
             }
         }
     }
     public sealed class WaitForSeconds : YieldInstruction { internal float m_Seconds; public WaitForSeconds(float seconds) { m_Seconds = seconds; } }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        internal float m_Seconds;
-        public WaitForSecondsRealtime(float time) { m_Seconds = time; }
-        public override bool keepWaiting { get { return false; } }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting { get { return !m_Predicate(); } }
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting { get { return m_Predicate(); } }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
         public float progress { get { return isDone ? 1f : 0.9f; } }
         public bool allowSceneActivation = true;
-        public int priority;
         public event Action<AsyncOperation> completed;
         protected internal void Complete() { isDone = true; completed?.Invoke(this); }
     }
@@ -308,12 +276,8 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float deltaTime { get { return Step * timeScale; } }
         public static float fixedDeltaTime = Step;
-        public static float fixedTime { get { return time; } }
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get { return Step; } }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return time; } }
-        public static int frameCount { get { return Runtime.FrameCount; } }
         internal static void Advance() { time += deltaTime; unscaledTime += Step; }
         internal static void Reset() { time = 0; unscaledTime = 0; timeScale = 1f; fixedDeltaTime = Step; }
     }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
@@ -18,7 +18,6 @@ namespace UnityEngine.SceneManagement
         static readonly List<KeyValuePair<string, Action>> s_Scenes = new List<KeyValuePair<string, Action>>();
         static readonly List<KeyValuePair<string, AsyncOperation>> s_Pending = new List<KeyValuePair<string, AsyncOperation>>();
         static Scene s_Active;
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
         /// <summary>Stand-in: the host registers each scene's builder in build-index order.</summary>
         public static void RegisterScene(string name, Action build)
@@ -26,10 +25,9 @@ namespace UnityEngine.SceneManagement
             s_Scenes.RemoveAll(s => s.Key == name);
             s_Scenes.Add(new KeyValuePair<string, Action>(name, build));
         }
-        internal static void Reset() { s_Pending.Clear(); s_Active = default(Scene); sceneLoaded = null; }
+        internal static void Reset() { s_Pending.Clear(); s_Active = default(Scene); }
 
         public static Scene GetActiveScene() { return s_Active; }
-        public static int sceneCountInBuildSettings { get { return s_Scenes.Count; } }
 
         public static void LoadScene(int sceneBuildIndex) { LoadScene(s_Scenes[sceneBuildIndex].Key); }
         public static void LoadScene(string sceneName) { LoadSceneAsync(sceneName); }
@@ -50,7 +48,6 @@ namespace UnityEngine.SceneManagement
             Runtime.UnloadScene();
             s_Active = new Scene { name = sceneName, buildIndex = index };
             Runtime.BuildScene(s_Scenes[index].Value);
-            sceneLoaded?.Invoke(s_Active, LoadSceneMode.Single);
         }
 
         internal static void ProcessPending()

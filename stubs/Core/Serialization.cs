@@ -38,7 +38,7 @@ namespace UnityEngine
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
                         if (f.IsInitOnly || f.IsNotSerialized || f.IsDefined(typeof(CompilerGeneratedAttribute))) continue;
-                        if (!f.IsPublic && !f.IsDefined(typeof(SerializeField)) && !f.IsDefined(typeof(SerializeReference))) continue;
+                        if (!f.IsPublic && !f.IsDefined(typeof(SerializeField))) continue;
                         if (IsSerializableType(f.FieldType)) list.Add(f);
                     }
                 return s_Cache[type] = list.ToArray();

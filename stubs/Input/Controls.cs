@@ -1,6 +1,4 @@
-// Stand-in for UnityEngine.InputSystem.Controls (AxisControl, ButtonControl, KeyControl, Vector2Control, TouchControl...): plain values set by the host.
-using System;
-using UnityEngine.InputSystem.LowLevel;
+// Stand-in for UnityEngine.InputSystem.Controls (AxisControl, ButtonControl, KeyControl, Vector2Control, TouchControl): plain values set by the host.
 
 namespace UnityEngine.InputSystem.Controls
 {
@@ -28,8 +26,6 @@ namespace UnityEngine.InputSystem.Controls
             return m_Previous;
         }
 
-        public override float EvaluateMagnitude() { return Math.Abs(ReadValue()); }
-
         /// <summary>Stand-in (host): sets the value this control gets at the next InputSystem.Update; it holds until changed.</summary>
         public virtual void SetValue(float value)
         {
@@ -44,7 +40,6 @@ namespace UnityEngine.InputSystem.Controls
         }
 
         internal override void SetHostValue(float value) { SetValue(value); }
-        internal override void SetHostValue(Vector2 value) { SetValue(value.x); }
 
         internal override void Latch()
         {
@@ -67,21 +62,12 @@ namespace UnityEngine.InputSystem.Controls
         internal static float s_GlobalDefaultButtonPressPoint = 0.5f;
         internal static long s_PressSerial;
 
-        public float pressPoint = -1;
         internal bool m_PendingPress;
         internal long m_LastPressSerial;
-        // Synthetic buttons (anyKey, shift...) compute their value from other controls when latched.
-        internal Func<float> m_Source;
 
-        public float pressPointOrDefault { get { return pressPoint > 0 ? pressPoint : s_GlobalDefaultButtonPressPoint; } }
+        public bool isPressed { get { return ReadValue() >= s_GlobalDefaultButtonPressPoint; } }
 
-        public bool isPressed { get { return ReadValue() >= pressPointOrDefault; } }
-
-        public bool wasPressedThisFrame { get { return ReadValue() >= pressPointOrDefault && ReadValueFromPreviousFrame() < pressPointOrDefault; } }
-
-        public bool wasReleasedThisFrame { get { return ReadValue() < pressPointOrDefault && ReadValueFromPreviousFrame() >= pressPointOrDefault; } }
-
-        public bool IsValueConsideredPressed(float value) { return value >= pressPointOrDefault; }
+        public bool wasPressedThisFrame { get { return ReadValue() >= s_GlobalDefaultButtonPressPoint && ReadValueFromPreviousFrame() < s_GlobalDefaultButtonPressPoint; } }
 
         /// <summary>Stand-in (host): presses (true) or releases (false) the button from the next frame on.</summary>
         public void SetPressed(bool pressed) { SetValue(pressed ? 1f : 0f); }
@@ -92,7 +78,7 @@ namespace UnityEngine.InputSystem.Controls
         /// </summary>
         public override void SetValue(float value)
         {
-            if (m_VectorParent == null && value >= pressPointOrDefault && m_Host < pressPointOrDefault)
+            if (m_VectorParent == null && value >= s_GlobalDefaultButtonPressPoint && m_Host < s_GlobalDefaultButtonPressPoint)
             {
                 m_PendingPress = true;
                 m_LastPressSerial = ++s_PressSerial;
@@ -105,14 +91,7 @@ namespace UnityEngine.InputSystem.Controls
             if (m_VectorParent != null)
                 return;
             m_Previous = m_Current;
-            if (m_Source != null)
-            {
-                m_Current = m_Source();
-                if (m_Current >= pressPointOrDefault && m_Previous < pressPointOrDefault)
-                    m_LastPressSerial = ++s_PressSerial;
-                return;
-            }
-            if (m_PendingPress && m_Host < pressPointOrDefault)
+            if (m_PendingPress && m_Host < s_GlobalDefaultButtonPressPoint)
                 m_Current = 1f;
             else
                 m_Current = m_Host;
@@ -128,32 +107,20 @@ namespace UnityEngine.InputSystem.Controls
 
     public class KeyControl : ButtonControl
     {
-        internal Key m_KeyCode;
-
-        public Key keyCode { get { return m_KeyCode; } }
-
-        public int scanCode { get { return 0; } }
     }
 
-    public class AnyKeyControl : ButtonControl
-    {
-    }
-
-    /// <summary>A Vector2 control with x and y axes (mouse position, delta, scroll, touch position).</summary>
+    /// <summary>A Vector2 control with x and y axes (mouse position, delta, scroll).</summary>
     public class Vector2Control : InputControl<Vector2>
     {
         internal Vector2 m_Host;
         internal Vector2 m_Current;
         internal Vector2 m_Previous;
 
-        public AxisControl x { get; private set; }
-        public AxisControl y { get; private set; }
-
         internal void CreateAxes()
         {
-            x = new AxisControl { m_VectorParent = this, m_Component = 0 };
+            var x = new AxisControl { m_VectorParent = this, m_Component = 0 };
             x.Setup("x", displayName + " X", "Axis", this, device);
-            y = new AxisControl { m_VectorParent = this, m_Component = 1 };
+            var y = new AxisControl { m_VectorParent = this, m_Component = 1 };
             y.Setup("y", displayName + " Y", "Axis", this, device);
         }
 
@@ -161,13 +128,10 @@ namespace UnityEngine.InputSystem.Controls
 
         public override Vector2 ReadValueFromPreviousFrame() { return m_Previous; }
 
-        public override float EvaluateMagnitude() { return ReadValue().magnitude; }
-
         /// <summary>Stand-in (host): sets the vector this control gets at the next InputSystem.Update; it holds until changed.</summary>
         public void SetValue(Vector2 value) { m_Host = value; }
 
         internal override void SetHostValue(float value) { SetValue(new Vector2(value, 0f)); }
-        internal override void SetHostValue(Vector2 value) { SetValue(value); }
 
         internal override void Latch()
         {
@@ -178,81 +142,19 @@ namespace UnityEngine.InputSystem.Controls
         internal override void ResetHostValue() { m_Host = Vector2.zero; }
     }
 
-    public class TouchPressControl : ButtonControl
+    /// <summary>One touch of a touchscreen (the stand-in adds none: see Touchscreen).</summary>
+    public class TouchControl : InputControl
     {
-    }
-
-    /// <summary>One touch of a touchscreen: press, position, delta, pressure.</summary>
-    public class TouchControl : InputControl<TouchState>
-    {
-        internal int m_TouchId;
-
-        public TouchPressControl press { get; private set; }
-        public Vector2Control position { get; private set; }
-        public Vector2Control delta { get; private set; }
-        public AxisControl pressure { get; private set; }
-
-        public bool isInProgress { get { return press.isPressed; } }
-
-        internal void CreateChildren()
-        {
-            press = new TouchPressControl();
-            press.Setup("press", "Press", "Button", this, device);
-            position = new Vector2Control();
-            position.Setup("position", "Position", "Vector2", this, device);
-            position.CreateAxes();
-            delta = new Vector2Control();
-            delta.Setup("delta", "Delta", "Vector2", this, device);
-            delta.CreateAxes();
-            pressure = new AxisControl();
-            pressure.Setup("pressure", "Pressure", "Axis", this, device);
-        }
-
-        public override TouchState ReadValue()
-        {
-            return new TouchState
-            {
-                touchId = press.isPressed ? m_TouchId : 0,
-                position = position.ReadValue(),
-                delta = delta.ReadValue(),
-                pressure = press.ReadValue(),
-            };
-        }
-
-        public override TouchState ReadValueFromPreviousFrame()
-        {
-            return new TouchState
-            {
-                touchId = press.ReadValueFromPreviousFrame() >= press.pressPointOrDefault ? m_TouchId : 0,
-                position = position.ReadValueFromPreviousFrame(),
-                delta = delta.ReadValueFromPreviousFrame(),
-                pressure = press.ReadValueFromPreviousFrame(),
-            };
-        }
-
-        public override float EvaluateMagnitude() { return press.ReadValue(); }
-
-        internal override void SetHostValue(float value) { press.SetValue(value); }
-        internal override void SetHostValue(Vector2 value) { position.SetValue(value); }
+        public Vector2Control position { get; }
     }
 }
 
 namespace UnityEngine.InputSystem.LowLevel
 {
-    public struct TouchState
-    {
-        public int touchId;
-        public Vector2 position;
-        public Vector2 delta;
-        public float pressure;
-    }
-
     public enum MouseButton
     {
         Left,
         Right,
         Middle,
-        Forward,
-        Back
     }
 }

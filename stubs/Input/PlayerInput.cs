@@ -8,32 +8,23 @@ namespace UnityEngine.InputSystem
 {
     public enum PlayerNotifications
     {
-        SendMessages,
-        BroadcastMessages,
         InvokeUnityEvents,
-        InvokeCSharpEvents,
     }
 
     public class PlayerInput : MonoBehaviour
     {
-        internal const string KeyboardMouseScheme = "Keyboard&Mouse";
-
         internal static readonly List<PlayerInput> s_AllActivePlayers = new List<PlayerInput>();
 
         [SerializeField] internal InputActionAsset m_Actions;
         [SerializeField] internal PlayerNotifications m_NotificationBehavior = PlayerNotifications.InvokeUnityEvents;
         [SerializeField] internal List<ActionEvent> m_ActionEvents = new List<ActionEvent>();
-        [SerializeField] internal string m_DefaultControlScheme = KeyboardMouseScheme;
+        [SerializeField] internal string m_DefaultControlScheme = "Keyboard&Mouse";
         [SerializeField] internal string m_DefaultActionMap;
-        [SerializeField] internal bool m_NeverAutoSwitchControlSchemes;
 
-        [NonSerialized] string m_CurrentControlScheme;
         [NonSerialized] InputActionMap m_CurrentActionMap;
         [NonSerialized] bool m_InputActive;
         [NonSerialized] bool m_WholeAssetActive;
         [NonSerialized] bool m_Registered;
-
-        public event Action<InputAction.CallbackContext> onActionTriggered;
 
         /// <summary>The actions asset; a copy made by Instantiate shares it. Setting it while enabled switches which actions are enabled.</summary>
         public InputActionAsset actions
@@ -52,14 +43,10 @@ namespace UnityEngine.InputSystem
             }
         }
 
-        /// <summary>"Keyboard&amp;Mouse" unless the host switches it (SwitchCurrentControlScheme or defaultControlScheme).</summary>
-        public string currentControlScheme { get { return m_CurrentControlScheme ?? m_DefaultControlScheme; } }
-
-        public string defaultControlScheme { get { return m_DefaultControlScheme; } set { m_DefaultControlScheme = value; } }
+        /// <summary>Always "Keyboard&amp;Mouse" (the stand-in has no gamepad).</summary>
+        public string currentControlScheme { get { return m_DefaultControlScheme; } }
 
         public string defaultActionMap { get { return m_DefaultActionMap; } set { m_DefaultActionMap = value; } }
-
-        public bool neverAutoSwitchControlSchemes { get { return m_NeverAutoSwitchControlSchemes; } set { m_NeverAutoSwitchControlSchemes = value; } }
 
         public PlayerNotifications notificationBehavior { get { return m_NotificationBehavior; } set { m_NotificationBehavior = value; } }
 
@@ -70,40 +57,8 @@ namespace UnityEngine.InputSystem
             set { m_ActionEvents = value ?? new List<ActionEvent>(); }
         }
 
-        public InputActionMap currentActionMap
-        {
-            get { return m_CurrentActionMap; }
-            set
-            {
-                if (m_InputActive)
-                {
-                    DisableOwnActions();
-                    m_WholeAssetActive = false;
-                }
-                m_CurrentActionMap = value;
-                if (m_InputActive)
-                    m_CurrentActionMap?.Enable();
-            }
-        }
-
-        public bool inputIsActive { get { return m_InputActive; } }
-
-        public int playerIndex { get { return s_AllActivePlayers.IndexOf(this); } }
-
-        public ReadOnlyArray<InputDevice> devices { get { return InputSystem.devices; } }
-
         /// <summary>The enabled PlayerInputs, in the order they were enabled.</summary>
         public static ReadOnlyArray<PlayerInput> all { get { return new ReadOnlyArray<PlayerInput>(Live().ToArray()); } }
-
-        public static bool isSinglePlayer { get { return Live().Count <= 1; } }
-
-        public static PlayerInput GetPlayerByIndex(int playerIndex)
-        {
-            foreach (var player in Live())
-                if (player.playerIndex == playerIndex)
-                    return player;
-            return null;
-        }
 
         static List<PlayerInput> Live()
         {
@@ -169,31 +124,6 @@ namespace UnityEngine.InputSystem
             return false;
         }
 
-        public void SwitchCurrentActionMap(string mapNameOrId)
-        {
-            if (m_Actions == null)
-                throw new InvalidOperationException("Cannot switch to action map '" + mapNameOrId + "': no actions set on PlayerInput '" + name + "'");
-            var map = m_Actions.FindActionMap(mapNameOrId);
-            if (map == null)
-            {
-                Debug.LogError("Cannot find action map '" + mapNameOrId + "' in actions '" + m_Actions + "'");
-                return;
-            }
-            currentActionMap = map;
-        }
-
-        /// <summary>Stand-in (host): "Keyboard&amp;Mouse", "Gamepad"... what currentControlScheme reports from now on.</summary>
-        public bool SwitchCurrentControlScheme(string controlScheme, params InputDevice[] devices)
-        {
-            m_CurrentControlScheme = controlScheme;
-            return true;
-        }
-
-        public bool SwitchCurrentControlScheme(params InputDevice[] devices)
-        {
-            return true;
-        }
-
         void OnEnable()
         {
             if (!s_AllActivePlayers.Contains(this))
@@ -219,9 +149,6 @@ namespace UnityEngine.InputSystem
             {
                 if (player == null || !player.m_InputActive || !player.isActiveAndEnabled || player.m_Actions == null || !player.m_Actions.Contains(action))
                     continue;
-                InputSystem.InvokeSafely(player.onActionTriggered, context, action, context.phase);
-                if (player.m_NotificationBehavior != PlayerNotifications.InvokeUnityEvents)
-                    continue;
                 foreach (var actionEvent in player.m_ActionEvents.ToArray())
                 {
                     if (actionEvent != null && actionEvent.Matches(action))
@@ -235,10 +162,6 @@ namespace UnityEngine.InputSystem
         public class ActionEvent : UnityEvent<InputAction.CallbackContext>
         {
             [SerializeField] string m_ActionId;
-            [SerializeField] string m_ActionName;
-
-            public string actionId { get { return m_ActionId; } }
-            public string actionName { get { return m_ActionName; } }
 
             public ActionEvent()
             {
@@ -248,41 +171,12 @@ namespace UnityEngine.InputSystem
             {
                 if (action == null)
                     throw new ArgumentNullException(nameof(action));
-                m_ActionName = action.actionMap != null ? action.actionMap.name + "/" + action.name : action.name;
                 m_ActionId = action.id.ToString();
-            }
-
-            public ActionEvent(Guid actionGUID, string name = null)
-            {
-                m_ActionId = actionGUID.ToString();
-                m_ActionName = name;
-            }
-
-            /// <summary>Stand-in: an event for the action of that name ("Interact") or "map/name" ("Player/Interact").</summary>
-            public ActionEvent(string actionName)
-            {
-                m_ActionName = actionName;
             }
 
             internal bool Matches(InputAction action)
             {
-                if (!string.IsNullOrEmpty(m_ActionId) && Guid.TryParse(m_ActionId, out var guid))
-                    return guid == action.id;
-                if (string.IsNullOrEmpty(m_ActionName))
-                    return false;
-                string wanted = m_ActionName;
-                int bracket = wanted.IndexOf('[');
-                if (bracket >= 0)
-                    wanted = wanted.Substring(0, bracket);
-                int slash = wanted.IndexOf('/');
-                if (slash >= 0)
-                {
-                    string mapName = wanted.Substring(0, slash);
-                    if (action.actionMap == null || !string.Equals(action.actionMap.name, mapName, StringComparison.OrdinalIgnoreCase))
-                        return false;
-                    wanted = wanted.Substring(slash + 1);
-                }
-                return string.Equals(action.name, wanted, StringComparison.OrdinalIgnoreCase);
+                return Guid.TryParse(m_ActionId, out var guid) && guid == action.id;
             }
         }
     }

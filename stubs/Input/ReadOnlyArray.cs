@@ -1,68 +1,27 @@
-// Stand-in for UnityEngine.InputSystem.Utilities.ReadOnlyArray<T> (a read-only slice of an array).
+// Stand-in for UnityEngine.InputSystem.Utilities.ReadOnlyArray<T> (a read-only view of an array).
 using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine.InputSystem.Utilities
 {
-    public struct ReadOnlyArray<TValue> : IReadOnlyList<TValue>
+    public struct ReadOnlyArray<TValue>
     {
         internal TValue[] m_Array;
-        internal int m_StartIndex;
-        internal int m_Length;
 
         public ReadOnlyArray(TValue[] array)
         {
             m_Array = array;
-            m_StartIndex = 0;
-            m_Length = array != null ? array.Length : 0;
         }
 
-        public ReadOnlyArray(TValue[] array, int index, int length)
-        {
-            m_Array = array;
-            m_StartIndex = index;
-            m_Length = length;
-        }
-
-        public int Count { get { return m_Length; } }
+        public int Count { get { return m_Array != null ? m_Array.Length : 0; } }
 
         public TValue this[int index]
         {
             get
             {
-                if (index < 0 || index >= m_Length)
+                if (index < 0 || index >= Count)
                     throw new ArgumentOutOfRangeException(nameof(index));
-                return m_Array[m_StartIndex + index];
+                return m_Array[index];
             }
         }
-
-        public TValue[] ToArray()
-        {
-            var result = new TValue[m_Length];
-            if (m_Length > 0)
-                Array.Copy(m_Array, m_StartIndex, result, 0, m_Length);
-            return result;
-        }
-
-        public int IndexOf(Predicate<TValue> predicate)
-        {
-            for (int i = 0; i < m_Length; i++)
-                if (predicate(m_Array[m_StartIndex + i]))
-                    return i;
-            return -1;
-        }
-
-        public IEnumerator<TValue> GetEnumerator()
-        {
-            for (int i = 0; i < m_Length; i++)
-                yield return m_Array[m_StartIndex + i];
-        }
-
-        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
-
-        public static implicit operator ReadOnlyArray<TValue>(TValue[] array) { return new ReadOnlyArray<TValue>(array); }
-
-        public override string ToString() { return "ReadOnlyArray<" + typeof(TValue).Name + ">[" + m_Length + "]"; }
     }
 }

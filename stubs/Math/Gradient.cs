@@ -6,8 +6,7 @@ namespace UnityEngine
     public enum GradientMode
     {
         Blend = 0,
-        Fixed = 1,
-        PerceptualBlend = 2
+        Fixed = 1
     }
 
     [Serializable]
@@ -44,20 +43,6 @@ namespace UnityEngine
         private GradientAlphaKey[] m_AlphaKeys = { new GradientAlphaKey(1f, 0f), new GradientAlphaKey(1f, 1f) };
 
         public GradientMode mode = GradientMode.Blend;
-
-        public Gradient() { }
-
-        public GradientColorKey[] colorKeys
-        {
-            get { return (GradientColorKey[])m_ColorKeys.Clone(); }
-            set { m_ColorKeys = SortColorKeys(value); }
-        }
-
-        public GradientAlphaKey[] alphaKeys
-        {
-            get { return (GradientAlphaKey[])m_AlphaKeys.Clone(); }
-            set { m_AlphaKeys = SortAlphaKeys(value); }
-        }
 
         public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys)
         {

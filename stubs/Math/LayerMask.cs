@@ -49,30 +49,5 @@ namespace UnityEngine
                 return "";
             return names[layer] ?? "";
         }
-
-        public static int NameToLayer(string layerName)
-        {
-            string[] names = LayerNames;
-            if (names == null || string.IsNullOrEmpty(layerName))
-                return -1;
-            for (int i = 0; i < names.Length && i < 32; i++)
-                if (names[i] == layerName)
-                    return i;
-            return -1;
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            if (layerNames == null)
-                throw new ArgumentNullException("layerNames");
-            int mask = 0;
-            foreach (string name in layerNames)
-            {
-                int layer = NameToLayer(name);
-                if (layer != -1)
-                    mask |= 1 << layer;
-            }
-            return mask;
-        }
     }
 }

@@ -1,10 +1,9 @@
 // Stand-in for UnityEngine.Camera: no rendering, only its settings and the screen/viewport/world conversions (orthographic and perspective).
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
+    public enum CameraClearFlags { SolidColor = 2, Depth = 3 }
 
     public class Camera : Behaviour
     {
@@ -13,18 +12,11 @@ namespace UnityEngine
         [SerializeField] bool m_Orthographic;
         [SerializeField] float m_OrthographicSize = 5f;
         [SerializeField] float m_FieldOfView = 60f;
-        [SerializeField] float m_NearClipPlane = 0.3f;
-        [SerializeField] float m_FarClipPlane = 1000f;
         [SerializeField] float m_Depth;
         [SerializeField] int m_CullingMask = -1;
         [SerializeField] Color m_BackgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
-        [SerializeField] CameraClearFlags m_ClearFlags = CameraClearFlags.Skybox;
-        [SerializeField] Rect m_Rect = new Rect(0f, 0f, 1f, 1f);
+        [SerializeField] CameraClearFlags m_ClearFlags;
         [SerializeField] RenderTexture m_TargetTexture;
-        [SerializeField] int m_TargetDisplay;
-        [SerializeField] bool m_AllowHDR = true;
-        [SerializeField] bool m_AllowMSAA = true;
-        [NonSerialized] float m_Aspect = -1f;
 
         public Camera() { s_Cameras.Add(this); }
 
@@ -48,75 +40,33 @@ namespace UnityEngine
                 return null;
             }
         }
-        public static Camera current { get { return null; } }
-        public static Camera[] allCameras
-        {
-            get { Prune(); return s_Cameras.FindAll(IsUsable).ToArray(); }
-        }
-        public static int allCamerasCount { get { return allCameras.Length; } }
-        public static int GetAllCameras(Camera[] cameras)
-        {
-            Camera[] all = allCameras;
-            int n = Math.Min(all.Length, cameras.Length);
-            Array.Copy(all, cameras, n);
-            return n;
-        }
 
         public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
         public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
         public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = Mathf.Clamp(value, 1e-5f, 179f); } }
-        public float nearClipPlane { get { return m_NearClipPlane; } set { m_NearClipPlane = value; } }
-        public float farClipPlane { get { return m_FarClipPlane; } set { m_FarClipPlane = value; } }
         public float depth { get { return m_Depth; } set { m_Depth = value; } }
         public int cullingMask { get { return m_CullingMask; } set { m_CullingMask = value; } }
         public Color backgroundColor { get { return m_BackgroundColor; } set { m_BackgroundColor = value; } }
         public CameraClearFlags clearFlags { get { return m_ClearFlags; } set { m_ClearFlags = value; } }
-        public int targetDisplay { get { return m_TargetDisplay; } set { m_TargetDisplay = value; } }
-        public bool allowHDR { get { return m_AllowHDR; } set { m_AllowHDR = value; } }
-        public bool allowMSAA { get { return m_AllowMSAA; } set { m_AllowMSAA = value; } }
         public RenderTexture targetTexture { get { return m_TargetTexture; } set { m_TargetTexture = value; } }
-        /// <summary>Normalized viewport rectangle on the screen (or target texture).</summary>
-        public Rect rect { get { return m_Rect; } set { m_Rect = value; } }
 
         float TargetWidth { get { return m_TargetTexture != null ? m_TargetTexture.width : Screen.width; } }
         float TargetHeight { get { return m_TargetTexture != null ? m_TargetTexture.height : Screen.height; } }
 
-        public Rect pixelRect
-        {
-            get
-            {
-                float w = TargetWidth, h = TargetHeight;
-                float x0 = Mathf.Clamp01(m_Rect.x), y0 = Mathf.Clamp01(m_Rect.y);
-                float x1 = Mathf.Clamp01(m_Rect.x + m_Rect.width), y1 = Mathf.Clamp01(m_Rect.y + m_Rect.height);
-                return new Rect(x0 * w, y0 * h, Mathf.Max(0f, x1 - x0) * w, Mathf.Max(0f, y1 - y0) * h);
-            }
-            set
-            {
-                float w = TargetWidth, h = TargetHeight;
-                m_Rect = new Rect(value.x / w, value.y / h, value.width / w, value.height / h);
-            }
-        }
+        /// <summary>The whole screen (or target texture): the viewport rectangle is never changed.</summary>
+        public Rect pixelRect { get { return new Rect(0f, 0f, TargetWidth, TargetHeight); } }
         public int pixelWidth { get { return (int)pixelRect.width; } }
         public int pixelHeight { get { return (int)pixelRect.height; } }
-        public int scaledPixelWidth { get { return pixelWidth; } }
-        public int scaledPixelHeight { get { return pixelHeight; } }
 
-        /// <summary>Width / height: from the pixel rect unless set (ResetAspect returns to that).</summary>
-        public float aspect
+        /// <summary>Width / height of the pixel rect.</summary>
+        float Aspect
         {
             get
             {
-                if (m_Aspect > 0f) return m_Aspect;
                 Rect r = pixelRect;
                 return r.height > 0f ? r.width / r.height : 1f;
             }
-            set { m_Aspect = value; }
         }
-        public void ResetAspect() { m_Aspect = -1f; }
-
-        public void Render() { }
-        public void ResetProjectionMatrix() { }
-        public void ResetWorldToCameraMatrix() { }
 
         // ---------------- conversions ----------------
 
@@ -141,11 +91,11 @@ namespace UnityEngine
         public Vector3 ViewportToWorldPoint(Vector3 position)
         {
             float halfH, halfW;
-            if (m_Orthographic) { halfH = m_OrthographicSize; halfW = halfH * aspect; }
+            if (m_Orthographic) { halfH = m_OrthographicSize; halfW = halfH * Aspect; }
             else
             {
                 float t = Mathf.Tan(m_FieldOfView * 0.5f * Mathf.Deg2Rad);
-                halfH = t * position.z; halfW = halfH * aspect;
+                halfH = t * position.z; halfW = halfH * Aspect;
             }
             var local = new Vector3((position.x * 2f - 1f) * halfW, (position.y * 2f - 1f) * halfH, position.z);
             return CameraPosition + CameraRotation * local;
@@ -155,12 +105,12 @@ namespace UnityEngine
         {
             Vector3 local = Quaternion.Inverse(CameraRotation) * (position - CameraPosition);
             float halfH, halfW;
-            if (m_Orthographic) { halfH = m_OrthographicSize; halfW = halfH * aspect; }
+            if (m_Orthographic) { halfH = m_OrthographicSize; halfW = halfH * Aspect; }
             else
             {
                 float t = Mathf.Tan(m_FieldOfView * 0.5f * Mathf.Deg2Rad);
                 float z = Mathf.Abs(local.z) < 1e-7f ? 1e-7f : local.z;
-                halfH = t * z; halfW = halfH * aspect;
+                halfH = t * z; halfW = halfH * Aspect;
             }
             float vx = halfW != 0f ? local.x / halfW * 0.5f + 0.5f : 0.5f;
             float vy = halfH != 0f ? local.y / halfH * 0.5f + 0.5f : 0.5f;
