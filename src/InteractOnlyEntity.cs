@@ -205,7 +205,7 @@ public class InteractOnlyEntity : Entity, Interactable, Damageable, Requestable
         System.IO.Directory.CreateDirectory(DataPath + GenParentName(ParentName));
         // People are saved under the parent folder name plus "/", so they sit beside this object's
         // file.
-        System.IO.File.WriteAllText(DataPath + GetFileName(ParentName), JsonUtility.ToJson(new IOESerializableRepresentation(this, GenParentName(ParentName) + "/")));
+        System.IO.File.WriteAllText(DataPath + GetFileName(ParentName), JsonUtility.ToJson(new IOESerializableRepresentation(this, GenParentName(ParentName) + "/", DataPath)));
         return base.SaveToFile(ParentName,"def");
     }
 

@@ -38,6 +38,8 @@ public class StartTests
             Assert.True(File.Exists(Path.Combine(slot, file)), file);
         Assert.True(File.Exists(File.ReadAllText(Path.Combine(slot, "Player.ship")).Trim()));
         Assert.Contains("Haven", File.ReadAllText(Path.Combine(slot, "gData.info")));
+        // An entity's people are saved beside it in the slot, not into the shipped data.
+        Assert.True(File.Exists(Path.Combine(slot, "Haven", "ENT_DerelictWreck", "pcontainer0.pcontainer")));
     }
 
     [Fact]
