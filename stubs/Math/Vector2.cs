@@ -92,8 +92,6 @@ namespace UnityEngine
             return unsignedAngle * sign;
         }
 
-        public static Vector2 Scale(Vector2 a, Vector2 b) { return new Vector2(a.x * b.x, a.y * b.y); }
-
         public static Vector2 Reflect(Vector2 inDirection, Vector2 inNormal)
         {
             float factor = -2f * Dot(inNormal, inDirection);

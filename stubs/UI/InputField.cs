@@ -1,19 +1,20 @@
-// Stand-in for UnityEngine.UI.InputField: a text shown by its text component; TypeText() is the host's user typing (then onEndEdit).
+// Stand-in for UnityEngine.UI.InputField (and the base it shares with TMPro's TMP_InputField): a text shown by its text component; TypeText() is the host's user typing (then onEndEdit).
 using System;
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
-    public class InputField : Selectable
+    /// <summary>Stand-in only: what InputField and TMP_InputField share.</summary>
+    public abstract class TextInput<TLabel> : Selectable where TLabel : Graphic
     {
         [Serializable]
         public class EndEditEvent : UnityEvent<string> { }
 
-        [SerializeField] protected Text m_TextComponent;
+        [SerializeField] protected TLabel m_TextComponent;
         [SerializeField] private EndEditEvent m_OnDidEndEdit = new EndEditEvent();
         [SerializeField] protected string m_Text = string.Empty;
 
-        public Text textComponent { get { return m_TextComponent; } set { m_TextComponent = value; UpdateLabel(); } }
+        public TLabel textComponent { get { return m_TextComponent; } set { m_TextComponent = value; UpdateLabel(); } }
 
         public EndEditEvent onEndEdit { get { return m_OnDidEndEdit; } set { m_OnDidEndEdit = value; } }
 
@@ -31,7 +32,8 @@ namespace UnityEngine.UI
 
         protected void UpdateLabel()
         {
-            if (m_TextComponent != null) m_TextComponent.text = m_Text;
+            if (m_TextComponent is Text t) t.text = m_Text;
+            if (m_TextComponent is TMPro.TMP_Text tmp) tmp.text = m_Text;
         }
 
         /// <summary>
@@ -46,4 +48,6 @@ namespace UnityEngine.UI
             return true;
         }
     }
+
+    public class InputField : TextInput<Text> { }
 }
