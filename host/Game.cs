@@ -181,7 +181,7 @@ public static class Game
         List<Dropdown>("dropdown", d => d.options.Count > d.value && d.value >= 0 ? d.options[d.value].text : "");
         Entity player = PlayerController.Main != null && PlayerController.Main.person != null ? PlayerController.Main.person.Container?.HostEntity : null;
         foreach (Entity e in UnityEngine.Object.FindObjectsOfType<Entity>())
-            sb.AppendLine("  entity " + e.UniqueName + " (" + e.GetType().Name + ") at " + e.transform.position + (e == player ? " (player)" : ""));
+            sb.AppendLine("  entity " + e.UniqueName + " (" + e.GetType().Name + ") at " + e.transform.position + (e == player ? " (player, heading " + e.transform.eulerAngles.z.ToString("F0", CultureInfo.InvariantCulture) + ")" : ""));
         return sb.ToString();
     }
 }
