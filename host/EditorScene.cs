@@ -14,7 +14,7 @@ using Object = UnityEngine.Object;
 /// prefab per template kind (EditorSceneTemplates.cs).
 /// Names to click or type into:
 /// map: MapList (dropdown), LoadMapButton, MapNameField (type: MapChooserEditor.Choose),
-/// MapInfoName, MapInfoOnInitialize, MapInfoOnLoad, MapInfoOnUnload (type), SaveMapButton
+/// MapInfoName, MapInfoDescription, MapInfoOnInitialize, MapInfoOnLoad, MapInfoOnUnload (type), SaveMapButton
 /// (Core.SaveAll), "Place &lt;template&gt;" (SelectionPanel's buttons), Layer0..Layer13 (toggles);
 /// module: SaveModuleButton (SaveAllDBToDisk), LoadModuleButton (ReadAllDBFromDisk);
 /// test play: PilotChooser (dropdown), SwitchModeButton, DialogOption0..3; BackToMenuButton;
@@ -287,6 +287,7 @@ public static partial class EditorScene
         GameObject info = Ui.Area("MapInfoPanel", c, new Vector2(320, 160), new Vector3(-300, y - 90, 0));
         MapInfoPanel mip = info.AddComponent<MapInfoPanel>();
         mip.Name = TmpInput("MapInfoName", info.transform, mip, "ModifyName", new Vector3(0, 60, 0));
+        mip.Description = TmpInput("MapInfoDescription", info.transform, mip, "ModifyDescription", new Vector3(0, 40, 0));
         mip.OnInitialization = TmpInput("MapInfoOnInitialize", info.transform, mip, "ModifyOnInit", new Vector3(0, 20, 0));
         mip.OnLoad = TmpInput("MapInfoOnLoad", info.transform, mip, "ModifyOnLoad", new Vector3(0, -20, 0));
         mip.OnUnload = TmpInput("MapInfoOnUnload", info.transform, mip, "ModifyOnUnload", new Vector3(0, -60, 0));

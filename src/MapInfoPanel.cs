@@ -4,6 +4,7 @@ using UnityEngine;
 public class MapInfoPanel : MonoBehaviour
 {
     public TMP_InputField Name;    
+    public TMP_InputField Description;
     public TMP_InputField OnInitialization;
     public TMP_InputField OnLoad;
     public TMP_InputField OnUnload;
@@ -31,6 +32,7 @@ public class MapInfoPanel : MonoBehaviour
     public void Load()
     {
         Name.text = Core.Main.CurrentMapInfo.Name;
+        Description.text = Core.Main.CurrentMapInfo.Description;
         OnInitialization.text = Core.Main.CurrentMapInfo.OnInitialize;
         OnLoad.text = Core.Main.CurrentMapInfo.OnLoad;
         OnUnload.text = Core.Main.CurrentMapInfo.OnUnload;
@@ -39,6 +41,11 @@ public class MapInfoPanel : MonoBehaviour
     public void ModifyName()
     {
         Core.Main.CurrentMapInfo.Name = Name.text;
+    }
+
+    public void ModifyDescription()
+    {
+        Core.Main.CurrentMapInfo.Description = Description.text;
     }
 
     public void ModifyOnInit()

@@ -169,6 +169,7 @@ public class EditorTests
             ClickWorld(-20, -20);
             Game.Run("type MapNameField Reach");
             Game.Run("type MapInfoName Far Reach");
+            Game.Run("type MapInfoDescription A quiet sector");
             Game.Run("type MapInfoOnUnload Intro");
             Assert.Equal("Reach", Core.Main.MapName);
             Game.Run("click SaveMapButton");
@@ -179,6 +180,7 @@ public class EditorTests
             MapInfo info = JsonUtility.FromJson<MapInfo>(File.ReadAllText(map + ".map_info"));
             Assert.Equal("Far Reach", info.Name);
             Assert.Equal("Intro", info.OnUnload);
+            Assert.Equal("A quiet sector", info.Description);
 
             // Decorations take a new UniqueName when they start (Entity.Start); kind, template and place stay.
             Func<Entity, string> key = e => e.GetType().Name + " " + e.ID + " " + e.transform.position;
