@@ -99,4 +99,25 @@ public static class Common
             pool.Collection.Add(sound);
         }
     }
+
+    /// <summary>InterfaceCore on the in-game canvas, with the interact label, the health bar prefab and its button and dialogue sounds.</summary>
+    public static InterfaceCore InterfaceCore(Canvas hud, GameObject interactableLabel)
+    {
+        InterfaceCore ic = Ui.Add<InterfaceCore>("InterfaceCore");
+        ic.InGameUICanvas = hud;
+        ic.HealthShowerPrefab = Prefabs.HealthShower();
+        ic.InteractableLabel = interactableLabel;
+        AudioSource Sound(string name)
+        {
+            AudioSource a = Ui.Add<AudioSource>(name, ic.transform);
+            a.playOnAwake = false;
+            return a;
+        }
+        ic.Button1 = Sound("Button1Sound");
+        ic.Button2 = Sound("Button2Sound");
+        ic.Button3 = Sound("Button3Sound");
+        ic.DialogOpen = Sound("DialogOpenSound");
+        ic.CommChoiceMade = Sound("CommChoiceMadeSound");
+        return ic;
+    }
 }

@@ -82,13 +82,6 @@ public static partial class EditorScene
         return f;
     }
 
-    static AudioSource Sound(string name, Transform parent)
-    {
-        AudioSource a = Ui.Obj(name, parent).AddComponent<AudioSource>();
-        a.playOnAwake = false;
-        return a;
-    }
-
     // ---------------------------------------------------------------- world and managers
 
     /// <summary>
@@ -164,16 +157,7 @@ public static partial class EditorScene
         GameObject label = Ui.Area("InteractableLabel", hud.transform, new Vector2(200, 30), Vector3.zero);
         Ui.Text("InteractableLabelText", label.transform);
 
-        GameObject icGo = Ui.Obj("InterfaceCore");
-        InterfaceCore ic = icGo.AddComponent<InterfaceCore>();
-        ic.InGameUICanvas = hud;
-        ic.HealthShowerPrefab = Prefabs.HealthShower();
-        ic.InteractableLabel = label;
-        ic.Button1 = Sound("Button1Sound", icGo.transform);
-        ic.Button2 = Sound("Button2Sound", icGo.transform);
-        ic.Button3 = Sound("Button3Sound", icGo.transform);
-        ic.DialogOpen = Sound("DialogOpenSound", icGo.transform);
-        ic.CommChoiceMade = Sound("CommChoiceMadeSound", icGo.transform);
+        InterfaceCore ic = Common.InterfaceCore(hud, label);
         // The dialogue window an AI pilot's talk with the chosen pilot opens (options 1-4).
         GameObject nvGo = Ui.Area("NodeView", hud.transform, new Vector2(900, 500), Vector3.up * 10000);
         NodeView nv = nvGo.AddComponent<NodeView>();
@@ -188,7 +172,7 @@ public static partial class EditorScene
             nv.options[i] = b.gameObject;
         }
         ic.nodeView = nv;
-        TabMenu tab = Ui.Area("TabMenu", icGo.transform, new Vector2(Screen.width, Screen.height), Vector3.zero).AddComponent<TabMenu>();
+        TabMenu tab = Ui.Area("TabMenu", ic.transform, new Vector2(Screen.width, Screen.height), Vector3.zero).AddComponent<TabMenu>();
         tab.Menu = Ui.Area("TabMenuPanel", tab.transform, new Vector2(1600, 900), Vector3.up * 10000f);
         tab.windows = new List<TabMenuWindow>();
         ic.tabMenu = tab;

@@ -96,17 +96,8 @@ public static partial class PlayModeScene
         menus.sortingOrder = 10;
         Transform m = menus.transform;
 
-        GameObject icGo = Ui.Obj("InterfaceCore");
-        InterfaceCore ic = icGo.AddComponent<InterfaceCore>();
+        InterfaceCore ic = Common.InterfaceCore(hud, s_InteractableLabel);
         s_Interface = ic;
-        ic.InGameUICanvas = hud;
-        ic.HealthShowerPrefab = Prefabs.HealthShower();
-        ic.InteractableLabel = s_InteractableLabel;
-        ic.Button1 = Sound("Button1Sound", icGo.transform);
-        ic.Button2 = Sound("Button2Sound", icGo.transform);
-        ic.Button3 = Sound("Button3Sound", icGo.transform);
-        ic.DialogOpen = Sound("DialogOpenSound", icGo.transform);
-        ic.CommChoiceMade = Sound("CommChoiceMadeSound", icGo.transform);
 
         ItemDescription description = BuildItemDescription(m);
         BuildQuantitySelector(m);
@@ -138,13 +129,6 @@ public static partial class PlayModeScene
         BuildTestVersionLimiter();
 
         WirePlayerInput();
-    }
-
-    static AudioSource Sound(string name, Transform parent)
-    {
-        AudioSource a = Ui.Obj(name, parent).AddComponent<AudioSource>();
-        a.playOnAwake = false;
-        return a;
     }
 
     // ---------------------------------------------------------------- HUD
