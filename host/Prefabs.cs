@@ -205,14 +205,14 @@ public static class Prefabs
         return go;
     }
 
-    /// <summary>Mob base: collider sized by FillFromTemplate, a kinematic body (its shots read the attacker's Rigidbody2D), ships found on the Ships layer.</summary>
+    /// <summary>Mob base: collider sized by FillFromTemplate, a static body (its shots read the attacker's Rigidbody2D; a static entity is not moved by hits), ships found on the Ships layer.</summary>
     public static GameObject MBPrefab()
     {
         GameObject go = Prefab("MB", Interactables);
         MobBase mb = go.AddComponent<MobBase>();
         mb.layer = Mask(Ships);
         go.AddComponent<CircleCollider2D>().radius = 5.6f;
-        Body(go, RigidbodyType2D.Kinematic);
+        Body(go, RigidbodyType2D.Static);
         return go;
     }
 

@@ -167,6 +167,24 @@ public class CombatTests
     }
 
     [Fact]
+    public void AMobBaseHitByTheLaserStaysWhereItWasPlacedAndTakesTheDamage()
+    {
+        TestGame.NewGame();
+        Game.Run("key escape");
+        Game.Run("type ConsoleField CreateEntity(\"MB_PirateNest\", 0, 30, 0)");
+        Game.Run("click ConsoleRun");
+        Game.Run("click PauseResume");
+        MobBase nest = UnityEngine.Object.FindObjectsOfType<MobBase>().First(m => Vector2.Distance(m.transform.position, new Vector2(0, 30)) < 0.1f);
+        float before = nest.CurrentHealth;
+        Game.Run("action Fire 1");
+        Game.Seconds(1.5f);
+        Game.Run("action Fire clear");
+        Game.Seconds(2);
+        Assert.True(nest.CurrentHealth < before);
+        Assert.Equal(new Vector2(0, 30), (Vector2)nest.transform.position);
+    }
+
+    [Fact]
     public void TraderRunsItsRouteGoalStepByStepByGameTimeAlone()
     {
         TestGame.NewGame();
