@@ -20,7 +20,7 @@ using Object = UnityEngine.Object;
 /// test play: PilotChooser (dropdown), SwitchModeButton, DialogOption0..3; BackToMenuButton;
 /// template editors: Open&lt;EditorClass&gt; (e.g. OpenItemEditor), then see EditorSceneTemplates.cs.
 /// World: mouseclick on empty space places the chosen template (hold leftShift for ten more),
-/// on an entity selects it, key delete removes it; keys w/a/s/d, "&lt;Mouse&gt;/scroll/y" and the right
+/// on an entity selects it, key delete removes it, MoveHandle and RotateHandle (drag) move and turn it; keys w/a/s/d, "&lt;Mouse&gt;/scroll/y" and the right
 /// mouse button held while the mouse moves (press &lt;Mouse&gt;/rightButton, mouse x y) move the camera.
 /// The scene's Start runs in the frame after the load: wait a frame after EditorButton.
 /// Rows that the editor's code instantiates get their names from EditorName (EditorSceneNames.cs).
@@ -232,6 +232,10 @@ public static partial class EditorScene
         s_EditorObjects.Add(canvas.gameObject);
         Transform c = canvas.transform;
         float w = Screen.width / 2f, h = Screen.height / 2f;
+
+        // Screen-space handles that follow the selected entity: dragged, they move and turn it.
+        Ui.Area("MoveHandle", c, new Vector2(40, 40), Vector3.down * 10000).AddComponent<TDDragEditor>();
+        Ui.Area("RotateHandle", c, new Vector2(120, 120), Vector3.down * 10000).AddComponent<TDRotationEditor>();
 
         // Template chooser for placement: one button per entity template.
         GameObject panel = Ui.Area("SelectionPanel", c, new Vector2(220, 700), new Vector3(-w + 120, 0, 0));

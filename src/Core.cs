@@ -441,8 +441,8 @@ public class Core : MonoBehaviour
         LoadingBar.Main.Hide();
 
 
-        //run map initialization script
-        if (!CurrentMapInfo.Initialized)
+        //run map initialization script (in play only: the editor leaves the map uninitialized)
+        if (!CurrentMapInfo.Initialized && !IsInEditMode)
         {
             if (DatabaseCollection.Main.seqBase.GetByID(CurrentMapInfo.OnInitialize) != null)
             {

@@ -37,13 +37,14 @@ public class SpaceBaseSpot : Entity
         public string Graphics;
 
         /// <summary>
-        /// Only position, rotation, scale, name and health are copied; CurrentHealth is written as
+        /// Only ID, position, rotation, scale, name and health are copied; CurrentHealth is written as
         /// MaxHealth, so damage is not saved.
         /// </summary>
         public SpaceBaseSpotSerializableRepresentation(SpaceBaseSpot template, string parent)
         {
             thisType = EntityType.SpaceBaseSpot;
             UniqueName = template.UniqueName;
+            ID = template.ID;
             pos = template.transform.position;
             Rot = template.transform.rotation;
             MaxHealth = template.MaxHealth;

@@ -120,6 +120,60 @@ public class EditorTests
     }
 
     [Fact]
+    public void TheSelectedEntityMovesByItsMoveHandleAndTurnsByItsRotateHandle()
+    {
+        ToEditor();
+        LoadMap("Frontier");
+        Game.Run("click Place DE_Asteroid");
+        ClickWorld(10, -10);
+        ClickWorld(10, -10);
+        Entity asteroid = MapEditor.Main.SelectedEntity;
+        float unitsPerPixel = 2 * Camera.main.orthographicSize / Screen.height;
+        Game.Run("drag MoveHandle 108 -54");
+        Assert.Equal(10 + 108 * unitsPerPixel, asteroid.transform.position.x, 3);
+        Assert.Equal(-10 - 54 * unitsPerPixel, asteroid.transform.position.y, 3);
+
+        // Dragging across the handle's right axis turns by the pixels dragged across it.
+        float heading = asteroid.transform.eulerAngles.z;
+        Game.Run("drag RotateHandle 0 30");
+        Assert.Equal((heading + 30 * Mathf.Cos(heading * Mathf.Deg2Rad) + 360) % 360, asteroid.transform.eulerAngles.z, 2);
+        Assert.Empty(Runtime.Exceptions);
+    }
+
+    [Fact]
+    public void AMapSavedInTheEditorKeepsItsSpotIDAndStillGreetsTheNewPlayer()
+    {
+        using (var data = new DataCopy())
+        {
+            ToEditor();
+            LoadMap("Haven");
+            Game.Run("click SaveMapButton");
+            LoadMap("Haven");
+            Assert.Equal("BuildSpot", Object.FindObjectOfType<SpaceBaseSpot>().ID);
+
+            Game.Run("click BackToMenuButton");
+            Game.Run("wait 1");
+            Game.Run("click SettingsButton");
+            Game.Run("click CustomDataBrowse");
+            Game.Run("browse " + data.Root);
+            Game.Run("click SettingsBack");
+            TextWriter console = Console.Out;
+            var output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                Game.Run("click SlotsButton");
+                Game.Run("click Slot0");
+                Game.Run("click ProfileChoose");
+                Game.Until(() => TestGame.PlayerShip != null && !Core.Main.Paused);
+                Game.Seconds(1);
+            }
+            finally { Console.SetOut(console); }
+            Assert.Contains("Haven control: welcome, pilot.", output.ToString());
+        }
+    }
+
+    [Fact]
     public void EditorCameraMovesByKeysScrollAndRightDragAndLayersLimitPicking()
     {
         ToEditor();

@@ -33,11 +33,17 @@ namespace UnityEngine.EventSystems
         private static readonly EventFunction<IPointerEnterHandler> s_PointerEnterHandler = (h, d) => h.OnPointerEnter(ValidateEventData<PointerEventData>(d));
         private static readonly EventFunction<IPointerExitHandler> s_PointerExitHandler = (h, d) => h.OnPointerExit(ValidateEventData<PointerEventData>(d));
         private static readonly EventFunction<IPointerClickHandler> s_PointerClickHandler = (h, d) => h.OnPointerClick(ValidateEventData<PointerEventData>(d));
+        private static readonly EventFunction<IBeginDragHandler> s_BeginDragHandler = (h, d) => h.OnBeginDrag(ValidateEventData<PointerEventData>(d));
+        private static readonly EventFunction<IDragHandler> s_DragHandler = (h, d) => h.OnDrag(ValidateEventData<PointerEventData>(d));
+        private static readonly EventFunction<IEndDragHandler> s_EndDragHandler = (h, d) => h.OnEndDrag(ValidateEventData<PointerEventData>(d));
 
         public static EventFunction<IPointerMoveHandler> pointerMoveHandler { get { return s_PointerMoveHandler; } }
         public static EventFunction<IPointerEnterHandler> pointerEnterHandler { get { return s_PointerEnterHandler; } }
         public static EventFunction<IPointerExitHandler> pointerExitHandler { get { return s_PointerExitHandler; } }
         public static EventFunction<IPointerClickHandler> pointerClickHandler { get { return s_PointerClickHandler; } }
+        public static EventFunction<IBeginDragHandler> beginDragHandler { get { return s_BeginDragHandler; } }
+        public static EventFunction<IDragHandler> dragHandler { get { return s_DragHandler; } }
+        public static EventFunction<IEndDragHandler> endDragHandler { get { return s_EndDragHandler; } }
 
         private static bool ShouldSendToComponent<T>(Component component) where T : IEventSystemHandler
         {
