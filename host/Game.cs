@@ -50,23 +50,27 @@ public static class Game
 
     static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
-    /// <summary>Finds an active object by name, or by path "Parent/Child"; the last one created wins ties, "name#n" picks the n-th (from 0) in creation order, e.g. a list row.</summary>
-    public static GameObject Find(string name)
+    /// <summary>Finds an active object by name, or by path "Parent/Child"; the last one created wins ties, "name#n" picks the n-th (from 0) in creation order, e.g. a list row. With onScreen, only objects a player can see (OnScreen) count.</summary>
+    public static GameObject Find(string name, bool onScreen = false)
     {
+        Func<Transform, bool> seen = t => !onScreen || OnScreen(t);
         int hash = name.LastIndexOf('#');
         if (hash > 0 && int.TryParse(name.Substring(hash + 1), out int nth))
         {
             string row = name.Substring(0, hash);
-            Transform[] rows = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == row || t.name == row + "(Clone)").ToArray();
+            Transform[] rows = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => (t.name == row || t.name == row + "(Clone)") && seen(t)).ToArray();
             if (nth >= 0 && nth < rows.Length) return rows[nth].gameObject;
             throw new ArgumentException("no active object '" + row + "' number " + nth);
         }
         GameObject go = GameObject.Find(name);
-        if (go != null) return go;
+        if (go != null && seen(go.transform)) return go;
         foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>().Reverse())
-            if (t.name == name || t.name == name + "(Clone)") return t.gameObject;
+            if ((t.name == name || t.name == name + "(Clone)") && seen(t)) return t.gameObject;
         throw new ArgumentException("no active object named '" + name + "'");
     }
+
+    /// <summary>What a command presses or fills: an object of that name on screen (Find with onScreen).</summary>
+    static GameObject Seen(string name) { return Find(name, true); }
 
     /// <summary>Runs one typed command, then one frame; returns what it shows.</summary>
     public static string Run(string line)
@@ -77,19 +81,19 @@ public static class Game
         switch (w[0].ToLowerInvariant())
         {
             case "click":
-                Button b = Find(rest(1)).GetComponent<Button>() ?? throw new ArgumentException(rest(1) + " is not a button");
+                Button b = Seen(rest(1)).GetComponent<Button>() ?? throw new ArgumentException(rest(1) + " is not a button");
                 if (!b.Click()) throw new ArgumentException(rest(1) + " is not interactable");
                 break;
             case "type":
-                GameObject f = Find(w[1]);
+                GameObject f = Seen(w[1]);
                 InputField input = f.GetComponent<InputField>();
                 if (input != null) input.TypeText(rest(2));
                 else f.GetComponent<TMPro.TMP_InputField>().TypeText(rest(2));
                 break;
-            case "slider": Find(w[1]).GetComponent<Slider>().value = F(w[2]); break;
-            case "toggle": Find(w[1]).GetComponent<Toggle>().isOn = w[2] == "on" || w[2] == "true"; break;
+            case "slider": Seen(w[1]).GetComponent<Slider>().value = F(w[2]); break;
+            case "toggle": Seen(w[1]).GetComponent<Toggle>().isOn = w[2] == "on" || w[2] == "true"; break;
             case "dropdown":
-                Dropdown d = Find(w[1]).GetComponent<Dropdown>();
+                Dropdown d = Seen(w[1]).GetComponent<Dropdown>();
                 if (d.options.Exists(o => o.text == rest(2))) d.Choose(rest(2)); else d.Choose(int.Parse(w[2]));
                 break;
             case "key":
@@ -113,11 +117,19 @@ public static class Game
                 HostInput.Click(w.Length > 1 ? w[1] : "left");
                 break;
             case "uiclick":
-                GameObject target = Find(w[1]);
+                GameObject target = Seen(w[1]);
                 Vector2 at = w.Length > 3 ? new Vector2(F(w[2]), F(w[3])) : (Vector2)target.transform.position;
                 UnityEngine.EventSystems.ExecuteEvents.Execute(target, new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { position = at }, UnityEngine.EventSystems.ExecuteEvents.pointerClickHandler);
                 break;
-            case "hover": Hover(w.Length > 1 ? Find(rest(1)) : null); break;
+            case "drag":
+                // One drag of that screen delta, as the EventSystem sends it: begin, drag, end.
+                GameObject dragged = Seen(w[1]);
+                var drag = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { position = dragged.transform.position, delta = new Vector2(F(w[2]), F(w[3])) };
+                UnityEngine.EventSystems.ExecuteEvents.Execute(dragged, drag, UnityEngine.EventSystems.ExecuteEvents.beginDragHandler);
+                UnityEngine.EventSystems.ExecuteEvents.Execute(dragged, drag, UnityEngine.EventSystems.ExecuteEvents.dragHandler);
+                UnityEngine.EventSystems.ExecuteEvents.Execute(dragged, drag, UnityEngine.EventSystems.ExecuteEvents.endDragHandler);
+                break;
+            case "hover": Hover(w.Length > 1 ? Seen(rest(1)) : null); break;
             case "browse":
                 if (w.Length < 2 || w[1] == "cancel") SimpleFileBrowser.FileBrowser.Cancel(); else SimpleFileBrowser.FileBrowser.Answer(rest(1));
                 break;
@@ -181,7 +193,7 @@ public static class Game
         List<Dropdown>("dropdown", d => d.options.Count > d.value && d.value >= 0 ? d.options[d.value].text : "");
         Entity player = PlayerController.Main != null && PlayerController.Main.person != null ? PlayerController.Main.person.Container?.HostEntity : null;
         foreach (Entity e in UnityEngine.Object.FindObjectsOfType<Entity>())
-            sb.AppendLine("  entity " + e.UniqueName + " (" + e.GetType().Name + ") at " + e.transform.position + (e == player ? " (player, heading " + e.transform.eulerAngles.z.ToString("F0", CultureInfo.InvariantCulture) + ")" : ""));
+            sb.AppendLine("  entity " + e.UniqueName + " (" + e.GetType().Name + ") at " + e.transform.position + " heading " + e.transform.eulerAngles.z.ToString("F0", CultureInfo.InvariantCulture) + (e == player ? " (player)" : ""));
         return sb.ToString();
     }
 }

@@ -280,6 +280,20 @@ public class StationTests
     }
 
     [Fact]
+    public void AClosedHullShopsButtonsCanNotBePressed()
+    {
+        Ship ship = TestGame.NewGame();
+        HullShopFunctionality harbour = Module<HullShopFunctionality>();
+        Player.Money = 20000;
+        Interact(ship, harbour);
+        Game.Run("click HullItem#0");
+        Game.Run("click HullClose");
+        Assert.Throws<ArgumentException>(() => Game.Run("click HullBuy"));
+        Assert.Equal(20000, Player.Money);
+        Assert.Equal("Scout", ship.HullBase.ID);
+    }
+
+    [Fact]
     public void TabMenuEquipsUnequipsAndDescribesItems()
     {
         Ship ship = TestGame.NewGame();
