@@ -148,12 +148,7 @@ public class CombatTests
         player.transform.rotation = Quaternion.identity;
         player.Velocity = Vector2.zero;
         Game.Frames(1);
-        TextWriter console = Console.Out;
-        var output = new StringWriter();
-        Console.SetOut(output);
-        try { Game.Run("key e"); }
-        finally { Console.SetOut(console); }
-        Assert.Contains("The pirate nest bristles with turrets.", output.ToString());
+        Assert.Contains("The pirate nest bristles with turrets.", TestGame.Printed(() => Game.Run("key e")));
 
         // The bar follows the base's health.
         nest.Request(new DamageRequest(nest.MaxHealth / 4, player));

@@ -157,19 +157,8 @@ public class EditorTests
             Game.Run("click CustomDataBrowse");
             Game.Run("browse " + data.Root);
             Game.Run("click SettingsBack");
-            TextWriter console = Console.Out;
-            var output = new StringWriter();
-            Console.SetOut(output);
-            try
-            {
-                Game.Run("click SlotsButton");
-                Game.Run("click Slot0");
-                Game.Run("click ProfileChoose");
-                Game.Until(() => TestGame.PlayerShip != null && !Core.Main.Paused);
-                Game.Seconds(1);
-            }
-            finally { Console.SetOut(console); }
-            Assert.Contains("Haven control: welcome, pilot.", output.ToString());
+            string printed = TestGame.Printed(() => { TestGame.FromMenu(); Game.Seconds(1); });
+            Assert.Contains("Haven control: welcome, pilot.", printed);
         }
     }
 

@@ -178,17 +178,13 @@ public class PlayModeTests
         Assert.Equal(t, GlobalTime.Main.GTime);
 
         // The console runs the typed Lua with the game's functions.
-        var output = new StringWriter();
-        TextWriter stdout = Console.Out;
-        Console.SetOut(output);
-        try
+        string output = TestGame.Printed(() =>
         {
             Game.Run("type ConsoleField Print(GetPlayerPosition())");
             Game.Run("click ConsoleRun");
             Game.Run("wait 2");
-        }
-        finally { Console.SetOut(stdout); }
-        Assert.Contains("Sequence LUA:::" + (Vector2)ship.transform.position, output.ToString());
+        });
+        Assert.Contains("Sequence LUA:::" + (Vector2)ship.transform.position, output);
 
         Game.Run("click PauseSave");
         Assert.True(File.Exists(Path.Combine(folder, "Slots", "0", "gData.info")));

@@ -136,12 +136,7 @@ public class StoryTests
         Game.Run("waits 1.2");
         Assert.Contains(ship.Cargo.Items, i => i.ID == "Water");
 
-        var output = new StringWriter();
-        TextWriter stdout = System.Console.Out;
-        System.Console.SetOut(output);
-        try { Console("Print(GetWithInflation(1000))"); }
-        finally { System.Console.SetOut(stdout); }
-        Assert.Contains("Sequence LUA:::" + (int)(1000 * Economics.Main.Inflation), output.ToString());
+        Assert.Contains("Sequence LUA:::" + (int)(1000 * Economics.Main.Inflation), TestGame.Printed(() => Console("Print(GetWithInflation(1000))")));
 
         // AddQuest takes a kill quest; destroying the target and talking to a station pays it.
         Console("AddQuest(\"PirateHunt\")");
@@ -159,14 +154,10 @@ public class StoryTests
     [Fact]
     public void MapAndProfileSequencesRunOnANewGame()
     {
-        var output = new StringWriter();
-        TextWriter stdout = System.Console.Out;
-        System.Console.SetOut(output);
-        try { TestGame.NewGame(); Game.Run("waits 1.5"); }
-        finally { System.Console.SetOut(stdout); }
-        Assert.Contains("Sequence LUA:::Haven control: welcome, pilot.", output.ToString()); // map OnInitialize
-        Assert.Contains("Sequence LUA:::Welcome to Haven", output.ToString()); // profile's SequenceToLaunch
-        Assert.DoesNotContain("Error:", output.ToString());
+        string output = TestGame.Printed(() => { TestGame.NewGame(); Game.Run("waits 1.5"); });
+        Assert.Contains("Sequence LUA:::Haven control: welcome, pilot.", output); // map OnInitialize
+        Assert.Contains("Sequence LUA:::Welcome to Haven", output); // profile's SequenceToLaunch
+        Assert.DoesNotContain("Error:", output);
         Assert.True(BlackScreen.instance.image.color.a < 0.01f);
     }
 

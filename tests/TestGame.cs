@@ -21,16 +21,33 @@ public static class TestGame
         return folder;
     }
 
-    /// <summary>Main menu -> slots -> slot 0 -> the profile card: plays until the player's ship flies.</summary>
+    /// <summary>The program's start, then a new game from its main menu (FromMenu).</summary>
     public static Ship NewGame(string folder = null)
     {
         if (folder == null) Start(); else Game.Start(folder);
+        return FromMenu();
+    }
+
+    /// <summary>Main menu -> slots -> slot 0 -> the profile card: plays until the player's ship flies.</summary>
+    public static Ship FromMenu()
+    {
         Game.Run("click SlotsButton");
         Game.Run("click Slot0");
         Game.Run("click ProfileChoose");
         if (!Game.Until(() => SceneManager.GetActiveScene().name == "PlayMode" && PlayerShip != null && !Core.Main.Paused && GameObject.Find("LoadingScreen") == null))
             throw new Exception("the new game did not start: scene " + SceneManager.GetActiveScene().name + " ship " + (PlayerShip != null) + " paused " + (Core.Main != null ? Core.Main.Paused.ToString() : "no core") + " loading " + (GameObject.Find("LoadingScreen") != null));
         return PlayerShip;
+    }
+
+    /// <summary>What the game prints (Debug.Log goes to standard output) while act runs.</summary>
+    public static string Printed(Action act)
+    {
+        TextWriter console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try { act(); }
+        finally { Console.SetOut(console); }
+        return output.ToString();
     }
 
     public static Ship PlayerShip
