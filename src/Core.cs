@@ -169,10 +169,8 @@ public class Core : MonoBehaviour
                 }
                 else
                 {
-                    // Once the list is full, the bar drops to the newcomer's distance, and the
-                    // farthest kept base is swapped out. The result is unsorted and may not be the
-                    // exact n nearest.
-                    minDistance = Vector3.Distance(bs.transform.position, ship.transform.position);
+                    // Once the list is full, the farthest kept base is swapped out for a nearer
+                    // newcomer. The result is the n nearest, unsorted.
                     float maxD = 0f;
                     int maxI = 0;
                     for (int i = 0; i < n; i++)
@@ -183,8 +181,11 @@ public class Core : MonoBehaviour
                             maxD = Vector3.Distance(bs.transform.position, codeList[i].transform.position);
                         }
                     }
-                    codeList.RemoveAt(maxI);
-                    codeList.Add(ship);
+                    if (Vector3.Distance(bs.transform.position, ship.transform.position) < maxD)
+                    {
+                        codeList.RemoveAt(maxI);
+                        codeList.Add(ship);
+                    }
                 }
             }
         }
@@ -211,7 +212,6 @@ public class Core : MonoBehaviour
                 }
                 else
                 {
-                    minDistance = Vector3.Distance(pos, ship.transform.position);
                     float maxD = 0f;
                     int maxI = 0;
                     for (int i = 0; i < n; i++)
@@ -222,8 +222,11 @@ public class Core : MonoBehaviour
                             maxD = Vector3.Distance(pos, codeList[i].transform.position);
                         }
                     }
-                    codeList.RemoveAt(maxI);
-                    codeList.Add(ship);
+                    if (Vector3.Distance(pos, ship.transform.position) < maxD)
+                    {
+                        codeList.RemoveAt(maxI);
+                        codeList.Add(ship);
+                    }
                 }
             }
         }
@@ -644,13 +647,12 @@ public class Core : MonoBehaviour
         Collider2D[] a = Physics2D.OverlapCircleAll(pos, radius);
         foreach (Collider2D c in a)
         {
-            // A collider with an Entity on itself matches both checks, so the same entity can be
-            // added twice.
+            // A collider with an Entity on itself is added once, by the first check.
             if (c.GetComponent<Entity>() != null)
             {
                 b.Add(c.GetComponent<Entity>());
             }
-            if (c.GetComponentInParent<Entity>() != null)
+            else if (c.GetComponentInParent<Entity>() != null)
             {
                 b.Add(c.GetComponentInParent<Entity>());
             }

@@ -74,8 +74,7 @@ public class Decoration : Entity //Просто декорация
         // size, unlike BackgroundObject, which turns 0 into 1.
         transform.localScale = Vector3.one * ds.Scale;
         this.Scale = ds.Scale;
-        // Tags are saved but not restored here, so CheckTag on a loaded decoration sees whatever
-        // Tags held before.
+        Tags = ds.Tags;
         base.LoadFromFile(Filename, "def");
     }
 

@@ -78,8 +78,8 @@ public class Engine : Equipment
             {
                 Durability = 0;
                 multiplyer = 0.3f;
-                // ThrustRequest is never a ShootWeaponRequest here, so this branch returns before
-                // adding any thrust data.
+                // ThrustRequest is never a ShootWeaponRequest here, so this branch changes nothing
+                // and the thrust data below is added at the reduced multiplyer.
                 if (Durability <= 0 && MaxDurability > 0.01f)
                 {
                     Durability = 0;
@@ -99,7 +99,6 @@ public class Engine : Equipment
                             Durability = MaxDurability;
                         }
                     }
-                    return retv;
                 }
             }
             else

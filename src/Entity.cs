@@ -257,9 +257,9 @@ public class Entity : MonoBehaviour
         Vector3 stsc = transform.localScale;
         // 21 steps of 0.05 with 0.01s waits, so an entity grows to full size in roughly a fifth of
         // a second, at least one frame per step.
-        for (float i = 0; i <= 1; i += 0.05f)
+        for (int i = 0; i <= 20; i++)
         {
-            transform.localScale = i * stsc;
+            transform.localScale = i * 0.05f * stsc;
             yield return new WaitForSeconds(0.01f);
         }
 

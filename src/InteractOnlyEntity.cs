@@ -58,9 +58,7 @@ public class InteractOnlyEntity : Entity, Interactable, Damageable, Requestable
 
 
             MaxHealth = template.MaxHealth;
-            // Saved health always starts at full: CurrentHealth is written as MaxHealth, not the
-            // live value, so damage is not kept across a save.
-            CurrentHealth = MaxHealth;
+            CurrentHealth = template.CurrentHealth;
             Scale = template.Scale;
 
             CanInteract = template.CanInteract;

@@ -26,6 +26,9 @@ public class InteractOnlyEntityTemplate : EntityTemplate
         SequenceToLaunch = origin.SequenceToLaunch;
         People = origin.People;
         SequenceOnDeath = origin.SequenceOnDeath;
+        CanInteract = origin.CanInteract;
+        Distance = origin.Distance;
+        Health = origin.Health;
     }
 
     public InteractOnlyEntityTemplate() {}

@@ -40,9 +40,9 @@ public class ItemCrate : MonoBehaviour, Interactable
         Vector3 stsc = transform.localScale;
         // Grows scale from zero to full in 0.05 steps, about twenty frames of at least 0.01
         // seconds.
-        for (float i = 0; i <= 1; i+=0.05f)
+        for (int i = 0; i <= 20; i++)
         {
-            transform.localScale = stsc*i;
+            transform.localScale = stsc*(i*0.05f);
             yield return new WaitForSeconds(0.01f);
         }
     }

@@ -18,9 +18,8 @@ public class MovingDecayingObject : MonoBehaviour
 	{
 		Vector3 Dir = (Aim - transform.position).normalized;
 		transform.rotation = Quaternion.FromToRotation(Vector3.up,Dir);
-		// A high Speed with a large frame time can step past Aim by more than 0.1, leaving the
-		// object to bounce around it.
-		transform.position += Dir * Speed * Time.deltaTime;
+		// The step stops at Aim, so a high Speed cannot carry the object past it.
+		transform.position += Dir * Mathf.Clamp(Speed * Time.deltaTime, 0, Vector3.Distance(Aim, transform.position));
 
 		if (Vector3.Distance(Aim, transform.position) < 0.1f)
 		{

@@ -411,24 +411,24 @@ public class Ship : Entity, Updateable, Requestable, Damageable, CanFeedInfo
         }
 
         
-        // Only the hull's base slots get equipped. Template.Equiped must have an entry for each
-        // base slot.
+        // Only the hull's base slots get equipped; the additional ones stay empty. Template.Equiped
+        // must have an entry for each base slot.
         for(int i = 0; i < slots.Count; i++)
         {
+            EquipmentSlot eqslot = new EquipmentSlot(slots[i]);
             if (i < template.Hull.Slots.Count)
             {
-                EquipmentSlot eqslot = new EquipmentSlot(template.Hull.Slots[i]);
                 var item = ItemFactory.GetItemFromTemplate(template.Equiped[i]);
                 Cargo.AddItem(item);
                 // The item is added to cargo first, and Equip then moves it from cargo into the
                 // slot.
                 eqslot.Equip(Cargo, item);
+            }
 
-                EquipmentSlots.Add(eqslot);
-                if (eqslot.Type == EquipmentType.Weapon)
-                {
-                    WeaponSlots.Add(eqslot);
-                }
+            EquipmentSlots.Add(eqslot);
+            if (eqslot.Type == EquipmentType.Weapon)
+            {
+                WeaponSlots.Add(eqslot);
             }
         }
 
@@ -691,7 +691,7 @@ public class Ship : Entity, Updateable, Requestable, Damageable, CanFeedInfo
                 if (ModulateEngine)
                 {
                     EngineSound.transform.position = transform.position + (Vector3)rigid.velocity / 10;
-                    EngineSound.volume = Mathf.Lerp(EngineSound.volume, Mathf.Clamp(rigid.velocity.magnitude / VolumeScale, VolumeMin, VolumeMax), Time.deltaTime * SoundSlide) * Core.SoundVolume;
+                    EngineSound.volume = Mathf.Lerp(EngineSound.volume, Mathf.Clamp(rigid.velocity.magnitude / VolumeScale, VolumeMin, VolumeMax) * Core.SoundVolume, Time.deltaTime * SoundSlide);
                     EngineSound.pitch = Mathf.Lerp(EngineSound.pitch, Mathf.Clamp(1 + rigid.velocity.magnitude / PitchScale, 1 - PitchLim, 1 + PitchLim), Time.deltaTime * SoundSlide);
                 }
                 PrevVel = rigid.velocity.magnitude;

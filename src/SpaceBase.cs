@@ -47,18 +47,19 @@ public class SpaceBase: Entity {
 		}
 		if (template.ModuleTemplates.Count>1) {
 			
-			// Layout grid is N×N for N module templates, with the first module at the centre cell
-			// (N/2, N/2). Grid indices map to world offsets of (index - N/2) * CharDistance from
-			// the base position.
-			SpaceBaseModule[,] grid = new SpaceBaseModule[template.ModuleTemplates.Count,template.ModuleTemplates.Count];
-			grid[template.ModuleTemplates.Count / 2, template.ModuleTemplates.Count / 2] = Modules[0];
+			// Layout grid is N×N for N module templates (at least 3, so the centre cell lies inside
+			// the scanned area), with the first module at the centre cell (N/2, N/2). Grid indices
+			// map to world offsets of (index - N/2) * CharDistance from the base position.
+			var size = Math.Max(template.ModuleTemplates.Count, 3);
+			SpaceBaseModule[,] grid = new SpaceBaseModule[size,size];
+			grid[size / 2, size / 2] = Modules[0];
 			var free = new List<Vector2Int>();
 			for (int i = 1; i < template.ModuleTemplates.Count; i++) {
 				// The scan skips the outer ring (0 and N-1) so that CheckGrid's ±1 neighbour reads
 				// stay inside the array. Cells on the edge can still be returned as free, but
 				// modules placed there are never scanned again.
-				for (int j = 1; j < template.ModuleTemplates.Count-1; j++) {
-					for (int k = 1; k < template.ModuleTemplates.Count-1; k++) {
+				for (int j = 1; j < size-1; j++) {
+					for (int k = 1; k < size-1; k++) {
 						if (grid[j,k]!=null) {
 							// The same free cell can be added several times, once per occupied
 							// neighbour, so cells next to more modules are more likely to be
@@ -75,7 +76,7 @@ public class SpaceBase: Entity {
 				var charDistance = template.CharDistance;
 				// Example: with N=5, CharDistance=40 and cell (3,2), the offset is (3-2, 2-2)*40 =
 				// (40, 0), plus random jitter up to Randomness.
-				newmod.transform.position = transform.position + (new Vector3(frandom.x-template.ModuleTemplates.Count/2,frandom.y-template.ModuleTemplates.Count/2) * charDistance)+(Vector3)Random.insideUnitCircle*template.Randomness;
+				newmod.transform.position = transform.position + (new Vector3(frandom.x-size/2,frandom.y-size/2) * charDistance)+(Vector3)Random.insideUnitCircle*template.Randomness;
 				newmod.transform.SetParent(transform);
 				newmod.GetComponent<SpaceBaseModule>().GenerateFrom(template.ModuleTemplates[i]);
 				
@@ -87,8 +88,8 @@ public class SpaceBase: Entity {
 				// edge.
 				for (int j = -1; j < 2; j++) {
 					for (int k = -1; k < 2; k++) {
-						if (frandom.x+j>=0 && frandom.x+j<template.ModuleTemplates.Count && 
-						    frandom.y+k>=0 && frandom.y+k<template.ModuleTemplates.Count &&
+						if (frandom.x+j>=0 && frandom.x+j<size && 
+						    frandom.y+k>=0 && frandom.y+k<size &&
 						    grid[frandom.x+j,frandom.y+k]!=null) {
 							newmod.GetComponent<SpaceBaseModule>().ConnectTo(grid[frandom.x+j,frandom.y+k]);
 						}
@@ -99,12 +100,11 @@ public class SpaceBase: Entity {
 				free.Clear();
 
 			}
+		}
 
-			// Initialize runs only after every module is placed and connected. With a single
-			// template, this branch is skipped and the lone module is never initialized here.
-			foreach (var module in Modules) {
-				module.Initialize();
-			}
+		// Initialize runs only after every module is placed and connected.
+		foreach (var module in Modules) {
+			module.Initialize();
 		}
 		
 	}
@@ -137,14 +137,14 @@ public class SpaceBase: Entity {
 		var conModules = fMod.ConnectedModules.ToList();
 		var candidates = new List<SpaceBaseModule>();
 		for (int i = 0; i < conModules.Count; i++) {
-			// Excludes the anchor itself. If nothing remains, candidates[0] below throws.
+			// Excludes the anchor itself. If nothing remains, the anchor stands in for its neighbour.
 			if (conModules[i]!=fMod) {
 				candidates.Add(conModules[i]);
 			}
 		}
 
 		candidates.Sort((mod1,mod2) => mod1.ConnectedModules.Count.CompareTo(mod2.ConnectedModules.Count));
-		var lMod = candidates[0];
+		var lMod = candidates.Count > 0 ? candidates[0] : fMod;
 		// The new position is placed off the midpoint between the anchor and its least-connected
 		// neighbour, along their perpendicular.
 		var cPos = (fMod.transform.position + lMod.transform.position)/2;

@@ -72,14 +72,14 @@ public class SpaceBaseModule : MonoBehaviour
     }
 
     /// <summary>
-    /// Writes to the first free name Parent+ID+i for i in 0..99, so repeated IDs get distinct files
+    /// Writes to the first free name Parent+ID+i for i from 0, so repeated IDs get distinct files
     /// (e.g. "BaseA" + "dock" + "0", then "1").
     /// </summary>
     public virtual string SaveModule(string Parent, SpaceBase sb, string DataPath = "def"){
         if(DataPath == "def"){
             DataPath = Core.DataPath;
         }
-        for(int i=0; i < 100; i++){
+        for(int i=0; ; i++){
             if(!File.Exists(DataPath + Parent + ID + i.ToString() + ".sb_module")){
                 File.WriteAllText(DataPath + Parent + ID + i.ToString() + ".sb_module", JsonUtility.ToJson(new SBModuleSerializedRepresentation(this, sb)));
                 return(Parent + ID + i.ToString() + ".sb_module");

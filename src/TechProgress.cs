@@ -44,14 +44,14 @@ public class TechProgress : MonoBehaviour
     }
 
     /// <summary>
-    /// Researched is never cleared, so each call re-adds every finished tech to it.
+    /// Researched is never cleared; a finished tech is added to it once.
     /// </summary>
     void UpdatePool()
     {
         CurrentPool.Clear();
         foreach (Technology t in TechMap.Values)
         {
-            if (t.CheckConditions() && t.ResearchDone >= t.ResearchNeeded)
+            if (t.CheckConditions() && t.ResearchDone >= t.ResearchNeeded && !Researched.Contains(t))
             {
                 Researched.Add(t);
             }
@@ -64,14 +64,14 @@ public class TechProgress : MonoBehaviour
 
     /// <summary>
     /// Returns true when the tech completes and also when the ID is unknown; reaching exactly
-    /// ResearchNeeded does not count as complete.
+    /// ResearchNeeded counts as complete.
     /// </summary>
     public bool AddResearch(string TechName, float quantity)
     {
         if (TechMap.Keys.Contains(TechName))
         {
             TechMap[TechName].ResearchDone += quantity;
-            if (TechMap[TechName].ResearchDone > TechMap[TechName].ResearchNeeded)
+            if (TechMap[TechName].ResearchDone >= TechMap[TechName].ResearchNeeded)
             {
                 CurrentPool.Remove(TechMap[TechName]);
                 if (!Researched.Contains(TechMap[TechName]))
@@ -106,7 +106,7 @@ public class TechProgress : MonoBehaviour
     {
 
         tech.ResearchDone += quantity;
-        if (tech.ResearchDone > tech.ResearchNeeded)
+        if (tech.ResearchDone >= tech.ResearchNeeded)
         {
 
             CurrentPool.Remove(tech);

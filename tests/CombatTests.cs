@@ -81,6 +81,28 @@ public class CombatTests
         Assert.True(Game.Until(() => pilot.CurrentMode is BattleMode, 200));
         Game.Run("action Fire clear");
         Assert.Contains(player, ((BattleMode)pilot.CurrentMode).Enemies);
+        // The pilot's battlefield counts the player's ship once.
+        BattleField field = ((BattleMode)pilot.CurrentMode).field;
+        Assert.True(Game.Until(() => field.Enemies.Count > 0, 100));
+        Assert.Equal(new Entity[] { player }, field.Enemies);
+    }
+
+    [Fact]
+    public void AShipFromAHullWithAdditionalSlotsGetsSomeOfThemEmpty()
+    {
+        TestGame.NewGame();
+        var rookie = (ShipTemplate)DatabaseCollection.Main.GetEntityTemplates().First(t => t is ShipTemplate && t.ID == "Rookie");
+        HullTemplate hull = rookie.Hull.Clone();
+        hull.AdditionalSlots = new List<EquipmentType> { EquipmentType.Weapon, EquipmentType.Weapon, EquipmentType.Weapon };
+        var counts = new List<int>();
+        for (int i = 0; i < 8; i++)
+        {
+            Ship ship = EntityFactory.Main.CreateShipFromTemplate(new ShipTemplate(rookie) { Hull = hull }, new Vector2(20 * i, -60)).GetComponent<Ship>();
+            counts.Add(ship.EquipmentSlots.Count);
+            Assert.All(ship.EquipmentSlots.Skip(hull.Slots.Count), s => Assert.Empty(s.localContainer.Items));
+        }
+        Assert.All(counts, c => Assert.InRange(c, hull.Slots.Count, hull.Slots.Count + 3));
+        Assert.Contains(counts, c => c > hull.Slots.Count);
     }
 
     [Fact]

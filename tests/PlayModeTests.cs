@@ -56,6 +56,10 @@ public class PlayModeTests
         Vector3 p = ship.transform.position;
         Game.Run("key w 25");
         Assert.True(ship.transform.position.y - p.y > 5);
+
+        // A worn-out engine still gives 30 percent of its thrust.
+        ship.EquipmentSlots.SelectMany(s => s.localContainer.Items).OfType<Engine>().Single().Durability = 0;
+        Assert.Equal(0.3f * forward.y, Thrust(ship, Vector2.up).y, 3);
     }
 
     [Fact]

@@ -32,6 +32,19 @@ public class SettingsTests
     }
 
     [Fact]
+    public void TheEngineSoundSettlesAtTheSoundVolumesShareOfItsLevel()
+    {
+        TestGame.Start();
+        Game.Run("click SettingsButton");
+        Game.Run("slider SoundVolume 0.5");
+        Game.Run("click SettingsBack");
+        Ship ship = TestGame.FromMenu();
+        Game.Seconds(8);
+        // At rest the engine plays at VolumeMin (0.3), halved by the setting.
+        Assert.Equal(0.15f, ship.EngineSound.volume, 2);
+    }
+
+    [Fact]
     public void ResolutionAndFullscreenSetTheScreen()
     {
         TestGame.Start();

@@ -5,6 +5,8 @@ using Xunit;
 
 public class StartTests
 {
+    static Decoration Asteroid { get { return Object.FindObjectsOfType<Decoration>().Single(d => d.ID == "Asteroid"); } }
+
     [Fact]
     public void NewGameLoadsTheMapAndHandsTheShipToThePlayer()
     {
@@ -15,6 +17,9 @@ public class StartTests
             if (other != ship && other.Passengers.Passengers.Count > 0) Assert.NotNull(other.GetComponent<ArtificialController>());
         Assert.True(Core.Main.Entities.Count > 3);
         Assert.False(Core.Main.Paused);
+        // Each entity grows from nothing to its full scale (the asteroid's is 3).
+        Game.Seconds(1);
+        Assert.Equal(3f, Asteroid.transform.localScale.x, 4);
     }
 
     /// <summary>New game, fly off a little, earn some money, then the pause menu's Save.</summary>
@@ -24,6 +29,8 @@ public class StartTests
         Ship ship = TestGame.NewGame(folder);
         ship.transform.position = new Vector3(30, -20, 0);
         ship.Passengers.Passengers[0].Money = 1234;
+        ((InteractOnlyEntity)Core.Main.Entities["DerelictWreck"]).Damage(100);
+        Asteroid.Tags = "ore";
         Game.Run("key escape");
         Game.Run("click PauseSave");
         position = ship.transform.position;
@@ -58,6 +65,24 @@ public class StartTests
         Assert.True(Vector3.Distance(saved, ship.transform.position) < 1f);
         Assert.Equal(1234, ship.Passengers.Passengers[0].Money);
         Assert.Equal(items, ship.Cargo.Items.Count);
+        Assert.Equal(200, Core.Main.Entities["DerelictWreck"].CurrentHealth);
+        Assert.Equal("ore", Asteroid.Tags);
+    }
+
+    [Fact]
+    public void AStationWithOverAHundredModulesOfOneKindComesBackWhole()
+    {
+        string folder = TestGame.NewFolder();
+        TestGame.NewGame(folder);
+        SpaceBase haven = Core.Main.Base["HavenStation"];
+        for (int i = 0; i < 101; i++) haven.BuildNewModule(DatabaseCollection.Main.SBmoduleTemplates.GetSpaceBaseModuleFromID("Farm"));
+        Game.Run("key escape");
+        Game.Run("click PauseSave");
+        Game.Start(folder);
+        Game.Run("click SlotsButton");
+        Game.Run("click Slot0");
+        Assert.True(Game.Until(() => TestGame.PlayerShip != null && !Core.Main.Paused));
+        Assert.Equal(108, Core.Main.Base["HavenStation"].Modules.Count);
     }
 
     [Fact]

@@ -373,15 +373,42 @@ public class StationTests
         Assert.False(Stocked());
 
         Player.Money = 10000;
-        Console("InvestIntoResearch(\"Plasma\", 5000)");
+        Console("InvestIntoResearch(\"Plasma\", 5000)");  // exactly the research needed
         Assert.Equal(5000, Player.Money);
-        Assert.False(TechProgress.Main.CheckTech("Plasma"));  // exactly the research needed is not yet done
-        Console("InvestIntoResearch(\"Plasma\", 100)");
         Assert.True(TechProgress.Main.CheckTech("Plasma"));
         Assert.Empty(TechProgress.Main.CurrentPool);
         Assert.True(Core.Main.CheckGlobalConditions(conditions));
         Event ev = EventManager.Main.ActiveEvents.Single(e => e.Name == "Plasma weaponry researched");
         Assert.Equal(Event.EventType.Global, ev.Type);
         Assert.True(Stocked());
+    }
+
+    [Fact]
+    public void StationsFromOneOrTwoModuleTemplatesAreBuiltInitializedAndGrowAModule()
+    {
+        TestGame.NewGame();
+        SpaceBaseTemplate outpost = DatabaseCollection.Main.baseTemplates.GetSpaceBaseFromID("Outpost");
+        foreach (int n in new[] { 1, 2 })
+        {
+            var template = new SpaceBaseTemplate(outpost) { BaseNameDB = outpost.BaseNameDB, CharDistance = 6, ModuleTemplates = outpost.ModuleTemplates.Take(n).ToList() };
+            SpaceBase sb = EntityFactory.Main.CreateBaseFromTemplate(template, new Vector2(0, -80 * n)).GetComponent<SpaceBase>();
+            Assert.Equal(n, sb.Modules.Count);
+            Assert.IsType<CommandModuleFunctionality>(sb.Modules[0].GetComponent<SpaceBaseModuleFunctionality>());
+            sb.BuildNewModule(DatabaseCollection.Main.SBmoduleTemplates.GetSpaceBaseModuleFromID("Farm"));
+            Assert.Equal(n + 1, sb.Modules.Count);
+            Assert.Contains(sb.Modules[0], sb.Modules[n].ConnectedModules);
+        }
+    }
+
+    [Fact]
+    public void TheClosestBasesAreTheNearestOnes()
+    {
+        TestGame.NewGame();
+        // Haven (40, 40) and the outpost (230, 130), then a near station and a far one.
+        Console("CreateEntity(\"SB_Outpost\", 40, 100, 0)");
+        Console("CreateEntity(\"SB_Outpost\", 40, 2000, 0)");
+        SpaceBase outpost = Core.Main.Base["OutpostStation"], near = Core.Main.Base.Values.Single(b => b.transform.position.y == 100);
+        Assert.Equal(new[] { near, outpost }, Core.Main.GetClosestBases(Haven, 2).OrderBy(b => b.transform.position.x));
+        Assert.Equal(new[] { Haven, near, outpost }, Core.Main.GetClosestBases(Vector3.zero, 3).OrderBy(b => b.transform.position.magnitude));
     }
 }
