@@ -74,7 +74,7 @@ public class MobBase : Entity, Interactable, Requestable, Damageable
 
             MaxHealth = template.MaxHealth;
 
-            CurrentHealth = MaxHealth;
+            CurrentHealth = template.CurrentHealth;
 
             RegenRate = template.RegenRate;
             RegenDelay = template.RegenDelay;

@@ -30,6 +30,7 @@ public class StartTests
         ship.transform.position = new Vector3(30, -20, 0);
         ship.Passengers.Passengers[0].Money = 1234;
         ((InteractOnlyEntity)Core.Main.Entities["DerelictWreck"]).Damage(100);
+        Object.FindObjectOfType<MobBase>().Damage(100);
         Asteroid.Tags = "ore";
         Game.Run("key escape");
         Game.Run("click PauseSave");
@@ -66,6 +67,7 @@ public class StartTests
         Assert.Equal(1234, ship.Passengers.Passengers[0].Money);
         Assert.Equal(items, ship.Cargo.Items.Count);
         Assert.Equal(200, Core.Main.Entities["DerelictWreck"].CurrentHealth);
+        Assert.Equal(500, Object.FindObjectOfType<MobBase>().CurrentHealth);
         Assert.Equal("ore", Asteroid.Tags);
     }
 
