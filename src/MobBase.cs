@@ -52,8 +52,7 @@ public class MobBase : Entity, Interactable, Requestable, Damageable
         public List<string> Phases = new List<string>();
         public string Tags = "";
         /// <summary>
-        /// Snapshot used only for saving. CurrentHealth is reset to MaxHealth here, so a reload
-        /// brings the base back at full health whatever the live value was.
+        /// Snapshot used only for saving; a reload brings the base back at its live health.
         /// </summary>
         public MobBaseSerializableRepresentation(MobBase template, string parent, string DataPath = "def")
         {
