@@ -397,8 +397,8 @@ public class Ship : Entity, Updateable, Requestable, Damageable, CanFeedInfo
 
         System.Random rnd = new System.Random();
 
-        int[] randomOrder = new int[numAdd];
-        for (int i = 0; i < numAdd; i++)
+        int[] randomOrder = new int[template.Hull.AdditionalSlots.Count];
+        for (int i = 0; i < randomOrder.Length; i++)
         {
             randomOrder[i] = i;
         }

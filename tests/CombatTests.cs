@@ -88,21 +88,22 @@ public class CombatTests
     }
 
     [Fact]
-    public void AShipFromAHullWithAdditionalSlotsGetsSomeOfThemEmpty()
+    public void AShipFromAHullWithAdditionalSlotsGetsARandomFewOfThemEmpty()
     {
         TestGame.NewGame();
         var rookie = (ShipTemplate)DatabaseCollection.Main.GetEntityTemplates().First(t => t is ShipTemplate && t.ID == "Rookie");
         HullTemplate hull = rookie.Hull.Clone();
-        hull.AdditionalSlots = new List<EquipmentType> { EquipmentType.Weapon, EquipmentType.Weapon, EquipmentType.Weapon };
-        var counts = new List<int>();
-        for (int i = 0; i < 8; i++)
+        hull.AdditionalSlots = new List<EquipmentType> { EquipmentType.Weapon, EquipmentType.Engine, EquipmentType.Engine };
+        var extras = new List<EquipmentType[]>();
+        for (int i = 0; i < 40; i++)
         {
             Ship ship = EntityFactory.Main.CreateShipFromTemplate(new ShipTemplate(rookie) { Hull = hull }, new Vector2(20 * i, -60)).GetComponent<Ship>();
-            counts.Add(ship.EquipmentSlots.Count);
+            extras.Add(ship.EquipmentSlots.Skip(hull.Slots.Count).Select(s => s.Type).ToArray());
             Assert.All(ship.EquipmentSlots.Skip(hull.Slots.Count), s => Assert.Empty(s.localContainer.Items));
         }
-        Assert.All(counts, c => Assert.InRange(c, hull.Slots.Count, hull.Slots.Count + 3));
-        Assert.Contains(counts, c => c > hull.Slots.Count);
+        Assert.All(extras, e => Assert.InRange(e.Length, 0, 3));
+        // Any of them may be picked, not only the first few in the hull's list.
+        Assert.Contains(extras, e => e.Length > 0 && !e.Contains(EquipmentType.Weapon));
     }
 
     [Fact]
