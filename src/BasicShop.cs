@@ -73,8 +73,7 @@ public class BasicShop : JoystickControlledMenu
             if(ToSell.CurrentList.Count > 0)
             {
                 IsBuyChosen = false;
-                // The clamp's upper bound is Count, one past the last valid index.
-                ToSell.Select(Mathf.Clamp(ToSell.PrevIndex, 0, ToSell.CurrentList.Count));
+                ToSell.Select(Mathf.Clamp(ToSell.PrevIndex, 0, ToSell.CurrentList.Count - 1));
                 if (ToSell.CurrentList.Count > 0)
                 {
                     ToBuy.Select(-1);
@@ -88,7 +87,7 @@ public class BasicShop : JoystickControlledMenu
             if (ToBuy.CurrentList.Count > 0)
             {
                 IsBuyChosen = true;
-                ToBuy.Select(Mathf.Clamp(ToBuy.PrevIndex, 0, ToBuy.CurrentList.Count));
+                ToBuy.Select(Mathf.Clamp(ToBuy.PrevIndex, 0, ToBuy.CurrentList.Count - 1));
                 if (ToSell.CurrentList.Count > 0)
                 {
                     ToSell.Select(-1);

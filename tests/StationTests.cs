@@ -142,6 +142,43 @@ public class StationTests
     }
 
     [Fact]
+    public void SwitchingShopStripsAfterTheRememberedLastRowWasTradedSelectsTheNewLastRow()
+    {
+        Ship ship = TestGame.NewGame();
+        Interact(ship, Module<EquipmentShopFunctionality>());
+        BasicShop shop = InterfaceCore.Main.EquipShop;
+        Player.Money = 100000;
+        Game.Run("click EquipBuyItem#0");
+        Game.Run("click ShopBuy");
+        int errors = Runtime.Exceptions.Count;
+
+        // The sell strip remembers its last row; that row is dragged to the shop; left moves back to it.
+        int sell = shop.ToSell.CurrentList.Count;
+        Game.Run("click EquipSellItem#" + (sell - 1));
+        Game.Run("click EquipBuyItem#0");
+        Game.Run("hover ShopView");
+        Game.Run("drag EquipSellItem#" + (sell - 1) + " 0 0");
+        Game.Run("action NavigateMenu -1 0");
+        Game.Run("action NavigateMenu clear");
+        Assert.Equal(sell - 1, shop.ToSell.CurrentList.Count);
+        Assert.False(shop.IsBuyChosen);
+        Assert.Equal(sell - 2, shop.ToSell.ChosenIndex);
+
+        // The same with the buy strip: its last row is dragged to the ship; right moves back to it.
+        int buy = shop.ToBuy.CurrentList.Count;
+        Game.Run("click EquipBuyItem#" + (buy - 1));
+        Game.Run("click EquipSellItem#0");
+        Game.Run("hover ShipView");
+        Game.Run("drag EquipBuyItem#" + (buy - 1) + " 0 0");
+        Game.Run("action NavigateMenu 1 0");
+        Game.Run("action NavigateMenu clear");
+        Assert.Equal(buy - 1, shop.ToBuy.CurrentList.Count);
+        Assert.True(shop.IsBuyChosen);
+        Assert.Equal(buy - 2, shop.ToBuy.ChosenIndex);
+        Assert.Equal(errors, Runtime.Exceptions.Count);
+    }
+
+    [Fact]
     public void MarketPricesFollowSupplyAndDemandAndTradeByTenOrAChosenQuantity()
     {
         Ship ship = TestGame.NewGame();
