@@ -94,7 +94,8 @@ public class HullShop : JoystickControlledMenu
 
     public void Buy()
     {
-        // Expects ChosenIndex to be a valid index; an empty list makes this throw.
+        // Buys nothing while the list is empty or nothing is chosen.
+        if (List.ChosenIndex < 0 || List.ChosenIndex >= List.CurrentList.Count) return;
         Shop.Buy(List.CurrentList[List.ChosenIndex], ShipToReplace);
         // Rebuilds the list and the info after buying so they reflect the new hull.
         Initialize(Shop);

@@ -169,7 +169,7 @@ public class RepairView : MonoBehaviour
             k++;
         }
         // Keeps the old selection if still in range; otherwise a prior selection falls back to the
-        // first row.
+        // first row, or to none when the list is empty.
         if (ChosenIndex < CurrentList.Count && ChosenIndex > -1)
         {
             representations[ChosenIndex].GetComponent<Image>().color = Color.gray;
@@ -178,7 +178,7 @@ public class RepairView : MonoBehaviour
         {
             if (ChosenIndex > -1)
             {
-                ChosenIndex = 0;
+                ChosenIndex = CurrentList.Count > 0 ? 0 : -1;
             }
         }
     }

@@ -248,6 +248,33 @@ public class StationTests
     }
 
     [Fact]
+    public void RepairModeOfAShipWithNoEquipmentShowsAnEmptyList()
+    {
+        Ship ship = TestGame.NewGame();
+        Game.Run("key tab");
+        InventoryEquipmentWindow win = Object.FindObjectOfType<InventoryEquipmentWindow>();
+        for (int k = 0; k < ship.EquipmentSlots.Count; k++)
+        {
+            Game.Run("click EquipmentSlot#" + k);
+            Game.Run("click UnequipButton");
+        }
+        for (int k = 0; k < 10 && ship.Cargo.Items.Any(i => i is Equipment); k++)
+        {
+            Game.Run("click InventoryItem#" + win.ItemList.CurrentList.FindIndex(i => i is Equipment));
+            Game.Run("click DropButton");
+        }
+        Game.Run("key tab");
+        int errors = Runtime.Exceptions.Count;
+        Interact(ship, Module<EquipmentShopFunctionality>());
+        Game.Run("click ShopRepair");
+        RepairShop repair = Object.FindObjectOfType<RepairShop>();
+        Assert.Same(repair, JoystickControlledMenu.OpenMenu);
+        Assert.Empty(repair.ToSell.CurrentList);
+        Assert.Equal(-1, repair.ToSell.ChosenIndex);
+        Assert.Equal(errors, Runtime.Exceptions.Count);
+    }
+
+    [Fact]
     public void HarbourRepairsTheHullAndTheRepairActionServesCitizensOnly()
     {
         Ship ship = TestGame.NewGame();
@@ -314,6 +341,25 @@ public class StationTests
         Ship docked = Assert.Single(harbour.Children);
         Assert.Equal(14f, Vector2.Distance(docked.transform.position, harbour.transform.position), 2);
         Assert.Equal("trader", docked.Passengers.Passengers[0].Tags.Split('|')[0]);
+    }
+
+    [Fact]
+    public void HarbourBuyWithNoHullsLeftDoesNothing()
+    {
+        Ship ship = TestGame.NewGame();
+        HullShopFunctionality harbour = Module<HullShopFunctionality>();
+        Player.Money = 1000000;
+        Interact(ship, harbour);
+        for (int k = 0; k < 20 && harbour.Hulls.Count > 0; k++)
+        {
+            Game.Run("click HullItem#0");
+            Game.Run("click HullBuy");
+        }
+        Assert.Empty(harbour.Hulls);
+        int money = Player.Money, errors = Runtime.Exceptions.Count;
+        Game.Run("click HullBuy");
+        Assert.Equal(money, Player.Money);
+        Assert.Equal(errors, Runtime.Exceptions.Count);
     }
 
     [Fact]
