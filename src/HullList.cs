@@ -52,7 +52,7 @@ public class HullList : MonoBehaviour
             }
 
         }
-        if (i > -1)
+        if (i > -1 && CurrentList.Count > 0)
         {
             representations[i].GetComponent<Image>().color = Color.gray;
 
