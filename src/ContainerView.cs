@@ -89,7 +89,7 @@ public class ContainerView : MonoBehaviour
         // does not scroll past eight rows from the end.
         if (PlayerController.Main.GetComponent<UnityEngine.InputSystem.PlayerInput>().currentControlScheme=="Gamepad")
         {
-            GetComponent<RectTransform>().localPosition = new Vector2(0, Mathf.Clamp((i - 3) * Representation.GetComponent<RectTransform>().sizeDelta.y,0, (representations.Count-8) * Representation.GetComponent<RectTransform>().sizeDelta.y) - 0.01f);
+            GetComponent<RectTransform>().localPosition = new Vector2(0, Mathf.Clamp((i - 3) * Representation.GetComponent<RectTransform>().sizeDelta.y,0, Mathf.Max(0, (representations.Count-8) * Representation.GetComponent<RectTransform>().sizeDelta.y)) - 0.01f);
         }
     }
 

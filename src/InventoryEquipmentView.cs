@@ -244,7 +244,7 @@ public class InventoryEquipmentView : MonoBehaviour
                             // it.
                             if(View.OnChooseEquip&&rowAttack[temp].target.Type != View.EqToChooseSlotFor.Type)
                             {
-                                for (int i = 0; i < rowAttack.Count-temp-1; i++)
+                                for (int i = 0; i < rowAttack.Count-temp; i++)
                                 {
                                     if (rowAttack[temp + i].target.Type == View.EqToChooseSlotFor.Type)
                                     {

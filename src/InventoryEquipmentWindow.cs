@@ -90,10 +90,9 @@ public class InventoryEquipmentWindow :TabMenuWindow
                 ChosenList = false;
                 equipmentView.Select(0,false);
             }
-
-            // On a gamepad, focus returns to the last item if that index is still in range, else
-            // to the first item.
-            if (PlayerInput.all[0].currentControlScheme == "Gamepad")
+            // On a gamepad with items listed, focus returns to the last item if that index is still
+            // in range, else to the first item.
+            else if (PlayerInput.all[0].currentControlScheme == "Gamepad")
             {
                 ChosenList = true;
                 if(LastIndexItem>=0&&LastIndexItem<ItemList.CurrentList.Count) ItemList.Select(LastIndexItem);
