@@ -53,7 +53,8 @@ public class FogOfWarMesh : MonoBehaviour
         {
             for (int j = 0; j < f.StartHeight; j++)
             {
-                if (f.GetFogState(vertices[ind2]) == FogOfWar.FogState.Visited)
+                // Asks for the cell under the quad's centre, half a cell from its lower-left corner.
+                if (f.GetFogState(vertices[ind2] + new Vector3(50, 50)) == FogOfWar.FogState.Visited)
                 {
                     // Leaves these six indices at zero, which makes a degenerate triangle that
                     // draws nothing.
@@ -77,7 +78,10 @@ public class FogOfWarMesh : MonoBehaviour
             ind2++;
         }
 
-        mesh = new Mesh();
+        // One mesh is kept and refilled on each redraw; 32-bit indices hold the whole grid (about
+        // 150,000 vertices at 500 by 300 cells).
+        if (mesh == null) mesh = new Mesh();
+        mesh.indexFormat = UnityEngine.Rendering.IndexFormat.UInt32;
 
         meshFilter = gameObject.GetComponent<MeshFilter>();
         meshFilter.mesh = mesh;

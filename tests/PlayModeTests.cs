@@ -132,12 +132,20 @@ public class PlayModeTests
         Assert.NotEmpty(outpost);
         Assert.Equal(FogOfWar.FogState.Unknown, FogOfWar.Main.GetFogState(new Vector2(230, 130)));
         Assert.All(outpost, m => Assert.Equal(0, m.im.color.a));
+        Mesh mesh = FogOfWar.Main.GetComponent<MeshFilter>().sharedMesh;
 
         Place(ship, new Vector2(150, 120));
         Game.Run("wait 1");
         Assert.Equal(FogOfWar.FogState.Visited, FogOfWar.Main.GetFogState(new Vector2(230, 130)));
         Assert.Equal(FogOfWar.FogState.Unknown, FogOfWar.Main.GetFogState(new Vector2(450, 120)));
         Assert.All(outpost, m => Assert.Equal(1, m.im.color.a));
+
+        // The redrawn mesh (the same one) has a hole, a quad with no triangles, over each visited cell and only there.
+        FogOfWar fog = FogOfWar.Main;
+        Assert.Same(mesh, fog.GetComponent<MeshFilter>().sharedMesh);
+        int[] t = mesh.triangles;
+        Assert.Empty(Enumerable.Range(0, fog.StartWidth * fog.StartHeight).Select(q => new Vector2Int(q / fog.StartHeight - fog.StartWidth / 2, q % fog.StartHeight - fog.StartHeight / 2))
+            .Where((cell, q) => (t[q * 6 + 1] == 0) != (fog.Map[cell] == FogOfWar.FogState.Visited)));
     }
 
     [Fact]

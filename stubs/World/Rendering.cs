@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's rendering types (Renderer, SpriteRenderer, LineRenderer, MeshRenderer, MeshFilter, Mesh, Material, Texture, Texture2D, RenderTexture, Sprite, Gizmos): they keep their data and draw nothing.
+// Stand-in for UnityEngine's rendering types (Renderer, SpriteRenderer, LineRenderer, MeshRenderer, MeshFilter, Mesh and its IndexFormat, Material, Texture, Texture2D, RenderTexture, Sprite, Gizmos): they keep their data and draw nothing.
 using System;
 
 namespace UnityEngine
@@ -90,6 +90,7 @@ namespace UnityEngine
         Vector3[] m_Normals = new Vector3[0];
         Vector2[] m_Uv = new Vector2[0];
         int[] m_Triangles = new int[0];
+        Rendering.IndexFormat m_IndexFormat;
 
         public Mesh() { }
 
@@ -98,6 +99,7 @@ namespace UnityEngine
         /// <summary>The arrays are copied in and out, as in Unity.</summary>
         public Vector3[] vertices { get { return Copy(m_Vertices); } set { m_Vertices = Copy(value); } }
         public Vector2[] uv { get { return Copy(m_Uv); } set { m_Uv = Copy(value); } }
+        public Rendering.IndexFormat indexFormat { get { return m_IndexFormat; } set { m_IndexFormat = value; } }
         public int[] triangles
         {
             get { return Copy(m_Triangles); }
@@ -256,4 +258,9 @@ namespace UnityEngine
         public static void DrawLine(Vector3 from, Vector3 to) { }
         public static void DrawWireSphere(Vector3 center, float radius) { }
     }
+}
+
+namespace UnityEngine.Rendering
+{
+    public enum IndexFormat { UInt16 = 0, UInt32 = 1 }
 }
