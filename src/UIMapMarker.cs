@@ -23,12 +23,9 @@ public class UIMapMarker : MonoBehaviour
     {
         var c = transform;
 
-        if (!IsShownInFoW)
+        // A destroyed target skips the fog check and is removed below.
+        if (!IsShownInFoW && Aim != null)
         {
-            if (Aim == null)
-            {
-                return;
-            }
             // Targets in undiscovered fog are hidden by alpha, not by disabling the object, so the
             // icon keeps being placed.
             if (FogOfWar.Main.GetFogState(Aim.position) == FogOfWar.FogState.Unknown)

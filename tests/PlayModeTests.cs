@@ -230,6 +230,7 @@ public class PlayModeTests
         ship.Damage(ship.CurrentHealth);
         Game.Run("wait 2");
         Assert.True(ship == null);
+        Assert.DoesNotContain(UIMap.Main.Markers, m => m.Aim == null); // the player's marker went with the ship
         Assert.Equal(crates + cargo, UnityEngine.Object.FindObjectsOfType<ItemCrate>().Length);
         Assert.True(Open(DeathPanel.Main));
         Assert.True(Core.Main.Paused);
