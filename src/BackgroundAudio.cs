@@ -69,6 +69,7 @@ public class BackgroundAudio : MonoBehaviour
                 nextSnippet = CurrentSet.GetNext();
                 }
                 SwitchToSnippet(nextSnippet);
+                nextSnippet = null;
             }
             
         }

@@ -61,9 +61,8 @@ public class CurrentQuestIndicator : MonoBehaviour
                 GetComponent<RectTransform>().localPosition = OrPos;
             }
             else {
-                // This shifts the panel a further 100000 units on every call while no quest is
-                // active.
-                transform.position += Vector3.right * 100000;
+                // Hides the panel 100000 units right of its original place, the same on every call.
+                GetComponent<RectTransform>().localPosition = OrPos + Vector3.right * 100000;
                UIMap.Main.ClearQuestMarkers();
             }
         }

@@ -17,7 +17,7 @@ public class SFXSound : MonoBehaviour
         {
             // Volume is DistanceScaling over distance, e.g. 10 / 20 gives 0.5; 0.01 avoids
             // dividing by zero.
-            source.volume = Mathf.Clamp(DistanceScaling / (distance + 0.01f), 0, 1) * Core.SoundVolume;
+            source.volume = Mathf.Clamp(DistanceScaling / (distance + 0.01f), 0, MaxVolume) * Core.SoundVolume;
             source.Play();
         }
     }

@@ -33,5 +33,9 @@ public class SpaceBaseUI : MonoBehaviour
                 }
             
         }
+        else
+        {
+            Descr.gameObject.SetActive(false);
+        }
     }
 }
