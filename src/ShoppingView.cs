@@ -173,10 +173,10 @@ public class ShoppingView : MonoBehaviour
         }
         else
         {
-            // An out-of-range selection resets to 0, but -1 stays -1 so a deselected side stays
-            // deselected.
+            // An out-of-range selection resets to 0 (to -1 on an empty list), but -1 stays -1 so a
+            // deselected side stays deselected.
             if (ChosenIndex > -1)
-                ChosenIndex = 0;
+                ChosenIndex = CurrentList.Count > 0 ? 0 : -1;
         }
     }
 

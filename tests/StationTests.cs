@@ -344,11 +344,24 @@ public class StationTests
     }
 
     [Fact]
-    public void HarbourBuyWithNoHullsLeftDoesNothing()
+    public void BuyingWhenTheWorkshopOrTheHarbourHasNothingLeftDoesNothing()
     {
         Ship ship = TestGame.NewGame();
-        HullShopFunctionality harbour = Module<HullShopFunctionality>();
+        EquipmentShopFunctionality workshop = Module<EquipmentShopFunctionality>();
         Player.Money = 1000000;
+        Interact(ship, workshop);
+        for (int k = 0; k < 50 && workshop.ItemContainer.Items.Count > 0; k++)
+        {
+            Game.Run("click EquipBuyItem#0");
+            Game.Run("click ShopBuy");
+        }
+        Assert.Empty(workshop.ItemContainer.Items);
+        int money = Player.Money, errors = Runtime.Exceptions.Count;
+        Game.Run("click ShopBuy");
+        Game.Run("click ShopClose");
+
+        HullShopFunctionality harbour = Module<HullShopFunctionality>();
+        Game.Run("wait 10");
         Interact(ship, harbour);
         for (int k = 0; k < 20 && harbour.Hulls.Count > 0; k++)
         {
@@ -356,7 +369,7 @@ public class StationTests
             Game.Run("click HullBuy");
         }
         Assert.Empty(harbour.Hulls);
-        int money = Player.Money, errors = Runtime.Exceptions.Count;
+        money = Player.Money;
         Game.Run("click HullBuy");
         Assert.Equal(money, Player.Money);
         Assert.Equal(errors, Runtime.Exceptions.Count);
