@@ -142,6 +142,43 @@ public class StationTests
     }
 
     [Fact]
+    public void SwitchingShopStripsAfterTheRememberedLastRowWasTradedSelectsTheNewLastRow()
+    {
+        Ship ship = TestGame.NewGame();
+        Interact(ship, Module<EquipmentShopFunctionality>());
+        BasicShop shop = InterfaceCore.Main.EquipShop;
+        Player.Money = 100000;
+        Game.Run("click EquipBuyItem#0");
+        Game.Run("click ShopBuy");
+        int errors = Runtime.Exceptions.Count;
+
+        // The sell strip remembers its last row; that row is dragged to the shop; left moves back to it.
+        int sell = shop.ToSell.CurrentList.Count;
+        Game.Run("click EquipSellItem#" + (sell - 1));
+        Game.Run("click EquipBuyItem#0");
+        Game.Run("hover ShopView");
+        Game.Run("drag EquipSellItem#" + (sell - 1) + " 0 0");
+        Game.Run("action NavigateMenu -1 0");
+        Game.Run("action NavigateMenu clear");
+        Assert.Equal(sell - 1, shop.ToSell.CurrentList.Count);
+        Assert.False(shop.IsBuyChosen);
+        Assert.Equal(sell - 2, shop.ToSell.ChosenIndex);
+
+        // The same with the buy strip: its last row is dragged to the ship; right moves back to it.
+        int buy = shop.ToBuy.CurrentList.Count;
+        Game.Run("click EquipBuyItem#" + (buy - 1));
+        Game.Run("click EquipSellItem#0");
+        Game.Run("hover ShipView");
+        Game.Run("drag EquipBuyItem#" + (buy - 1) + " 0 0");
+        Game.Run("action NavigateMenu 1 0");
+        Game.Run("action NavigateMenu clear");
+        Assert.Equal(buy - 1, shop.ToBuy.CurrentList.Count);
+        Assert.True(shop.IsBuyChosen);
+        Assert.Equal(buy - 2, shop.ToBuy.ChosenIndex);
+        Assert.Equal(errors, Runtime.Exceptions.Count);
+    }
+
+    [Fact]
     public void MarketPricesFollowSupplyAndDemandAndTradeByTenOrAChosenQuantity()
     {
         Ship ship = TestGame.NewGame();
@@ -211,6 +248,33 @@ public class StationTests
     }
 
     [Fact]
+    public void RepairModeOfAShipWithNoEquipmentShowsAnEmptyList()
+    {
+        Ship ship = TestGame.NewGame();
+        Game.Run("key tab");
+        InventoryEquipmentWindow win = Object.FindObjectOfType<InventoryEquipmentWindow>();
+        for (int k = 0; k < ship.EquipmentSlots.Count; k++)
+        {
+            Game.Run("click EquipmentSlot#" + k);
+            Game.Run("click UnequipButton");
+        }
+        for (int k = 0; k < 10 && ship.Cargo.Items.Any(i => i is Equipment); k++)
+        {
+            Game.Run("click InventoryItem#" + win.ItemList.CurrentList.FindIndex(i => i is Equipment));
+            Game.Run("click DropButton");
+        }
+        Game.Run("key tab");
+        int errors = Runtime.Exceptions.Count;
+        Interact(ship, Module<EquipmentShopFunctionality>());
+        Game.Run("click ShopRepair");
+        RepairShop repair = Object.FindObjectOfType<RepairShop>();
+        Assert.Same(repair, JoystickControlledMenu.OpenMenu);
+        Assert.Empty(repair.ToSell.CurrentList);
+        Assert.Equal(-1, repair.ToSell.ChosenIndex);
+        Assert.Equal(errors, Runtime.Exceptions.Count);
+    }
+
+    [Fact]
     public void HarbourRepairsTheHullAndTheRepairActionServesCitizensOnly()
     {
         Ship ship = TestGame.NewGame();
@@ -277,6 +341,38 @@ public class StationTests
         Ship docked = Assert.Single(harbour.Children);
         Assert.Equal(14f, Vector2.Distance(docked.transform.position, harbour.transform.position), 2);
         Assert.Equal("trader", docked.Passengers.Passengers[0].Tags.Split('|')[0]);
+    }
+
+    [Fact]
+    public void BuyingWhenTheWorkshopOrTheHarbourHasNothingLeftDoesNothing()
+    {
+        Ship ship = TestGame.NewGame();
+        EquipmentShopFunctionality workshop = Module<EquipmentShopFunctionality>();
+        Player.Money = 1000000;
+        Interact(ship, workshop);
+        for (int k = 0; k < 50 && workshop.ItemContainer.Items.Count > 0; k++)
+        {
+            Game.Run("click EquipBuyItem#0");
+            Game.Run("click ShopBuy");
+        }
+        Assert.Empty(workshop.ItemContainer.Items);
+        int money = Player.Money, errors = Runtime.Exceptions.Count;
+        Game.Run("click ShopBuy");
+        Game.Run("click ShopClose");
+
+        HullShopFunctionality harbour = Module<HullShopFunctionality>();
+        Game.Run("wait 10");
+        Interact(ship, harbour);
+        for (int k = 0; k < 20 && harbour.Hulls.Count > 0; k++)
+        {
+            Game.Run("click HullItem#0");
+            Game.Run("click HullBuy");
+        }
+        Assert.Empty(harbour.Hulls);
+        money = Player.Money;
+        Game.Run("click HullBuy");
+        Assert.Equal(money, Player.Money);
+        Assert.Equal(errors, Runtime.Exceptions.Count);
     }
 
     [Fact]
