@@ -112,8 +112,8 @@ public class DatabaseCollection : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns the first template whose ToString equals the given ID, searching in the same order
-    /// as GetEntityTemplates; null when nothing matches.
+    /// Returns the first template whose ToString (for a manned ship, also its ID) equals the given
+    /// ID, searching in the same order as GetEntityTemplates; null when nothing matches.
     /// </summary>
     public EntityTemplate EntityTemplateFromID(string s)
     {
@@ -140,9 +140,8 @@ public class DatabaseCollection : MonoBehaviour
         }
         foreach (var mshipTemplate in mshipTemplates.GetAll())
         {
-            // Manned ships match by substring, not equality, so a short ID can match the first
-            // manned ship containing it; an empty string matches the first one.
-            if (mshipTemplate.ToString().Contains(s))
+            // Manned ships also match by their bare ID, as scripts name them (CreateEntity("Trader", ...)).
+            if (mshipTemplate.ToString() == s || (mshipTemplate as MannedShipTemplate).ID == s)
             {
                 return mshipTemplate as EntityTemplate;
             }

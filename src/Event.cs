@@ -196,12 +196,11 @@ public class Event{
         OnFinishSequence=ev.OnFinishSequence; //Follow up sequence upon resolution of the ongoing event.
         isActivated = ev.isActivated;
         Map=ev.Map;
-        // Only the empty string counts as "no entity" here. A null name would still go to the
-        // dictionary lookup.
-        if (ev.Starter != ""){
+        // A null or empty name counts as "no entity" here.
+        if (!string.IsNullOrEmpty(ev.Starter)){
             Starter = Core.Main.Entities[ev.Starter];
         }
-        if (ev.Target != ""){
+        if (!string.IsNullOrEmpty(ev.Target)){
             Target = Core.Main.Entities[ev.Target];
         }
         Duration=ev.Duration;
@@ -316,13 +315,12 @@ public class Event{
         // seven people.
         int NumGrp = 6;
 
-        // The leader is still in suitablePeople and can be added a second time if they pass the
-        // tests below.
+        // The leader is still in suitablePeople and is skipped below.
         foreach (Person p in suitablePeople){ //Could be replaced by ordering personnel by distance or by preference
             // The single & is a non-short-circuit AND. Both mode checks always run, and the result
             // matches && because both operands are plain bools.
             if (p.controller is ArtificialController && (!(((ArtificialController)(p.controller)).CurrentMode is BattleMode) & !(((ArtificialController)(p.controller)).CurrentMode is WanderAndSearchMode))){
-                if (p.CurrentRaid == null){
+                if (p.CurrentRaid == null && p != chosenPerson){
                     // A person joins only if they prefer response1 over response2 toward the
                     // source vector. This is where the event's emotional vectors decide raid
                     // membership.
@@ -403,7 +401,7 @@ public class Event{
             EventManager.Main.ActiveEvents.Remove(this);
             EventManager.Main.ArchivedEvents.Add(this);
             if (OnFinishSequence != null && OnFinishSequence != ""){
-                SequenceFactory.GetSequenceByID(OnFinishSequence, new Context(), PlayerController.Main.person).Launch();
+                SequenceFactory.GetSequenceByID(OnFinishSequence, new Context(), PlayerController.Main.person)?.Launch();
             }
         }
     }

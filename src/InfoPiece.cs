@@ -116,8 +116,7 @@ public class InfoPiece : Saveable
     /// <returns></returns>
     public InfoPiece GetCopy()
     {
-        // The initializer restores the ID without the suffix, though the counter still advances;
-        // Reaction and VisibleToPlayer are not copied.
+        // The initializer restores the ID without the suffix, though the counter still advances.
         return new InfoPiece(ID)
         {
             ID = this.ID, DegreeOfRelation = DegreeOfRelation,
@@ -125,7 +124,7 @@ public class InfoPiece : Saveable
             Happiness = Happiness, Expectation = Expectation, Curiousity = Curiousity,
             Admiration = Admiration, Time = Time, Place = Place,
             Object = Object, Subject = Subject, Action = Action, Importance = Importance,
-            ChoiceInvoked = ChoiceInvoked
+            ChoiceInvoked = ChoiceInvoked, Reaction = Reaction, VisibleToPlayer = VisibleToPlayer
         };
     }
 

@@ -144,7 +144,7 @@ public class InteractOnlyEntity : Entity, Interactable, Damageable, Requestable
             context.AbsorbContext(PlayerController.Main.person.PersonalContext);
         }
         context.SetObject("Object", gameObject);
-        SequenceFactory.GetSequenceByID(SequenceToLaunch, context, PlayerController.Main.person).Launch();
+        SequenceFactory.GetSequenceByID(SequenceToLaunch, context, PlayerController.Main.person)?.Launch();
     }
 
 
@@ -222,8 +222,8 @@ public class InteractOnlyEntity : Entity, Interactable, Damageable, Requestable
             }
             context.SetObject("Object", gameObject);
             var tempTemp = SequenceFactory.GetSequenceByID(SequenceOnDeath, context, PlayerController.Main.person);
-            Debug.Log(tempTemp.ID + " launched due to the death of IOE");
-            tempTemp.Launch();
+            Debug.Log(tempTemp?.ID + " launched due to the death of IOE");
+            tempTemp?.Launch();
         }
         base.Kill(addScale);
     }

@@ -236,7 +236,7 @@ public class MobBase : Entity, Interactable, Requestable, Damageable
             context.AbsorbContext(PlayerController.Main.person.PersonalContext);
         }
         context.SetObject("Object", gameObject);
-        SequenceFactory.GetSequenceByID(Interaction, context, PlayerController.Main.person).Launch();
+        SequenceFactory.GetSequenceByID(Interaction, context, PlayerController.Main.person)?.Launch();
     }
 
     public void FillGraphics(string image)

@@ -30,7 +30,7 @@ public class Quest : Requestable
         public float Reward;
         public bool Broken;
         public int InnerState;
-        public string ObjectForAction;
+        public string ObjectForAction = "";
         public string SequenceToStart;
         public string SequenceToFinish;
         public string EventOnFinish;
@@ -57,6 +57,8 @@ public class Quest : Requestable
             this.SequenceToStart = q.SequenceToStart;
             this.SequenceToFinish = q.SequenceToFinish;
             this.EventOnFinish = q.EventOnFinish;
+            this.Reward = q.Reward;
+            this.Broken = q.Broken;
             // This logs the representation's own field, which is still empty at this point.
             Debug.Log(ObjectForAction);
             if (q.Destination != null)
@@ -118,11 +120,10 @@ public class Quest : Requestable
         this.ID = q.ID;
         this.Type = q.Type;
         this.state = q.state;
-        // Only an empty string skips the lookup; an absent or unknown name reaches the dictionary
-        // indexer.
-        if(q.Giver != "")
+        // A null or empty name skips the lookup; an unknown name reaches the dictionary indexer.
+        if(!string.IsNullOrEmpty(q.Giver))
             this.Giver = Core.Main.Entities[q.Giver] as SpaceBase;
-        if (q.Taker != "")
+        if (!string.IsNullOrEmpty(q.Taker))
             this.Taker = Core.Main.Entities[q.Taker] as SpaceBase;
         this.TimeToComplete = q.TimeToComplete;
         this.Name = q.Name;
@@ -132,7 +133,9 @@ public class Quest : Requestable
         this.SequenceToStart = q.SequenceToStart;
         this.SequenceToFinish = q.SequenceToFinish;
         this.EventOnFinish = q.EventOnFinish;
-        if (q.Destination != "")
+        this.Reward = q.Reward;
+        this.Broken = q.Broken;
+        if (!string.IsNullOrEmpty(q.Destination))
             this.Destination = Core.Main.Entities[q.Destination];
         Debug.Log(q.ObjectForAction + " was found to act upon");
         // An entity target also becomes the quest destination.
@@ -148,7 +151,7 @@ public class Quest : Requestable
 
         }
         // The item is taken from the player's cargo by ID; if it is missing and the quest is not
-        // yet rewarded, a new copy is put into the cargo.
+        // yet rewarded, a new copy is put into the cargo and becomes the quest's item.
         if(q.ObjectForAction.StartsWith("it_"))
         {
             var f = true;
@@ -162,7 +165,8 @@ public class Quest : Requestable
                 }
             }
             if (f && state != QuestState.Rewarded) { 
-                (PlayerController.Main.person.Container.HostEntity as Ship).Cargo.AddItem(ItemFactory.GenerateItemFromID(q.ObjectForAction.Substring(3), 1));
+                ObjectForAction = ItemFactory.GenerateItemFromID(q.ObjectForAction.Substring(3), 1);
+                (PlayerController.Main.person.Container.HostEntity as Ship).Cargo.AddItem(ObjectForAction as Item);
             }
         }
     }
@@ -190,7 +194,7 @@ public class Quest : Requestable
             var r = new Context();
             if (PlayerController.Main.person.PersonalContext != null)
                 r.AbsorbContext(PlayerController.Main.person.PersonalContext);
-            SequenceFactory.GetSequenceByID(SequenceToStart,r, PlayerController.Main.person).Launch();
+            SequenceFactory.GetSequenceByID(SequenceToStart,r, PlayerController.Main.person)?.Launch();
         }
     }
 
@@ -282,7 +286,7 @@ public class Quest : Requestable
             var r = new Context();
             if (PlayerController.Main.person.PersonalContext != null)
                 r.AbsorbContext(PlayerController.Main.person.PersonalContext);
-            SequenceFactory.GetSequenceByID(SequenceToFinish, r, PlayerController.Main.person).Launch();
+            SequenceFactory.GetSequenceByID(SequenceToFinish, r, PlayerController.Main.person)?.Launch();
         }
         if(EventOnFinish != "")
         {

@@ -17,7 +17,8 @@ public static class SequenceFactory
 
     public static Sequence GetSequenceByID(string id, Context cont, Person asker)
     {
-        // The result depends on what GetByID returns for an unknown ID.
-        return new Sequence(DatabaseCollection.Main.seqBase.GetByID(id), cont, asker);
+        // An unknown ID gives null, as GetByID does.
+        SequenceTemplate template = DatabaseCollection.Main.seqBase.GetByID(id);
+        return template == null ? null : new Sequence(template, cont, asker);
     }
 }

@@ -75,11 +75,14 @@ public class StoryTests
         TestGame.NewGame();
         SpaceBase haven = Station("HavenStation");
         var events = EventManager.Main.ActiveEvents;
-        for (int i = 0; i < 40 && !(events.Any(e => e.Type == Event.EventType.Raid) && events.Any(e => e.Type == Event.EventType.Station)); i++)
+        string printed = TestGame.Printed(() =>
         {
-            haven.TillNextEvent = 0; // the clock's next tick raises an event by the station's tags
-            Game.Run("wait 1");
-        }
+            for (int i = 0; i < 40 && !(events.Any(e => e.Type == Event.EventType.Raid) && events.Any(e => e.Type == Event.EventType.Station)); i++)
+            {
+                haven.TillNextEvent = 0; // the clock's next tick raises an event by the station's tags
+                Game.Run("wait 1");
+            }
+        });
         Event raid = events.First(e => e.Type == Event.EventType.Raid);
         Event shortage = events.First(e => e.Type == Event.EventType.Station);
         Assert.Same(haven, shortage.Starter);
@@ -87,6 +90,7 @@ public class StoryTests
         // The raid: a leader from the station's citizens, its long-term goal and a Boss marker.
         Person leader = Core.Main.GetPeopleInRadius(haven.transform.position, 300).First(p => p.CurrentRaid != null);
         Assert.Equal("RaidNest", ((ArtificialController)leader.CurrentRaid.Leader.controller).Goal.ID);
+        Assert.Contains("People recruited: " + leader.CurrentRaid.people.Count + "\n", printed); // the leader once
         Assert.Contains(UIMap.Main.Markers, m => m.Type == UIMarker.UIMarkerType.Boss);
         Assert.Equal(raid.Name, Text("UrgentEventName"));
         // The station event: its resource modifier on the station.
@@ -116,6 +120,9 @@ public class StoryTests
         Ship pirate = Core.Main.Entities.Values.OfType<Ship>().Last();
         Assert.True(pirate.Passengers.Passengers[0].CheckTag("pirate"));
 
+        Console("CreateEntity(\"\", 0, 30, 0)"); // no template has an empty ID
+        Assert.Equal(entities + 1, Core.Main.Entities.Count);
+
         Console("GiveItem(\"Metals\")");
         Assert.Contains(ship.Cargo.Items, i => i.ID == "Metals");
 
@@ -129,7 +136,7 @@ public class StoryTests
         // A local event pushes its info piece to everyone around the nearest station (the player too).
         Console("LaunchEvent(\"NestSighting\")");
         Assert.Contains(EventManager.Main.ActiveEvents, e => e.ID == "NestSighting");
-        Assert.Contains(PlayerController.Main.person.Memory.Pieces, p => p.ID == "PirateThreat");
+        Assert.Contains(PlayerController.Main.person.Memory.Pieces, p => p.ID == "PirateThreat" && p.VisibleToPlayer);
 
         Console("StartSequenceWithDelay(\"dyn:GiveItem('Water')\", 1)");
         Assert.DoesNotContain(ship.Cargo.Items, i => i.ID == "Water");
@@ -149,6 +156,34 @@ public class StoryTests
         InteractWith(ship, CommandModule(Station("HavenStation")));
         Assert.Equal(QuestState.Rewarded, hunt.state);
         Assert.Equal(money + (int)(600 * Economics.Main.Inflation), PlayerController.Main.person.Money);
+    }
+
+    [Fact]
+    public void ASavedGameBringsBackTheQuestsRewardItsLostItemAndAnEventWithNoStation()
+    {
+        string folder = TestGame.NewFolder();
+        Ship ship = TestGame.NewGame(folder);
+        InteractWith(ship, CommandModule(Station("HavenStation")));
+        Game.Run("click Option0");
+        Game.Run("click Option0"); // the delivery quest is taken
+        float reward = PlayerController.Main.QuestsTaken[0].Reward;
+        ship.Cargo.Items.Remove(PlayerController.Main.QuestsTaken[0].ObjectForAction as Item); // the supplies are gone
+        Console("InvestIntoResearch(\"Plasma\", 5100)"); // its event has no starter or target
+        Game.Run("key escape");
+        Game.Run("click PauseSave");
+
+        Game.Start(folder);
+        Game.Run("click SlotsButton");
+        Game.Run("click Slot0");
+        Assert.True(Game.Until(() => TestGame.PlayerShip != null && !Core.Main.Paused && GameObject.Find("LoadingScreen") == null));
+        Assert.Contains(EventManager.Main.ActiveEvents, e => e.Name == "Plasma weaponry researched");
+        Quest q = Assert.Single(PlayerController.Main.QuestsTaken);
+        Assert.Equal(reward, q.Reward);
+        Assert.Contains(q.ObjectForAction as Item, TestGame.PlayerShip.Cargo.Items); // a new copy to deliver
+        int money = PlayerController.Main.person.Money;
+        InteractWith(TestGame.PlayerShip, CommandModule(q.Taker));
+        Assert.Equal(QuestState.Rewarded, q.state);
+        Assert.Equal(money + (int)reward, PlayerController.Main.person.Money);
     }
 
     [Fact]
@@ -181,6 +216,20 @@ public class StoryTests
         Assert.StartsWith("Pirates have a nest", Text("NodeDescription"));
         Game.Run("click Option0");
         Assert.False(OnScreen("NodeView"));
+    }
+
+    [Fact]
+    public void AnOptionWhoseSequenceIsNotInTheModuleStillLeadsOn()
+    {
+        Ship ship = TestGame.NewGame();
+        DatabaseCollection.Main.treeBase.GetNodeFromID("Chat").Nodes[0].options[0].NextNode.options[0].Sequence = "NoSuchSequence";
+        ship.transform.position = Core.Main.Entities["TraderVega"].transform.position + Vector3.left * 15;
+        Game.Run("key c");
+        Game.Run("click TalkPerson");
+        Game.Run("click TalkChoose");
+        Game.Run("click Option0");
+        Assert.StartsWith("Pirates have a nest", Text("NodeDescription"));
+        Assert.Empty(Runtime.Exceptions);
     }
 
     [Fact]
