@@ -204,6 +204,7 @@ public class DecisionOption
     public void Save(string GivenName)
     {
         if (NextNode != null) NextNode.Save(GivenName + "n");
+        else File.Delete(GivenName + "n.node");
         File.WriteAllText(GivenName + ".option", GetFileContent());
     }
 

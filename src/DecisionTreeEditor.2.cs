@@ -37,10 +37,9 @@ public class LookForBase : MonoBehaviour
 public class PremadeDecisionTree : DecisionTree, Saveable
 {
     /// <summary>
-    /// This field hides DecisionTree.ID, so code that uses the base type reads and writes a
-    /// different field.
+    /// Hides DecisionTree.ID but reads and writes that same field, so both types see one ID.
     /// </summary>
-    public string ID;
+    public new string ID { get { return base.ID; } set { base.ID = value; } }
 }
 
 // not editor

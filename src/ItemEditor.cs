@@ -36,8 +36,8 @@ public class ItemEditor : BaseEditor
         UpdateList();
         base.NotifyOfChange(obj, Sender);
 
-        // Several blocks below can run for one change. They all test the original obj, even after
-        // it has been removed from the list.
+        // At most one block below runs for one change: the downgrade returns, and the others
+        // test distinct types.
         if (obj is EquipmentTemplate)
         {
             // An equipment template whose ItemType is no longer Equipment goes back to a plain
@@ -50,6 +50,7 @@ public class ItemEditor : BaseEditor
                 ItemBase.templates.Remove(obj as ItemTemplate);
                 ItemBase.templates.Add(t1);
                 UpdateList();
+                return;
             }
 
             if (!(obj is EngineTemplate) && (obj as EquipmentTemplate).Type == EquipmentType.Engine)
@@ -146,7 +147,8 @@ public class ItemEditor : BaseEditor
         base.CopyObject();
         if (objectList.Holder.SelectedObject != null)
         {
-            ItemTemplate Clone = new ItemTemplate(objectList.Holder.SelectedObject as ItemTemplate);
+            ItemTemplate Clone = (ItemTemplate)System.Activator.CreateInstance(objectList.Holder.SelectedObject.GetType(), objectList.Holder.SelectedObject);
+            JsonUtility.FromJsonOverwrite((objectList.Holder.SelectedObject as ItemTemplate).GetFileContent(), Clone);
             ItemBase.templates.Add(Clone);
             UpdateList();
             objectList.SelectObject(Clone);

@@ -42,8 +42,8 @@ public class ShipTemplate : EntityTemplate
 
         public ShipRepresentation(ShipTemplate sh){
             ID = sh.ID;
-            // Throws when the ship has no hull.
-            HullLink = sh.Hull.ToString();
+            // A ship with no hull saves "None", which loads back as no hull.
+            HullLink = sh.Hull != null ? sh.Hull.ToString() : "None";
             foreach(EquipmentTemplate tmp in sh.Equiped){
                 if (tmp != null){
                     EquipedLinks.Add(tmp.ToString());

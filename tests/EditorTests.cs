@@ -368,6 +368,18 @@ public class EditorTests
     }
 
     [Fact]
+    public void ACopiedWeaponIsAWeaponWithTheSameStats()
+    {
+        ToEditor();
+        Game.Run("click OpenItemEditor");
+        Game.Run("click Template Autocannon");
+        WeaponTemplate gun = Selected<WeaponTemplate>();
+        Game.Run("click CopyTemplate");
+        Assert.NotSame(gun, Selected<ItemTemplate>());
+        Assert.Equal(gun.MaxDamageMean, Assert.IsType<WeaponTemplate>(Selected<ItemTemplate>()).MaxDamageMean);
+    }
+
+    [Fact]
     public void TreeAdventureAndSequenceViewsEditTheirTemplates()
     {
         ToEditor();
@@ -423,6 +435,30 @@ public class EditorTests
             Assert.Equal(7.5f, DatabaseCollection.Main.hullTemplates.templates.Single(h => h.ID == "Scout").Armor);
             Assert.Equal(counts, Enumerable.Range(0, 22).Select(i => Database(i).Count).ToArray());
             Assert.Empty(Runtime.Exceptions);
+        }
+    }
+
+    [Fact]
+    public void AShipWhoseHullWasDeletedSavesAndAnOptionCutFromItsNextNodeStaysCut()
+    {
+        using (var data = new DataCopy())
+        {
+            ToEditor();
+            Game.Run("click OpenHullTemplateEditor");
+            Game.Run("click Template Scout");
+            Game.Run("click DeleteTemplate");
+            Game.Run("click OpenDecisionTreeEditor");
+            Game.Run("click Template Chat");
+            Game.Run("toggle Option0SendsNextNode off");
+            Game.Run("click SaveModuleButton");
+
+            ToEditor(); // SH_Rookie's hull is gone: it loads with none
+            int ships = DatabaseCollection.Main.shipTemplates.Templates.Count;
+            Game.Run("click SaveModuleButton");
+            Assert.Empty(Runtime.Exceptions);
+            ToEditor();
+            Assert.Equal(ships, DatabaseCollection.Main.shipTemplates.Templates.Count);
+            Assert.Null(DatabaseCollection.Main.treeBase.GetNodeFromID("Chat").Nodes[0].options[0].NextNode);
         }
     }
 
