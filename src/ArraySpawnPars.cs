@@ -36,7 +36,7 @@ public class ArraySpawnPars : ArrayParameter
     {
         (Values[ChosenIndex] as SpawnParams).EntToSpawn = DatabaseCollection.Main.mshipTemplates.Templates[i].ToString();
         (Values[ChosenIndex] as SpawnParams).Condition = Condition.text;
-        (Values[ChosenIndex] as SpawnParams).Probability = float.Parse(Probability.text);
+        if (float.TryParse(Probability.text, out float probability)) (Values[ChosenIndex] as SpawnParams).Probability = probability;
         SendValue();
         UpdateElement();
     }

@@ -17,7 +17,7 @@ public class BoolParameter : ParameterField
         {
             Value = System.Convert.ToBoolean(value);
         }
-        GetComponentInChildren<Toggle>().isOn = System.Convert.ToBoolean(value);
+        GetComponentInChildren<Toggle>().isOn = Value = System.Convert.ToBoolean(value);
     }
     protected override object SetValue()
     {

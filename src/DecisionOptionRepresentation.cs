@@ -41,6 +41,7 @@ public class DecisionOptionRepresentation : MonoBehaviour
             Target.Sequence = Sequence.text;
             Target.Condition = Condition.text;
             Target.SendToNext = SendToNext.text;
+            Target.ChangeCharacter = ChangeCharacter.text;
             Target.Description = Description.text;
             // A new empty node is made only when the toggle is on and none exists yet, so an
             // existing subtree is kept.
@@ -68,6 +69,7 @@ public class DecisionOptionRepresentation : MonoBehaviour
         Sequence.text = Target.Sequence;
         Condition.text = Target.Condition;
         SendToNext.text = Target.SendToNext;
+        ChangeCharacter.text = Target.ChangeCharacter;
         Description.text = Target.Description;
         SendsNextNode.isOn = Target.NextNode != null;
         Initialized = true;
