@@ -90,6 +90,13 @@ public class BattleField
 
         for (int i = 0; i < Enemies.Count; i++)
         {
+            // A destroyed enemy is moved far away, as a destroyed friend is below.
+            if (Enemies[i] == null)
+            {
+                enemies[i] = new float2(100000000, 10000000);
+                enemiesdir[i] = new float2(1, 0);
+                continue;
+            }
             enemies[i] = new float2(Enemies[i].transform.position.x, Enemies[i].transform.position.y);
             enemiesdir[i] = new float2(Enemies[i].transform.up.x, Enemies[i].transform.up.y);
         }
@@ -389,9 +396,8 @@ public class BattleField
                 //Расстояние до луча прицела
                 float dist = DistanceSqr(main_pos + ra2 / r2 * r1 * cos0, Decorations[i]);
 
-                // dist here is squared but rad is not, so the blocking test compares squared
-                // distance to radius.
-                if (dist < rad)
+                // dist here is squared, so it is compared with the squared radius.
+                if (dist < rad * rad)
                 {
                     CanShoot = false;
                 }

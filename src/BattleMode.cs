@@ -129,7 +129,7 @@ public class BattleMode : ControllerMode
             // whichever side they are on.
             if (pers == MainController.person)
             {
-                if (Enemies[0] is Ship)
+                if (Enemies[0] is Ship && (Enemies[0] as Ship).Passengers.Passengers.Count > 0)
                 {
                     PieceToBroadcast.ID = "battle_" + MainController.person.ToString() + "_" + (Enemies[0] as Ship).Passengers.Passengers[0].ToString();
                     PieceToBroadcast.Object = (Enemies[0] as Ship).Passengers.Passengers[0].ToString();
@@ -186,7 +186,7 @@ public class BattleMode : ControllerMode
         {
             foreach (Entity e in Enemies.ToArray())
             {
-                if (e is Ship)
+                if (e is Ship && (e as Ship).Passengers.Passengers.Count > 0)
                 {
                     (e as Ship).Passengers.Passengers[0].React(DatabaseCollection.Main.treeBase.GetNodeFromID("AskForMercy").GetFirst(MainController.person));
                 }

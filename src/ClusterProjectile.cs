@@ -25,9 +25,7 @@ public class ClusterProjectile : Projectile
                 Weapon w = ItemFactory.GenerateItemFromID(Weap.ChildWeapon) as Weapon;
                 for (int i = 0; i < Weap.Children; i++)
                 {
-                   // Integer division: 360 / 7 gives 51, so seven children cover 357 degrees, not
-                   // 360.
-                   ProjectileFactory.Main.CreateProjectile(Attacker, w, transform.position, null, true).transform.Rotate(0, 0, 360/ Weap.Children*i);
+                   ProjectileFactory.Main.CreateProjectile(Attacker, w, transform.position, null, true).transform.Rotate(0, 0, 360f/ Weap.Children*i);
                 }
             }
         }

@@ -9,6 +9,7 @@ public class ConeProjectile : Projectile
 {
     Vector3 targetPoint;
     Vector3 currPoint;
+    Mesh mesh;
 
     public override void Start()
     {
@@ -102,7 +103,8 @@ public class ConeProjectile : Projectile
                 triangles.Add(3 * i + 1);
             }
         }
-        var mesh = new Mesh();
+        // One mesh is made and then refilled each frame.
+        if (mesh == null) mesh = new Mesh();
         GetComponent<MeshFilter>().sharedMesh = mesh;
         mesh.Clear();
         mesh.vertices = verticies.ToArray();

@@ -177,7 +177,7 @@ public class ArtificialController : Controller, Interactable
 
             }
             CurrentMode = mode;
-            mode.Initialize(this);
+            mode?.Initialize(this);
         }
     }
      
@@ -372,8 +372,8 @@ public class ArtificialController : Controller, Interactable
     }
 
     /// <summary>
-    /// Checks each module of the current base. Equipment shops fill empty weapon slots or replace
-    /// lower-tech items, and the harbour replaces the hull.
+    /// Checks each module of the current base. Equipment shops fill empty weapon and equipment slots
+    /// or replace lower-tech items, and the harbour replaces the hull.
     /// </summary>
     public void Upgrade()
     {
@@ -386,7 +386,7 @@ public class ArtificialController : Controller, Interactable
                 List<EquipmentSlot> slots = new List<EquipmentSlot>();
                 slots.AddRange(sh.WeaponSlots);
                 slots.AddRange(sh.EquipmentSlots);
-                foreach (EquipmentSlot es in sh.WeaponSlots)
+                foreach (EquipmentSlot es in slots)
                 {
                     foreach (var it in shop.Items)
                     {
@@ -399,7 +399,7 @@ public class ArtificialController : Controller, Interactable
                             }
                             else if ((it.ItemToSell as Equipment).TechLevel > (es.localContainer.Items[0] as Equipment).TechLevel) {
                                 change = true;
-                                shop.SellItem(new ShopItem(es.localContainer.Items[0],it.Price), es.localContainer, person, 1);
+                                shop.SellItem(new ShopItem(es.localContainer.Items[0],(int)shop.FormPrice(es.localContainer.Items[0], true)), es.localContainer, person, 1);
                             }
                             if (change)
                             {

@@ -380,7 +380,7 @@ public class FollowShipMode : ControllerMode
         if (s.Length > 1 && s[1].StartsWith("time:", System.StringComparison.InvariantCulture))
         {
             // The optional second part "time:N" sets the duration in seconds; the default is 100.
-            TimeLeft = float.Parse(s[1].Split(':')[1]);
+            TimeLeft = float.Parse(s[1].Split(':')[1], System.Globalization.CultureInfo.InvariantCulture);
         }
         context = cont;
         ship = cont.GetObject<Ship>(s[0]);
@@ -397,8 +397,9 @@ public class FollowShipMode : ControllerMode
     public override void UpdateMode(float time)
     {
         base.UpdateMode(time);
-        // Travel updates only when farther than 5 units away; the timer keeps running either way.
-        if (Vector3.Distance(MainController.transform.position, ship.transform.position) > 5)
+        // Travel updates only when the ship is there and farther than 5 units away; the timer keeps
+        // running either way.
+        if (ship != null && Vector3.Distance(MainController.transform.position, ship.transform.position) > 5)
         {
             mode.Aim = ship.transform.position;
             mode.UpdateMode(time);

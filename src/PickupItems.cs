@@ -36,12 +36,12 @@ public class PickupItems : ControllerMode
         }
         else if (PickupItem == "Resources")
         {
-            // Crates are appended without clearing, so the same crate can be listed again on every
-            // refresh.
+            // Like "All", each refresh lists the crates around afresh.
+            crates.Clear();
             foreach (var item in Core.Main.GetCratesInRadius(MainController.transform.position, 100))
             {
                 // Only the first item of each crate is checked when deciding whether to take it.
-                if (item.Items.Items[0].itemType != ItemType.Resource)
+                if (item.Items.Items[0].itemType == ItemType.Resource)
                 {
                     crates.Add(item);
                 }

@@ -60,9 +60,9 @@ public class RaidMode : ControllerMode
             End(GoalCompletionStatus.Completed);
             return;
         }
-        // Only updates the child mode while further than 15 units away; closer, the raider just
-        // holds.
-        if (Vector3.Distance(MainController.transform.position, ship.transform.position) > 15)
+        // A battle always updates; travel only while further than 15 units away, closer the raider
+        // just holds.
+        if (!(mode is TravelMode) || Vector3.Distance(MainController.transform.position, ship.transform.position) > 15)
         {
             if (mode is TravelMode)
             {

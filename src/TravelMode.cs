@@ -41,7 +41,7 @@ public class TravelMode : ControllerMode
             var p = target.Split('#');
             Debug.Log(target + "  of length");
             Aim = context.GetObject<Vector2>(p[0]);
-            StopAt = float.Parse(p[1]);
+            StopAt = float.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture);
         }
     }
     public TravelMode(Vector2 targ)
@@ -162,9 +162,9 @@ public class TravelMode : ControllerMode
                                 }
                             }
                         }
-                        // Completion is checked only while waypoints remain; if the route runs dry
-                        // early, the ship idles until a replan refills it.
-                        if (Vector2.Distance(MainController.transform.position, Aim) < StopAt)
+                        // Completion is checked only while waypoints remain; reaching the route's
+                        // last point, the goal, also completes, so a StopAt of 0 ends there.
+                        if (pointsToCover.Count == 0 || Vector2.Distance(MainController.transform.position, Aim) < StopAt)
                         {
                             End(GoalCompletionStatus.Completed);
                         }

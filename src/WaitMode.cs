@@ -14,7 +14,7 @@ public class WaitMode : ControllerMode
         Args = args;
         context = cont;
         // Args must parse as a float; non-numeric text throws while constructing the mode.
-        timeLeft = float.Parse(args);
+        timeLeft = float.Parse(args, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public override void Kill()
