@@ -32,10 +32,10 @@ public class Route
         if (Physics2D.OverlapCircle(finish, 0.1f,filter,bad) > 0)
         {
             // A goal inside an obstacle is moved just outside that obstacle's edge, at 1.05 times
-            // the collider radius scaled by localScale.x. This needs a CircleCollider2D on the
+            // the collider radius scaled by lossyScale.x. This needs a CircleCollider2D on the
             // overlapped object. The direction is random, so the same request can pick a different
             // goal each time.
-            finish = (Vector2)bad[0].transform.position + UnityEngine.Random.insideUnitCircle.normalized * bad[0].GetComponent<CircleCollider2D>().radius * bad[0].transform.localScale.x * 1.05f;
+            finish = (Vector2)bad[0].transform.position + UnityEngine.Random.insideUnitCircle.normalized * bad[0].GetComponent<CircleCollider2D>().radius * bad[0].transform.lossyScale.x * 1.05f;
             // The start is re-added just below, so clearing here keeps it from being listed twice.
             pointList.Clear();
         }

@@ -225,4 +225,132 @@ public class CombatTests
         Assert.IsType<FollowShipMode>(ac.CurrentMode);
         Assert.True(Game.Until(() => ac.Goal == null, 300));
     }
+
+    /// <summary>A ship from the console, found by its place.</summary>
+    static Ship Spawn(string id, Vector2 at)
+    {
+        Game.Run("key escape");
+        Game.Run($"type ConsoleField CreateEntity(\"{id}\", {at.x}, {at.y}, 0)");
+        Game.Run("click ConsoleRun");
+        Game.Run("click PauseResume");
+        return Core.Main.Entities.Values.OfType<Ship>().First(s => Vector2.Distance(s.transform.position, at) < 0.5f);
+    }
+
+    [Fact]
+    public void APilotFightsAndFleesAShipWithNoCrew()
+    {
+        Ship player = Away(TestGame.NewGame());
+        ArtificialController ac = Target(player, Trader);
+        Ship rookie = Spawn("SH_Rookie", (Vector2)player.transform.position + new Vector2(0, 30));
+        Assert.Empty(rookie.Passengers.Passengers);
+        ac.StopEverything();
+        ac.ChangeMode(new BattleMode(rookie));
+        Game.Frames(2);
+        Assert.IsType<BattleMode>(ac.CurrentMode);
+        // Scared, it asks its enemies for mercy and then drops its cargo.
+        Trader.CurrentHealth = Trader.MaxHealth * 0.1f;
+        Trader.Cargo.AddItem(ItemFactory.GenerateItemFromID("Food", 5));
+        Game.Frames(3);
+        Assert.Empty(Trader.Cargo.Items);
+    }
+
+    [Fact]
+    public void ARaiderCloseToItsLeaderFightsWhenTheRaidAttacks()
+    {
+        Ship player = Away(TestGame.NewGame());
+        ArtificialController leader = Target(player, Trader);
+        Ship ship = Spawn("MSH_Freelancer", (Vector2)Trader.transform.position + new Vector2(8, 0));
+        Person member = ship.Passengers.Passengers[0];
+        var raid = new Raid(leader.person, new List<Person> { leader.person, member });
+        Assert.IsType<RaidMode>(((ArtificialController)member.controller).CurrentMode);
+        raid.Attack(new List<Entity> { player });
+        Assert.True(Game.Until(() => UnityEngine.Object.FindObjectsOfType<Projectile>().Any(p => p.Attacker == ship), 150));
+    }
+
+    [Fact]
+    public void APilotPicksUpEachResourceCrateOnceAndLeavesOthers()
+    {
+        Ship player = Away(TestGame.NewGame());
+        ArtificialController ac = Target(player, Trader);
+        Vector2 at = Trader.transform.position;
+        var crates = new List<ItemCrate>();
+        foreach (var (id, place) in new[] { ("Autocannon", new Vector2(-25, 0)), ("Metals", new Vector2(0, 30)), ("Water", new Vector2(0, 60)) })
+        {
+            var from = new Container();
+            Item item = ItemFactory.GenerateItemFromID(id, 5);
+            from.AddItem(item);
+            EntityFactory.Main.CreateItemCrate(from, item, at + place, 5);
+        }
+        Game.Frames(2);
+        ItemCrate gun = Core.Main.Crates.Single(c => c.Items.Items[0].ID == "Autocannon");
+        Trader.Cargo.Items.Clear();
+        ac.StopEverything();
+        var pickup = new PickupItems("Resources", new Context());
+        ac.ChangeMode(pickup);
+        Assert.True(Game.Until(() => Core.Main.Crates.Count == 1, 1500));
+        Game.Frames(1);
+        Assert.NotSame(pickup, ac.CurrentMode);
+        Assert.Same(gun, Core.Main.Crates.Single());
+        Assert.Equal(new[] { "Metals", "Water" }, Trader.Cargo.Items.Select(i => i.ID).OrderBy(x => x));
+    }
+
+    [Fact]
+    public void ModesEndAtTheExactPointAfterAFractionalWaitAndOnANullMode()
+    {
+        Ship player = Away(TestGame.NewGame());
+        ArtificialController ac = Target(player, Trader);
+        ac.StopEverything();
+        var travel = new TravelMode((Vector2)Trader.transform.position + new Vector2(0, 20)) { StopAt = 0 };
+        ac.ChangeMode(travel);
+        Assert.True(Game.Until(() => ac.CurrentMode != travel, 500));
+
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            ac.StopEverything();
+            var wait = new WaitMode("0.5", new Context());
+            ac.ChangeMode(wait);
+            Game.Seconds(1);
+            Assert.NotSame(wait, ac.CurrentMode);
+        }
+        finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+
+        // A string that names no mode gives null; the pilot then goes idle.
+        ac.StopEverything();
+        ac.ChangeMode(ControllerMode.ConstructFromString("hover:1", new Context()));
+        Game.Frames(2);
+        Assert.NotNull(ac.CurrentMode);
+    }
+
+    [Fact]
+    public void AGoalInsideAnAsteroidIsMovedOutsideIt()
+    {
+        TestGame.NewGame();
+        ArtificialController ac = Trader.GetComponent<ArtificialController>();
+        Vector2 asteroid = new Vector2(-80, 60);
+        var filter = new ContactFilter2D();
+        filter.SetLayerMask(ac.ConsidersColliders);
+        Assert.Equal(1, Physics2D.OverlapCircle(asteroid, 0.1f, filter, new Collider2D[1]));
+        for (int i = 0; i < 20; i++)
+        {
+            Vector2 goal = new Route(Trader.transform.position, asteroid, ac.ConsidersColliders).Points.Last();
+            Assert.Equal(0, Physics2D.OverlapCircle(goal, 0.1f, filter, new Collider2D[1]));
+        }
+    }
+
+    [Fact]
+    public void AConeBeamKeepsOneMeshWhileCharged()
+    {
+        Ship player = Away(TestGame.NewGame());
+        Equip(player, "GravityLance");
+        Game.Seconds(0.5f);
+        Game.Run("action Fire 1");
+        Assert.True(Game.Until(() => UnityEngine.Object.FindObjectsOfType<ConeProjectile>().Any(c => c.Charged), 50));
+        MeshFilter beam = UnityEngine.Object.FindObjectsOfType<ConeProjectile>().First(c => c.Charged).GetComponent<MeshFilter>();
+        Mesh mesh = beam.sharedMesh;
+        Game.Frames(3);
+        Game.Run("action Fire clear");
+        Assert.Same(mesh, beam.sharedMesh);
+    }
 }
