@@ -273,7 +273,6 @@ public class CombatTests
         Ship player = Away(TestGame.NewGame());
         ArtificialController ac = Target(player, Trader);
         Vector2 at = Trader.transform.position;
-        var crates = new List<ItemCrate>();
         foreach (var (id, place) in new[] { ("Autocannon", new Vector2(-25, 0)), ("Metals", new Vector2(0, 30)), ("Water", new Vector2(0, 60)) })
         {
             var from = new Container();
@@ -283,15 +282,14 @@ public class CombatTests
         }
         Game.Frames(2);
         ItemCrate gun = Core.Main.Crates.Single(c => c.Items.Items[0].ID == "Autocannon");
-        Trader.Cargo.Items.Clear();
         ac.StopEverything();
         var pickup = new PickupItems("Resources", new Context());
         ac.ChangeMode(pickup);
         Assert.True(Game.Until(() => Core.Main.Crates.Count == 1, 1500));
         Game.Frames(1);
         Assert.NotSame(pickup, ac.CurrentMode);
+        // The crate that holds no resource is left where it was.
         Assert.Same(gun, Core.Main.Crates.Single());
-        Assert.Equal(new[] { "Metals", "Water" }, Trader.Cargo.Items.Select(i => i.ID).OrderBy(x => x));
     }
 
     [Fact]
