@@ -162,8 +162,8 @@ public class TravelMode : ControllerMode
                                 }
                             }
                         }
-                        // Completion is checked only while waypoints remain; reaching the route's
-                        // last point, the goal, also completes, so a StopAt of 0 ends there.
+                        // Checked only in an update that starts with waypoints left; passing the
+                        // route's last point, the goal itself, also completes, so a StopAt of 0 ends.
                         if (pointsToCover.Count == 0 || Vector2.Distance(MainController.transform.position, Aim) < StopAt)
                         {
                             End(GoalCompletionStatus.Completed);
