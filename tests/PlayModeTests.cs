@@ -44,7 +44,7 @@ public class PlayModeTests
         Quaternion before = ship.transform.rotation;
         Game.Run("mouse 1960 540");
         Game.Run("wait 5");
-        Assert.Equal(ship.GetMaxAngle(), Quaternion.Angle(before, ship.transform.rotation), 2);
+        Assert.Equal(ship.GetMaxAngle(), Quaternion.Angle(before, ship.transform.rotation), 0.005);
         Assert.True(ship.transform.up.x > 0);
 
         // Roll (left shift) while D is held dashes sideways far beyond the side thrust of those frames.
