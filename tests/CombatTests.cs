@@ -188,10 +188,7 @@ public class CombatTests
     public void AMobBaseHitByTheLaserStaysWhereItWasPlacedAndTakesTheDamage()
     {
         TestGame.NewGame();
-        Game.Run("key escape");
-        Game.Run("type ConsoleField CreateEntity(\"MB_PirateNest\", 0, 30, 0)");
-        Game.Run("click ConsoleRun");
-        Game.Run("click PauseResume");
+        TestGame.Console("CreateEntity(\"MB_PirateNest\", 0, 30, 0)");
         MobBase nest = UnityEngine.Object.FindObjectsOfType<MobBase>().First(m => Vector2.Distance(m.transform.position, new Vector2(0, 30)) < 0.1f);
         float before = nest.CurrentHealth;
         Game.Run("action Fire 1");
@@ -252,10 +249,7 @@ public class CombatTests
     /// <summary>A ship from the console, found by its place.</summary>
     static Ship Spawn(string id, Vector2 at)
     {
-        Game.Run("key escape");
-        Game.Run($"type ConsoleField CreateEntity(\"{id}\", {at.x}, {at.y}, 0)");
-        Game.Run("click ConsoleRun");
-        Game.Run("click PauseResume");
+        TestGame.Console($"CreateEntity(\"{id}\", {at.x}, {at.y}, 0)");
         return Core.Main.Entities.Values.OfType<Ship>().First(s => Vector2.Distance(s.transform.position, at) < 0.5f);
     }
 

@@ -25,21 +25,13 @@ public class StationTests
     }
 
     /// <summary>Runs a line of Lua in the pause menu's console, then resumes.</summary>
-    static void Console(string lua)
-    {
-        Game.Run("key escape");
-        Game.Run("type ConsoleField " + lua);
-        Game.Run("click ConsoleRun");
-        Game.Run("click PauseResume");
-    }
-
     static int Count(Container c, string id) { return c.Items.Where(i => i.ID == id).Sum(i => i.Quantity); }
 
     [Fact]
     public void StationFromTemplateLaysModulesOnTheGridWithTheirFunctionsAndAName()
     {
         TestGame.NewGame();
-        Console("CreateEntity(\"SB_Haven\", 0, -80, 0)");
+        TestGame.Console("CreateEntity(\"SB_Haven\", 0, -80, 0)");
         SpaceBase sb = Core.Main.Base.Values.Single(b => b.UniqueName.StartsWith("Haven") && b != Haven);
         Assert.Contains(sb.Name, DatabaseCollection.Main.stBase.Templates.Single(s => s.ID == "StationNames").Values);
         Assert.Equal(new[] { "Command", "Market", "Workshop", "Harbour", "Lab", "Farm", "Smelter" }, sb.Modules.Select(m => m.ID));
@@ -152,29 +144,23 @@ public class StationTests
         Game.Run("click ShopBuy");
         int errors = Runtime.Exceptions.Count;
 
-        // The sell strip remembers its last row; that row is dragged to the shop; left moves back to it.
-        int sell = shop.ToSell.CurrentList.Count;
-        Game.Run("click EquipSellItem#" + (sell - 1));
-        Game.Run("click EquipBuyItem#0");
-        Game.Run("hover ShopView");
-        Game.Run("drag EquipSellItem#" + (sell - 1) + " 0 0");
-        Game.Run("action NavigateMenu -1 0");
-        Game.Run("action NavigateMenu clear");
-        Assert.Equal(sell - 1, shop.ToSell.CurrentList.Count);
-        Assert.False(shop.IsBuyChosen);
-        Assert.Equal(sell - 2, shop.ToSell.ChosenIndex);
-
-        // The same with the buy strip: its last row is dragged to the ship; right moves back to it.
-        int buy = shop.ToBuy.CurrentList.Count;
-        Game.Run("click EquipBuyItem#" + (buy - 1));
-        Game.Run("click EquipSellItem#0");
-        Game.Run("hover ShipView");
-        Game.Run("drag EquipBuyItem#" + (buy - 1) + " 0 0");
-        Game.Run("action NavigateMenu 1 0");
-        Game.Run("action NavigateMenu clear");
-        Assert.Equal(buy - 1, shop.ToBuy.CurrentList.Count);
-        Assert.True(shop.IsBuyChosen);
-        Assert.Equal(buy - 2, shop.ToBuy.ChosenIndex);
+        // A strip remembers its last row; that row is dragged to the other side; the switch back selects the new last row.
+        void TradeLastRowAndSwitchBack(ShoppingView strip, string row, string otherRow, string toView, int step, bool buyChosen)
+        {
+            int count = strip.CurrentList.Count;
+            Game.Run("click " + row + "#" + (count - 1));
+            Game.Run("click " + otherRow + "#0");
+            Game.Run("hover " + toView);
+            Game.Run("drag " + row + "#" + (count - 1) + " 0 0");
+            Game.Run("action NavigateMenu " + step + " 0");
+            Game.Run("action NavigateMenu clear");
+            Assert.Equal(count - 1, strip.CurrentList.Count);
+            Assert.Equal(buyChosen, shop.IsBuyChosen);
+            Assert.Equal(count - 2, strip.ChosenIndex);
+        }
+        // The sell strip's row goes to the shop and left moves back; the buy strip's goes to the ship and right moves back.
+        TradeLastRowAndSwitchBack(shop.ToSell, "EquipSellItem", "EquipBuyItem", "ShopView", -1, false);
+        TradeLastRowAndSwitchBack(shop.ToBuy, "EquipBuyItem", "EquipSellItem", "ShipView", 1, true);
         Assert.Equal(errors, Runtime.Exceptions.Count);
     }
 
@@ -358,6 +344,7 @@ public class StationTests
         Assert.Empty(workshop.ItemContainer.Items);
         int money = Player.Money, errors = Runtime.Exceptions.Count;
         Game.Run("click ShopBuy");
+        Assert.Equal(money, Player.Money);
         Game.Run("click ShopClose");
 
         HullShopFunctionality harbour = Module<HullShopFunctionality>();
@@ -469,7 +456,7 @@ public class StationTests
         Assert.False(Stocked());
 
         Player.Money = 10000;
-        Console("InvestIntoResearch(\"Plasma\", 5000)");  // exactly the research needed
+        TestGame.Console("InvestIntoResearch(\"Plasma\", 5000)");  // exactly the research needed
         Assert.Equal(5000, Player.Money);
         Assert.True(TechProgress.Main.CheckTech("Plasma"));
         Assert.Empty(TechProgress.Main.CurrentPool);
@@ -501,8 +488,8 @@ public class StationTests
     {
         TestGame.NewGame();
         // Haven (40, 40) and the outpost (230, 130), then a near station and a far one.
-        Console("CreateEntity(\"SB_Outpost\", 40, 100, 0)");
-        Console("CreateEntity(\"SB_Outpost\", 40, 2000, 0)");
+        TestGame.Console("CreateEntity(\"SB_Outpost\", 40, 100, 0)");
+        TestGame.Console("CreateEntity(\"SB_Outpost\", 40, 2000, 0)");
         SpaceBase outpost = Core.Main.Base["OutpostStation"], near = Core.Main.Base.Values.Single(b => b.transform.position.y == 100);
         Assert.Equal(new[] { near, outpost }, Core.Main.GetClosestBases(Haven, 2).OrderBy(b => b.transform.position.x));
         Assert.Equal(new[] { Haven, near, outpost }, Core.Main.GetClosestBases(Vector3.zero, 3).OrderBy(b => b.transform.position.magnitude));

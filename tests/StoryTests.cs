@@ -29,14 +29,6 @@ public class StoryTests
     static Transform CommandModule(SpaceBase station) { return station.GetComponentInChildren<CommandModuleFunctionality>().transform; }
 
     /// <summary>Runs a line of Lua from the pause menu's console.</summary>
-    static void Console(string lua)
-    {
-        Game.Run("key escape");
-        Game.Run("type ConsoleField " + lua);
-        Game.Run("click ConsoleRun");
-        Game.Run("click PauseResume");
-    }
-
     [Fact]
     public void CommandModuleOffersAQuestThatIsTrackedDeliveredAndPaid()
     {
@@ -115,38 +107,38 @@ public class StoryTests
     {
         Ship ship = TestGame.NewGame();
         int entities = Core.Main.Entities.Count;
-        Console("pirate = CreateEntity(\"Pirate\", 20, 0, 0)");
+        TestGame.Console("pirate = CreateEntity(\"Pirate\", 20, 0, 0)");
         Assert.Equal(entities + 1, Core.Main.Entities.Count);
         Ship pirate = Core.Main.Entities.Values.OfType<Ship>().Last();
         Assert.True(pirate.Passengers.Passengers[0].CheckTag("pirate"));
 
-        Console("CreateEntity(\"\", 0, 30, 0)"); // no template has an empty ID
+        TestGame.Console("CreateEntity(\"\", 0, 30, 0)"); // no template has an empty ID
         Assert.Equal(entities + 1, Core.Main.Entities.Count);
 
-        Console("GiveItem(\"Metals\")");
+        TestGame.Console("GiveItem(\"Metals\")");
         Assert.Contains(ship.Cargo.Items, i => i.ID == "Metals");
 
-        Console("ShowFloatingText(\"Hello\", 0.5, 100)"); // text, fade-in seconds, offset down
+        TestGame.Console("ShowFloatingText(\"Hello\", 0.5, 100)"); // text, fade-in seconds, offset down
         OnScreenTextLine line = OnScreenText.instance.lines.Last();
         Assert.Equal(140, line.transform.localPosition.y, 3);
         Assert.Equal(0.5f, line.FadeIn);
-        Console("ClearFloatingText()");
+        TestGame.Console("ClearFloatingText()");
         Assert.Empty(OnScreenText.instance.lines);
 
         // A local event pushes its info piece to everyone around the nearest station (the player too).
-        Console("LaunchEvent(\"NestSighting\")");
+        TestGame.Console("LaunchEvent(\"NestSighting\")");
         Assert.Contains(EventManager.Main.ActiveEvents, e => e.ID == "NestSighting");
         Assert.Contains(PlayerController.Main.person.Memory.Pieces, p => p.ID == "PirateThreat" && p.VisibleToPlayer);
 
-        Console("StartSequenceWithDelay(\"dyn:GiveItem('Water')\", 1)");
+        TestGame.Console("StartSequenceWithDelay(\"dyn:GiveItem('Water')\", 1)");
         Assert.DoesNotContain(ship.Cargo.Items, i => i.ID == "Water");
         Game.Run("waits 1.2");
         Assert.Contains(ship.Cargo.Items, i => i.ID == "Water");
 
-        Assert.Contains("Sequence LUA:::" + (int)(1000 * Economics.Main.Inflation), TestGame.Printed(() => Console("Print(GetWithInflation(1000))")));
+        Assert.Contains("Sequence LUA:::" + (int)(1000 * Economics.Main.Inflation), TestGame.Printed(() => TestGame.Console("Print(GetWithInflation(1000))")));
 
         // AddQuest takes a kill quest; destroying the target and talking to a station pays it.
-        Console("AddQuest(\"PirateHunt\")");
+        TestGame.Console("AddQuest(\"PirateHunt\")");
         Quest hunt = PlayerController.Main.GetById("PirateHunt");
         Assert.Same(pirate, hunt.ObjectForAction);
         int money = PlayerController.Main.person.Money;
@@ -168,7 +160,7 @@ public class StoryTests
         Game.Run("click Option0"); // the delivery quest is taken
         float reward = PlayerController.Main.QuestsTaken[0].Reward;
         ship.Cargo.Items.Remove(PlayerController.Main.QuestsTaken[0].ObjectForAction as Item); // the supplies are gone
-        Console("InvestIntoResearch(\"Plasma\", 5100)"); // its event has no starter or target
+        TestGame.Console("InvestIntoResearch(\"Plasma\", 5100)"); // its event has no starter or target
         Game.Run("key escape");
         Game.Run("click PauseSave");
 

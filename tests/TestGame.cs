@@ -42,12 +42,21 @@ public static class TestGame
     /// <summary>What the game prints (Debug.Log goes to standard output) while act runs.</summary>
     public static string Printed(Action act)
     {
-        TextWriter console = Console.Out;
+        TextWriter console = System.Console.Out;
         var output = new StringWriter();
-        Console.SetOut(output);
+        System.Console.SetOut(output);
         try { act(); }
-        finally { Console.SetOut(console); }
+        finally { System.Console.SetOut(console); }
         return output.ToString();
+    }
+
+    /// <summary>Runs a line of Lua in the pause menu's console, as the user types it, and resumes.</summary>
+    public static void Console(string lua)
+    {
+        Game.Run("key escape");
+        Game.Run("type ConsoleField " + lua);
+        Game.Run("click ConsoleRun");
+        Game.Run("click PauseResume");
     }
 
     public static Ship PlayerShip
