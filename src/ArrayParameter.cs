@@ -81,8 +81,7 @@ public class ArrayParameter : ParameterField
 
     protected override object SetValue()
     {
-        object type2 = ConvertList(Values, type, true);
-        return type2;
+        return ConvertList(Values, type, true);
     }
 
     /// <summary>

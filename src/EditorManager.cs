@@ -25,7 +25,7 @@ public class EditorManager : MonoBehaviour
             }
         }
         // i must be a valid index in PrefabsEditor.
-        GameObject obj = Instantiate(PrefabsEditor[i]);
+        Instantiate(PrefabsEditor[i]);
     }
     // Update is called once per frame
     void Update()

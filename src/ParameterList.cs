@@ -45,8 +45,8 @@ public class ParameterList : MonoBehaviour
 
     public virtual void SendObject(object obj)
     {
-        var AachenAachenAachen = Fields.Count;
-        for (int i = 0; i < AachenAachenAachen; i++)
+        var fieldCount = Fields.Count;
+        for (int i = 0; i < fieldCount; i++)
         {
             Destroy(Fields[0].gameObject);
             Fields.RemoveAt(0);
