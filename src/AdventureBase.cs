@@ -7,20 +7,20 @@ public class AdventureBase : MonoBehaviour
 
     public List<object> GetObjectList()
     {
-        List<object> b = new List<object>();
-        b.AddRange(Adventures);
-        return b;
+        List<object> objects = new List<object>();
+        objects.AddRange(Adventures);
+        return objects;
     }
 
     public List<string> SaveDB()
     {
         List<string> result = new List<string>();
 
-        foreach (Adventure acb in Adventures)
+        foreach (Adventure adventure in Adventures)
         {
             // Stores paths relative to DataPath, so the database still loads after the data folder
             // moves.
-            string filename = acb.SaveToFile().Replace(Core.DataPath, "");
+            string filename = adventure.SaveToFile().Replace(Core.DataPath, "");
             result.Add(filename);
         }
 
@@ -50,10 +50,10 @@ public class AdventureBase : MonoBehaviour
         {
             string name = Core.DataPath + filename;
             
-            Adventure acb = new Adventure();
-            acb.LoadFromFile(name);
+            Adventure adventure = new Adventure();
+            adventure.LoadFromFile(name);
 
-            Adventures.Add(acb);
+            Adventures.Add(adventure);
         }
     }
 }

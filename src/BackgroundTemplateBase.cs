@@ -20,12 +20,12 @@ public class BackgroundTemplateBase : MonoBehaviour
     {
         List<string> files = new List<string>();
 
-        foreach (BackgroundTemplate decor in Templates)
+        foreach (BackgroundTemplate background in Templates)
         {
             // Removes the data path prefix so stored names stay relative and LoadDB can prepend it
             // again.
-            string st = decor.SaveToFile().Replace(Core.DataPath,"");
-            files.Add(st);
+            string filename = background.SaveToFile().Replace(Core.DataPath,"");
+            files.Add(filename);
         }
         return files;
     }
@@ -37,12 +37,12 @@ public class BackgroundTemplateBase : MonoBehaviour
 
         foreach (string s in filenames)
         {
-            string tst = Core.DataPath + s;
-            if (System.IO.File.Exists(tst))
+            string path = Core.DataPath + s;
+            if (System.IO.File.Exists(path))
             {
-                BackgroundTemplate dec = new BackgroundTemplate();
-                dec.LoadFromFile(tst);
-                Templates.Add(dec);
+                BackgroundTemplate background = new BackgroundTemplate();
+                background.LoadFromFile(path);
+                Templates.Add(background);
             }
         }
     }

@@ -7,9 +7,9 @@ public class ConstructionProjectBase : MonoBehaviour
 
     public List<object> GetAll()
     {
-        List<object> b = new List<object>();
-        b.AddRange(Templates);
-        return b;
+        List<object> objects = new List<object>();
+        objects.AddRange(Templates);
+        return objects;
     }
 
     public List<string> SaveDB()

@@ -20,10 +20,10 @@ public class DecorationTemplateBase : MonoBehaviour
     public List<string> SaveDB()
     {
         List<string> Lines = new List<string>();
-        foreach (DecorationTemplate skillTemplate in Templates)
+        foreach (DecorationTemplate template in Templates)
         {
             // Save all items
-            string MyPath = skillTemplate.SaveToFile().Replace(Core.DataPath, "");
+            string MyPath = template.SaveToFile().Replace(Core.DataPath, "");
             Lines.Add(MyPath);
         }
         return Lines;
@@ -40,8 +40,6 @@ public class DecorationTemplateBase : MonoBehaviour
         foreach (var filename in filenames)
         {
             var path = Core.DataPath + filename;
-            var paths = path.Split('/');
-            var InfoPath = paths[paths.Length - 1].Split('_');
             DecorationTemplate template = new DecorationTemplate();
             template.LoadFromFile(path);
             Templates.Add(template);

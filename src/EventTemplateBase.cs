@@ -50,10 +50,10 @@ public class EventTemplateBase : MonoBehaviour
     public List<string> SaveDB()
     {
         List<string> Lines = new List<string>();
-        foreach (EventTemplate skillTemplate in Templates)
+        foreach (EventTemplate template in Templates)
         {
             // Save all items
-            string MyPath = skillTemplate.SaveToFile().Replace(Core.DataPath, "");
+            string MyPath = template.SaveToFile().Replace(Core.DataPath, "");
             Lines.Add(MyPath);
         }
         return Lines;
@@ -68,8 +68,6 @@ public class EventTemplateBase : MonoBehaviour
         foreach (var filename in filenames)
         {
             var path = Core.DataPath + filename;
-            var paths = path.Split('/');
-            var InfoPath = paths[paths.Length - 1].Split('_');
             EventTemplate template = new EventTemplate();
             template.LoadFromFile(path);
             Templates.Add(template);

@@ -39,8 +39,6 @@ public class HullTemplateBase : MonoBehaviour
         foreach(var filename in filenames)
         {
             var path = Core.DataPath + filename;
-            var paths = path.Split('/');
-            var InfoPath = paths[paths.Length - 1].Split('_');
             HullTemplate template = new HullTemplate();
             template.LoadFromFile(path);
             templates.Add(template);
@@ -50,10 +48,10 @@ public class HullTemplateBase : MonoBehaviour
     public List<string> SaveDB()
     {
         List<string> Lines = new List<string>();
-        foreach (HullTemplate skillTemplate in templates)
+        foreach (HullTemplate template in templates)
         {
             // Save all items
-            string MyPath = skillTemplate.SaveToFile().Replace(Core.DataPath, "");
+            string MyPath = template.SaveToFile().Replace(Core.DataPath, "");
             Lines.Add(MyPath);
         }
         return Lines;

@@ -21,10 +21,10 @@ public class IOETemplateBase : MonoBehaviour
     public List<string> SaveDB()
     {
         List<string> Lines = new List<string>();
-        foreach (InteractOnlyEntityTemplate skillTemplate in Templates)
+        foreach (InteractOnlyEntityTemplate template in Templates)
         {
             // Save all items
-            string MyPath = skillTemplate.SaveToFile().Replace(Core.DataPath, "");
+            string MyPath = template.SaveToFile().Replace(Core.DataPath, "");
             Lines.Add(MyPath);
         }
         return Lines;
@@ -40,8 +40,6 @@ public class IOETemplateBase : MonoBehaviour
         foreach (var filename in filenames)
         {
             var path = Core.DataPath + filename;
-            var paths = path.Split('/');
-            var InfoPath = paths[paths.Length - 1].Split('_');
             InteractOnlyEntityTemplate template = new InteractOnlyEntityTemplate();
             template.LoadFromFile(path);
             Templates.Add(template);

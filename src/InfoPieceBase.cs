@@ -22,10 +22,10 @@ public class InfoPieceBase : MonoBehaviour
     public List<string> SaveDB()
     {
         List<string> Lines = new List<string>();
-        foreach (InfoPiece skillTemplate in Templates)
+        foreach (InfoPiece template in Templates)
         {
             // Save all items
-            string MyPath = skillTemplate.SaveToFile().Replace(Core.DataPath, "");
+            string MyPath = template.SaveToFile().Replace(Core.DataPath, "");
             Lines.Add(MyPath);
         }
         return Lines;
@@ -40,8 +40,6 @@ public class InfoPieceBase : MonoBehaviour
         foreach (var filename in filenames)
         {
             var path = Core.DataPath + filename;
-            var paths = path.Split('/');
-            var InfoPath = paths[paths.Length - 1].Split('_');
             InfoPiece template = new InfoPiece();
             template.LoadFromFile(path);
             Templates.Add(template);

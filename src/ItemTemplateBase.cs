@@ -57,36 +57,36 @@ public class ItemTemplateBase : MonoBehaviour
         foreach (var filename in filenames)
         {
             var path = Core.DataPath + filename;
-            var paths = path.Split('/');
-            var InfoPath = paths[paths.Length - 1].Split('_');
+            var pathParts = path.Split('/');
+            var nameParts = pathParts[pathParts.Length - 1].Split('_');
             ItemTemplate template;
-            if (InfoPath.Length < 3)
+            if (nameParts.Length < 3)
             {
                 template = new ItemTemplate(path);
             }
-            else if (InfoPath[1] == "E")
+            else if (nameParts[1] == "E")
             {
-                if (InfoPath[2] == "E")
+                if (nameParts[2] == "E")
                 {
                     template = new EngineTemplate(path);
                 }
-                else if (InfoPath[2] == "W")
+                else if (nameParts[2] == "W")
                 {
                     template = new WeaponTemplate(path);
                 }
-                else if (InfoPath[2] == "D")
+                else if (nameParts[2] == "D")
                 {
                     template = new ServiceDroidTemplate(path);
                 }
-                else if (InfoPath[2] == "G")
+                else if (nameParts[2] == "G")
                 {
                     template = new FieldGeneratorTemplate(path);
                 }
-                else if (InfoPath[2] == "A")
+                else if (nameParts[2] == "A")
                 {
                     template = new AccessoryTemplate(path);
                 }
-                else if (InfoPath[2] == "R")
+                else if (nameParts[2] == "R")
                 {
                     template = new RadarTemplate(path);
                 }
@@ -132,10 +132,10 @@ public class ItemTemplateBase : MonoBehaviour
     public List<string> SaveDB()
     {
         List<string> Lines = new List<string>();
-        foreach (ItemTemplate skillTemplate in templates)
+        foreach (ItemTemplate template in templates)
         {
             // Save all items
-            string MyPath = skillTemplate.SaveToFile().Replace(Core.DataPath, "");
+            string MyPath = template.SaveToFile().Replace(Core.DataPath, "");
             Lines.Add(MyPath);
         }
         return Lines;

@@ -19,10 +19,10 @@ public class LongGoalBase : MonoBehaviour
     public List<string> SaveDB()
     {
         List<string> Lines = new List<string>();
-        foreach (LongTermGoalTemplate skillTemplate in Templates)
+        foreach (LongTermGoalTemplate template in Templates)
         {
             // Save all items
-            string MyPath = skillTemplate.SaveToFile().Replace(Core.DataPath, "");
+            string MyPath = template.SaveToFile().Replace(Core.DataPath, "");
             Lines.Add(MyPath);
         }
         return Lines;
@@ -49,8 +49,6 @@ public class LongGoalBase : MonoBehaviour
         foreach (var filename in filenames)
         {
             var path = Core.DataPath + filename;
-            var paths = path.Split('/');
-            var InfoPath = paths[paths.Length - 1].Split('_');
             LongTermGoalTemplate template = new LongTermGoalTemplate();
             template.LoadFromFile(path);
             Templates.Add(template);

@@ -43,9 +43,6 @@ public class MannedShipBase : MonoBehaviour
         foreach (string item in filenames)
         {
             string filename = Core.DataPath + item;
-            string[] tempA = filename.Split('/');
-            string cutFilename = tempA[tempA.Length - 1];
-            string[] tempB = cutFilename.Split('_');
             MannedShipTemplate temp = new MannedShipTemplate();
             temp.LoadFromFile(filename);
             Templates.Add(temp);

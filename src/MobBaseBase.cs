@@ -28,9 +28,6 @@ public class MobBaseBase : MonoBehaviour
         foreach (string item in filenames)
         {
             string filename = Core.DataPath + item;
-            string[] tempA = filename.Split('/');
-            string cutFilename = tempA[tempA.Length - 1];
-            string[] tempB = cutFilename.Split('_');
             MobBaseTemplate temp = new MobBaseTemplate();
             temp.LoadFromFile(filename);
             Templates.Add(temp);

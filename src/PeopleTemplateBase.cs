@@ -70,9 +70,6 @@ public class PeopleTemplateBase : MonoBehaviour
         foreach (string item in filenames)
         {
             string filename = Core.DataPath + item;
-            string[] tempA = filename.Split('/');
-            string cutFilename = tempA[tempA.Length - 1];
-            string[] tempB = cutFilename.Split('_');
             PersonTemplate temp = new PersonTemplate();
             temp.LoadFromFile(filename);
             Templates.Add(temp);

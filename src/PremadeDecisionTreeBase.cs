@@ -44,9 +44,6 @@ public class PremadeDecisionTreeBase : MonoBehaviour
         foreach (string item in filenames)
         {
             string filename = Core.DataPath + item;
-            string[] tempA = filename.Split('/');
-            string cutFilename = tempA[tempA.Length - 1];
-            string[] tempB = cutFilename.Split('_');
             DecisionTree temp = new DecisionTree();
             temp.LoadFromFile(filename);
             Trees.Add(temp);

@@ -47,9 +47,6 @@ public class QuestTemplateBase : MonoBehaviour
         foreach (string item in filenames)
         {
             string filename = Core.DataPath + item;
-            string[] tempA = filename.Split('/');
-            string cutFilename = tempA[tempA.Length - 1];
-            string[] tempB = cutFilename.Split('_');
             QuestTemplate temp = new QuestTemplate();
             temp.LoadFromFile(filename);
             Templates.Add(temp);

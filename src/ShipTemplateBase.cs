@@ -45,9 +45,6 @@ public class ShipTemplateBase : MonoBehaviour
         foreach (string item in filenames)
         {
             string filename = Core.DataPath + item;
-            string[] tempA = filename.Split('/');
-            string cutFilename = tempA[tempA.Length - 1];
-            string[] tempB = cutFilename.Split('_');
             ShipTemplate temp = new ShipTemplate();
             temp.LoadFromFile(filename);
             Templates.Add(temp);

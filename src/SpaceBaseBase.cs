@@ -45,9 +45,6 @@ public class SpaceBaseBase : MonoBehaviour
         foreach (string item in filenames)
         {
             string filename = Core.DataPath + item;
-            string[] tempA = filename.Split('/');
-            string cutFilename = tempA[tempA.Length - 1];
-            string[] tempB = cutFilename.Split('_');
             SpaceBaseTemplate temp = new SpaceBaseTemplate();
             temp.LoadFromFile(filename);
             templates.Add(temp);

@@ -45,9 +45,6 @@ public class SpaceBaseModuleTemplateBase : MonoBehaviour
         foreach (string item in filenames)
         {
             string filename = Core.DataPath + item;
-            string[] tempA = filename.Split('/');
-            string cutFilename = tempA[tempA.Length - 1];
-            string[] tempB = cutFilename.Split('_');
             SpaceBaseModuleTemplate temp = new SpaceBaseModuleTemplate();
             temp.LoadFromFile(filename);
             templates.Add(temp);

@@ -32,9 +32,6 @@ public class StringCollectionBase : MonoBehaviour
         foreach (string item in filenames)
         {
             string filename = Core.DataPath + item;
-            string[] tempA = filename.Split('/');
-            string cutFilename = tempA[tempA.Length - 1];
-            string[] tempB = cutFilename.Split('_');
             StringCollection temp = new StringCollection();
             temp.LoadFromFile(filename);
             Templates.Add(temp);

@@ -31,9 +31,6 @@ public class TechBase : MonoBehaviour
         foreach (string item in filenames)
         {
             string filename = Core.DataPath + item;
-            string[] tempA = filename.Split('/');
-            string cutFilename = tempA[tempA.Length - 1];
-            string[] tempB = cutFilename.Split('_');
             Technology temp = new Technology();
             temp.LoadFromFile(filename);
             Templates.Add(temp);
