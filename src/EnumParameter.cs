@@ -20,8 +20,8 @@ public class EnumParameter : ParameterField
 
         System.Array enVals = System.Enum.GetValues(value.GetType());
 
-        int n = 0;
-        int count = 0;
+        int index = 0;
+        int selected = 0;
         foreach(object enVal in enVals)
         {
             dropdown.options.Add(new Dropdown.OptionData(enVal.ToString()));
@@ -29,14 +29,14 @@ public class EnumParameter : ParameterField
             // matches.
             if(enVal.ToString() == value.ToString())
             {
-                count = n;
+                selected = index;
             }
-            n++;
+            index++;
         }
         Value = value;
 
     
-        dropdown.value = count;
+        dropdown.value = selected;
     }
 
     protected override object SetValue()

@@ -26,8 +26,8 @@ public class EquipmentTemplateRepresentation : MonoBehaviour
         Label.text = (GetComponentInParent<ParameterList>().RenderObject as ShipTemplate).Hull.GetSpecificSlot(ind).ToString();
         List<Dropdown.OptionData> options = new List<Dropdown.OptionData>();
 
-        int n = 0;
-        int count = 0;
+        int selected = 0;
+        int index = 0;
         // Dropdown indices follow Main.Options exactly, with null shown as "None", so an index
         // maps straight back to Options.
         foreach (EquipmentTemplate e in Main.Options)
@@ -35,12 +35,12 @@ public class EquipmentTemplateRepresentation : MonoBehaviour
             if(e != null)
             {
                 options.Add(new Dropdown.OptionData(e.ToString()));
-                // A null target keeps n at 0, which is the "None" entry.
+                // A null target keeps selected at 0, which is the "None" entry.
                 if(targ != null)
                 {
                     if(e.ToString() == targ.ToString())
                     {
-                        n = count;
+                        selected = index;
                     }
                 }
             }
@@ -49,13 +49,13 @@ public class EquipmentTemplateRepresentation : MonoBehaviour
                 options.Add(new Dropdown.OptionData("None"));
 
             }
-            count++;
+            index++;
         }
 
         GetComponentInChildren<Dropdown>().options = options;
 
-        StartValue = n;
-        GetComponentInChildren<Dropdown>().value = n;
+        StartValue = selected;
+        GetComponentInChildren<Dropdown>().value = selected;
     }
 
     /// <summary>

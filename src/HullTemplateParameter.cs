@@ -21,16 +21,16 @@ public class HullTemplateParameter : ParameterField
 
         List<object> hulls = FindObjectOfType<HullTemplateBase>().GetAll();
 
-        int n = 0;
-        int count = 0;
+        int index = 0;
+        int selected = 0;
         foreach (object hull in hulls)
         {
             dropdown.options.Add(new Dropdown.OptionData((hull as HullTemplate).ID));
             if ((hull as HullTemplate).ID == (value as HullTemplate).ID)
             {
-                count = n;
+                selected = index;
             }
-            n++;
+            index++;
 
         }
 
@@ -41,7 +41,7 @@ public class HullTemplateParameter : ParameterField
         Value = value;
 
 
-        dropdown.value = count;
+        dropdown.value = selected;
     }
 
     protected override object SetValue()

@@ -21,16 +21,16 @@ public class PersonTemplateParameter : ParameterField
 
         List<object> persons = FindObjectOfType<PeopleTemplateBase>().GetAll();
 
-        int n = 0;
-        int count = 0;
+        int index = 0;
+        int selected = 0;
         foreach (object person in persons)
         {
             dropdown.options.Add(new Dropdown.OptionData((person as PersonTemplate).ID));
             if ((person as PersonTemplate).ID == (value as PersonTemplate).ID)
             {
-                count = n;
+                selected = index;
             }
-            n++;
+            index++;
 
         }
 
@@ -40,7 +40,7 @@ public class PersonTemplateParameter : ParameterField
         Value = value;
 
 
-        dropdown.value = count;
+        dropdown.value = selected;
     }
 
     protected override object SetValue()

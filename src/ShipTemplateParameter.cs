@@ -21,16 +21,16 @@ public class ShipTemplateParameter : ParameterField
 
         List<object> ships = FindObjectOfType<ShipTemplateBase>().GetAll();
 
-        int n = 0;
-        int count = 0;
+        int index = 0;
+        int selected = 0;
         foreach (object ship in ships)
         {
             dropdown.options.Add(new Dropdown.OptionData((ship as ShipTemplate).ID));
             if ((ship as ShipTemplate).ID == (value as ShipTemplate).ID)
             {
-                count = n;
+                selected = index;
             }
-            n++;
+            index++;
 
         }
 
@@ -40,7 +40,7 @@ public class ShipTemplateParameter : ParameterField
         Value = value;
    
 
-        dropdown.value = count;
+        dropdown.value = selected;
     }
 
     protected override object SetValue()
