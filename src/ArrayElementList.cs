@@ -28,7 +28,7 @@ public class ArrayElementList : MonoBehaviour
         int i = 0;
 
         Objects = list;
-        foreach (object l in Objects)
+        foreach (object element in Objects)
         {
             GameObject obj = Instantiate(Representation);
             obj.transform.SetParent(transform);
@@ -38,7 +38,7 @@ public class ArrayElementList : MonoBehaviour
             ArrayElementRepresentation rep= obj.GetComponent<ArrayElementRepresentation>();
             rep.AssociatedIndex=i;
             representations.Add(rep);
-            rep.Initialize(l);
+            rep.Initialize(element);
 
             i++;
             // Height leaves room for one row more than the count.

@@ -54,13 +54,13 @@ public class ArrayModeParameter : ArrayParameter
     public override void Select(int i)
     {
         int j = 0;
-        foreach(object act in Options)
+        foreach(object mode in Options)
         {
-            if(act==null)
+            if(mode==null)
             {
                 break;
             }
-            if((ControllerModeType)act==(Values[ChosenIndex] as ModeTemplate).type)
+            if((ControllerModeType)mode==(Values[ChosenIndex] as ModeTemplate).type)
             {
                 break;
             }

@@ -26,7 +26,7 @@ public class EntityTemplateList : MonoBehaviour
         int i = 0;
         // The vertical scale grows by 0.05 per template, so an empty list has zero height.
         transform.localScale = new Vector3(transform.localScale.x,0.05f* objects.Count, transform.localScale.z);
-        foreach (EntityTemplate l in objects)
+        foreach (EntityTemplate template in objects)
         {
             GameObject obj = Instantiate(EntityTemplateButtonPrefab);
             obj.transform.SetParent(transform);
@@ -34,7 +34,7 @@ public class EntityTemplateList : MonoBehaviour
             obj.transform.position += Vector3.down * (OffsetDown) * i + ConstantOffset ;
 
             EntityTemplateButton rep = obj.GetComponent<EntityTemplateButton>();
-            rep.Choice = l;
+            rep.Choice = template;
             Representations.Add(rep);
 
             rep.Initialize(i);

@@ -44,72 +44,65 @@ public class ItemEditor : BaseEditor
             // ItemTemplate.
             if ((obj as EquipmentTemplate).ItemType != ItemType.Equipment)
             {
-                ItemTemplate t1 = new ItemTemplate(obj as ItemTemplate);
-                int ind = ItemBase.templates.IndexOf(obj as ItemTemplate);
-                objectList.SelectObject(t1);
+                ItemTemplate replacement = new ItemTemplate(obj as ItemTemplate);
+                objectList.SelectObject(replacement);
                 ItemBase.templates.Remove(obj as ItemTemplate);
-                ItemBase.templates.Add(t1);
+                ItemBase.templates.Add(replacement);
                 UpdateList();
                 return;
             }
 
             if (!(obj is EngineTemplate) && (obj as EquipmentTemplate).Type == EquipmentType.Engine)
             {
-                EngineTemplate t2 = new EngineTemplate(obj as ItemTemplate);
-                int ind = ItemBase.templates.IndexOf(obj as ItemTemplate);
-                objectList.SelectObject(t2);
+                EngineTemplate replacement = new EngineTemplate(obj as ItemTemplate);
+                objectList.SelectObject(replacement);
                 ItemBase.templates.Remove(obj as ItemTemplate);
-                ItemBase.templates.Add((ItemTemplate)t2);
+                ItemBase.templates.Add(replacement);
                 UpdateList();
             }
 
             if (!(obj is WeaponTemplate) && (obj as EquipmentTemplate).Type == EquipmentType.Weapon)
             {
-                WeaponTemplate t2 = new WeaponTemplate(obj as ItemTemplate);
-                int ind = ItemBase.templates.IndexOf(obj as ItemTemplate);
-                objectList.SelectObject(t2);
+                WeaponTemplate replacement = new WeaponTemplate(obj as ItemTemplate);
+                objectList.SelectObject(replacement);
                 ItemBase.templates.Remove(obj as ItemTemplate);
-                ItemBase.templates.Add((ItemTemplate)t2);
+                ItemBase.templates.Add(replacement);
                 UpdateList();
             }
 
             if (!(obj is ServiceDroidTemplate) && (obj as EquipmentTemplate).Type == EquipmentType.ServiceDroid)
             {
-                ServiceDroidTemplate t2 = new ServiceDroidTemplate(obj as ItemTemplate);
-                int ind = ItemBase.templates.IndexOf(obj as ItemTemplate);
-                objectList.SelectObject(t2);
+                ServiceDroidTemplate replacement = new ServiceDroidTemplate(obj as ItemTemplate);
+                objectList.SelectObject(replacement);
                 ItemBase.templates.Remove(obj as ItemTemplate);
-                ItemBase.templates.Add((ItemTemplate)t2);
+                ItemBase.templates.Add(replacement);
                 UpdateList();
             }
 
             if (!(obj is FieldGeneratorTemplate) && (obj as EquipmentTemplate).Type == EquipmentType.ShieldGenerator)
             {
-                FieldGeneratorTemplate t2 = new FieldGeneratorTemplate(obj as ItemTemplate);
-                int ind = ItemBase.templates.IndexOf(obj as ItemTemplate);
-                objectList.SelectObject(t2);
+                FieldGeneratorTemplate replacement = new FieldGeneratorTemplate(obj as ItemTemplate);
+                objectList.SelectObject(replacement);
                 ItemBase.templates.Remove(obj as ItemTemplate);
-                ItemBase.templates.Add((ItemTemplate)t2);
+                ItemBase.templates.Add(replacement);
                 UpdateList();
             }
 
             if (!(obj is AccessoryTemplate) && (obj as EquipmentTemplate).Type == EquipmentType.Accessories)
             {
-                AccessoryTemplate t2 = new AccessoryTemplate(obj as ItemTemplate);
-                int ind = ItemBase.templates.IndexOf(obj as ItemTemplate);
-                objectList.SelectObject(t2);
+                AccessoryTemplate replacement = new AccessoryTemplate(obj as ItemTemplate);
+                objectList.SelectObject(replacement);
                 ItemBase.templates.Remove(obj as ItemTemplate);
-                ItemBase.templates.Add((ItemTemplate)t2);
+                ItemBase.templates.Add(replacement);
                 UpdateList();
             }
 
             if (!(obj is RadarTemplate) && (obj as EquipmentTemplate).Type == EquipmentType.Radar)
             {
-                RadarTemplate t2 = new RadarTemplate(obj as ItemTemplate);
-                int ind = ItemBase.templates.IndexOf(obj as ItemTemplate);
-                objectList.SelectObject(t2);
+                RadarTemplate replacement = new RadarTemplate(obj as ItemTemplate);
+                objectList.SelectObject(replacement);
                 ItemBase.templates.Remove(obj as ItemTemplate);
-                ItemBase.templates.Add((ItemTemplate)t2);
+                ItemBase.templates.Add(replacement);
                 UpdateList();
             }
         }
@@ -120,11 +113,10 @@ public class ItemEditor : BaseEditor
             // then corrected on a later change.
             if (!(obj is EquipmentTemplate) && (obj as ItemTemplate).ItemType == ItemType.Equipment)
             {
-                EngineTemplate t2 = new EngineTemplate(obj as ItemTemplate);
-                int ind = ItemBase.templates.IndexOf(obj as ItemTemplate);
-                objectList.SelectObject(t2);
+                EngineTemplate replacement = new EngineTemplate(obj as ItemTemplate);
+                objectList.SelectObject(replacement);
                 ItemBase.templates.Remove(obj as ItemTemplate);
-                ItemBase.templates.Add((ItemTemplate)t2);
+                ItemBase.templates.Add(replacement);
                 UpdateList();
             }
         }
@@ -136,9 +128,9 @@ public class ItemEditor : BaseEditor
     public override void NewObject()
     {
         base.NewObject();
-        ItemTemplate n = new ItemTemplate();
-        ItemBase.templates.Add(n);
-        objectList.SelectObject(n);
+        ItemTemplate template = new ItemTemplate();
+        ItemBase.templates.Add(template);
+        objectList.SelectObject(template);
         UpdateList();
     }
 

@@ -80,11 +80,11 @@ public class MapEditor : MonoBehaviour
                 if (Touchscreen.current.touches[0].IsPressed())
                 {
                     List<Collider2D> Targets = new List<Collider2D>();
-                    var vaun = new ContactFilter2D();
+                    var filter = new ContactFilter2D();
                     // Only colliders on the layers of the current render mode can be picked.
-                    vaun.SetLayerMask(EditRenderMode.Main.GetCurrentMask());
-                    var Casted = Physics2D.OverlapCircle(Camera.main.ScreenToWorldPoint(Touchscreen.current.touches[0].position.ReadValue()),0.2f, vaun, Targets);
-                    if (Casted > 0)
+                    filter.SetLayerMask(EditRenderMode.Main.GetCurrentMask());
+                    var hitCount = Physics2D.OverlapCircle(Camera.main.ScreenToWorldPoint(Touchscreen.current.touches[0].position.ReadValue()),0.2f, filter, Targets);
+                    if (hitCount > 0)
                     {
                         // A hit on a child collider falls back to the nearest Entity among its
                         // parents; a hit on neither leaves the selection unchanged.
@@ -121,12 +121,12 @@ public class MapEditor : MonoBehaviour
             if (!IsPointerOverUIObject() && Mouse.current.leftButton.wasPressedThisFrame)
             {
                 List<Collider2D> Targets = new List<Collider2D>();
-                var vaun = new ContactFilter2D();
-                vaun.SetLayerMask(EditRenderMode.Main.GetCurrentMask());
+                var filter = new ContactFilter2D();
+                filter.SetLayerMask(EditRenderMode.Main.GetCurrentMask());
                 // The 0.2 radius is in world units, so the pick area stays the same size on the
                 // map at any screen position.
-                var Casted = Physics2D.OverlapCircle(Camera.main.ScreenToWorldPoint(Mouse.current.position.ReadValue()), 0.2f, vaun, Targets);
-                if (Casted > 0)
+                var hitCount = Physics2D.OverlapCircle(Camera.main.ScreenToWorldPoint(Mouse.current.position.ReadValue()), 0.2f, filter, Targets);
+                if (hitCount > 0)
                 {
                     if (Targets[0].GetComponent<Entity>() != null)
                     {

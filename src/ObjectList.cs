@@ -23,8 +23,8 @@ public class ObjectList : MonoBehaviour
     {
         // Always removes the first entry, so the count is read once before the loop shrinks the
         // list.
-        var objectBox = objectBoxes.Count;
-        for (int i = 0; i < objectBox; i++) 
+        var boxCount = objectBoxes.Count;
+        for (int i = 0; i < boxCount; i++) 
         {
             Destroy(objectBoxes[0].gameObject);
             objectBoxes.RemoveAt(0);
@@ -50,9 +50,9 @@ public class ObjectList : MonoBehaviour
             downOffset = downOffset + 1;
         }
     }
-    public void SelectObject(object i)
+    public void SelectObject(object obj)
     {
-        Holder.SelectObject(i);
+        Holder.SelectObject(obj);
     }
     // Start is called before the first frame update
     void Start()

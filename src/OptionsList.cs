@@ -21,13 +21,13 @@ public class OptionsList : MonoBehaviour
     public void SendList(List<DecisionOption> list)
     {
         // Count is read once because the first entry is removed each pass.
-        var objectBox = representations.Count;
-        for (int i = 0; i < objectBox; i++)
+        var count = representations.Count;
+        for (int i = 0; i < count; i++)
         {
             Destroy(representations[0].gameObject);
             representations.RemoveAt(0);
         }
-        var downOffset = 0;
+        var column = 0;
         Objects = list;
         foreach (var obj in Objects)
         {
@@ -36,13 +36,13 @@ public class OptionsList : MonoBehaviour
             newTarget.transform.SetParent(transform);
             newTarget.transform.position = transform.position;
             // Each view is placed one prefab width plus the gap to the right of the last.
-            newTarget.transform.position += Vector3.right * (Representation.GetComponent<RectTransform>().rect.width + DownOffset) * downOffset + ConstOffset;
-            var boxEditor = newTarget.GetComponent<DecisionOptionRepresentation>();
+            newTarget.transform.position += Vector3.right * (Representation.GetComponent<RectTransform>().rect.width + DownOffset) * column + ConstOffset;
+            var representation = newTarget.GetComponent<DecisionOptionRepresentation>();
 
-            boxEditor.Initialize(obj);
-            boxEditor.view = view;
-            representations.Add(boxEditor);
-            downOffset = downOffset + 1;
+            representation.Initialize(obj);
+            representation.view = view;
+            representations.Add(representation);
+            column = column + 1;
         }
     }
 

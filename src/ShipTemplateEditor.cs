@@ -45,12 +45,12 @@ public class ShipTemplateEditor : BaseEditor
         (obj as ShipTemplate).Check();
         UpdateList();
 
-        var cic = GetComponentInChildren<ShipEquipmentParameter>();
+        var equipmentParameter = GetComponentInChildren<ShipEquipmentParameter>();
         // Only a hull edit rebuilds the equipment parameter, so equipment slots follow the new
         // hull.
-        if (Sender is HullTemplateParameter && cic != null)
+        if (Sender is HullTemplateParameter && equipmentParameter != null)
         {
-            cic.Initialize("Equiped", (obj as ShipTemplate).Equiped);
+            equipmentParameter.Initialize("Equiped", (obj as ShipTemplate).Equiped);
         }
 
         oldHull = (obj as ShipTemplate).Hull;

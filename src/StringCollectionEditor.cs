@@ -25,10 +25,10 @@ public class StringCollectionEditor : BaseEditor
 
         // A new collection is added to the base and the list rebuilt before selecting it, so the
         // object is already in the list when selected.
-        StringCollection rt = new StringCollection();
-        STBase.Templates.Add(rt);
+        StringCollection collection = new StringCollection();
+        STBase.Templates.Add(collection);
         UpdateList();
-        objectList.SelectObject(rt);
+        objectList.SelectObject(collection);
     }
 
     public override void UpdateList()

@@ -10,10 +10,10 @@ public class TDRotationEditor : MonoBehaviour, IDragHandler
     {
         if (MapEditor.Main.SelectedEntity != null)
         {
-            var y = transform.rotation * Vector3.right;
+            var handleRight = transform.rotation * Vector3.right;
             // The z of the cross product between the handle's right axis and the drag delta gives
             // signed degrees: dragging across the axis turns, dragging along it does nothing.
-            MapEditor.Main.SelectedEntity.transform.rotation *= Quaternion.Euler(0, 0, Vector3.Cross(y, data.delta).z);
+            MapEditor.Main.SelectedEntity.transform.rotation *= Quaternion.Euler(0, 0, Vector3.Cross(handleRight, data.delta).z);
         }
     }
     // Start is called before the first frame update

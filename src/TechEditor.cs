@@ -21,10 +21,10 @@ public class TechEditor : BaseEditor
     public override void NewObject()
     {
         base.NewObject();
-        Technology n = new Technology();
-        techBase.Templates.Add(n);
+        Technology technology = new Technology();
+        techBase.Templates.Add(technology);
         UpdateList();
-        objectList.SelectObject(n);
+        objectList.SelectObject(technology);
     }
 
     /// <summary>
