@@ -46,7 +46,7 @@ public class InfoPieceBase : MonoBehaviour
         }
     }
 
-    public InfoPiece GetSInfoPieceFromLink(string link)
+    public InfoPiece GetInfoPieceFromLink(string link)
     {
         foreach (var template in Templates)
         {

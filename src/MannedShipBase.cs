@@ -12,7 +12,7 @@ public class MannedShipBase : MonoBehaviour
     /// Matches by ToString, so a link is only found while it equals the template's ToString output;
     /// returns null when nothing matches.
     /// </summary>
-    public MannedShipTemplate GetPersonFromLink(string link)
+    public MannedShipTemplate GetMannedShipFromLink(string link)
     {
         foreach (MannedShipTemplate item in Templates)
         {

@@ -358,7 +358,7 @@ public class MobBase : Entity, Interactable, Requestable, Damageable
         // Ships appear on a ring of radius 14 around the base, at a random angle.
         Vector2 offset = new Vector2(Mathf.Cos(ang), Mathf.Sin(ang)) * 14;
 
-        MannedShipTemplate target = DatabaseCollection.Main.mshipTemplates.GetPersonFromLink(pars.EntToSpawn);
+        MannedShipTemplate target = DatabaseCollection.Main.mshipTemplates.GetMannedShipFromLink(pars.EntToSpawn);
         var createdEnt = EntityFactory.Main.CreateMannedShipFromTemplate(target, (Vector2)transform.position + offset, ang, UniqueName, false);
         
         children.Add(createdEnt.GetComponent<Ship>());

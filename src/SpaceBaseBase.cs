@@ -11,7 +11,7 @@ public class SpaceBaseBase : MonoBehaviour
     /// <summary>
     /// Matches on ToString, not ID; returns null when nothing matches.
     /// </summary>
-    public SpaceBaseTemplate GetSpaceBaseModuleFromLink(string link)
+    public SpaceBaseTemplate GetSpaceBaseFromLink(string link)
     {
         foreach (SpaceBaseTemplate item in templates)
         {

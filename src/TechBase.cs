@@ -46,7 +46,7 @@ public class TechBase : MonoBehaviour
     /// <summary>
     /// Matches on ToString; returns null on a miss.
     /// </summary>
-    public Technology GetTechLinkFromLink(string link)
+    public Technology GetTechFromLink(string link)
     {
         foreach (Technology item in Templates)
         {

@@ -706,7 +706,7 @@ public class PersonTemplate : Saveable
         {
             // Links are resolved through the info template database, so that database must be
             // loaded before templates are filled.
-            StartingInfo.Add(DatabaseCollection.Main.infoTemplates.GetSInfoPieceFromLink(p));
+            StartingInfo.Add(DatabaseCollection.Main.infoTemplates.GetInfoPieceFromLink(p));
         }
     }
     public object GetImage()
