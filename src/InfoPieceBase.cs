@@ -57,13 +57,13 @@ public class InfoPieceBase : MonoBehaviour
     }
 
     /// <summary>
-    /// Compares ID, not ToString, despite the parameter name.
+    /// Compares ID, not ToString.
     /// </summary>
-    public InfoPiece GetInfoPieceFromID(string link)
+    public InfoPiece GetInfoPieceFromID(string id)
     {
         foreach (var template in Templates)
         {
-            if (template.ID == link)
+            if (template.ID == id)
                 return template;
         }
         return null;

@@ -106,11 +106,11 @@ public class ItemTemplateBase : MonoBehaviour
     /// <summary>
     /// Matches on ID; GetItemFromLink below matches on ToString.
     /// </summary>
-    public ItemTemplate GetItemFromID(string link)
+    public ItemTemplate GetItemFromID(string id)
     {
         foreach (var template in templates)
         {
-            if (template.ID == link)
+            if (template.ID == id)
                 return template;
         }
         return null;

@@ -25,11 +25,11 @@ public class SpaceBaseBase : MonoBehaviour
     /// <summary>
     /// Matches on ID; the first hit wins and a miss returns null.
     /// </summary>
-    public SpaceBaseTemplate GetSpaceBaseFromID(string link)
+    public SpaceBaseTemplate GetSpaceBaseFromID(string id)
     {
         foreach (SpaceBaseTemplate item in templates)
         {
-            if (item.ID == link)
+            if (item.ID == id)
             {
                 return item;
             }

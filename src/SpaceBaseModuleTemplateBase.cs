@@ -23,13 +23,13 @@ public class SpaceBaseModuleTemplateBase : MonoBehaviour
         return null;
     }
     /// <summary>
-    /// Compares ID with the argument, which despite its name is an ID; null if none.
+    /// Compares ID with the argument; null if none.
     /// </summary>
-    public SpaceBaseModuleTemplate GetSpaceBaseModuleFromID(string link)
+    public SpaceBaseModuleTemplate GetSpaceBaseModuleFromID(string id)
     {
         foreach (SpaceBaseModuleTemplate item in templates)
         {
-            if (item.ID == link)
+            if (item.ID == id)
             {
                 return item;
             }

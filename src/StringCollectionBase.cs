@@ -40,11 +40,11 @@ public class StringCollectionBase : MonoBehaviour
     /// <summary>
     /// Returns the first pool with the ID, or null when none matches.
     /// </summary>
-    public StringCollection GetStringCollectionFromID(string link)
+    public StringCollection GetStringCollectionFromID(string id)
     {
         foreach (StringCollection item in Templates)
         {
-            if (item.ID == link)
+            if (item.ID == id)
             {
                 return item;
             }

@@ -60,11 +60,11 @@ public class TechBase : MonoBehaviour
     /// <summary>
     /// Matches on ID; the first hit wins, null on a miss.
     /// </summary>
-    public Technology GetTechFromID(string link)
+    public Technology GetTechFromID(string id)
     {
         foreach (Technology item in Templates)
         {
-            if (item.ID == link)
+            if (item.ID == id)
             {
                 return item;
             }
