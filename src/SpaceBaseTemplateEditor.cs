@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Editor panel for space base templates; the field name ModuleBase is kept as it stands.
+/// Editor panel for space base templates.
 /// </summary>
 public class SpaceBaseTemplateEditor : BaseEditor
 {
