@@ -22,10 +22,10 @@ public class InfoPieceBase : MonoBehaviour
     public List<string> SaveDB()
     {
         List<string> Lines = new List<string>();
-        foreach (InfoPiece skillTemplate in Templates)
+        foreach (InfoPiece template in Templates)
         {
             // Save all items
-            string MyPath = skillTemplate.SaveToFile().Replace(Core.DataPath, "");
+            string MyPath = template.SaveToFile().Replace(Core.DataPath, "");
             Lines.Add(MyPath);
         }
         return Lines;
@@ -40,15 +40,13 @@ public class InfoPieceBase : MonoBehaviour
         foreach (var filename in filenames)
         {
             var path = Core.DataPath + filename;
-            var paths = path.Split('/');
-            var InfoPath = paths[paths.Length - 1].Split('_');
             InfoPiece template = new InfoPiece();
             template.LoadFromFile(path);
             Templates.Add(template);
         }
     }
 
-    public InfoPiece GetSInfoPieceFromLink(string link)
+    public InfoPiece GetInfoPieceFromLink(string link)
     {
         foreach (var template in Templates)
         {
@@ -59,13 +57,13 @@ public class InfoPieceBase : MonoBehaviour
     }
 
     /// <summary>
-    /// Compares ID, not ToString, despite the parameter name.
+    /// Compares ID, not ToString.
     /// </summary>
-    public InfoPiece GetInfoPieceFromID(string link)
+    public InfoPiece GetInfoPieceFromID(string id)
     {
         foreach (var template in Templates)
         {
-            if (template.ID == link)
+            if (template.ID == id)
                 return template;
         }
         return null;

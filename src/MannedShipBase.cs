@@ -12,7 +12,7 @@ public class MannedShipBase : MonoBehaviour
     /// Matches by ToString, so a link is only found while it equals the template's ToString output;
     /// returns null when nothing matches.
     /// </summary>
-    public MannedShipTemplate GetPersonFromLink(string link)
+    public MannedShipTemplate GetMannedShipFromLink(string link)
     {
         foreach (MannedShipTemplate item in Templates)
         {
@@ -43,9 +43,6 @@ public class MannedShipBase : MonoBehaviour
         foreach (string item in filenames)
         {
             string filename = Core.DataPath + item;
-            string[] tempA = filename.Split('/');
-            string cutFilename = tempA[tempA.Length - 1];
-            string[] tempB = cutFilename.Split('_');
             MannedShipTemplate temp = new MannedShipTemplate();
             temp.LoadFromFile(filename);
             Templates.Add(temp);

@@ -11,7 +11,7 @@ public class SpaceBaseBase : MonoBehaviour
     /// <summary>
     /// Matches on ToString, not ID; returns null when nothing matches.
     /// </summary>
-    public SpaceBaseTemplate GetSpaceBaseModuleFromLink(string link)
+    public SpaceBaseTemplate GetSpaceBaseFromLink(string link)
     {
         foreach (SpaceBaseTemplate item in templates)
         {
@@ -25,11 +25,11 @@ public class SpaceBaseBase : MonoBehaviour
     /// <summary>
     /// Matches on ID; the first hit wins and a miss returns null.
     /// </summary>
-    public SpaceBaseTemplate GetSpaceBaseFromID(string link)
+    public SpaceBaseTemplate GetSpaceBaseFromID(string id)
     {
         foreach (SpaceBaseTemplate item in templates)
         {
-            if (item.ID == link)
+            if (item.ID == id)
             {
                 return item;
             }
@@ -45,9 +45,6 @@ public class SpaceBaseBase : MonoBehaviour
         foreach (string item in filenames)
         {
             string filename = Core.DataPath + item;
-            string[] tempA = filename.Split('/');
-            string cutFilename = tempA[tempA.Length - 1];
-            string[] tempB = cutFilename.Split('_');
             SpaceBaseTemplate temp = new SpaceBaseTemplate();
             temp.LoadFromFile(filename);
             templates.Add(temp);

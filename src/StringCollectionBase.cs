@@ -32,9 +32,6 @@ public class StringCollectionBase : MonoBehaviour
         foreach (string item in filenames)
         {
             string filename = Core.DataPath + item;
-            string[] tempA = filename.Split('/');
-            string cutFilename = tempA[tempA.Length - 1];
-            string[] tempB = cutFilename.Split('_');
             StringCollection temp = new StringCollection();
             temp.LoadFromFile(filename);
             Templates.Add(temp);
@@ -43,11 +40,11 @@ public class StringCollectionBase : MonoBehaviour
     /// <summary>
     /// Returns the first pool with the ID, or null when none matches.
     /// </summary>
-    public StringCollection GetStringCollectionFromID(string link)
+    public StringCollection GetStringCollectionFromID(string id)
     {
         foreach (StringCollection item in Templates)
         {
-            if (item.ID == link)
+            if (item.ID == id)
             {
                 return item;
             }

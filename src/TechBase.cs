@@ -31,9 +31,6 @@ public class TechBase : MonoBehaviour
         foreach (string item in filenames)
         {
             string filename = Core.DataPath + item;
-            string[] tempA = filename.Split('/');
-            string cutFilename = tempA[tempA.Length - 1];
-            string[] tempB = cutFilename.Split('_');
             Technology temp = new Technology();
             temp.LoadFromFile(filename);
             Templates.Add(temp);
@@ -49,7 +46,7 @@ public class TechBase : MonoBehaviour
     /// <summary>
     /// Matches on ToString; returns null on a miss.
     /// </summary>
-    public Technology GetTechLinkFromLink(string link)
+    public Technology GetTechFromLink(string link)
     {
         foreach (Technology item in Templates)
         {
@@ -63,11 +60,11 @@ public class TechBase : MonoBehaviour
     /// <summary>
     /// Matches on ID; the first hit wins, null on a miss.
     /// </summary>
-    public Technology GetTechFromID(string link)
+    public Technology GetTechFromID(string id)
     {
         foreach (Technology item in Templates)
         {
-            if (item.ID == link)
+            if (item.ID == id)
             {
                 return item;
             }
