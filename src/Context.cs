@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine;
 using System;
-public partial class Context
+public class Context
 {
     public Dictionary<string, object> ContextDict = new Dictionary<string, object>();
 
@@ -89,9 +89,9 @@ public partial class Context
         {
             var res = condition.Split('|');
             bool status = false;
-            foreach (var or_lb in res)
+            foreach (var part in res)
             {
-                status = status || (CheckCondition(or_lb, chooser));
+                status = status || (CheckCondition(part, chooser));
             }
             satisfied = status;
             return satisfied;
@@ -101,9 +101,9 @@ public partial class Context
         {
             var res = condition.Split('&');
             bool status = true;
-            foreach (var or_lb in res)
+            foreach (var part in res)
             {
-                status = status && (CheckCondition(or_lb, chooser));
+                status = status && (CheckCondition(part, chooser));
             }
             satisfied = status;
             return satisfied;

@@ -18,7 +18,6 @@ public class ContextRecognizer
     /// </summary>
     public static T GetObject<T>(string s, Entity asker, Context context = null)
     {
-        T returnObject = default;
         if (s.StartsWith("objfield:"))
         {
             string[] args = s.Split(':');
@@ -44,11 +43,11 @@ public class ContextRecognizer
             var obj = GetObject<object>(args[1], asker);
             if (obj != null)
             {
-                foreach (PropertyInfo field in obj.GetType().GetProperties())
+                foreach (PropertyInfo property in obj.GetType().GetProperties())
                 {
-                    if (field.Name == args[2])
+                    if (property.Name == args[2])
                     {
-                        return convertInstanceOfObject<T>(field.GetValue(obj));
+                        return convertInstanceOfObject<T>(property.GetValue(obj));
                     }
                 }
             }
@@ -57,7 +56,7 @@ public class ContextRecognizer
         }
         else if (context != null && context.ContextDict.ContainsKey(s))
         {
-            return convertInstanceOfObject<T>(context.GetObject<T>(s));
+            return context.GetObject<T>(s);
         }
         else
         {
@@ -75,7 +74,7 @@ public class ContextRecognizer
             }
         }
 
-        return returnObject;
+        return default;
     }
 
     /// <summary>

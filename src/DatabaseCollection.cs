@@ -68,47 +68,47 @@ public class DatabaseCollection : MonoBehaviour
     /// </summary>
     public List<EntityTemplate> GetEntityTemplates()
     {
-        List<EntityTemplate> List = new List<EntityTemplate>();
+        List<EntityTemplate> templates = new List<EntityTemplate>();
         foreach (var shipTemplate in shipTemplates.GetAll())
         {
             // The "as" cast yields null for an element of another type, so a mismatched entry adds
             // a null to the list rather than throwing.
-            List.Add(shipTemplate as ShipTemplate);
+            templates.Add(shipTemplate as ShipTemplate);
         }
         foreach (var decorTemplate in decorTemplates.GetAll())
         {
-            List.Add(decorTemplate as DecorationTemplate);
+            templates.Add(decorTemplate as DecorationTemplate);
         }
         foreach (var spbaseTemplate in baseTemplates.GetAll())
         {
-            List.Add(spbaseTemplate as SpaceBaseTemplate);
+            templates.Add(spbaseTemplate as SpaceBaseTemplate);
         }
         foreach (var mshipTemplate in mshipTemplates.GetAll())
         {
-            List.Add(mshipTemplate as MannedShipTemplate);
+            templates.Add(mshipTemplate as MannedShipTemplate);
         }
         foreach (var bgTemplate in bgBase.GetAll())
         {
-            List.Add(bgTemplate as BackgroundTemplate);
+            templates.Add(bgTemplate as BackgroundTemplate);
         }
         foreach (var mbTemplate in mbBase.GetAll())
         {
-            List.Add(mbTemplate as MobBaseTemplate);
+            templates.Add(mbTemplate as MobBaseTemplate);
         }
-        foreach (var mbTemplate in ioeBase.GetAll())
+        foreach (var ioeTemplate in ioeBase.GetAll())
         {
-            List.Add(mbTemplate as InteractOnlyEntityTemplate);
+            templates.Add(ioeTemplate as InteractOnlyEntityTemplate);
         }
-        foreach (var mbTemplate in gateBase.GetAll())
+        foreach (var gateTemplate in gateBase.GetAll())
         {
-            List.Add(mbTemplate as GateTemplate);
+            templates.Add(gateTemplate as GateTemplate);
         }
 
         // These two entries are created fresh on every call and are not read from any module file.
-        List.Add(new SpaceBaseSpotTemplate());
-        List.Add(new AuroraRoadTemplate());
+        templates.Add(new SpaceBaseSpotTemplate());
+        templates.Add(new AuroraRoadTemplate());
 
-        return List;
+        return templates;
     }
 
     /// <summary>
@@ -160,18 +160,18 @@ public class DatabaseCollection : MonoBehaviour
                 return mbTemplate as EntityTemplate;
             }
         }
-        foreach (var mbTemplate in ioeBase.GetAll())
+        foreach (var ioeTemplate in ioeBase.GetAll())
         {
-            if (mbTemplate.ToString() == s)
+            if (ioeTemplate.ToString() == s)
             {
-                return mbTemplate as EntityTemplate;
+                return ioeTemplate as EntityTemplate;
             }
         }
-        foreach (var mbTemplate in gateBase.GetAll())
+        foreach (var gateTemplate in gateBase.GetAll())
         {
-            if (mbTemplate.ToString() == s)
+            if (gateTemplate.ToString() == s)
             {
-                return mbTemplate as EntityTemplate;
+                return gateTemplate as EntityTemplate;
             }
         }
         return null;
@@ -183,22 +183,22 @@ public class DatabaseCollection : MonoBehaviour
     /// </summary>
     public List<EntityTemplate> GetEntityTemplates(string s)
     {
-        List<EntityTemplate> List = new List<EntityTemplate>();
+        List<EntityTemplate> templates = new List<EntityTemplate>();
         foreach (var shipTemplate in shipTemplates.GetAll())
         {
             if (shipTemplate.GetType().ToString().Contains(s))
             {
-                List.Add(shipTemplate as ShipTemplate);
+                templates.Add(shipTemplate as ShipTemplate);
             }
         }
         foreach (var decorTemplate in decorTemplates.GetAll())
         {
             if (decorTemplate.GetType().ToString().Contains(s))
             {
-                List.Add(decorTemplate as DecorationTemplate);
+                templates.Add(decorTemplate as DecorationTemplate);
             }
         }
-        return List;
+        return templates;
     }
     // Start is called before the first frame update
     public void Start()

@@ -265,7 +265,7 @@ public class DecisionOption
                     var mode = ControllerMode.ConstructFromString(NextMode, cont);
                     if (mode != null)
                     {
-                        (mode as ControllerMode).MainController = (chooser.controller as ArtificialController);
+                        mode.MainController = (chooser.controller as ArtificialController);
                         (chooser.controller as ArtificialController).InterruptWithMode(mode);
                     }
                     else

@@ -55,12 +55,12 @@ public class DecisionTreeNodeView : ParameterList
                 DecisionTreeName.text = "___!NO!ID!___";
             }
             // Makes sure the tree has a root node to show.
-            if(((DecisionTree)obj).Nodes.Count==0)
+            if(currentTree.Nodes.Count==0)
             {
-                ((DecisionTree)obj).Nodes.Add( new DecisionNode());
+                currentTree.Nodes.Add( new DecisionNode());
             }
 
-            currentNode = ((DecisionTree)obj).Nodes[0];
+            currentNode = currentTree.Nodes[0];
             ShowNode(currentNode);
         }
     }

@@ -250,7 +250,7 @@ public class Event{
         int chosen = -1;
         // Starting "best" distance. A base more than 1,000,000 units from Starter can never be
         // chosen.
-        float d = 1000000;
+        float closestDistance = 1000000;
         Debug.Log("Looking for " + TargetTags);
         for (int i = 0; i < Bases.Length; i++){
             if (Bases[i] != null){
@@ -271,8 +271,8 @@ public class Event{
                 }
                 if (Suitable){
                     float distance = Vector3.Distance(Starter.transform.position, Bases[i].transform.position);
-                    if (distance < d){
-                        d = distance;
+                    if (distance < closestDistance){
+                        closestDistance = distance;
                         chosen = i;
                     }
                 }
@@ -339,7 +339,7 @@ public class Event{
 
         Debug.Log("People recruited: " + suitableGroup.Count);
         //Launch Sequence on Leader:
-        Context con = new global::Context();
+        Context con = new Context();
         con.SetObject("Target", targetBase);
         con.SetObject("TargetPos", targetBase.transform.position);
         // Origin is the event's Target, not its Starter. The sequence receives the entity the

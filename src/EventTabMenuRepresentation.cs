@@ -26,21 +26,21 @@ public class EventTabMenuRepresentation: MonoBehaviour
         
     }
 
-    public void Initialize(Event tg, int ind)
+    public void Initialize(Event ev, int index)
     {
-        Target = tg;
-        Name.text = tg.Name;
-        if (tg.Starter != null)
+        Target = ev;
+        Name.text = ev.Name;
+        if (ev.Starter != null)
         {
             // Space bases show their Name. Other starters show their Unity object name, and a
             // missing starter is marked as Global.
-            if (tg.Starter is SpaceBase)
+            if (ev.Starter is SpaceBase)
             {
-                Description.text = (tg.Starter as SpaceBase).Name;
+                Description.text = (ev.Starter as SpaceBase).Name;
             }
             else
             {
-                Description.text = tg.Starter.name;
+                Description.text = ev.Starter.name;
             }
         }
         else
@@ -48,12 +48,12 @@ public class EventTabMenuRepresentation: MonoBehaviour
             Description.text = "<color=#f5d016>Global</color>";
         }
         // A priority above 5 adds a red "(I)" marker.
-        if(tg.Priority > 5)
+        if(ev.Priority > 5)
         {
             Description.text += " <color=#fe2603>(I)</color>";
         }
 
-        Index = ind;
+        Index = index;
     }
 
     public void OnThisChosen ()

@@ -70,7 +70,7 @@ public class EventWindow: TabMenuWindow
         // k runs from Count-1 down to 0. Row k is placed k row-heights down, so the last event
         // appears at the top.
         int k = loaded.Count - 1;
-        foreach (var obj in loaded) //Output loaded events
+        foreach (var ev in loaded) //Output loaded events
         {
             var inst = Instantiate(Representation);
             inst.transform.SetParent(List, false);
@@ -78,13 +78,13 @@ public class EventWindow: TabMenuWindow
             var rt = inst.GetComponent<RectTransform>();
             rt.localPosition = rt.localPosition + (Vector3.down * (Representation.GetComponent<RectTransform>().rect.height + DownOffset) * k + ConstOffset);
 
-            var reinst = inst.GetComponent<EventTabMenuRepresentation>();
+            var row = inst.GetComponent<EventTabMenuRepresentation>();
             // Initialize overwrites this with Count-1-k, the event's index in ActiveEvents, which
             // matches its position in representations.
-            reinst.Index = k;
-            reinst.Main = this;
-            representations.Add(reinst);
-            reinst.Initialize(obj, loaded.Count - 1 - k);
+            row.Index = k;
+            row.Main = this;
+            representations.Add(row);
+            row.Initialize(ev, loaded.Count - 1 - k);
             k--;
         }
 

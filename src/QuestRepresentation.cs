@@ -13,11 +13,11 @@ public class QuestRepresentation : MonoBehaviour
 
     public int Index;
 
-    public void Initialize(Quest tg, int ind)
+    public void Initialize(Quest quest, int index)
     {
-        Target = tg;
-        Name.text = tg.Name;
-        Index = ind;
+        Target = quest;
+        Name.text = quest.Name;
+        Index = index;
 
     }
 
