@@ -15,7 +15,7 @@ public class GraphicsDatabase : MonoBehaviour
     /// Named prefabs take priority; any other ID is treated as a file path under the Graphics
     /// folder.
     /// </summary>
-    public GameObject GetGraphics(string ID, int SortingLayer = 1)
+    public GameObject GetGraphics(string ID, int SortingLayer = SpriteType.Decoration)
     {
         foreach (var graphicObject in graphicObjects)
         {
@@ -41,7 +41,7 @@ public class GraphicsDatabase : MonoBehaviour
     /// One instance is created per path and reused on every later call, so callers share and must
     /// not destroy it.
     /// </summary>
-    public GameObject GetImageFromDrive(string path, int SortingLayer = 1)
+    public GameObject GetImageFromDrive(string path, int SortingLayer = SpriteType.Decoration)
     {
         GameObject result = null;
         if (!ObjBase.ContainsKey(path))
@@ -64,17 +64,17 @@ public class GraphicsDatabase : MonoBehaviour
     {
         // Cache keys are full paths, so "a.png" is stored as DataPath + "/Graphics/a.png".
         path = Core.DataPath + "/Graphics/" + path;
-        Texture2D text;
+        Texture2D texture;
         if (!TextureBase.ContainsKey(path))
         {
-            text = LoadPNG(path);
-            if (text == null)
-                text = graphicObjects[0].GetComponent<SpriteRenderer>().sprite.texture;
-            TextureBase.Add(path, text);
+            texture = LoadPNG(path);
+            if (texture == null)
+                texture = graphicObjects[0].GetComponent<SpriteRenderer>().sprite.texture;
+            TextureBase.Add(path, texture);
         }
         else
-            text = TextureBase[path];
-        return text;
+            texture = TextureBase[path];
+        return texture;
     }
 
     /// <summary>
@@ -83,10 +83,10 @@ public class GraphicsDatabase : MonoBehaviour
     /// </summary>
     public Sprite GetSprite(string path)
     {
-        Texture2D text = GetTexture(path);
+        Texture2D texture = GetTexture(path);
         if (!SpriteBase.ContainsKey(path))
         {
-            Sprite spriteToAdd = Sprite.Create(text, new Rect(0, 0, text.width, text.height), new Vector2(.5f, .5f));
+            Sprite spriteToAdd = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(.5f, .5f));
             SpriteBase.Add(path, spriteToAdd);
         }
         return SpriteBase[path];

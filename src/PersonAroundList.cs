@@ -54,17 +54,17 @@ public class PersonAroundList : MonoBehaviour
         num = 0;
         int k = 0;
         CurrentList = list;
-        foreach (Person res in CurrentList)
+        foreach (Person person in CurrentList)
         {
-            GameObject tmp = Instantiate(Representation);
-            tmp.transform.SetParent(transform, false);
-            tmp.GetComponent<RectTransform>().localPosition=GetComponent<RectTransform>().localPosition;
-            tmp.GetComponent<RectTransform>().localPosition += Vector3.down* (Representation.GetComponent<RectTransform>().rect.height+DownOffset)*k+ConstOffset;
-            PersonToTalkRepresentation tmp2 = tmp.GetComponent<PersonToTalkRepresentation>();
-            tmp2.AssociatedIndex = k;
-            tmp2.view = this;
-            representations.Add(tmp2);
-            tmp2.Initialize(res);
+            GameObject row = Instantiate(Representation);
+            row.transform.SetParent(transform, false);
+            row.GetComponent<RectTransform>().localPosition=GetComponent<RectTransform>().localPosition;
+            row.GetComponent<RectTransform>().localPosition += Vector3.down* (Representation.GetComponent<RectTransform>().rect.height+DownOffset)*k+ConstOffset;
+            PersonToTalkRepresentation representation = row.GetComponent<PersonToTalkRepresentation>();
+            representation.AssociatedIndex = k;
+            representation.view = this;
+            representations.Add(representation);
+            representation.Initialize(person);
             k++;
         }
         // The content height grows to fit every row, so scrolling has room.

@@ -67,8 +67,8 @@ public class Quest : Requestable
                 ObjectForAction = "ent_" + (q.ObjectForAction as Entity).UniqueName;
             if(q.ObjectForAction is Item)
             {
-                var zz = q.ObjectForAction as Item;
-                ObjectForAction = "it_" + zz.ID;
+                var item = q.ObjectForAction as Item;
+                ObjectForAction = "it_" + item.ID;
             }
         }
     }
@@ -98,8 +98,7 @@ public class Quest : Requestable
     
     
     public string GetSerialization() {
-        string s = JsonUtility.ToJson(new QuestSerializedRepresentation(this));
-        return s;
+        return JsonUtility.ToJson(new QuestSerializedRepresentation(this));
     }
 
     public Quest(string s)
@@ -108,8 +107,8 @@ public class Quest : Requestable
     }
 
     public void FillFromSerialization(string s) {
-        var qq = JsonUtility.FromJson<QuestSerializedRepresentation>(s);
-        LoadQuestFromRepr(qq);
+        var repr = JsonUtility.FromJson<QuestSerializedRepresentation>(s);
+        LoadQuestFromRepr(repr);
         }
     /// <summary>
     /// Names are looked up in Core.Main.Entities, so every referenced base or entity must be
@@ -154,17 +153,17 @@ public class Quest : Requestable
         // yet rewarded, a new copy is put into the cargo and becomes the quest's item.
         if(q.ObjectForAction.StartsWith("it_"))
         {
-            var f = true;
+            var notInCargo = true;
             foreach (var item in (PlayerController.Main.person.Container.HostEntity as Ship).Cargo.Items)
             {
                 if(item.ID == q.ObjectForAction.Substring(3))
                 {
                     ObjectForAction = item;
-                    f = false;
+                    notInCargo = false;
                     break;
                 }
             }
-            if (f && state != QuestState.Rewarded) { 
+            if (notInCargo && state != QuestState.Rewarded) { 
                 ObjectForAction = ItemFactory.GenerateItemFromID(q.ObjectForAction.Substring(3), 1);
                 (PlayerController.Main.person.Container.HostEntity as Ship).Cargo.AddItem(ObjectForAction as Item);
             }
@@ -191,10 +190,10 @@ public class Quest : Requestable
         }
         if (SequenceToStart != "")
         {
-            var r = new Context();
+            var cont = new Context();
             if (PlayerController.Main.person.PersonalContext != null)
-                r.AbsorbContext(PlayerController.Main.person.PersonalContext);
-            SequenceFactory.GetSequenceByID(SequenceToStart,r, PlayerController.Main.person)?.Launch();
+                cont.AbsorbContext(PlayerController.Main.person.PersonalContext);
+            SequenceFactory.GetSequenceByID(SequenceToStart,cont, PlayerController.Main.person)?.Launch();
         }
     }
 
@@ -283,10 +282,10 @@ public class Quest : Requestable
         CurrentQuestIndicator.Main.UpdateIndicator();
         if (SequenceToFinish != "")
         {
-            var r = new Context();
+            var cont = new Context();
             if (PlayerController.Main.person.PersonalContext != null)
-                r.AbsorbContext(PlayerController.Main.person.PersonalContext);
-            SequenceFactory.GetSequenceByID(SequenceToFinish, r, PlayerController.Main.person)?.Launch();
+                cont.AbsorbContext(PlayerController.Main.person.PersonalContext);
+            SequenceFactory.GetSequenceByID(SequenceToFinish, cont, PlayerController.Main.person)?.Launch();
         }
         if(EventOnFinish != "")
         {
@@ -336,13 +335,13 @@ public class Quest : Requestable
     /// </summary>
     public void InitializeDelivery(string Param)
     {
-        List<SpaceBase> bssps;
+        List<SpaceBase> bases;
         if(Giver != null)
-            bssps = Core.Main.GetClosestBases(Giver, 3);
+            bases = Core.Main.GetClosestBases(Giver, 3);
         else
-            bssps = Core.Main.GetClosestBases(PlayerController.Main.person.Container.HostEntity.transform.position, 3);
-        if (bssps.Count != 0)
-            Taker = bssps[UnityEngine.Random.Range(0, bssps.Count)];
+            bases = Core.Main.GetClosestBases(PlayerController.Main.person.Container.HostEntity.transform.position, 3);
+        if (bases.Count != 0)
+            Taker = bases[UnityEngine.Random.Range(0, bases.Count)];
         else
         {
             Taker = Giver;
@@ -411,34 +410,34 @@ public class Quest : Requestable
     /// Every quest starts in the Taken state, and the reward is scaled by current inflation, for
     /// example 100 at 1.2 inflation gives 120.
     /// </summary>
-    public Quest(QuestTemplate tmp,SpaceBase Giver = null)
+    public Quest(QuestTemplate template,SpaceBase Giver = null)
     {
-        ID = tmp.ID;
-        Type = tmp.Type;
-        TimeToComplete = tmp.TimeToComplete;
+        ID = template.ID;
+        Type = template.Type;
+        TimeToComplete = template.TimeToComplete;
         state = QuestState.Taken;
-        Name = tmp.Name;
-        Description = tmp.Description;
-        Objective = tmp.Objective;
+        Name = template.Name;
+        Description = template.Description;
+        Objective = template.Objective;
         this.Giver = Giver;
-        OnFinish = tmp.OnFinish;
-        Reward = tmp.Reward * Economics.Main.Inflation;
-        SequenceToStart = tmp.SequenceOnStart;
-        SequenceToFinish = tmp.SequenceOnFinish;
-        EventOnFinish = tmp.EventOnFinish;
+        OnFinish = template.OnFinish;
+        Reward = template.Reward * Economics.Main.Inflation;
+        SequenceToStart = template.SequenceOnStart;
+        SequenceToFinish = template.SequenceOnFinish;
+        EventOnFinish = template.EventOnFinish;
         switch (Type)
         {
             case QuestType.Delivery:
-                InitializeDelivery(tmp.ObjectInQuestion);
+                InitializeDelivery(template.ObjectInQuestion);
                 break;
             case QuestType.Kill:
-                InitializeKill(tmp.ObjectInQuestion);
+                InitializeKill(template.ObjectInQuestion);
                 break;
             case QuestType.Protect:
-                InitializeProtect(tmp.ObjectInQuestion);
+                InitializeProtect(template.ObjectInQuestion);
                 break;
             case QuestType.Sequence:
-                InitializeSequence(tmp.ObjectInQuestion);
+                InitializeSequence(template.ObjectInQuestion);
                 break;
         }
 

@@ -52,32 +52,32 @@ public class QuestWindow : TabMenuWindow
     /// </summary>
     public void UpdateList()
     {
-        int r_l = representations.Count;
-        // Removes index 0 r_l times because RemoveAt shifts the list; the count is cached first
+        int count = representations.Count;
+        // Removes index 0 count times because RemoveAt shifts the list; the count is cached first
         // since it shrinks during the loop.
-        for (int i = 0; i < r_l; i++)
+        for (int i = 0; i < count; i++)
         {
             Destroy(representations[0].gameObject);
             representations.RemoveAt(0);
         }
         List<Quest> quests = PlayerController.Main.QuestsTaken;
-        int index_q = 0;
+        int index = 0;
         foreach (Quest q in quests)
         {
-            GameObject g = Instantiate(Representation);
-            g.transform.SetParent(List, false);
-            g.GetComponent<RectTransform>().position = List.GetComponent<RectTransform>().position;
-            RectTransform rtr = g.GetComponent<RectTransform>();
+            GameObject row = Instantiate(Representation);
+            row.transform.SetParent(List, false);
+            row.GetComponent<RectTransform>().position = List.GetComponent<RectTransform>().position;
+            RectTransform rowRect = row.GetComponent<RectTransform>();
             // Rows stack downward by row height plus DownOffset; with height 40 and offset 5, row
             // 2 sits 90 units below the first, plus ConstOffset.
-            rtr.localPosition += (Vector3.down) * (Representation.GetComponent<RectTransform>().rect.height + DownOffset) * index_q + ConstOffset;
-            QuestRepresentation qr = g.GetComponent<QuestRepresentation>();
-            qr.Index = index_q;
-            qr.Main = this;
-            representations.Add(qr);
-            qr.Initialize(q, index_q);
+            rowRect.localPosition += (Vector3.down) * (Representation.GetComponent<RectTransform>().rect.height + DownOffset) * index + ConstOffset;
+            QuestRepresentation representation = row.GetComponent<QuestRepresentation>();
+            representation.Index = index;
+            representation.Main = this;
+            representations.Add(representation);
+            representation.Initialize(q, index);
 
-            index_q++;
+            index++;
         }
         if (ChosenIndex < quests.Count && ChosenIndex > -1)
         {
@@ -112,8 +112,8 @@ public class QuestWindow : TabMenuWindow
     /// </summary>
     public void TrackSelected()
     {
-        List<Quest> q = PlayerController.Main.QuestsTaken;
-        if (ChosenIndex < q.Count)
+        List<Quest> quests = PlayerController.Main.QuestsTaken;
+        if (ChosenIndex < quests.Count)
         {
             if (PlayerController.Main.CurrentQuest != ChosenIndex)
             {
@@ -134,9 +134,9 @@ public class QuestWindow : TabMenuWindow
     /// </summary>
     public void UpdateView()
     {
-        List<Quest> q = PlayerController.Main.QuestsTaken;
+        List<Quest> quests = PlayerController.Main.QuestsTaken;
         CurrentQuestIndicator.Main.UpdateIndicator();
-        if (ChosenIndex < q.Count)
+        if (ChosenIndex < quests.Count)
         {
             if (PlayerController.Main.CurrentQuest != ChosenIndex)
             {
@@ -146,25 +146,25 @@ public class QuestWindow : TabMenuWindow
             {
                 Tracking.GetComponentInChildren<Text>().text = "Untrack";
             }
-            QuestDescription.text = q[ChosenIndex].Description;
+            QuestDescription.text = quests[ChosenIndex].Description;
             string s = "";
-            if (q[ChosenIndex].Giver != null)
+            if (quests[ChosenIndex].Giver != null)
             {
-                s += "Issued by: " + q[ChosenIndex].Giver.Name;
+                s += "Issued by: " + quests[ChosenIndex].Giver.Name;
             }
             s = s + "\n";
             s = s + "\n";
-            s += "Reward: " + q[ChosenIndex].Reward.ToString();
+            s += "Reward: " + quests[ChosenIndex].Reward.ToString();
             s = s + "\n";
             s = s + "\n";
 
             // The deadline shown is the current game time plus TimeToComplete, so it moves forward
             // as time passes.
-            s += "Deadline: " + GlobalTime.Main.GetDate(GlobalTime.Main.GTime + q[ChosenIndex].TimeToComplete);
+            s += "Deadline: " + GlobalTime.Main.GetDate(GlobalTime.Main.GTime + quests[ChosenIndex].TimeToComplete);
             s = s + "\n";
             s = s + "\n";
 
-            s += q[ChosenIndex].Objective;
+            s += quests[ChosenIndex].Objective;
             QuestShort.text = s;
         }
     }
