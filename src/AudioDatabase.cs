@@ -29,10 +29,10 @@ public class AudioDatabase : MonoBehaviour
 
     public void GetAll()
     {
-        foreach (string sub in System.IO.Directory.GetFiles(Core.DataPath + "/Audio/"))
+        foreach (string file in System.IO.Directory.GetFiles(Core.DataPath + "/Audio/"))
         {
-            Debug.Log(sub);
-            StartCoroutine(LoadFile(sub));
+            Debug.Log(file);
+            StartCoroutine(LoadFile(file));
         }
     }
     /// <summary>

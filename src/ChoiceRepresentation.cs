@@ -33,9 +33,9 @@ public class ChoiceRepresentation : MonoBehaviour
 
         if (func == "Transition")
         {
-            Transition tt = obj as Transition;
-            // A non-Transition obj makes tt null and this line throws.
-            label.text = tt.Destination;
+            Transition transition = obj as Transition;
+            // A non-Transition obj makes transition null and this line throws.
+            label.text = transition.Destination;
         }
 
         ObjNum = num;

@@ -63,8 +63,8 @@ public class EventTemplate : Saveable
     /// Tags is null.
     /// </summary>
     public bool CheckTag(string tag){
-        string[] vs = Tags.Split('|');
-        foreach (string s in vs){
+        string[] tags = Tags.Split('|');
+        foreach (string s in tags){
             if (s == tag){
                 return true;
             }

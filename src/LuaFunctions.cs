@@ -54,12 +54,12 @@ public static class LuaFunctions
     /// <summary>
     /// Uses a strict distance test, so a base exactly f away is left out.
     /// </summary>
-    public static List< SpaceBase> GetSpaceBasesAround(Vector2 point, float f)
+    public static List< SpaceBase> GetSpaceBasesAround(Vector2 point, float radius)
     {
         List<SpaceBase> bases = new List<SpaceBase>();
         foreach(SpaceBase item in Core.Main.Base.Values)
         {
-            if(Vector2.Distance(item.transform.position, point) < f)
+            if(Vector2.Distance(item.transform.position, point) < radius)
             {
                 bases.Add(item);
             }
@@ -70,17 +70,17 @@ public static class LuaFunctions
     /// <summary>
     /// Returns positions rather than bases; a null entity throws.
     /// </summary>
-    public static List<Vector3> GetSpaceBasesAroundEntity(Entity point, float f)
+    public static List<Vector3> GetSpaceBasesAroundEntity(Entity entity, float radius)
     {
-        List<Vector3> bases = new List<Vector3>();
+        List<Vector3> positions = new List<Vector3>();
         foreach (SpaceBase item in Core.Main.Base.Values)
         {
-            if (Vector2.Distance(item.transform.position, point.transform.position) < f)
+            if (Vector2.Distance(item.transform.position, entity.transform.position) < radius)
             {
-                bases.Add(item.transform.position);
+                positions.Add(item.transform.position);
             }
         }
-        return bases;
+        return positions;
     }
 
     static public Quest AddQuest(string q)

@@ -18,10 +18,10 @@ public class Sequence{
     /// </summary>
     public static bool GlobalInit = false; //Glocbal values initialized.
 
-    public Sequence(SequenceTemplate tmplte, Context cont, Person Launcher){
+    public Sequence(SequenceTemplate template, Context cont, Person Launcher){
         context = cont;
-        ID = tmplte.ID;
-        ScrText = tmplte.Scr;
+        ID = template.ID;
+        ScrText = template.Scr;
         this.Launcher = Launcher;
         Initialize();
     }

@@ -25,19 +25,19 @@ public class SequenceDatabase : MonoBehaviour
     /// </summary>
     public SequenceTemplate GetByID(string ID)
     {
-        SequenceTemplate YADEVELOPER = null;
+        SequenceTemplate found = null;
         foreach(SequenceTemplate item in Templates)
         {
             if (item.ID == ID)
-                YADEVELOPER = item;
+                found = item;
         }
 
-        if(YADEVELOPER is null)
+        if(found is null)
         {
             Debug.Log("Sequence not found: " + ID);
         }
 
-        return YADEVELOPER;
+        return found;
     }
     /// <summary>
     /// Clears the list; names may be relative or already hold Core.DataPath.
@@ -54,12 +54,9 @@ public class SequenceDatabase : MonoBehaviour
             {
                 filename = item;
             }
-            string[] tempA = filename.Split('/');
-            string cutFilename = tempA[tempA.Length - 1];
-            string[] tempB = cutFilename.Split('_');
-            SequenceTemplate temp = new SequenceTemplate();
-            temp.LoadFromFile(filename);
-            Templates.Add(temp);
+            SequenceTemplate template = new SequenceTemplate();
+            template.LoadFromFile(filename);
+            Templates.Add(template);
         }
     }
 

@@ -82,8 +82,8 @@ public class TextParser
         {
             foreach (Capture c in m.Captures)
             {
-                string _id = c.Value.Replace("{", "").Replace("}", "");
-                StringCollection stc = DatabaseCollection.Main.stBase.GetStringCollectionFromID(_id);
+                string id = c.Value.Replace("{", "").Replace("}", "");
+                StringCollection stc = DatabaseCollection.Main.stBase.GetStringCollectionFromID(id);
                 if (stc != null)
                 {
                     // Replace swaps every occurrence of the token, so two identical {id} tokens
@@ -102,23 +102,23 @@ public class TextParser
                     // Keys missing from the context leave the #key# text untouched.
                     if (cont.ContextDict.ContainsKey(c.Value.Replace("#", "")))
                     {
-                        object everything = cont.GetObject<object>(c.Value.Replace("#", ""));
+                        object entry = cont.GetObject<object>(c.Value.Replace("#", ""));
                         // A null value stops handling of this match only; the outer loop goes on
                         // to the next token.
-                        if (everything == null) { break; }
+                        if (entry == null) { break; }
 
-                        if (everything is Ship)
+                        if (entry is Ship)
                         {
                             // A ship is shown by the name of its first passenger; a ship with no
                             // passengers throws here.
-                            val = (everything as Ship).Passengers.Passengers[0].Name;
+                            val = (entry as Ship).Passengers.Passengers[0].Name;
                         }
                         else
-                        if (everything.GetType().GetField("Name") != null)
+                        if (entry.GetType().GetField("Name") != null)
                         {
                             // Only a public field called Name is looked up, so an object exposing
                             // Name as a property falls to the string lookup below.
-                            val = everything.GetType().GetField("Name").GetValue(everything).ToString();
+                            val = entry.GetType().GetField("Name").GetValue(entry).ToString();
                         }
                         else
                         {
