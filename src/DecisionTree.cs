@@ -7,7 +7,7 @@ public class DecisionReaction
 {
     public bool AIOnly;
 
-    public virtual void Act(Person Choose, Context context)
+    public virtual void Act(Person chooser, Context context)
     {
     }
 }

@@ -25,9 +25,9 @@ public class EventFactory : MonoBehaviour
     /// Builds an event from a template, registers it as active and activates it straight away.
     /// Returns null when a raid is throttled.
     /// </summary>
-    public Event GenerateEvent(EventTemplate temp, Entity starter, Entity target){
+    public Event GenerateEvent(EventTemplate template, Entity starter, Entity target){
         Debug.Log("generating event");
-        if (temp.Type == Event.EventType.Raid){
+        if (template.Type == Event.EventType.Raid){
             // At most one raid per 20 units of global time. For example, after a raid at GTime 50,
             // raid requests fail until GTime is above 70. Other event types are never throttled.
             if (GlobalTime.Main.GTime - LastRaidGenerated > 20){
@@ -39,31 +39,31 @@ public class EventFactory : MonoBehaviour
         }
 
         Event ev = new Event();
-        ev.ID = temp.ID;
-        ev.Name = temp.Name;
-        ev.Type = temp.Type;
-        ev.Description = temp.Description;
-        ev.Duration = temp.Duration;
+        ev.ID = template.ID;
+        ev.Name = template.Name;
+        ev.Type = template.Type;
+        ev.Description = template.Description;
+        ev.Duration = template.Duration;
         ev.Starter = starter;
         ev.Target = target;
-        ev.ReactionPlayer = temp.ReactionPlayer;
-        ev.Priority = temp.Priority;
+        ev.ReactionPlayer = template.ReactionPlayer;
+        ev.Priority = template.Priority;
 
-        ev.InfoTranslated = temp.InfoTranslated;
-        ev.OriginTags = temp.OriginTags;
-        ev.ReactionAI = temp.ReactionAI;
-        ev.SequenceToLaunch = temp.SequenceToLaunch;
-        ev.Modifiers = temp.Modifiers;
-        ev.Distance = temp.Distance;
-        ev.Tags = temp.Tags;
-        ev.TargetTags = temp.TargetTags;
-        ev.SpecialTags = temp.SpecialTags;
-        ev.SpecialTags2 = temp.SpecialTags2;
-        ev.source = temp.source;
-        ev.response1 = temp.response1;
-        ev.response2 = temp.response2;
-        ev.LTGoal = temp.LTGoal;
-        ev.OnFinishSequence = temp.OnFinishSequence;
+        ev.InfoTranslated = template.InfoTranslated;
+        ev.OriginTags = template.OriginTags;
+        ev.ReactionAI = template.ReactionAI;
+        ev.SequenceToLaunch = template.SequenceToLaunch;
+        ev.Modifiers = template.Modifiers;
+        ev.Distance = template.Distance;
+        ev.Tags = template.Tags;
+        ev.TargetTags = template.TargetTags;
+        ev.SpecialTags = template.SpecialTags;
+        ev.SpecialTags2 = template.SpecialTags2;
+        ev.source = template.source;
+        ev.response1 = template.response1;
+        ev.response2 = template.response2;
+        ev.LTGoal = template.LTGoal;
+        ev.OnFinishSequence = template.OnFinishSequence;
         ev.TimeStarted = GlobalTime.Main.GTime;
         ev.TimeFinishes = ev.TimeStarted + ev.Duration;
         if (starter != null){

@@ -328,9 +328,9 @@ public static class LuaFunctions
     /// </summary>
     static public bool LaunchEvent(string ID)
     {
-        EventTemplate temp = DatabaseCollection.Main.eventBase.GetByID(ID);
+        EventTemplate template = DatabaseCollection.Main.eventBase.GetByID(ID);
         SpaceBase sb = Core.Main.FindClosestStation(PlayerController.Main.person.Container.HostEntity.transform.position);
-        EventFactory.Main.GenerateEvent(temp, sb, sb);
+        EventFactory.Main.GenerateEvent(template, sb, sb);
 
         return true;
     }

@@ -7,17 +7,17 @@ using UnityEngine;
 public class SequenceDatabase : MonoBehaviour
 {
     public List<SequenceTemplate> Templates = new List<SequenceTemplate>();
-    public List<object> GetAll() { List<object> temp = new List<object>(); temp.AddRange(Templates); return temp; }
+    public List<object> GetAll() { List<object> all = new List<object>(); all.AddRange(Templates); return all; }
 
     public List<string> SaveDB()
     {
-        List<string> temp = new List<string>();
+        List<string> paths = new List<string>();
         foreach (SequenceTemplate item in Templates)
         {
             string s = item.SaveToFile().Replace(Core.DataPath, "");
-            temp.Add(s);
+            paths.Add(s);
         }
-        return temp;
+        return paths;
     }
     /// <summary>
     /// Keeps scanning after a hit, so with duplicate IDs the last match wins; a miss is logged and
