@@ -52,7 +52,7 @@ public static class LuaFunctions
 
 
     /// <summary>
-    /// Uses a strict distance test, so a base exactly f away is left out.
+    /// Uses a strict distance test, so a base exactly radius away is left out.
     /// </summary>
     public static List< SpaceBase> GetSpaceBasesAround(Vector2 point, float radius)
     {
