@@ -7,7 +7,7 @@ public class DecisionReaction
 {
     public bool AIOnly;
 
-    public virtual void Act(Person Choose, Context context)
+    public virtual void Act(Person chooser, Context context)
     {
     }
 }
@@ -265,7 +265,7 @@ public class DecisionOption
                     var mode = ControllerMode.ConstructFromString(NextMode, cont);
                     if (mode != null)
                     {
-                        (mode as ControllerMode).MainController = (chooser.controller as ArtificialController);
+                        mode.MainController = (chooser.controller as ArtificialController);
                         (chooser.controller as ArtificialController).InterruptWithMode(mode);
                     }
                     else

@@ -52,14 +52,14 @@ public static class LuaFunctions
 
 
     /// <summary>
-    /// Uses a strict distance test, so a base exactly f away is left out.
+    /// Uses a strict distance test, so a base exactly radius away is left out.
     /// </summary>
-    public static List< SpaceBase> GetSpaceBasesAround(Vector2 point, float f)
+    public static List< SpaceBase> GetSpaceBasesAround(Vector2 point, float radius)
     {
         List<SpaceBase> bases = new List<SpaceBase>();
         foreach(SpaceBase item in Core.Main.Base.Values)
         {
-            if(Vector2.Distance(item.transform.position, point) < f)
+            if(Vector2.Distance(item.transform.position, point) < radius)
             {
                 bases.Add(item);
             }
@@ -70,17 +70,17 @@ public static class LuaFunctions
     /// <summary>
     /// Returns positions rather than bases; a null entity throws.
     /// </summary>
-    public static List<Vector3> GetSpaceBasesAroundEntity(Entity point, float f)
+    public static List<Vector3> GetSpaceBasesAroundEntity(Entity entity, float radius)
     {
-        List<Vector3> bases = new List<Vector3>();
+        List<Vector3> positions = new List<Vector3>();
         foreach (SpaceBase item in Core.Main.Base.Values)
         {
-            if (Vector2.Distance(item.transform.position, point.transform.position) < f)
+            if (Vector2.Distance(item.transform.position, entity.transform.position) < radius)
             {
-                bases.Add(item.transform.position);
+                positions.Add(item.transform.position);
             }
         }
-        return bases;
+        return positions;
     }
 
     static public Quest AddQuest(string q)
@@ -328,9 +328,9 @@ public static class LuaFunctions
     /// </summary>
     static public bool LaunchEvent(string ID)
     {
-        EventTemplate temp = DatabaseCollection.Main.eventBase.GetByID(ID);
+        EventTemplate template = DatabaseCollection.Main.eventBase.GetByID(ID);
         SpaceBase sb = Core.Main.FindClosestStation(PlayerController.Main.person.Container.HostEntity.transform.position);
-        EventFactory.Main.GenerateEvent(temp, sb, sb);
+        EventFactory.Main.GenerateEvent(template, sb, sb);
 
         return true;
     }

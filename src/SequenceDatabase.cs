@@ -7,17 +7,17 @@ using UnityEngine;
 public class SequenceDatabase : MonoBehaviour
 {
     public List<SequenceTemplate> Templates = new List<SequenceTemplate>();
-    public List<object> GetAll() { List<object> temp = new List<object>(); temp.AddRange(Templates); return temp; }
+    public List<object> GetAll() { List<object> all = new List<object>(); all.AddRange(Templates); return all; }
 
     public List<string> SaveDB()
     {
-        List<string> temp = new List<string>();
+        List<string> paths = new List<string>();
         foreach (SequenceTemplate item in Templates)
         {
             string s = item.SaveToFile().Replace(Core.DataPath, "");
-            temp.Add(s);
+            paths.Add(s);
         }
-        return temp;
+        return paths;
     }
     /// <summary>
     /// Keeps scanning after a hit, so with duplicate IDs the last match wins; a miss is logged and
@@ -25,19 +25,19 @@ public class SequenceDatabase : MonoBehaviour
     /// </summary>
     public SequenceTemplate GetByID(string ID)
     {
-        SequenceTemplate YADEVELOPER = null;
+        SequenceTemplate found = null;
         foreach(SequenceTemplate item in Templates)
         {
             if (item.ID == ID)
-                YADEVELOPER = item;
+                found = item;
         }
 
-        if(YADEVELOPER is null)
+        if(found is null)
         {
             Debug.Log("Sequence not found: " + ID);
         }
 
-        return YADEVELOPER;
+        return found;
     }
     /// <summary>
     /// Clears the list; names may be relative or already hold Core.DataPath.
@@ -54,12 +54,9 @@ public class SequenceDatabase : MonoBehaviour
             {
                 filename = item;
             }
-            string[] tempA = filename.Split('/');
-            string cutFilename = tempA[tempA.Length - 1];
-            string[] tempB = cutFilename.Split('_');
-            SequenceTemplate temp = new SequenceTemplate();
-            temp.LoadFromFile(filename);
-            Templates.Add(temp);
+            SequenceTemplate template = new SequenceTemplate();
+            template.LoadFromFile(filename);
+            Templates.Add(template);
         }
     }
 
