@@ -73,7 +73,7 @@ public class Controller : MonoBehaviour, Saveable
     /// </summary>
     private List<Entity> GetObjectsAround(float dist)
     {
-        List<Entity> Heading = new List<Entity>();
+        List<Entity> entities = new List<Entity>();
         Collider2D[] coll = Physics2D.OverlapCircleAll(person.Container.HostEntity.transform.position, dist);
         foreach (Collider2D o in coll)
         {
@@ -90,11 +90,11 @@ public class Controller : MonoBehaviour, Saveable
                     }
                 }
 
-                Heading.Add(o.GetComponent<Entity>());
+                entities.Add(o.GetComponent<Entity>());
             }
         }
 
-        return Heading;
+        return entities;
     }
 
 
@@ -104,7 +104,7 @@ public class Controller : MonoBehaviour, Saveable
     /// </summary>
     public List<Person> GetPeopleAround(float dist)
     {
-        List<Person> Heading = new List<Person>();
+        List<Person> people = new List<Person>();
         Collider2D[] coll = Physics2D.OverlapCircleAll(person.Container.HostEntity.transform.position, dist);
         foreach (Collider2D o in coll)
         {
@@ -117,12 +117,12 @@ public class Controller : MonoBehaviour, Saveable
                         continue;
                     }
 
-                    Heading.Add(o.GetComponent<Ship>().Passengers.Passengers[0]);
+                    people.Add(o.GetComponent<Ship>().Passengers.Passengers[0]);
                 }
             }
         }
 
-        return Heading;
+        return people;
     }
 
     public List<Vector2> GetCollidersAround(float dist)
