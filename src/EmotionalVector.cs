@@ -12,11 +12,11 @@ public struct EmotionalVector
     public float Curiousity;
     public float Admiration;
 
-    public EmotionalVector(float H, float E, float L, float A)
+    public EmotionalVector(float H, float E, float C, float A)
     {
         Hapinness = H;
         Expectation = E;
-        Curiousity = L;
+        Curiousity = C;
         Admiration = A;
     }
 
