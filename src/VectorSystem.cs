@@ -92,9 +92,9 @@ public class Person : Requestable
         Portrait = p.Portrait;
         race = p.RacialIdentity;
         IdleMode = p.IdleParam;
-        foreach (PersonalTraits important in p.Traits)
+        foreach (PersonalTraits trait in p.Traits)
         {
-            Traits.Add(important);
+            Traits.Add(trait);
         }
         // The float overload of Random.Range includes both bounds.
         Neurotism = UnityEngine.Random.Range(p.MinNeurotism, p.MaxNeurotism);
@@ -193,10 +193,10 @@ public class Person : Requestable
         // traits. With every trait at 0 this reduces to the identity mapping, so a neutral
         // character passes input through unchanged.
         float v2_h = (input.Hapinness * (1f - this.Neurotism + this.Openness) + input.Expectation * (-1f * this.Neurotism + this.Openness) + input.Curiousity * (this.Extraversion + this.Openness) + input.Admiration * (-1f * this.Consientiousness + this.Extraversion));
-        float v2_c = (input.Hapinness * (this.Openness) + input.Expectation * (1f + this.Neurotism + this.Openness - this.Consientiousness) + input.Curiousity * (this.Neurotism - this.Openness + this.Extraversion) + input.Admiration * (this.Openness + this.Extraversion));
-        float v2_a = (input.Hapinness * (this.Agreeableness + this.Openness) + input.Expectation * (-1f * this.Neurotism) + input.Curiousity * (1f + this.Extraversion + this.Openness - this.Neurotism) + input.Admiration * (this.Neurotism));
-        float v2_e = (input.Hapinness * (-1f * this.Neurotism + this.Openness + this.Extraversion + this.Agreeableness) + input.Expectation * this.Consientiousness + input.Curiousity * this.Consientiousness + input.Admiration * (1f - this.Neurotism + this.Openness));
-        return new EmotionalVector(v2_h, v2_c, v2_a, v2_e);
+        float v2_e = (input.Hapinness * (this.Openness) + input.Expectation * (1f + this.Neurotism + this.Openness - this.Consientiousness) + input.Curiousity * (this.Neurotism - this.Openness + this.Extraversion) + input.Admiration * (this.Openness + this.Extraversion));
+        float v2_c = (input.Hapinness * (this.Agreeableness + this.Openness) + input.Expectation * (-1f * this.Neurotism) + input.Curiousity * (1f + this.Extraversion + this.Openness - this.Neurotism) + input.Admiration * (this.Neurotism));
+        float v2_a = (input.Hapinness * (-1f * this.Neurotism + this.Openness + this.Extraversion + this.Agreeableness) + input.Expectation * this.Consientiousness + input.Curiousity * this.Consientiousness + input.Admiration * (1f - this.Neurotism + this.Openness));
+        return new EmotionalVector(v2_h, v2_e, v2_c, v2_a);
     }
     public virtual float GetPreferenceFromVector(EmotionalVector input, EmotionalVector reactionOption)
     {
