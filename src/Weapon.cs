@@ -33,15 +33,15 @@ public class Weapon : Equipment
     protected int numberOfShotsLeft {
         get
         {
-            return _nolf;
+            return _numberOfShotsLeft;
         }
         set
         {
-            _nolf = value;
+            _numberOfShotsLeft = value;
         }
     }
 
-    protected int _nolf = 1;
+    protected int _numberOfShotsLeft = 1;
 
     public bool ReadyToShoot = true;
     public Weapon(ItemTemplate descr) : base(descr)
@@ -109,11 +109,11 @@ public class Weapon : Equipment
         }
     }
 
-    public void StartReload(float Time)
+    public void StartReload(float delay)
     {
         if (!reloading)
         {
-            TimerLauncher.Main.LaunchTimer(Reload, Time);
+            TimerLauncher.Main.LaunchTimer(Reload, delay);
             reloading = true;
         }
     }
@@ -166,7 +166,6 @@ public class Weapon : Equipment
             // The request is kept so that delayed burst shots and GetNum can reach the attacker
             // later.
             req = request as ShootWeaponRequest;
-            var requestable = req.Attacker as Requestable;
             if(req is ShootWeaponRequestSpecial)
             {
                 Shoot((req as ShootWeaponRequestSpecial).offset, (req as ShootWeaponRequestSpecial).rot, (req as ShootWeaponRequestSpecial).num);
