@@ -125,7 +125,7 @@ public class BattleField
         output = new NativeArray<float2>(1, Allocator.Persistent);
         //Конец сбора информации об обьектах
         //Создание джоба
-        GradientJob jar = new GradientJob
+        GradientJob job = new GradientJob
         {
             MaxEnemyDist = MaxEnemyDist,
             SpreadAngle = SpreadAngle,
@@ -140,8 +140,8 @@ public class BattleField
         };
 
         // Scheduled without Complete; GetAlignedGradient polls IsCompleted on later calls.
-        jobHandle = jar.Schedule();
-        jobPot = jar;
+        jobHandle = job.Schedule();
+        jobPot = job;
 
         return Vector2.zero;
     }
@@ -154,9 +154,9 @@ public class BattleField
         float Potential = 0;
         bool ObjDestroyed = false;
         //Итерация по врагам
-        foreach (Entity obj in Enemies)
+        foreach (Entity enemy in Enemies)
         {
-            if (obj == null)
+            if (enemy == null)
             {
                 // One destroyed enemy stops the whole enemy pass, so enemies after it add nothing
                 // to this call. The lists are then rebuilt below.
@@ -164,32 +164,31 @@ public class BattleField
                 break;
             }
             //Расстояние до врага
-            float dist = Vector3.Distance(obj.transform.position, Pos);
+            float dist = Vector3.Distance(enemy.transform.position, Pos);
             Potential += KeepPotential(dist, MaxEnemyDist);
 
             // Reuses dist as the perpendicular distance from Pos to the enemy's forward line,
             // measured along its right axis.
-            dist = Mathf.Abs(Vector2.Dot(obj.transform.position - Pos, obj.transform.right));
-            ShootStruct shooting = ShootPotential(Pos, obj);
+            dist = Mathf.Abs(Vector2.Dot(enemy.transform.position - Pos, enemy.transform.right));
+            ShootStruct shooting = ShootPotential(Pos, enemy);
             Potential += 5 * shooting.potential;
 
             if (shooting.canShoot)
             {
                 // Adds the forward-facing term only when no decoration blocks the line. The cosine
                 // is positive in front of the enemy and negative behind it.
-                Potential += 5 * EvadePotential(dist, SpreadAngle) * Mathf.Cos(Mathf.Deg2Rad * Vector2.Angle(Pos - obj.transform.position, obj.transform.up));
+                Potential += 5 * EvadePotential(dist, SpreadAngle) * Mathf.Cos(Mathf.Deg2Rad * Vector2.Angle(Pos - enemy.transform.position, enemy.transform.up));
             }
-            foreach (Entity oj in Friends)
+            foreach (Entity friend in Friends)
             {
-                if (oj == null)
+                if (friend == null)
                 {
                     ObjDestroyed = true;
                     break;
                 }
-                float dost = Mathf.Abs(Vector2.Dot(obj.transform.position - Pos, oj.transform.position - obj.transform.position));
                 // Adds the evade term once for each friend closer to Pos than this enemy. A
                 // destroyed friend also ends the enemy pass through ObjDestroyed.
-                if (Vector3.Distance(oj.transform.position, Pos) < Vector3.Distance(Pos, obj.transform.position))
+                if (Vector3.Distance(friend.transform.position, Pos) < Vector3.Distance(Pos, enemy.transform.position))
                 {
                     Potential += EvadePotential(dist, SpreadAngle);
                 }
@@ -201,15 +200,15 @@ public class BattleField
             //Кораблик умер!
             UpdateLists(mode);
         }
-        foreach (Entity obj in Decorations)
+        foreach (Entity decoration in Decorations)
         {
             //Это добавит гладкости
-            Potential += 3 * EvadePotential(Vector3.Distance(obj.transform.position, Pos), 10);
+            Potential += 3 * EvadePotential(Vector3.Distance(decoration.transform.position, Pos), 10);
         }
-        foreach (SpaceBase obj in Bases)
+        foreach (SpaceBase spaceBase in Bases)
         {
             //Избегаем, не уверен насколько это правильно (только в одну сторону)
-            Potential += EvadePotential(Vector3.Distance(obj.transform.position, Pos), 20);
+            Potential += EvadePotential(Vector3.Distance(spaceBase.transform.position, Pos), 20);
         }
 
         //Конец вычисления потенциала
@@ -228,11 +227,11 @@ public class BattleField
         // Starts as shootable; any decoration crossing the line of fire turns it off.
         result.canShoot = true;
         //Итерация по препятствиям
-        foreach (Entity obj in Decorations)
+        foreach (Entity decoration in Decorations)
         {
-            float rad = obj.GetComponentInChildren<CircleCollider2D>().radius * obj.transform.GetChild(0).localScale.x;
+            float rad = decoration.GetComponentInChildren<CircleCollider2D>().radius * decoration.transform.GetChild(0).localScale.x;
 
-            Vector3 ra = obj.transform.position - pos;
+            Vector3 ra = decoration.transform.position - pos;
             Vector3 ra2 = targ.transform.position - pos;
 
             float ang = Vector2.SignedAngle(ra2, ra);
@@ -241,7 +240,7 @@ public class BattleField
 
 
             //Расстояние до луча прицела
-            float dist = Vector2.Distance(pos + ra2.normalized * ra.magnitude * Mathf.Cos(ang * Mathf.Deg2Rad), obj.transform.position);
+            float dist = Vector2.Distance(pos + ra2.normalized * ra.magnitude * Mathf.Cos(ang * Mathf.Deg2Rad), decoration.transform.position);
 
             if (dist < rad)
             {
@@ -259,24 +258,22 @@ public class BattleField
     public Vector2 GetAlignedGradient(BattleMode mode, float deltaX = 0.2f, float MaxEnemyDist = 15, float SpreadAngle = 10)
     {
         Entity Main = mode.MainController.person.Container.HostEntity;
-        Vector2 MainPos = Main.transform.position;
-        Vector2 Right = Main.transform.position;
-        float2[] Arr = new float2[4];
+        float2[] Points = new float2[4];
         // Samples points half of deltaX either side along right and up; with deltaX 0.2 each
         // sample sits 0.1 from the centre, so the two differences span 0.2.
-        Vector2 Left = Main.transform.position + Main.transform.right * deltaX / 2;
-        Vector2 Left2 = Main.transform.position - Main.transform.right * deltaX / 2;
+        Vector2 Right = Main.transform.position + Main.transform.right * deltaX / 2;
+        Vector2 Left = Main.transform.position - Main.transform.right * deltaX / 2;
         Vector2 Up = Main.transform.position + Main.transform.up * deltaX / 2;
         Vector2 Down = Main.transform.position - Main.transform.up * deltaX / 2;
-        Arr[0] = Left;
-        Arr[1] = Left2;
-        Arr[2] = Up;
-        Arr[3] = Down;
+        Points[0] = Right;
+        Points[1] = Left;
+        Points[2] = Up;
+        Points[3] = Down;
         // The first call only schedules the job and returns LastGradient, which is still zero.
         if (!firstJobDone)
         {
             //Первоначальное заполнение
-            JobGradient(Arr, mode, MaxEnemyDist, SpreadAngle);
+            JobGradient(Points, mode, MaxEnemyDist, SpreadAngle);
             firstJobDone = true;
             return LastGradient;
         }
@@ -291,7 +288,7 @@ public class BattleField
                 LastGradient = output[0];
                 output.Dispose();
                 //Запускаем новый джоб и возвращаем текущий результат
-                JobGradient(Arr, mode, MaxEnemyDist, SpreadAngle); 
+                JobGradient(Points, mode, MaxEnemyDist, SpreadAngle); 
             }
         }
         // Until a new job finishes, the last result is returned scaled again, so the gradient lags
@@ -450,19 +447,19 @@ public class BattleField
         public void Execute()
         {
             //Переменная хранит 4 точки (смещаем основную точку для вычисления производной)
-            NativeArray<float> Pote = new NativeArray<float>(4, Unity.Collections.Allocator.Temp);
-            Pote[0] = 0; Pote[1] = 0; Pote[2] = 0; Pote[3] = 0;
+            NativeArray<float> Potentials = new NativeArray<float>(4, Unity.Collections.Allocator.Temp);
+            Potentials[0] = 0; Potentials[1] = 0; Potentials[2] = 0; Potentials[3] = 0;
 
             // Sums the enemy potential at each of the four sample points.
             for(int i = 0; i < 4; i++)
             for (int k = 0; k < Enemies.Length; k++)
             {
-                Pote[i] += EnemyPotential(Enemies[k], EnemiesDir[k], Pos[i]);
+                Potentials[i] += EnemyPotential(Enemies[k], EnemiesDir[k], Pos[i]);
             }
             // x is the difference along right (Pos[0] minus Pos[1]) and y along up (Pos[2] minus
             // Pos[3]), in the ship's local frame.
-            Output[0] = new float2(Pote[0] - Pote[1], Pote[2] -Pote[3]);
-            Pote.Dispose();
+            Output[0] = new float2(Potentials[0] - Potentials[1], Potentials[2] -Potentials[3]);
+            Potentials.Dispose();
         }
 
     }
