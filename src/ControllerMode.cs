@@ -75,46 +75,46 @@ public class ControllerMode
     public static ControllerMode ConstructFromString(string s, Context context)
     {
         // Text before the first colon selects the mode, and the text after it is passed on. Any
-        // input except "nextgoal" needs a colon, or _s[1] throws.
-        string[] _s = s.Split(':');
-        switch (_s[0])
+        // input except "nextgoal" needs a colon, or parts[1] throws.
+        string[] parts = s.Split(':');
+        switch (parts[0])
         {
             case "battle":
-                return new BattleMode(_s[1], context);
+                return new BattleMode(parts[1], context);
             case "idle":
-                return new IdleMode(_s[1]);
+                return new IdleMode(parts[1]);
             case "travel":
-                return new TravelMode(_s[1], context);
+                return new TravelMode(parts[1], context);
             case "findstation":
-                return new FindStation(_s[1], context);
+                return new FindStation(parts[1], context);
             case "buy":
-                return new BuyMode(_s[1], context);
+                return new BuyMode(parts[1], context);
             case "sell":
-                return new SellMode(_s[1], context);
+                return new SellMode(parts[1], context);
             case "lookforship":
-                return new FindShipMode(_s[1], context);
+                return new FindShipMode(parts[1], context);
             case "nextgoal":
                 return new NextGoalMode();
             case "pickupitems":
-                return new PickupItems(_s[1], context);
+                return new PickupItems(parts[1], context);
             case "heist":
-                return new HeistMode(_s[1], context);
+                return new HeistMode(parts[1], context);
             case "wanderandsearch":
-                return new WanderAndSearchMode(_s[1], context);
+                return new WanderAndSearchMode(parts[1], context);
             case "pickpointinregion":
-                return new PickPointInRegionMode(_s[1], context);
+                return new PickPointInRegionMode(parts[1], context);
             case "pickpointaround":
-                return new PickPointAround(_s[1], context);
+                return new PickPointAround(parts[1], context);
             case "spawn":
-                return new SpawnMode(_s[1], context);
+                return new SpawnMode(parts[1], context);
             case "waitfortime":
-                return new WaitMode(_s[1], context);
+                return new WaitMode(parts[1], context);
             case "replica":
-                return new ReplicaMode(_s[1], context);
+                return new ReplicaMode(parts[1], context);
             case "endraidwithgoal":
-                return new EndRaidWithGoal(_s[1], context);
+                return new EndRaidWithGoal(parts[1], context);
             case "patrol":
-                return new PatrolMode(_s[1], context);
+                return new PatrolMode(parts[1], context);
             default:
                 return null;
         }
@@ -228,7 +228,7 @@ public class FindShipMode : ControllerMode
         {
             if (s == "lowthreat")
             {
-                float distance = 10000;
+                float lowestThreat = 10000;
                 Ship lowestThreatShip = null;
                 if (People.Count > 0)
                 {
@@ -242,10 +242,10 @@ public class FindShipMode : ControllerMode
                             continue;
                         // Keeps the ship with the lowest threat below 10000; a ship with equal
                         // threat does not replace the current pick.
-                        if (distance <= (person.Container.HostEntity as Ship).GetThreat())
+                        if (lowestThreat <= (person.Container.HostEntity as Ship).GetThreat())
                             continue;
                         lowestThreatShip = person.Container.HostEntity as Ship;
-                        distance = (person.Container.HostEntity as Ship).GetThreat();
+                        lowestThreat = (person.Container.HostEntity as Ship).GetThreat();
                     }
                 }
                 if (lowestThreatShip != null)
@@ -433,16 +433,16 @@ public class HeistMode : ControllerMode
     {
         cont = context;
         // Text before '#' lists the context keys of the targets; keys not found are dropped.
-        string[] usagers = pars.Split('#');
-        string[] parameters = usagers[0].Split('|');
+        string[] sections = pars.Split('#');
+        string[] parameters = sections[0].Split('|');
 
-        string[] options = usagers.Length > 1 ? usagers[1].Split('|') : new string[] { };
+        string[] options = sections.Length > 1 ? sections[1].Split('|') : new string[] { };
         foreach (string str in parameters)
         {
-            Entity s = context.GetObject<Entity>(str);
-            if (s != null)
+            Entity target = context.GetObject<Entity>(str);
+            if (target != null)
             {
-                Target.Add(s);
+                Target.Add(target);
             }
         }
         battleContex = context;
