@@ -44,21 +44,19 @@ public class CSSpriteExplosion : MonoBehaviour
     /// </summary>
     public List<List<Vector2>> GetShapes(CSSprite cs)
     {
-        Vector3 pos = cs.transform.localScale;
-        Vector3 scale = cs.transform.localScale;
         List<List<Vector2>> result = new List<List<Vector2>>();
         // Adds 1 to 6 random extra cuts, giving 5 to 10 wedges.
-        int mod = Random.Range(1,7);
+        int extraCuts = Random.Range(1,7);
         List<Vector2> basePoint = new List<Vector2>();
         basePoint.Add(Vector2.zero);//Base Point
 
         List<float> angles = new List<float>();
         angles.Add(Mathf.PI * 3 / 4);angles.Add(Mathf.PI/4);angles.Add(Mathf.PI*5/4);angles.Add(Mathf.PI*7/4);//main angles
 
-        for(int i = 0; i < mod; i++)
+        for(int i = 0; i < extraCuts; i++)
         {
-            // Cut i lands in quadrant i%4, offset by up to 2π/5 from its start, so with mod above
-            // 4 several cuts can share a quadrant.
+            // Cut i lands in quadrant i%4, offset by up to 2π/5 from its start, so with extraCuts
+            // above 4 several cuts can share a quadrant.
             angles.Add(Random.Range(0, Mathf.PI*2/5)+(i%4)*Mathf.PI/2);
         }
         // Sorting is needed so consecutive angles bound adjacent, non-overlapping wedges.
@@ -83,11 +81,11 @@ public class CSSpriteExplosion : MonoBehaviour
             result.Add(piece);
         }
         // Closes the fan by joining the largest angle back to the smallest across 2π.
-        int mod2=angles.Count-1;
+        int last=angles.Count-1;
         List<Vector2> lastPiece = new List<Vector2>();
         lastPiece.Add(new Vector2(0, 0));
-        lastPiece.Add((new Vector2(Mathf.Cos(angles[mod2]), Mathf.Sin(angles[mod2])))
-            / Mathf.Max(Mathf.Abs(Mathf.Cos(angles[mod2])), Mathf.Abs(Mathf.Sin(angles[mod2]))) /2);
+        lastPiece.Add((new Vector2(Mathf.Cos(angles[last]), Mathf.Sin(angles[last])))
+            / Mathf.Max(Mathf.Abs(Mathf.Cos(angles[last])), Mathf.Abs(Mathf.Sin(angles[last]))) /2);
         lastPiece.Add((new Vector2(Mathf.Cos(angles[0]), Mathf.Sin(angles[0])))
             / Mathf.Max(Mathf.Abs(Mathf.Cos(angles[0])), Mathf.Abs(Mathf.Sin(angles[0]))) /2);
         result.Add(lastPiece);
@@ -95,8 +93,6 @@ public class CSSpriteExplosion : MonoBehaviour
     }
     IEnumerator Evolute()
     {
-        Vector3 scale = transform.localScale;
-        
         // 50 steps of 0.05 s keep the parent alive for about 2.5 s.
         for (float i = 0; i < 1; i += 0.02f)
         {
