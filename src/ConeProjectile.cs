@@ -53,7 +53,7 @@ public class ConeProjectile : Projectile
                 {
                     if(Vector3.Angle(item.transform.position - transform.position, transform.up) < ScatterAngle)
                     {
-                        var enti = item.GetComponent<Entity>() as Entity;
+                        var enti = item.GetComponent<Entity>();
                         if (enti is Requestable)
                         {
                             (enti as Requestable).Request(new DamageRequest(_Damage * Time.deltaTime * 5f, Attacker));
