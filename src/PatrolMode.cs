@@ -47,9 +47,9 @@ public class PatrolMode : ControllerMode
     /// </summary>
     public void Scan()
     {
-        var rd = (MainController.GetVision());
+        var seen = (MainController.GetVision());
         var vis = new List<Entity>();
-        foreach (var item in rd)
+        foreach (var item in seen)
         {
             foreach (var opt in LookFor)
             {
