@@ -74,10 +74,10 @@ public class RaidMode : ControllerMode
                 {
                     if (((ship.Passengers.Passengers[0].controller as ArtificialController).CurrentMode is BattleMode))
                     {
-                        var ot = ((ship.Passengers.Passengers[0].controller as ArtificialController).CurrentMode as BattleMode).Enemies;
+                        var enemies = ((ship.Passengers.Passengers[0].controller as ArtificialController).CurrentMode as BattleMode).Enemies;
                         // Copies the escorted pilot's enemy list so the raider fights the same
                         // foes.
-                        Attack(ot);
+                        Attack(enemies);
                     }
                 }
             }
