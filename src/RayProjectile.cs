@@ -74,8 +74,8 @@ public class RayProjectile : Projectile
 
         gradTurnedOn.SetKeys(colorKey, alphaKey);
         gradTurnedOnCharging.SetKeys(colorKeyCharging, alphaKey);
-        ParticleSystem.ColorOverLifetimeModule rr = GetComponent<ParticleSystem>().colorOverLifetime;
-        rr.color = new ParticleSystem.MinMaxGradient(gradTurnedOnCharging);
+        ParticleSystem.ColorOverLifetimeModule colorOverLifetime = GetComponent<ParticleSystem>().colorOverLifetime;
+        colorOverLifetime.color = new ParticleSystem.MinMaxGradient(gradTurnedOnCharging);
         if (Charged)
         {
             if (Fire != null)
@@ -91,11 +91,11 @@ public class RayProjectile : Projectile
             LR.SetPosition(1, currPoint);
             LR.colorGradient = gradTurnedOn;
             List<RaycastHit2D> results = new List<RaycastHit2D>();
-            ContactFilter2D _cf = new ContactFilter2D();
-            _cf.SetLayerMask(colliders);
+            ContactFilter2D filter = new ContactFilter2D();
+            filter.SetLayerMask(colliders);
             // While paused the beam is still drawn, but no damage or force is applied.
             if(!Core.Main.Paused)
-                {if (Physics2D.Raycast(transform.position, currPoint - transform.position, _cf, results, Range) > 0)
+                {if (Physics2D.Raycast(transform.position, currPoint - transform.position, filter, results, Range) > 0)
                 {
                     // Only the first hit that belongs to an entity counts; the beam stops there,
                     // including on the attacker itself.
@@ -103,18 +103,18 @@ public class RayProjectile : Projectile
                     {
                         if (result.collider.GetComponentInParent<Entity>() != null)
                         {
-                            var h = result.collider.GetComponentInParent<Entity>();
-                            if (h != Attacker)
-                                if (h is Requestable)
+                            var hitEntity = result.collider.GetComponentInParent<Entity>();
+                            if (hitEntity != Attacker)
+                                if (hitEntity is Requestable)
                                 {
-                                    (h as Requestable).Request(new DamageRequest(_Damage * Time.deltaTime * 5, Attacker));
+                                    (hitEntity as Requestable).Request(new DamageRequest(_Damage * Time.deltaTime * 5, Attacker));
                                     // The push works out to direction times _Damage; for example,
                                     // 20 damage gives a force of 20.
-                                    h.AddForce((currPoint - transform.position).normalized * 10 * _Damage / 10, Time.deltaTime);
+                                    hitEntity.AddForce((currPoint - transform.position).normalized * 10 * _Damage / 10, Time.deltaTime);
                                     if (Explosion != null)
                                     {
                                         var explosion = GameObject.Instantiate(Explosion, result.point, Quaternion.identity);
-                                        explosion.transform.SetParent(h.transform);
+                                        explosion.transform.SetParent(hitEntity.transform);
                                     }
                                 }
                             // The beam is cut short at the hit point.
