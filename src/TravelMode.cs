@@ -22,7 +22,7 @@ public class TravelMode : ControllerMode
     /// point.
     /// </summary>
     public float RotationProp = 0.9f;
-    float temp = 5;
+    float replanTimer = 5;
 
     private int infoBroadcastTimer = 200;
 
@@ -96,11 +96,11 @@ public class TravelMode : ControllerMode
             // Ships tagged "static" never move or finish here.
             if (!MainController.person.CheckTag("static"))
             {
-                temp -= time;
-                if (temp < 0)
+                replanTimer -= time;
+                if (replanTimer < 0)
                 {
                     // First replan comes after 5 time units, later ones every 7.
-                    temp = 7;
+                    replanTimer = 7;
                     RecalculatePath();
                 }
                 if (Vector2.Distance(MainController.transform.position, Aim) > StopAt)
