@@ -13,7 +13,7 @@ public class WanderAndSearchMode : ControllerMode
     public string aim;
     public Context context;
     public string[] Tags;
-    int num = 10;
+    int scanTick = 10;
 
     public WanderAndSearchMode(string pars, Context cnt)
     {
@@ -38,15 +38,15 @@ public class WanderAndSearchMode : ControllerMode
     {
         // The first person carrying any wanted tag within 50 units is stored as "person_found" and
         // ends the search successfully.
-        foreach (var ot in MainController.GetPeopleAround(50))
+        foreach (var person in MainController.GetPeopleAround(50))
         {
-            foreach (var tagof in ot.GetTags())
+            foreach (var tagof in person.GetTags())
             {
                 foreach (var item in Tags)
                 {
                     if(item == tagof)
                     {
-                        context.SetObject("person_found", ot);
+                        context.SetObject("person_found", person);
                         End(GoalCompletionStatus.Completed);
                         return;
                     }
@@ -58,10 +58,10 @@ public class WanderAndSearchMode : ControllerMode
     public override void UpdateMode(float time)
     {
         lcTrvl.UpdateMode(time);
-        num--;
-        if(num <= 0)
+        scanTick--;
+        if(scanTick <= 0)
         {
-            num = 10;
+            scanTick = 10;
             CheckForTags();
         }
         // Reaching within 20 units of the point fails, even if a match would have come on a later
