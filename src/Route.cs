@@ -70,15 +70,15 @@ public class Route
                         // A ray can cross several colliders. Only the hit nearest the current
                         // point matters. The 0.01 tolerance absorbs float error when matching it
                         // back.
-                        float defhitd = hits.Select(ht => Vector2.Distance(point.currentPoint, ht.point)).Min();
-                        var defhit = hits.Where(ht => Mathf.Abs(Vector2.Distance(ht.point, point.currentPoint) - defhitd) < 0.01f).ToList()[0];
+                        float nearestHitDist = hits.Select(ht => Vector2.Distance(point.currentPoint, ht.point)).Min();
+                        var nearestHit = hits.Where(ht => Mathf.Abs(Vector2.Distance(ht.point, point.currentPoint) - nearestHitDist) < 0.01f).ToList()[0];
 
                         // Only circle obstacles produce detours. A hit on any other collider gives
                         // this point no successors.
-                        if(defhit.collider.GetComponent<CircleCollider2D>() != null)
+                        if(nearestHit.collider.GetComponent<CircleCollider2D>() != null)
                         {
-                            float radius = defhit.collider.GetComponent<CircleCollider2D>().radius;
-                            Vector2 normal = Vector2.Perpendicular(defhit.point - point.currentPoint).normalized;
+                            float radius = nearestHit.collider.GetComponent<CircleCollider2D>().radius;
+                            Vector2 normal = Vector2.Perpendicular(nearestHit.point - point.currentPoint).normalized;
                             for (int j = 0; j < 2; j++)
                             {
                                 // This places one candidate on each side of the blocking circle.
@@ -87,7 +87,7 @@ public class Route
                                 // example, radius 1 puts the aims 4.5 units on either side of the
                                 // hit point. The radius is the collider's own value, without
                                 // transform scale.
-                                Vector2 aim = defhit.point + normal * Mathf.Pow(-1, j) * (radius + 3.5f);
+                                Vector2 aim = nearestHit.point + normal * Mathf.Pow(-1, j) * (radius + 3.5f);
                                 nodes.Add(new NodeCandidate(point, aim, Mathf.Pow(-1, j)));
                             }
                         }
@@ -125,16 +125,16 @@ public class Route
                            (node.possibleAim - node.point.currentPoint).magnitude)
                            > 0)
                         {
-                            float defhitd = hits.Select(ht => Vector2.Distance(node.point.currentPoint, ht.point)).Min();
-                            var defhit = hits.Where(ht => Mathf.Abs(Vector2.Distance(ht.point, node.point.currentPoint) - defhitd) < 0.01f).ToList()[0];
+                            float nearestHitDist = hits.Select(ht => Vector2.Distance(node.point.currentPoint, ht.point)).Min();
+                            var nearestHit = hits.Where(ht => Mathf.Abs(Vector2.Distance(ht.point, node.point.currentPoint) - nearestHitDist) < 0.01f).ToList()[0];
 
-                            if (defhit.collider.GetComponent<CircleCollider2D>() != null)
+                            if (nearestHit.collider.GetComponent<CircleCollider2D>() != null)
                             {
-                                float radius = defhit.collider.GetComponent<CircleCollider2D>().radius;
-                                Vector2 normal = Vector2.Perpendicular(defhit.point - node.point.currentPoint).normalized;
+                                float radius = nearestHit.collider.GetComponent<CircleCollider2D>().radius;
+                                Vector2 normal = Vector2.Perpendicular(nearestHit.point - node.point.currentPoint).normalized;
                                 // The follow-up keeps the node's sign so it stays on the same
                                 // side, with a smaller 1.5 margin.
-                                Vector2 aim = defhit.point + normal * node.Sign * (radius + 1.5f);
+                                Vector2 aim = nearestHit.point + normal * node.Sign * (radius + 1.5f);
                                 nodes.Add(new NodeCandidate(node.point, aim, node.Sign, node.NumChecked + 1));
                             }
 
@@ -149,14 +149,14 @@ public class Route
                                (node.possibleAim - node.point.currentPoint).magnitude)
                                > 0)
                         {
-                            float defhitd = hits.Select(ht => Vector2.Distance(node.point.currentPoint, ht.point)).Min();
-                            var defhit = hits.Where(ht => Mathf.Abs(Vector2.Distance(ht.point, node.point.currentPoint) - defhitd) < 0.01f).ToList()[0];
+                            float nearestHitDist = hits.Select(ht => Vector2.Distance(node.point.currentPoint, ht.point)).Min();
+                            var nearestHit = hits.Where(ht => Mathf.Abs(Vector2.Distance(ht.point, node.point.currentPoint) - nearestHitDist) < 0.01f).ToList()[0];
 
-                            if (defhit.collider.GetComponent<CircleCollider2D>() != null)
+                            if (nearestHit.collider.GetComponent<CircleCollider2D>() != null)
                             {
-                                float radius = defhit.collider.GetComponent<CircleCollider2D>().radius;
-                                Vector2 normal = Vector2.Perpendicular(defhit.point - node.point.currentPoint).normalized;
-                                Vector2 aim = defhit.point + normal * node.Sign * (radius + 1.5f);
+                                float radius = nearestHit.collider.GetComponent<CircleCollider2D>().radius;
+                                Vector2 normal = Vector2.Perpendicular(nearestHit.point - node.point.currentPoint).normalized;
+                                Vector2 aim = nearestHit.point + normal * node.Sign * (radius + 1.5f);
                                 nodes.Add(new NodeCandidate(node.point, aim, node.Sign, node.NumChecked + 1));
                             }
 
@@ -175,14 +175,14 @@ public class Route
                         if (Physics2D.Raycast(node.point.currentPoint, node.possibleAim - node.point.currentPoint, contactFilter2D, hits, (node.possibleAim - node.point.currentPoint).magnitude)
                        > 0)
                         {
-                            float defhitd = hits.Select(ht => Vector2.Distance(node.point.currentPoint, ht.point)).Min();
-                            var defhit = hits.Where(ht => Mathf.Abs(Vector2.Distance(ht.point, node.point.currentPoint) - defhitd) < 0.01f).ToList()[0];
+                            float nearestHitDist = hits.Select(ht => Vector2.Distance(node.point.currentPoint, ht.point)).Min();
+                            var nearestHit = hits.Where(ht => Mathf.Abs(Vector2.Distance(ht.point, node.point.currentPoint) - nearestHitDist) < 0.01f).ToList()[0];
 
-                            if (defhit.collider.GetComponent<CircleCollider2D>() != null)
+                            if (nearestHit.collider.GetComponent<CircleCollider2D>() != null)
                             {
-                                float radius = defhit.collider.GetComponent<CircleCollider2D>().radius;
-                                Vector2 normal = Vector2.Perpendicular(defhit.point - node.point.currentPoint).normalized;
-                                Vector2 aim = defhit.point + normal * node.Sign * (radius + 1.5f);
+                                float radius = nearestHit.collider.GetComponent<CircleCollider2D>().radius;
+                                Vector2 normal = Vector2.Perpendicular(nearestHit.point - node.point.currentPoint).normalized;
+                                Vector2 aim = nearestHit.point + normal * node.Sign * (radius + 1.5f);
                                 nodes.Add(new NodeCandidate(node.point, aim, node.Sign, node.NumChecked + 1));
                             }
 
