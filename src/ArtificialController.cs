@@ -489,12 +489,12 @@ public class ArtificialController : Controller, Interactable
             Gizmos.color = Color.red;
             if ((CurrentMode as TravelMode).pointsToCover.Count > 0)
             {
-                Gizmos.DrawLine((Vector2)(CurrentMode as TravelMode).pointsToCover[0], transform.position);
+                Gizmos.DrawLine((CurrentMode as TravelMode).pointsToCover[0], transform.position);
 
             }
             for (int i = 0; i < (CurrentMode as TravelMode).pointsToCover.Count - 1; i++)
             {
-                Gizmos.DrawLine((Vector2)(CurrentMode as TravelMode).pointsToCover[i], (Vector2)(CurrentMode as TravelMode).pointsToCover[i+1]);
+                Gizmos.DrawLine((CurrentMode as TravelMode).pointsToCover[i], (CurrentMode as TravelMode).pointsToCover[i+1]);
             }
         }
     }
