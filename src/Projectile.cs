@@ -188,7 +188,7 @@ public class Projectile : MonoBehaviour
                             // doubles the starting damage.
                             _Damage += Damage * Time.deltaTime / LengthCharge;
                         }
-                        if (type != default(WeaponType) && type != WeaponType.Gravitational)
+                        if (type != WeaponType.Ray && type != WeaponType.Gravitational)
                         {
                             transform.position = Attacker.transform.position + Attacker.transform.rotation * diff;
                         }
@@ -231,7 +231,7 @@ public class Projectile : MonoBehaviour
                         LifeTime *= Mathf.Clamp(_ChargeTime / ChargeTime, 0, 1);
                         Weap.StartReload();
                     }
-                    if (type != default(WeaponType) && type != WeaponType.Gravitational)
+                    if (type != WeaponType.Ray && type != WeaponType.Gravitational)
                     {
                         transform.position = Attacker.transform.position + Attacker.transform.rotation * diff;
                     }
