@@ -53,10 +53,10 @@ public class ConeProjectile : Projectile
                 {
                     if(Vector3.Angle(item.transform.position - transform.position, transform.up) < ScatterAngle)
                     {
-                        var enti = item.GetComponent<Entity>();
-                        if (enti is Requestable)
+                        var entity = item.GetComponent<Entity>();
+                        if (entity is Requestable)
                         {
-                            (enti as Requestable).Request(new DamageRequest(_Damage * Time.deltaTime * 5f, Attacker));
+                            (entity as Requestable).Request(new DamageRequest(_Damage * Time.deltaTime * 5f, Attacker));
                             // Only entities that accept requests are pushed, along the cone's
                             // current tip direction.
                             item.GetComponent<Entity>().AddForce((currPoint - transform.position).normalized * 200f, Time.deltaTime);
