@@ -47,12 +47,12 @@ public class SellMode : ControllerMode
         // Only "resources" triggers selling; every other value just completes without trading.
         if (ItemToSell == "resources")
         {
-            var st = context.GetObject<SpaceBase>("station_found");
-            foreach (var item in st.Modules)
+            var station = context.GetObject<SpaceBase>("station_found");
+            foreach (var module in station.Modules)
             {
-                if(item.Type == SpaceBaseModuleType.Market)
+                if(module.Type == SpaceBaseModuleType.Market)
                 {
-                    Shop(item);
+                    Shop(module);
                     break;
                 }
             }
