@@ -35,10 +35,6 @@ public class StationController : Controller
         }
 
 
-        Context context = node.context;
-        Person executor = person;
-        Person linked = node.asker;
-
-        options[ind].Choose(executor, linked, context);
+        options[ind].Choose(person, node.asker, node.context);
     }
 }
