@@ -213,20 +213,20 @@ public class Weapon : Equipment
     }
     public void Shoot()
     {
-        int state = 0;
+        int slot = 0;
         if (req.Attacker == null) { return; }
         if (req.Attacker is Ship)
         {
             foreach (var a in (req.Attacker as Ship).WeaponSlots)
             {
-                state++;
+                slot++;
                 if (a.localContainer.Items.Count > 0 && (a.localContainer.Items[0]) == this) { break; }
             }
         }
 
-        // Alternates sides with spread growing in powers of two: state 1 gives -2/3, state 2 gives
-        // +2/3, state 3 gives -4/3.
-        float offset = Mathf.Pow(-1, state) * Mathf.Pow(2, (state + 1) / 2) / 3;
+        // Alternates sides with spread growing in powers of two: slot 1 gives -2/3, slot 2 gives
+        // +2/3, slot 3 gives -4/3.
+        float offset = Mathf.Pow(-1, slot) * Mathf.Pow(2, (slot + 1) / 2) / 3;
 
         switch (weaponType)
         {
