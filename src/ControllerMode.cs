@@ -436,7 +436,6 @@ public class HeistMode : ControllerMode
         string[] sections = pars.Split('#');
         string[] parameters = sections[0].Split('|');
 
-        string[] options = sections.Length > 1 ? sections[1].Split('|') : new string[] { };
         foreach (string str in parameters)
         {
             Entity target = context.GetObject<Entity>(str);
