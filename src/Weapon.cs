@@ -33,15 +33,15 @@ public class Weapon : Equipment
     protected int numberOfShotsLeft {
         get
         {
-            return _nolf;
+            return _numberOfShotsLeft;
         }
         set
         {
-            _nolf = value;
+            _numberOfShotsLeft = value;
         }
     }
 
-    protected int _nolf = 1;
+    protected int _numberOfShotsLeft = 1;
 
     public bool ReadyToShoot = true;
     public Weapon(ItemTemplate descr) : base(descr)
@@ -109,11 +109,11 @@ public class Weapon : Equipment
         }
     }
 
-    public void StartReload(float Time)
+    public void StartReload(float delay)
     {
         if (!reloading)
         {
-            TimerLauncher.Main.LaunchTimer(Reload, Time);
+            TimerLauncher.Main.LaunchTimer(Reload, delay);
             reloading = true;
         }
     }
@@ -166,7 +166,6 @@ public class Weapon : Equipment
             // The request is kept so that delayed burst shots and GetNum can reach the attacker
             // later.
             req = request as ShootWeaponRequest;
-            var requestable = req.Attacker as Requestable;
             if(req is ShootWeaponRequestSpecial)
             {
                 Shoot((req as ShootWeaponRequestSpecial).offset, (req as ShootWeaponRequestSpecial).rot, (req as ShootWeaponRequestSpecial).num);
@@ -214,20 +213,20 @@ public class Weapon : Equipment
     }
     public void Shoot()
     {
-        int state = 0;
+        int slot = 0;
         if (req.Attacker == null) { return; }
         if (req.Attacker is Ship)
         {
             foreach (var a in (req.Attacker as Ship).WeaponSlots)
             {
-                state++;
+                slot++;
                 if (a.localContainer.Items.Count > 0 && (a.localContainer.Items[0]) == this) { break; }
             }
         }
 
-        // Alternates sides with spread growing in powers of two: state 1 gives -2/3, state 2 gives
-        // +2/3, state 3 gives -4/3.
-        float offset = Mathf.Pow(-1, state) * Mathf.Pow(2, (state + 1) / 2) / 3;
+        // Alternates sides with spread growing in powers of two: slot 1 gives -2/3, slot 2 gives
+        // +2/3, slot 3 gives -4/3.
+        float offset = Mathf.Pow(-1, slot) * Mathf.Pow(2, (slot + 1) / 2) / 3;
 
         switch (weaponType)
         {
