@@ -49,28 +49,28 @@ public class FogOfWar : MonoBehaviour
     {
         var cellPos = new Vector2Int((int)(pos.x / 100), (int)(pos.y / 100));
         // Radius is also counted in cells; any radius under 100 gives 0 and marks nothing.
-        var _radius = (int)(radius / 100);
+        var cellRadius = (int)(radius / 100);
         bool needToUpdate = false;
-        for (int x = -_radius; x < _radius + 1; x++)
+        for (int x = -cellRadius; x < cellRadius + 1; x++)
         {
-            for (int y = -_radius; y < _radius + 1; y++)
+            for (int y = -cellRadius; y < cellRadius + 1; y++)
             {
                 // The strict less-than leaves the rim out: a radius of 200 gives 2 cells and marks
                 // only offsets whose squared length is below 4.
-                if (x * x + y * y < _radius * _radius)
+                if (x * x + y * y < cellRadius * cellRadius)
                 {
-                    var pos2 = cellPos + new Vector2Int(x, y);
-                    if (Map.ContainsKey(pos2))
+                    var cell = cellPos + new Vector2Int(x, y);
+                    if (Map.ContainsKey(cell))
                     {
                         // The mesh is redrawn only when an Unknown cell is uncovered; cells
                         // created outside the start grid do not set this flag.
-                        if (Map[pos2] == FogState.Unknown) needToUpdate = true;
-                        Map[pos2] = FogState.Visited;
+                        if (Map[cell] == FogState.Unknown) needToUpdate = true;
+                        Map[cell] = FogState.Visited;
      
                     }
                     else
                     {
-                        CreateTile(pos2, FogState.Visited);
+                        CreateTile(cell, FogState.Visited);
                     }
                 }
             }

@@ -25,7 +25,7 @@ public class FogOfWarMesh : MonoBehaviour
     /// </summary>
     public void RedrawFog()
     {
-        FogOfWar f = GetComponent<FogOfWar>();
+        FogOfWar fog = GetComponent<FogOfWar>();
         
         List<Vector3> vertices = new List<Vector3>();
 
@@ -33,8 +33,8 @@ public class FogOfWarMesh : MonoBehaviour
 
         // Vertex grid is (StartWidth+1) by (StartHeight+1) points, laid out column by column with
         // j varying fastest.
-        for (int i = -f.StartWidth / 2; i < f.StartWidth / 2 + 1; i++)
-            for (int j = -f.StartHeight / 2; j < f.StartHeight / 2 + 1; j++)
+        for (int i = -fog.StartWidth / 2; i < fog.StartWidth / 2 + 1; i++)
+            for (int j = -fog.StartHeight / 2; j < fog.StartHeight / 2 + 1; j++)
             {                
                 // Corners sit half a cell off the integer centre and are scaled by 100, so with
                 // StartWidth 4 the x values run from -250 to 150.
@@ -42,40 +42,40 @@ public class FogOfWarMesh : MonoBehaviour
                 ind++;
             }
 
-        int STRIANG = f.StartHeight * f.StartWidth * 6;
+        int triangleCount = fog.StartHeight * fog.StartWidth * 6;
         
-        int[] triangles = new int[STRIANG];
+        int[] triangles = new int[triangleCount];
 
-        int ind1 = 0 * 6;
-        int ind2 = 0;
+        int triangleIndex = 0;
+        int vertexIndex = 0;
 
-        for (int i = 0; i < f.StartWidth; i++)
+        for (int i = 0; i < fog.StartWidth; i++)
         {
-            for (int j = 0; j < f.StartHeight; j++)
+            for (int j = 0; j < fog.StartHeight; j++)
             {
                 // Asks for the cell under the quad's centre, half a cell from its lower-left corner.
-                if (f.GetFogState(vertices[ind2] + new Vector3(50, 50)) == FogOfWar.FogState.Visited)
+                if (fog.GetFogState(vertices[vertexIndex] + new Vector3(50, 50)) == FogOfWar.FogState.Visited)
                 {
                     // Leaves these six indices at zero, which makes a degenerate triangle that
                     // draws nothing.
-                    ind1 += 6;
-                    ind2++;
+                    triangleIndex += 6;
+                    vertexIndex++;
                     continue;
                 }
 
-                // Each column holds StartHeight+1 vertices, so ind2+StartHeight+1 is the same
-                // corner one column to the right.
-                triangles[ind1] = ind2;
-                triangles[ind1 + 3] = triangles[ind1 + 2] = ind2 + 1;
-                triangles[ind1 + 4] = triangles[ind1 + 1] = ind2 + f.StartHeight + 1;
-                triangles[ind1 + 5] = ind2 + f.StartHeight + 2;
+                // Each column holds StartHeight+1 vertices, so vertexIndex+StartHeight+1 is the
+                // same corner one column to the right.
+                triangles[triangleIndex] = vertexIndex;
+                triangles[triangleIndex + 3] = triangles[triangleIndex + 2] = vertexIndex + 1;
+                triangles[triangleIndex + 4] = triangles[triangleIndex + 1] = vertexIndex + fog.StartHeight + 1;
+                triangles[triangleIndex + 5] = vertexIndex + fog.StartHeight + 2;
 
-                ind1 += 6;
-                ind2++;
+                triangleIndex += 6;
+                vertexIndex++;
             }
-            // Skips the top vertex of the column, which starts no cell, so ind2 lands on the first
-            // vertex of the next column.
-            ind2++;
+            // Skips the top vertex of the column, which starts no cell, so vertexIndex lands on the
+            // first vertex of the next column.
+            vertexIndex++;
         }
 
         // One mesh is kept and refilled on each redraw; 32-bit indices hold the whole grid (about

@@ -29,8 +29,8 @@ public class GameCamera : MonoBehaviour
     }
 
     Vector3 vel = Vector3.zero;
-    Vector3 addVel = Vector3.zero;
-    Vector3 locaddVector;
+    Vector3 offsetVelocity = Vector3.zero;
+    Vector3 smoothedOffset;
 
     public void SetTarget(GameObject obj){
         Targ = obj;
@@ -47,17 +47,16 @@ public class GameCamera : MonoBehaviour
             }
             // Offset from the player's ship to the current target. It is zero when the target is
             // the ship itself.
-            Vector3 addVector = Targ.transform.position - PlayerController.Main.person.Container.HostEntity.gameObject.transform.position;
+            Vector3 targetOffset = Targ.transform.position - PlayerController.Main.person.Container.HostEntity.gameObject.transform.position;
 
             // RelOffset is given in the camera's own axes, so the offset turns along with the
             // camera.
             Vector3 delta = RelOffset.x * transform.right + RelOffset.y * transform.up + RelOffset.z * transform.forward;
             Vector3 dest = PlayerController.Main.person.Container.HostEntity.gameObject.transform.position + delta;
             
-            float par = LerpPar;
             // The offset is damped ten times more slowly than the position.
-            locaddVector = Vector3.SmoothDamp(locaddVector, addVector, ref addVel, par * 10);
-            transform.position = Vector3.SmoothDamp(transform.position - locaddVector, dest, ref vel, par) + locaddVector;
+            smoothedOffset = Vector3.SmoothDamp(smoothedOffset, targetOffset, ref offsetVelocity, LerpPar * 10);
+            transform.position = Vector3.SmoothDamp(transform.position - smoothedOffset, dest, ref vel, LerpPar) + smoothedOffset;
 
             transform.rotation = Quaternion.Slerp(transform.rotation, PlayerController.Main.person.Container.HostEntity.transform.rotation, RotLer);
 

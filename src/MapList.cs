@@ -14,11 +14,11 @@ public class MapList : MonoBehaviour
     {
         GetComponent<Dropdown>().ClearOptions();
 
-        List<string>MapList = Core.Main.GetAllMaps();
+        List<string> maps = Core.Main.GetAllMaps();
 
         List<Dropdown.OptionData> opts = new List<Dropdown.OptionData>();
 
-        foreach (var map in MapList)
+        foreach (var map in maps)
         {
             opts.Add(new Dropdown.OptionData(map));
         }
@@ -26,18 +26,18 @@ public class MapList : MonoBehaviour
         GetComponent<Dropdown>().AddOptions(opts);
 
         // FIND CURRENT MAP
-        int num = 0;
+        int currentIndex = 0;
 
-        // If the current map is not in the list, num ends up equal to the count, which is one past
-        // the last option.
-        foreach(var map in MapList)
+        // If the current map is not in the list, currentIndex ends up equal to the count, which is one
+        // past the last option.
+        foreach(var map in maps)
         {
             if (Core.Main.MapName == map)
                 break;
 
-            num++;
+            currentIndex++;
         }
 
-        GetComponent<Dropdown>().value = num;
+        GetComponent<Dropdown>().value = currentIndex;
     }
 }

@@ -26,11 +26,11 @@ public class UIMap : MonoBehaviour
 
     public void ClearQuestMarkers()
     {
-       foreach(var t in Markers.ToArray())
+       foreach(var marker in Markers.ToArray())
         {
-            if(t.Type == UIMarker.UIMarkerType.Quest)
+            if(marker.Type == UIMarker.UIMarkerType.Quest)
             {
-                Markers.Remove(t);
+                Markers.Remove(marker);
             }
         }
         UpdateMarkers();
@@ -45,11 +45,11 @@ public class UIMap : MonoBehaviour
         UIMarker mark_to_remove = null;
         if (type==UIMarker.UIMarkerType.UserMarker)
         {
-            foreach(var t1 in Markers)
+            foreach(var marker in Markers)
             {
-                if(t1.Type == UIMarker.UIMarkerType.UserMarker)
+                if(marker.Type == UIMarker.UIMarkerType.UserMarker)
                 {
-                    mark_to_remove = t1;
+                    mark_to_remove = marker;
                     break;
                 }
             }
@@ -69,18 +69,18 @@ public class UIMap : MonoBehaviour
 
     public void UpdateMarkers()
     {
-        foreach(var t in Containers)
+        foreach(var container in Containers)
         {
-            t.UpdateMarkers();
+            container.UpdateMarkers();
         }
     }
     public void RemoveMarker(Transform aim)
     {
-        foreach (var t in Markers.ToArray())
+        foreach (var marker in Markers.ToArray())
         {
-            if (t.Aim == aim)
+            if (marker.Aim == aim)
             {
-                Markers.Remove(t);
+                Markers.Remove(marker);
             }
         }
         UpdateMarkers();

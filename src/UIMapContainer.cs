@@ -59,35 +59,35 @@ public class UIMapContainer : MonoBehaviour
     /// </summary>
     public void UpdateMarkers()
     {
-        foreach (var t in Markers.ToArray())
+        foreach (var icon in Markers.ToArray())
         {
-            Markers.Remove(t);
-            if (t != null) Destroy(t.gameObject);
+            Markers.Remove(icon);
+            if (icon != null) Destroy(icon.gameObject);
         }
         
-        foreach (var t1 in UIMap.Main.Markers)
+        foreach (var marker in UIMap.Main.Markers)
         {
-            if (Priorities.Contains(t1.Priority))
+            if (Priorities.Contains(marker.Priority))
             {
-                if (t1.Type == UIMarker.UIMarkerType.Quest)
+                if (marker.Type == UIMarker.UIMarkerType.Quest)
                 {
                     GameObject obj = Instantiate(QuestMarker);
                     var comp = obj.GetComponent<UIMapMarker>();
                     obj.transform.SetParent(transform, false);
-                    comp.Aim = t1.Aim;
+                    comp.Aim = marker.Aim;
                     Markers.Add(comp);
                 }
 
-                if (t1.Type == UIMarker.UIMarkerType.UserMarker)
+                if (marker.Type == UIMarker.UIMarkerType.UserMarker)
                 {
                     GameObject obj = Instantiate(UserMarker);
                     var comp = obj.GetComponent<UIMapMarker>();
                     obj.transform.SetParent(transform, false);
-                    comp.Aim = t1.Aim;
+                    comp.Aim = marker.Aim;
                     Markers.Add(comp);
                 }
 
-                if (t1.Type == UIMarker.UIMarkerType.Command)
+                if (marker.Type == UIMarker.UIMarkerType.Command)
                 {
                     // Each missing prefab skips that marker type; continue is safe because each
                     // marker matches only one type.
@@ -100,12 +100,12 @@ public class UIMapContainer : MonoBehaviour
                         GameObject obj = Instantiate(CommandMarker);
                         var comp = obj.GetComponent<UIMapMarker>();
                         obj.transform.SetParent(transform, false);
-                        comp.Aim = t1.Aim;
+                        comp.Aim = marker.Aim;
                         Markers.Add(comp);
                     }
                     
                 }
-                if (t1.Type == UIMarker.UIMarkerType.Boss)
+                if (marker.Type == UIMarker.UIMarkerType.Boss)
                 {
                     if (BossMarker == null)
                     {
@@ -116,12 +116,12 @@ public class UIMapContainer : MonoBehaviour
                         GameObject obj = Instantiate(BossMarker);
                         var comp = obj.GetComponent<UIMapMarker>();
                         obj.transform.SetParent(transform, false);
-                        comp.Aim = t1.Aim;
+                        comp.Aim = marker.Aim;
                         Markers.Add(comp);
                     }
 
                 }
-                if (t1.Type == UIMarker.UIMarkerType.Player)
+                if (marker.Type == UIMarker.UIMarkerType.Player)
                 {
                     if (PlayerMarker == null)
                     {
@@ -132,11 +132,11 @@ public class UIMapContainer : MonoBehaviour
                         GameObject obj = Instantiate(PlayerMarker);
                         var comp = obj.GetComponent<UIMapMarker>();
                         obj.transform.SetParent(transform, false);
-                        comp.Aim = t1.Aim;
+                        comp.Aim = marker.Aim;
                         Markers.Add(comp);
                     }
                 }
-                if (t1.Type == UIMarker.UIMarkerType.Market)
+                if (marker.Type == UIMarker.UIMarkerType.Market)
                 {
 
 
@@ -149,12 +149,12 @@ public class UIMapContainer : MonoBehaviour
                         GameObject obj = Instantiate(MarketMarker);
                         var comp = obj.GetComponent<UIMapMarker>();
                         obj.transform.SetParent(transform, false);
-                        comp.Aim = t1.Aim;
+                        comp.Aim = marker.Aim;
                         Markers.Add(comp);
                     }
 
                 }
-                if (t1.Type == UIMarker.UIMarkerType.Harbour)
+                if (marker.Type == UIMarker.UIMarkerType.Harbour)
                 {
 
                     if (HarbourMarker == null)
@@ -166,18 +166,18 @@ public class UIMapContainer : MonoBehaviour
                         GameObject obj = Instantiate(HarbourMarker);
                         var comp = obj.GetComponent<UIMapMarker>();
                         obj.transform.SetParent(transform, false);
-                        comp.Aim = t1.Aim;
+                        comp.Aim = marker.Aim;
                         Markers.Add(comp);
                     }
                 }
-                if (t1.Type == UIMarker.UIMarkerType.Workshop)
+                if (marker.Type == UIMarker.UIMarkerType.Workshop)
                 {
                     if (WorkshopMarker != null)
                     {
                         GameObject obj = Instantiate(WorkshopMarker);
                         var comp = obj.GetComponent<UIMapMarker>();
                         obj.transform.SetParent(transform, false);
-                        comp.Aim = t1.Aim;
+                        comp.Aim = marker.Aim;
                         Markers.Add(comp);
                     }
 
@@ -190,12 +190,12 @@ public class UIMapContainer : MonoBehaviour
     void Update()
     {
         Scaling = GetScale();
-        foreach (var t in Markers.ToArray())
+        foreach (var icon in Markers.ToArray())
         {
-            if (t == null) continue;
+            if (icon == null) continue;
             // Screen.height/1080 scales from a 1080-pixel reference: on a 720-pixel-high screen
             // that factor is 0.667.
-            t.RearrangeToRect(RenderCamera,(Screen.height/1080f)*GetScale(),transform.position);
+            icon.RearrangeToRect(RenderCamera,(Screen.height/1080f)*GetScale(),transform.position);
         }
     }
 }

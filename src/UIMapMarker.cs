@@ -21,8 +21,6 @@ public class UIMapMarker : MonoBehaviour
     /// </summary>
     public void RearrangeToRect(Camera cam,float scale, Vector3 origin)
     {
-        var c = transform;
-
         // A destroyed target skips the fog check and is removed below.
         if (!IsShownInFoW && Aim != null)
         {
@@ -49,17 +47,17 @@ public class UIMapMarker : MonoBehaviour
 
         if (cam.pixelRect.Contains(cam.WorldToScreenPoint(Aim.transform.position)))
         {
-            c.position = (origin + (cam.WorldToScreenPoint(Aim.transform.position)-new Vector3(cam.pixelWidth/2,cam.pixelHeight/2))*scale);
-            c.rotation = Aim.transform.rotation;
+            transform.position = (origin + (cam.WorldToScreenPoint(Aim.transform.position)-new Vector3(cam.pixelWidth/2,cam.pixelHeight/2))*scale);
+            transform.rotation = Aim.transform.rotation;
         }
         else
         {
             if (IsShownOutOfRectangle)
             {
-                var v3 = cam.WorldToScreenPoint(Aim.transform.position);
+                var screenPos = cam.WorldToScreenPoint(Aim.transform.position);
                 // Clamping to the camera rect puts an off-screen target on the nearest point of
                 // the panel border.
-                c.position = (origin + (new Vector3(Mathf.Clamp(v3.x,0,cam.pixelWidth), Mathf.Clamp(v3.y, 0, cam.pixelHeight)) - new Vector3(cam.pixelWidth / 2, cam.pixelHeight / 2))*scale);
+                transform.position = (origin + (new Vector3(Mathf.Clamp(screenPos.x,0,cam.pixelWidth), Mathf.Clamp(screenPos.y, 0, cam.pixelHeight)) - new Vector3(cam.pixelWidth / 2, cam.pixelHeight / 2))*scale);
             }
         }
     }
