@@ -21,7 +21,7 @@ public class BasicShop : JoystickControlledMenu
     /// <summary>
     /// Seconds since the last action, counted up to 0.15; it is reset on each buy or sell press.
     /// </summary>
-    float temp = 0;
+    float timeSinceAction = 0;
 
     public Vector3 orPos;
 
@@ -47,7 +47,7 @@ public class BasicShop : JoystickControlledMenu
     // Update is called once per frame
     protected void Update()
     {
-        if (temp < 0.15f) temp += Time.deltaTime;
+        if (timeSinceAction < 0.15f) timeSinceAction += Time.deltaTime;
     }
 
     public override void SendInput(Vector2 input)
@@ -139,7 +139,7 @@ public class BasicShop : JoystickControlledMenu
             // The base name is read from a SpaceBase among the shop's parents.
             BaseName.text = shop.GetComponentInParent<SpaceBase>().Name;
 
-            temp = 0;
+            timeSinceAction = 0;
             MoneyIndicator.text = (PlayerController.Main.person.Money.ToString() + " credits");
             if (IsBuyChosen)
             {
@@ -199,7 +199,7 @@ public class BasicShop : JoystickControlledMenu
 
     public override void SendButtonWest()
     {
-        temp = 0;
+        timeSinceAction = 0;
         BuySell10();
         base.SendButtonWest();
     }
@@ -211,7 +211,7 @@ public class BasicShop : JoystickControlledMenu
 
     public override void SendButtonEast()
     {
-        temp = 0;
+        timeSinceAction = 0;
         BuySell();
         base.SendButtonEast();
     }

@@ -82,8 +82,8 @@ public class HullList : MonoBehaviour
     /// </summary>
     public void ShowList(List<HullToSell> list)
     {
-        int repc = representations.Count;
-        for (int i = 0; i < repc; i++)
+        int oldCount = representations.Count;
+        for (int i = 0; i < oldCount; i++)
         {
             // Always removes index 0, so the list shrinks safely while the loop runs a count fixed
             // beforehand.
@@ -91,11 +91,11 @@ public class HullList : MonoBehaviour
             representations.RemoveAt(0);
         }
 
-        repc = 0;
+        oldCount = 0;
         int k = 0;
         CurrentList = list;
 
-        foreach (HullToSell hu in CurrentList)
+        foreach (HullToSell hull in CurrentList)
         {
             GameObject go = Instantiate(Representation);
             go.transform.SetParent(transform, false);
@@ -105,14 +105,14 @@ public class HullList : MonoBehaviour
             trans.localPosition = trans.localPosition +
                 (Vector3.right * (Representation.GetComponent<RectTransform>().rect.width + DownOffset) * k) + ConstOffset;
 
-            HullShopRepresentation it = go.GetComponent<HullShopRepresentation>();
-            it.IndexAssociated = k;
+            HullShopRepresentation representation = go.GetComponent<HullShopRepresentation>();
+            representation.IndexAssociated = k;
 
-            it.view = this;
+            representation.view = this;
 
-            representations.Add(it);
+            representations.Add(representation);
 
-            it.Initialize(hu);
+            representation.Initialize(hull);
             k++;
         }
 

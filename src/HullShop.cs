@@ -18,12 +18,12 @@ public class HullShop : JoystickControlledMenu
     public UnityEngine.UI.Text OldName;
     public TMPro.TextMeshProUGUI OldDescr;
 
-    public void Initialize(HullShopFunctionality hs)
+    public void Initialize(HullShopFunctionality shop)
     {
         // Only fills the menu when the player is in a ship, because the ship being replaced is
         // read from the player's host entity.
         if (PlayerController.Main.CheckIfShipped()){
-            Shop = hs;
+            Shop = shop;
             List.Shop = this;
             List.ShowList(Shop.Hulls);
             // The cast gives null if the host entity is not a Ship, and Buy would then pass null

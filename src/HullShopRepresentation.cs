@@ -9,14 +9,14 @@ public class HullShopRepresentation : MonoBehaviour
     public UnityEngine.UI.Text Name;
     public UnityEngine.UI.Text Price;
 
-    public void Initialize(HullToSell hl)
+    public void Initialize(HullToSell hull)
     {
-        image.sprite = DatabaseCollection.Main.graphics.GetSprite(hl.Image);
+        image.sprite = DatabaseCollection.Main.graphics.GetSprite(hull.Image);
         // Keeps the image's aspect ratio by setting x scale to width/height with y at 1.
         image.transform.localScale = new Vector3(image.sprite.texture.width / (float)image.sprite.texture.height, 1);
-        Name.text = hl.Name;
+        Name.text = hull.Name;
         // No space goes before "credits", so 500 shows as "500credits".
-        Price.text = hl.Price.ToString() + "credits";
+        Price.text = hull.Price.ToString() + "credits";
     }
 
     public void OnSelectThis()

@@ -29,13 +29,13 @@ public class QuantitySelector : MonoBehaviour
     public delegate void IntVoidFunc(int num);
     public IntVoidFunc ActionToLaunch;
 
-    public void Initialize(string action, IntVoidFunc func, Item i, float PricePerUnit = 0f)
+    public void Initialize(string action, IntVoidFunc func, Item item, float PricePerUnit = 0f)
     {
         ActionLabel.text = action;
-        Icon.sprite = DatabaseCollection.Main.graphics.GetSprite(i.Icon);
-        slider.maxValue = i.Quantity;
+        Icon.sprite = DatabaseCollection.Main.graphics.GetSprite(item.Icon);
+        slider.maxValue = item.Quantity;
         slider.value = 0;
-        ItemName.text = i.Name;
+        ItemName.text = item.Name;
         ActionToLaunch = func;
         this.PricePerUnit = PricePerUnit;
         // A price under 0.01 counts as free and shows no price text.

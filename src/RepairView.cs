@@ -71,7 +71,7 @@ public class RepairView : MonoBehaviour
     /// <summary>
     /// Ignores the category and always shows an empty list.
     /// </summary>
-    public void InitializeList(ItemCategory it)
+    public void InitializeList(ItemCategory category)
     {
           
        
@@ -142,29 +142,29 @@ public class RepairView : MonoBehaviour
             representations.RemoveAt(0);
         }
         k = 0;
-        int p = 0;
+        int row = 0;
         CurrentList = list;
         // Sizes the content to fit all rows so the scroll range matches the list.
         GetComponent<RectTransform>().sizeDelta = new Vector2(GetComponent<RectTransform>().sizeDelta.x,
             list.Count * (Representation.GetComponent<RectTransform>().rect.height + DownOffset)
             );
-        foreach (RepairItem i in CurrentList)
+        foreach (RepairItem item in CurrentList)
         {
             
             {
-                GameObject gb = Instantiate(Representation);
-                gb.transform.SetParent(this.transform, false);
-                gb.GetComponent<RectTransform>().position = GetComponent<RectTransform>().position;
-                gb.GetComponent<RectTransform>().localPosition += 
+                GameObject rowObject = Instantiate(Representation);
+                rowObject.transform.SetParent(this.transform, false);
+                rowObject.GetComponent<RectTransform>().position = GetComponent<RectTransform>().position;
+                rowObject.GetComponent<RectTransform>().localPosition += 
                     (Vector3.down * 
-                    (Representation.GetComponent<RectTransform>().rect.height + DownOffset) * p + 
+                    (Representation.GetComponent<RectTransform>().rect.height + DownOffset) * row + 
                     ConstOffset);
-                RepairItemRepresentation rep = gb.GetComponent<RepairItemRepresentation>();
-                rep.AssociatedIndex = p;
+                RepairItemRepresentation rep = rowObject.GetComponent<RepairItemRepresentation>();
+                rep.AssociatedIndex = row;
                 rep.view = this;
                 representations.Add(rep);
-                rep.Initialize(i);
-                p++;
+                rep.Initialize(item);
+                row++;
             }         
             k++;
         }

@@ -20,17 +20,17 @@ public class ShopItemRepresentation : MonoBehaviour, IBeginDragHandler, IDragHan
     public EventSystem sys;
     public GameObject DragPref;
     public Image DragRep;
-    public void Initialize(ShopItem i)
+    public void Initialize(ShopItem item)
     {
-        obj = i;
+        obj = item;
         Name.text = obj.ItemToSell.Name;
-        if (i.ItemToSell.Stackable)
+        if (item.ItemToSell.Stackable)
         {
-            Name.text += " x" + i.ItemToSell.Quantity.ToString();
+            Name.text += " x" + item.ItemToSell.Quantity.ToString();
         }
         Type.text = obj.ItemToSell.GetItemTypeText();
         Icon.sprite = DatabaseCollection.Main.graphics.GetSprite(obj.ItemToSell.Icon);
-        Params.text = TextParser.Parse(i.ItemToSell.ShortParams());
+        Params.text = TextParser.Parse(item.ItemToSell.ShortParams());
         if (obj.ItemToSell.Stackable)
         {
             Price.text = obj.Price.ToString() + " credits per unit";
@@ -113,8 +113,7 @@ public class ShopItemRepresentation : MonoBehaviour, IBeginDragHandler, IDragHan
     public void OnPointerMove(PointerEventData data)
     {
         Vector2 half = ItemDescription.Main.GetComponent<RectTransform>().sizeDelta / 2;
-        Vector2 pos = data.position;
-        ItemDescription.Main.GetComponent<RectTransform>().position = pos;
+        ItemDescription.Main.GetComponent<RectTransform>().position = data.position;
         // Offsets the tooltip by about half its size so it sits beside the pointer instead of
         // under it.
         ItemDescription.Main.GetComponent<RectTransform>().localPosition += ((Vector3)half * 1.01f - Vector3.up * half.y / 2.2f);

@@ -78,7 +78,7 @@ public class ShoppingView : MonoBehaviour
     /// <summary>
     /// The category argument is not used; this always shows an empty list.
     /// </summary>
-    public void InitializeList(ItemCategory it)
+    public void InitializeList(ItemCategory category)
     {
         List<ShopItem> list = new List<ShopItem>();
         ShowList(list);
@@ -141,30 +141,30 @@ public class ShoppingView : MonoBehaviour
     /// </summary>
     public void ShowList(List<ShopItem> list)
     {
-        int r_l = representations.Count;
-        for (int i = 0; i < r_l; i++)
+        int oldCount = representations.Count;
+        for (int i = 0; i < oldCount; i++)
         {
             Destroy(representations[0].gameObject);
             representations.RemoveAt(0);
         }
         
-        int index_q = 0;
+        int row = 0;
         CurrentList = list;
         GetComponent<RectTransform>().sizeDelta = new Vector2(
             GetComponent<RectTransform>().sizeDelta.x, list.Count * (Representation.GetComponent<RectTransform>().rect.height+DownOffset));
-        foreach (ShopItem q in CurrentList)
+        foreach (ShopItem shopItem in CurrentList)
         {
-            GameObject g = Instantiate(Representation);
-            g.transform.SetParent(this.transform, false);
-            g.GetComponent<RectTransform>().position = GetComponent<RectTransform>().position;
-            RectTransform rtr = g.GetComponent<RectTransform>();
-            rtr.localPosition += (Vector3.down) * (Representation.GetComponent<RectTransform>().rect.height + DownOffset) * index_q + ConstOffset;
-            ShopItemRepresentation qr = g.GetComponent<ShopItemRepresentation>();
-            qr.AssociatedIndex = index_q;
-            qr.view = this;
-            representations.Add(qr);
-            qr.Initialize(q);
-            index_q++;
+            GameObject rowObject = Instantiate(Representation);
+            rowObject.transform.SetParent(this.transform, false);
+            rowObject.GetComponent<RectTransform>().position = GetComponent<RectTransform>().position;
+            RectTransform rtr = rowObject.GetComponent<RectTransform>();
+            rtr.localPosition += (Vector3.down) * (Representation.GetComponent<RectTransform>().rect.height + DownOffset) * row + ConstOffset;
+            ShopItemRepresentation representation = rowObject.GetComponent<ShopItemRepresentation>();
+            representation.AssociatedIndex = row;
+            representation.view = this;
+            representations.Add(representation);
+            representation.Initialize(shopItem);
+            row++;
             
         }
         if (ChosenIndex < CurrentList.Count && ChosenIndex > -1)

@@ -21,14 +21,12 @@ public class SpaceBaseDescription : MonoBehaviour
         if (Target!=null)
         {
             Name.text = Target.Name;
-            bool Market = false, Workshop = false,Harbour=false;
-            // EquipmentShop sets Market, which prints WorkshopTag, and Market sets Workshop, which
-            // prints MarketTag.
+            bool Workshop = false, Market = false,Harbour=false;
             foreach(SpaceBaseModule sbm in Target.Modules)
             {
                 if (sbm.Type == SpaceBaseModuleType.EquipmentShop)
                 {
-                    Market = true;
+                    Workshop = true;
                 }
                 if (sbm.Type == SpaceBaseModuleType.Harbour)
                 {
@@ -36,7 +34,7 @@ public class SpaceBaseDescription : MonoBehaviour
                 }
                 if (sbm.Type == SpaceBaseModuleType.Market)
                 {
-                    Workshop = true;
+                    Market = true;
                 }
 
             }
@@ -79,7 +77,7 @@ public class SpaceBaseDescription : MonoBehaviour
             }
             // Tags are joined with two spaces, leaving a trailing pair of spaces.
             string type = "";
-            if (Market)
+            if (Workshop)
             {
                 type = type + WorkshopTag + "  ";
             }
@@ -87,7 +85,7 @@ public class SpaceBaseDescription : MonoBehaviour
             {
                 type = type + HarbourTag + "  ";
             }
-            if (Workshop)
+            if (Market)
             {
                 type = type + MarketTag + "  ";
             }
