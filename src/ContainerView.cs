@@ -45,17 +45,17 @@ public class ContainerView : MonoBehaviour
     {
         InitializeList(ItemCategory.All);
     }
-    public void InitializeList(ItemCategory it)
+    public void InitializeList(ItemCategory category)
     {
-        List<Item> ac = new List<Item>();
-        foreach (Item co in ContainerChosen.Items)
+        List<Item> filtered = new List<Item>();
+        foreach (Item item in ContainerChosen.Items)
         {
-            if (CheckCategory(co, it))
+            if (CheckCategory(item, category))
             {
-                ac.Add(co);
+                filtered.Add(item);
             }
         }
-        ShowList(ac);
+        ShowList(filtered);
     }
 
     /// <summary>
@@ -96,33 +96,33 @@ public class ContainerView : MonoBehaviour
     public void ShowList(List<Item> list)
     {
 
-        int s = representations.Count;
+        int oldCount = representations.Count;
 
         // Always removes index 0, so the loop runs for the original count while the list shrinks.
-        for (int i = 0; i < s; i++)
+        for (int i = 0; i < oldCount; i++)
         {
             Destroy(representations[0].gameObject);
             representations.RemoveAt(0);
         }
 
-        s = 0;
+        oldCount = 0;
         
         int j = 0;
         CurrentList = list;
         foreach (Item it in CurrentList) 
         {
-            GameObject ex = Instantiate(Representation);
-            ex.transform.SetParent(transform, false);
-            ex.GetComponent<RectTransform>().position = GetComponent<RectTransform>().position;
-            RectTransform rt = ex.GetComponent<RectTransform>();
+            GameObject rowObject = Instantiate(Representation);
+            rowObject.transform.SetParent(transform, false);
+            rowObject.GetComponent<RectTransform>().position = GetComponent<RectTransform>().position;
+            RectTransform rt = rowObject.GetComponent<RectTransform>();
             // Stacks each row one row height plus DownOffset below the last, e.g. 40-high rows
             // with 5 offset land at 0, -45, -90.
             rt.localPosition = rt.localPosition +Vector3.down*(Representation.GetComponent<RectTransform>().rect.height+DownOffset)*j+ ConstOffset;
-            ContainerViewItemRepresentation ez = ex.GetComponent<ContainerViewItemRepresentation>();
-            ez.AssociatedIndex = j;
-            ez.view = this;
-            representations.Add(ez);
-            ez.Initialize(it);
+            ContainerViewItemRepresentation representation = rowObject.GetComponent<ContainerViewItemRepresentation>();
+            representation.AssociatedIndex = j;
+            representation.view = this;
+            representations.Add(representation);
+            representation.Initialize(it);
             j++;
         }
 

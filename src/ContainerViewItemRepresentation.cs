@@ -24,20 +24,20 @@ public class ContainerViewItemRepresentation : MonoBehaviour, IBeginDragHandler,
 
     public GameObject DragPref;
     public UnityEngine.UI.Image DragRep;
-    public void Initialize(Item i)
+    public void Initialize(Item item)
     {
-        obj = i;
+        obj = item;
         Name.text = obj.Name;
 
-        if (i.Stackable)
+        if (item.Stackable)
         {
-            Name.text += " x" + i.Quantity.ToString();
+            Name.text += " x" + item.Quantity.ToString();
         }
 
         Type.text = obj.GetItemTypeText();
         Icon.sprite = DatabaseCollection.Main.graphics.GetSprite(obj.Icon);
 
-        Params.text = TextParser.Parse(i.ShortParams());
+        Params.text = TextParser.Parse(item.ShortParams());
 
         // Takes the event system from the parent list, which the drop raycast needs.
         sys = view.eventSystem;
@@ -81,9 +81,8 @@ public class ContainerViewItemRepresentation : MonoBehaviour, IBeginDragHandler,
     public void OnEndDrag(PointerEventData data)
     {
         Debug.Log("OnEndDrag called.");
-        PointerEventData ped = data;
-        List<RaycastResult> res = new List<RaycastResult>();
-        sys.RaycastAll(ped, res);
+        List<RaycastResult> results = new List<RaycastResult>();
+        sys.RaycastAll(data, results);
 
         // Ends slot selection before checking the drop so it is cleared even when the item lands
         // nowhere.
@@ -91,20 +90,19 @@ public class ContainerViewItemRepresentation : MonoBehaviour, IBeginDragHandler,
         {
             view.View.equipmentView.CancelEquip();
         }
-        foreach (RaycastResult re in res)
+        foreach (RaycastResult result in results)
         {
-            Debug.Log(re.gameObject.name);
-            if (obj as Equipment!= null&&re.gameObject.GetComponent<EquipmentSlotRepresentation>()!=null)
+            Debug.Log(result.gameObject.name);
+            if (obj as Equipment!= null&&result.gameObject.GetComponent<EquipmentSlotRepresentation>()!=null)
             {
                 Debug.Log("Found a slot");
-                int it = re.gameObject.GetComponent<EquipmentSlotRepresentation>().AssociatedIndex;
                 // Equips only into a slot of the same type, then rebuilds the window and stops at
                 // the first match.
-                if ((obj as Equipment).Type==re.gameObject.GetComponent<EquipmentSlotRepresentation>().target.Type)
+                if ((obj as Equipment).Type==result.gameObject.GetComponent<EquipmentSlotRepresentation>().target.Type)
                 {
                     
                     Debug.Log("Equiping");
-                    re.gameObject.GetComponent<EquipmentSlotRepresentation>().target.Equip(view.ContainerChosen, obj);
+                    result.gameObject.GetComponent<EquipmentSlotRepresentation>().target.Equip(view.ContainerChosen, obj);
                     view.View.Initialize();
                     break;
                 }
@@ -122,8 +120,7 @@ public class ContainerViewItemRepresentation : MonoBehaviour, IBeginDragHandler,
     public void OnPointerMove(PointerEventData data)
     {
         Vector2 offset = ItemDescription.Main.GetComponent<RectTransform>().sizeDelta/2;
-        Vector2 of = data.position;
-        ItemDescription.Main.GetComponent<RectTransform>().position = of;
+        ItemDescription.Main.GetComponent<RectTransform>().position = data.position;
         // Offsets the tooltip by about half its size from the pointer so it does not sit under the
         // cursor.
         ItemDescription.Main.GetComponent<RectTransform>().localPosition += (Vector3)offset * 1.01f -Vector3.up * offset.y /2.2f;

@@ -16,10 +16,10 @@ public class EquipmentSlotRepresentation : MonoBehaviour, IBeginDragHandler, IDr
     public GameObject DragPref;
     public EventSystem sys;
     public UnityEngine.UI.Image DragRep;
-    public void Initialize (EquipmentSlot i)
+    public void Initialize (EquipmentSlot slot)
     {
-        target = i;
-        Type.text = TextParser.Parse(i.Type);
+        target = slot;
+        Type.text = TextParser.Parse(slot.Type);
         if (target.localContainer.Items.Count>0)
         {
             // Only the first item in the slot's container is shown; it is taken to be Equipment.
@@ -93,15 +93,14 @@ public class EquipmentSlotRepresentation : MonoBehaviour, IBeginDragHandler, IDr
         if (target.localContainer.Items.Count > 0)
         {
             Debug.Log("OnEndDrag called.");
-            PointerEventData ped = data;
-            List<RaycastResult> res = new List<RaycastResult>();
-            sys.RaycastAll(ped, res);
-            foreach (RaycastResult re in res)
+            List<RaycastResult> results = new List<RaycastResult>();
+            sys.RaycastAll(data, results);
+            foreach (RaycastResult result in results)
             {
-                Debug.Log(re.gameObject.name);
+                Debug.Log(result.gameObject.name);
                 // Dropping anywhere over the object named "ViewportItem" unequips into the chosen
                 // container.
-                if (re.gameObject.name == "ViewportItem")
+                if (result.gameObject.name == "ViewportItem")
                 {
                     target.UnEquip(view.View.ItemList.ContainerChosen);
                     view.View.Initialize();
@@ -126,8 +125,7 @@ public class EquipmentSlotRepresentation : MonoBehaviour, IBeginDragHandler, IDr
         if (target.localContainer.Items.Count > 0)
         {
             Vector2 offset = ItemDescription.Main.GetComponent<RectTransform>().sizeDelta / 2;
-            Vector2 of = data.position;
-            ItemDescription.Main.GetComponent<RectTransform>().position = of;
+            ItemDescription.Main.GetComponent<RectTransform>().position = data.position;
             ItemDescription.Main.GetComponent<RectTransform>().localPosition += (Vector3)offset * 1.01f - Vector3.up * offset.y / 2.2f;
         }
     }

@@ -7,9 +7,6 @@ public class InventoryEquipmentView : MonoBehaviour
 {
     public Ship targetShip;
     public GameObject Representation;
-    /// <summary>
-    /// Non-weapon slots go here despite the name; rowAttack holds the weapon slots.
-    /// </summary>
     public List<EquipmentSlotRepresentation> rowAttack;
     public List<EquipmentSlotRepresentation> rowEquip;
     public Vector3 ConstOffset;
@@ -67,20 +64,17 @@ public class InventoryEquipmentView : MonoBehaviour
         int x = 0;
         int y = 0;
         CurrentList = list;
-        bool isAttack = true;
-        Rect rec = Representation.GetComponent<RectTransform>().rect;
-        float width = rec.width;
-        foreach (EquipmentSlot res in CurrentList)
+        bool isEquipRow = true;
+        foreach (EquipmentSlot slot in CurrentList)
         {
-            // The flag is inverted: isAttack is true for every non-weapon slot.
-            if (res.Type == EquipmentType.Weapon)
-                isAttack = false;
-            else isAttack=true;
-            GameObject tmp = Instantiate(Representation);
-            tmp.transform.SetParent(transform, false);
-            tmp.GetComponent<RectTransform>().localPosition = GetComponent<RectTransform>().localPosition;
+            if (slot.Type == EquipmentType.Weapon)
+                isEquipRow = false;
+            else isEquipRow=true;
+            GameObject slotObject = Instantiate(Representation);
+            slotObject.transform.SetParent(transform, false);
+            slotObject.GetComponent<RectTransform>().localPosition = GetComponent<RectTransform>().localPosition;
             int index=0;
-            if (isAttack)
+            if (isEquipRow)
             {
                 index = x;
                 
@@ -92,31 +86,31 @@ public class InventoryEquipmentView : MonoBehaviour
             }
             // Each row has its own counter, so the third weapon gets index 2: x offset 2 * (width
             // + DownOffset) plus ConstOffset.
-            tmp.GetComponent<RectTransform>().localPosition += Vector3.right * (Representation.GetComponent<RectTransform>().rect.width + DownOffset) * index + ConstOffset;
+            slotObject.GetComponent<RectTransform>().localPosition += Vector3.right * (Representation.GetComponent<RectTransform>().rect.width + DownOffset) * index + ConstOffset;
 
-            if (isAttack)
+            if (isEquipRow)
             {
-                tmp.GetComponent<RectTransform>().localPosition += EquipOffset;
+                slotObject.GetComponent<RectTransform>().localPosition += EquipOffset;
             }
 
-            EquipmentSlotRepresentation tmp2 = tmp.GetComponent<EquipmentSlotRepresentation>();
+            EquipmentSlotRepresentation slotView = slotObject.GetComponent<EquipmentSlotRepresentation>();
             // AssociatedIndex is the position within its own row, not within CurrentList, so it
             // can only index rowAttack or rowEquip.
-            tmp2.AssociatedIndex = index;
-            if (!isAttack)
+            slotView.AssociatedIndex = index;
+            if (!isEquipRow)
             {
-                tmp2.up = true;
+                slotView.up = true;
             }
-            tmp2.view = this;
-            if (isAttack)
+            slotView.view = this;
+            if (isEquipRow)
             {
-                rowEquip.Add(tmp2);
+                rowEquip.Add(slotView);
             }
-            else rowAttack.Add(tmp2);
+            else rowAttack.Add(slotView);
 
-            tmp2.Initialize(res);
+            slotView.Initialize(slot);
             
-            if (isAttack)
+            if (isEquipRow)
             {
                 x++;
             }
@@ -233,44 +227,42 @@ public class InventoryEquipmentView : MonoBehaviour
                         if (ChosenIndex < rowAttack.Count - 1)
                         {
                             
-                            // This local hides the field temp, so "temp = 0f" below in this branch
-                            // still resets the field.
-                            int temp = ChosenIndex+1;
+                            int index = ChosenIndex+1;
 
                             
 
                             // In placement mode it skips ahead to the next slot of a matching
                             // type; if there is none, it selects the neighbour and Select rejects
                             // it.
-                            if(View.OnChooseEquip&&rowAttack[temp].target.Type != View.EqToChooseSlotFor.Type)
+                            if(View.OnChooseEquip&&rowAttack[index].target.Type != View.EqToChooseSlotFor.Type)
                             {
-                                for (int i = 0; i < rowAttack.Count-temp; i++)
+                                for (int i = 0; i < rowAttack.Count-index; i++)
                                 {
-                                    if (rowAttack[temp + i].target.Type == View.EqToChooseSlotFor.Type)
+                                    if (rowAttack[index + i].target.Type == View.EqToChooseSlotFor.Type)
                                     {
-                                        temp += i;
+                                        index += i;
                                         break;
                                     }
                                 }
                             }
-                            Select(temp, up);
+                            Select(index, up);
                         }
                     }
                     else if (ChosenIndex2 < rowEquip.Count - 1)
                     {
-                        int temp = ChosenIndex2+1;
-                        if (View.OnChooseEquip && rowEquip[temp].target.Type != View.EqToChooseSlotFor.Type)
+                        int index = ChosenIndex2+1;
+                        if (View.OnChooseEquip && rowEquip[index].target.Type != View.EqToChooseSlotFor.Type)
                         {
-                            for (int i = 0; i < rowEquip.Count - temp; i++)
+                            for (int i = 0; i < rowEquip.Count - index; i++)
                             {
-                                if (rowEquip[temp + i].target.Type == View.EqToChooseSlotFor.Type)
+                                if (rowEquip[index + i].target.Type == View.EqToChooseSlotFor.Type)
                                 {
-                                    temp += i;
+                                    index += i;
                                     break;
                                 }
                             }
                         }
-                        Select(temp, up);
+                        Select(index, up);
                     }
                     temp = 0f;
                 }
@@ -278,35 +270,35 @@ public class InventoryEquipmentView : MonoBehaviour
                 {
                     if (up)
                     {
-                        int temp = ChosenIndex -1;
-                        if (temp > -1 && View.OnChooseEquip && rowAttack[temp].target.Type != View.EqToChooseSlotFor.Type)
+                        int index = ChosenIndex -1;
+                        if (index > -1 && View.OnChooseEquip && rowAttack[index].target.Type != View.EqToChooseSlotFor.Type)
                         {
-                            for (int i =temp; i > -1; i--)
+                            for (int i =index; i > -1; i--)
                             {
                                 if (rowAttack[i].target.Type == View.EqToChooseSlotFor.Type)
                                 {
-                                    temp = i;
+                                    index = i;
                                     break;
                                 }
                             }
                         }
-                        Select(temp, up);
+                        Select(index, up);
                     }
                     else
                     {
-                        int temp = ChosenIndex2 - 1;
-                        if (temp > -1 && View.OnChooseEquip && rowEquip[temp].target.Type != View.EqToChooseSlotFor.Type)
+                        int index = ChosenIndex2 - 1;
+                        if (index > -1 && View.OnChooseEquip && rowEquip[index].target.Type != View.EqToChooseSlotFor.Type)
                         {
-                            for (int i = temp; i > -1; i--)
+                            for (int i = index; i > -1; i--)
                             {
                                 if (rowEquip[i].target.Type == View.EqToChooseSlotFor.Type)
                                 {
-                                    temp = i;
+                                    index = i;
                                     break;
                                 }
                             }
                         }
-                        Select(temp, up);
+                        Select(index, up);
                     }
                     temp = 0f;
                 }
@@ -350,41 +342,41 @@ public class InventoryEquipmentView : MonoBehaviour
     /// </summary>
     public void InitializeSlotSelection(Equipment eq)
     {
-        int TestIndex = -1;
-        int TestIndex2 = -1;
-        foreach (EquipmentSlotRepresentation rt in rowAttack)
+        int firstAttackMatch = -1;
+        int firstEquipMatch = -1;
+        foreach (EquipmentSlotRepresentation slotView in rowAttack)
         {
-            if (rt.target.Type != eq.Type)
+            if (slotView.target.Type != eq.Type)
             {
-                rt.GetComponent<Image>().color = Color.red;
+                slotView.GetComponent<Image>().color = Color.red;
             }
             else
             {
-                rt.GetComponent<Image>().color = Color.white;
-                if(TestIndex<0)TestIndex = rt.AssociatedIndex;
+                slotView.GetComponent<Image>().color = Color.white;
+                if(firstAttackMatch<0)firstAttackMatch = slotView.AssociatedIndex;
             }
         }
-        foreach (EquipmentSlotRepresentation rt in rowEquip)
+        foreach (EquipmentSlotRepresentation slotView in rowEquip)
         {
-            if (rt.target.Type != eq.Type)
+            if (slotView.target.Type != eq.Type)
             {
-                rt.GetComponent<Image>().color = Color.red;
+                slotView.GetComponent<Image>().color = Color.red;
             }
             else
             {
-                rt.GetComponent<Image>().color = Color.white;
-                if (TestIndex2 < 0) TestIndex2 = rt.AssociatedIndex;
+                slotView.GetComponent<Image>().color = Color.white;
+                if (firstEquipMatch < 0) firstEquipMatch = slotView.AssociatedIndex;
             }
         }
-        if (TestIndex > -1)
+        if (firstAttackMatch > -1)
         {
-            Select(TestIndex, true);
+            Select(firstAttackMatch, true);
         }
-        if (TestIndex2 > -1)
+        if (firstEquipMatch > -1)
         {
-            Select(TestIndex2, false);
+            Select(firstEquipMatch, false);
         }
-        if(TestIndex < 0 && TestIndex2 < 0)
+        if(firstAttackMatch < 0 && firstEquipMatch < 0)
         {
             CancelEquip();
         }

@@ -160,13 +160,13 @@ public class InventoryEquipmentWindow :TabMenuWindow
     /// <summary>
     /// Debounce timer; buttons act only after 0.2 s, so one press can't both open and confirm.
     /// </summary>
-    private float temp;
+    private float timeSincePress;
 
     public override void OnUpdate()
     {
-        if (temp < 0.2f)
+        if (timeSincePress < 0.2f)
         {
-            temp += Time.deltaTime;
+            timeSincePress += Time.deltaTime;
         }
         base.OnUpdate();
     }
@@ -179,10 +179,10 @@ public class InventoryEquipmentWindow :TabMenuWindow
     public override void SendButtonSouth()
     {
         base.SendButtonSouth();
-        if (temp > 0.2f)
+        if (timeSincePress > 0.2f)
         {
             Cancel();
-            temp = 0f;
+            timeSincePress = 0f;
         }
 
         
@@ -193,7 +193,7 @@ public class InventoryEquipmentWindow :TabMenuWindow
     /// </summary>
     public override void SendButtonEast()
     {
-        if (temp > 0.2f)
+        if (timeSincePress > 0.2f)
         {
             if (!OnChooseEquip)
             {
@@ -210,7 +210,7 @@ public class InventoryEquipmentWindow :TabMenuWindow
             {
                 ConfirmEquip();
             }
-            temp = 0f;
+            timeSincePress = 0f;
         }
     }
     public override void SendButtonNorth()

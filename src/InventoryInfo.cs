@@ -17,19 +17,19 @@ public class InventoryInfo : MonoBehaviour
 
         t.text += "Weight: " + (ship.ComputedMass).ToString() + " tonnes \n\n";
 
-        ThrustRequest t1 = new ThrustRequest();
-        t1.Direction = Vector2.up;
-        List<DataReturn> lis=ship.Request(t1);
-        float spd = 0f;
-        foreach (DataReturn q in lis)
+        ThrustRequest thrustRequest = new ThrustRequest();
+        thrustRequest.Direction = Vector2.up;
+        List<DataReturn> thrustReplies=ship.Request(thrustRequest);
+        float forwardThrust = 0f;
+        foreach (DataReturn reply in thrustReplies)
         {
             // Adds up the forward thrust of every responder, element 1 of each Thrust.
-            spd +=(q as ThrustData).Thrust[1];
+            forwardThrust +=(reply as ThrustData).Thrust[1];
         }
         
         // Example: thrust 50 and mass 300 give 50*12000/300 = 2000 km/h. Mass is cut to an int, so
         // a mass below 1 divides by zero.
-        t.text += "Speed: " + ((int)(spd * 12000 / (int)ship.ComputedMass)).ToString() + " km/h \n\n";
+        t.text += "Speed: " + ((int)(forwardThrust * 12000 / (int)ship.ComputedMass)).ToString() + " km/h \n\n";
         
         t.text += ship.HullBase.Description;
 

@@ -33,14 +33,14 @@ public class ItemDescription : MonoBehaviour
         ShortDescr.text = it.GetShortDescription();
         if (Compare && it is Equipment)
         {
-            List<Item> choseninstances = new List<Item>();
-            Ship hip = PlayerController.Main.person.Container.HostEntity as Ship;
-            foreach (EquipmentSlot slot in hip.EquipmentSlots)
+            List<Item> fittedItems = new List<Item>();
+            Ship ship = PlayerController.Main.person.Container.HostEntity as Ship;
+            foreach (EquipmentSlot slot in ship.EquipmentSlots)
             {
                 // Only the first item in each slot counts, and it is cast to Equipment.
                 if (slot.localContainer.Items.Count > 0 && (slot.localContainer.Items[0] as Equipment).Type == (it as Equipment).Type)
                 {
-                    choseninstances.Add(slot.localContainer.Items[0]);
+                    fittedItems.Add(slot.localContainer.Items[0]);
                 }
             }
             // Fills comparison widgets in order; extras are hidden and fitted items beyond the
@@ -51,10 +51,10 @@ public class ItemDescription : MonoBehaviour
                 
                 {
                     
-                    if (k < choseninstances.Count)
+                    if (k < fittedItems.Count)
                     {
                         comp.gameObject.SetActive(true);
-                        comp.FillWithItem(choseninstances[k]);
+                        comp.FillWithItem(fittedItems[k]);
                         k++;
                     }
                     else
