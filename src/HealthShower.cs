@@ -41,30 +41,30 @@ public class HealthShower : MonoBehaviour
             float maxhp = 0;
             float currenthp = 0;
             int i = 0;
-            foreach (DataReturn drt in targethealth)
+            foreach (DataReturn reply in targethealth)
             {
-                if (drt is GetHullHealthData)
+                if (reply is GetHullHealthData)
                 {
-                    GetHullHealthData ghr = drt as GetHullHealthData;
+                    GetHullHealthData hullHealth = reply as GetHullHealthData;
                     // Parts whose maximum shield is 0.1 or less get no shield bar.
-                    if(((GetHullHealthData)drt).MaxShield > 0.1f)
+                    if(hullHealth.MaxShield > 0.1f)
                     {
-                        IngameIndicatorBar ib = Instantiate(IndicatorPrefab).GetComponent<IngameIndicatorBar>();
-                        ib.transform.position = transform.position + ib.GetComponent<RectTransform>().rect.height * Vector3.down * (i) + offset;
-                        ib.transform.SetParent(transform);
-                        ib.InitializeIndicator((drt as GetHullHealthData).CurrentShield, (drt as GetHullHealthData).MaxShield, Color.blue);
-                        indicators.Add(ib);
+                        IngameIndicatorBar shieldBar = Instantiate(IndicatorPrefab).GetComponent<IngameIndicatorBar>();
+                        shieldBar.transform.position = transform.position + shieldBar.GetComponent<RectTransform>().rect.height * Vector3.down * (i) + offset;
+                        shieldBar.transform.SetParent(transform);
+                        shieldBar.InitializeIndicator(hullHealth.CurrentShield, hullHealth.MaxShield, Color.blue);
+                        indicators.Add(shieldBar);
                         i++;
                     }
-                    maxhp += ghr.MaxHealth;
-                    currenthp += ghr.CurrentHealth;
+                    maxhp += hullHealth.MaxHealth;
+                    currenthp += hullHealth.CurrentHealth;
                 }
             }
-            IngameIndicatorBar ib0 = Instantiate(IndicatorPrefab).GetComponent<IngameIndicatorBar>();
-            ib0.transform.position = transform.position + ib0.GetComponent<RectTransform>().rect.height * Vector3.down * (i) + offset;
-            ib0.transform.SetParent(transform);
-            ib0.InitializeIndicator(currenthp, maxhp, Color.red);
-            indicators.Add(ib0);
+            IngameIndicatorBar healthBar = Instantiate(IndicatorPrefab).GetComponent<IngameIndicatorBar>();
+            healthBar.transform.position = transform.position + healthBar.GetComponent<RectTransform>().rect.height * Vector3.down * (i) + offset;
+            healthBar.transform.SetParent(transform);
+            healthBar.InitializeIndicator(currenthp, maxhp, Color.red);
+            indicators.Add(healthBar);
         }
     }
 
@@ -95,24 +95,24 @@ public class HealthShower : MonoBehaviour
             float maxhp = 0;
             float currenthp = 0;
             int i = 0;
-            foreach (DataReturn drt in targethealth)
+            foreach (DataReturn reply in targethealth)
             {
-                if (drt is GetHullHealthData)
+                if (reply is GetHullHealthData)
                 {
-                    GetHullHealthData ghr = drt as GetHullHealthData;
-                    if (((GetHullHealthData)drt).MaxShield > 0.1f)
+                    GetHullHealthData hullHealth = reply as GetHullHealthData;
+                    if (hullHealth.MaxShield > 0.1f)
                     {
                         // Only updates indicators before the last one, which is reserved for
                         // health; the index matches creation order only while the set of shielded
                         // parts stays the same.
                         if (i < indicators.Count - 1)
                         {
-                            indicators[i].UpdateIndicator((drt as GetHullHealthData).CurrentShield, (drt as GetHullHealthData).MaxShield);
+                            indicators[i].UpdateIndicator(hullHealth.CurrentShield, hullHealth.MaxShield);
                         }
                         i++;
                     }
-                    maxhp += ghr.MaxHealth;
-                    currenthp += ghr.CurrentHealth;
+                    maxhp += hullHealth.MaxHealth;
+                    currenthp += hullHealth.CurrentHealth;
                 }
             }
             // Assumes UpdateHealth has created at least one bar; the last bar is the total health.

@@ -157,10 +157,10 @@ public class InterfaceCore : MonoBehaviour
 
     public void RequestHealthShower(Entity ent)
     {
-        GameObject ex = Instantiate(HealthShowerPrefab);
+        GameObject shower = Instantiate(HealthShowerPrefab);
         // Parents to the in-game canvas so the health display draws as UI.
-        ex.transform.SetParent(InGameUICanvas.transform);
-        ex.GetComponent<HealthShower>().entity = ent;
+        shower.transform.SetParent(InGameUICanvas.transform);
+        shower.GetComponent<HealthShower>().entity = ent;
     }
 
     public void SendInput(Vector2 vector)

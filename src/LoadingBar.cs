@@ -22,13 +22,10 @@ public class LoadingBar : MonoBehaviour
     {
         
     }
-    /// <summary>
-    /// lb is the label text, pr the progress text.
-    /// </summary>
-    public void Show(string lb, string pr)
+    public void Show(string label, string progress)
     {
-        Progress.text = pr;
-        Label.text = lb;
+        Progress.text = progress;
+        Label.text = label;
         GetComponent<Canvas>().enabled = true;
         Active = true;
     }

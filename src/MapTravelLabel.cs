@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class MapTravelLabel : MonoBehaviour
 {
     private static MapTravelLabel _Main;
-    private float temp;
+    private float elapsed;
 
     public float TimeToPosition;
     public Vector2 FinalPosition;
@@ -27,39 +27,39 @@ public class MapTravelLabel : MonoBehaviour
 
     public TextMeshProUGUI Label;
     /// <summary>
-    /// Restarts the slide by setting temp to 0; Update moves the label until TimeToPosition has
+    /// Restarts the slide by setting elapsed to 0; Update moves the label until TimeToPosition has
     /// passed.
     /// </summary>
     public void Show(string name)
     {
         Label.text = name;
         Shown = true;
-        temp = 0;
+        elapsed = 0;
     }
 
     public void Hide()
     {
         Shown = false;
-        temp = 0;
+        elapsed = 0;
     }
 
     private void Update()
     {
-        if (temp > TimeToPosition) return;
+        if (elapsed > TimeToPosition) return;
 
         if (Shown)
         {
             // Starts one screen height above StartPosition and moves to FinalPosition as
-            // temp/TimeToPosition goes from 0 to 1.
-            GetComponent<RectTransform>().localPosition = StartPosition + Vector2.up * Screen.height + (FinalPosition - Vector2.up * Screen.height - StartPosition) * temp / TimeToPosition;                                   
+            // elapsed/TimeToPosition goes from 0 to 1.
+            GetComponent<RectTransform>().localPosition = StartPosition + Vector2.up * Screen.height + (FinalPosition - Vector2.up * Screen.height - StartPosition) * elapsed / TimeToPosition;                                   
         }
         else
         {
             // Moves from FinalPosition back to StartPosition plus one screen height, which takes
             // the label off the top of the screen.
-            GetComponent<RectTransform>().localPosition = FinalPosition + (StartPosition -FinalPosition + Vector2.up * Screen.height) * temp / TimeToPosition;
+            GetComponent<RectTransform>().localPosition = FinalPosition + (StartPosition -FinalPosition + Vector2.up * Screen.height) * elapsed / TimeToPosition;
         }
 
-        temp += Time.deltaTime;
+        elapsed += Time.deltaTime;
     }
 }

@@ -10,7 +10,7 @@ public class OnScreenTextLine : MonoBehaviour
     public float Duration = -1f;
     public float FadeIn=0.5f;
 
-    float temp = 0f;
+    float elapsed = 0f;
 
     public string TextToDisplay;
 
@@ -24,14 +24,14 @@ public class OnScreenTextLine : MonoBehaviour
     void Update()
     {
 
-        temp +=Time.deltaTime;
+        elapsed +=Time.deltaTime;
         
 
-        if (temp < FadeIn)
+        if (elapsed < FadeIn)
         {
             // Alpha rises linearly, so with FadeIn 0.5 it is 0.5 after 0.25 s. With FadeIn 0 the
             // else branch is always taken.
-            text.alpha = temp / FadeIn;
+            text.alpha = elapsed / FadeIn;
         }
         else
         {

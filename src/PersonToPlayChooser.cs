@@ -74,7 +74,7 @@ public class PersonToPlayChooser : MonoBehaviour
     public void UpdateList()
     {
         people.Clear();
-        Dropdown test=GetComponent<Dropdown>();
+        Dropdown dropdown=GetComponent<Dropdown>();
         List<Dropdown.OptionData> options = new List<Dropdown.OptionData>();
         Ship[] ships=GameObject.FindObjectsOfType<Ship>();
         foreach (Ship ship in ships)
@@ -82,12 +82,12 @@ public class PersonToPlayChooser : MonoBehaviour
             if(ship.Passengers.Passengers.Count > 0)
             {
                 // Only the first passenger of each ship is offered as a pilot.
-                Person n= ship.Passengers.Passengers[0];
-                options.Add(new Dropdown.OptionData(n.Name));
-                people.Add(n);
+                Person pilot= ship.Passengers.Passengers[0];
+                options.Add(new Dropdown.OptionData(pilot.Name));
+                people.Add(pilot);
             }
         }
-        test.options = options;
+        dropdown.options = options;
         if (options.Count > 0)
         {
             // The first ship becomes the default pilot; with no candidates PlayerPilot keeps its

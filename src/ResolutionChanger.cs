@@ -48,7 +48,7 @@ public class ResolutionChanger : MonoBehaviour
 
     public void SwitchFullscreen()
     {
-        bool b = false;
+        bool isFullscreen = false;
         if (Updating)
         {
             return;
@@ -58,7 +58,7 @@ public class ResolutionChanger : MonoBehaviour
         {
             Screen.fullScreenMode = FullScreenMode.ExclusiveFullScreen;
             Screen.fullScreen = true;
-            b = true;
+            isFullscreen = true;
         }
         else
         {
@@ -70,7 +70,7 @@ public class ResolutionChanger : MonoBehaviour
 
         // Setting isOn from code would call this handler again, so it is done under the guard.
         Updating = true;
-        Fullscreen.isOn = b;
+        Fullscreen.isOn = isFullscreen;
         Updating = false;
     }
 
@@ -86,8 +86,8 @@ public class ResolutionChanger : MonoBehaviour
         Fullscreen.isOn = Screen.fullScreenMode == FullScreenMode.ExclusiveFullScreen;
         Resolution[] resolutions = Screen.resolutions;
         List<string> names = new List<string>();
-        int prevvalue = 0;
-        int p = 0;
+        int selectedIndex = 0;
+        int optionIndex = 0;
         if (Screen.fullScreenMode != FullScreenMode.ExclusiveFullScreen)
         {
 
@@ -95,13 +95,13 @@ public class ResolutionChanger : MonoBehaviour
             {
                 names.Add(vec.x + "x" + vec.y);
 
-                // p counts every added option, so the indices stay aligned with names across both
-                // loops.
+                // optionIndex counts every added option, so the indices stay aligned with names
+                // across both loops.
                 if (vec.x == Screen.width && vec.y == Screen.height)
                 {
-                    prevvalue = p;
+                    selectedIndex = optionIndex;
                 }
-                p++;
+                optionIndex++;
             }
         }
         foreach (Resolution res in resolutions)
@@ -116,12 +116,12 @@ public class ResolutionChanger : MonoBehaviour
 
                     if (res.width == Screen.width && res.height == Screen.height)
                     {
-                        prevvalue = p;
+                        selectedIndex = optionIndex;
 
                     }
 
 
-                    p++;
+                    optionIndex++;
                 }
             }
             
@@ -130,7 +130,7 @@ public class ResolutionChanger : MonoBehaviour
 
         drop.AddOptions(names);
 
-        drop.value = prevvalue;
+        drop.value = selectedIndex;
 
         Updating = false;
     }

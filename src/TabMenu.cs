@@ -30,15 +30,15 @@ public class TabMenu : JoystickControlledMenu
     /// </summary>
     public void SelectWindow(int i)
     {
-        bool b = true;
+        bool sameWindow = true;
         if(ChosenWindow!=i)
         {
             windows[ChosenWindow].Close();
-            b = false;
+            sameWindow = false;
         }
         ChosenWindow = i;
         windows[ChosenWindow].Initialize();
-        if (!b)
+        if (!sameWindow)
         {
             // A new tab starts 4000 units to the right and slides in, because OffsetPar makes
             // TabMenuWindow.Update move it left.

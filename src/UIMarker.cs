@@ -23,10 +23,10 @@ public class UIMarker
 
     public UIMarkerType Type = UIMarkerType.Quest;
 
-    public UIMarker(Transform aim, UIMarkerType type, int prior)
+    public UIMarker(Transform aim, UIMarkerType type, int priority)
     {
         Aim = aim;
-        Priority = prior;
+        Priority = priority;
         Type = type;
     }
 }
