@@ -48,13 +48,13 @@ public class CurrentQuestIndicator : MonoBehaviour
             // CurrentQuest must be a valid index into QuestsTaken, and -1 means no quest is
             // active.
             if (PlayerController.Main.CurrentQuest < PlayerController.Main.QuestsTaken.Count && PlayerController.Main.CurrentQuest > -1) {
-                int p= PlayerController.Main.CurrentQuest;
-                QuestName.text = PlayerController.Main.QuestsTaken[p].Name;
-                QuestObjective.text = PlayerController.Main.QuestsTaken[p].Objective;
+                int questIndex= PlayerController.Main.CurrentQuest;
+                QuestName.text = PlayerController.Main.QuestsTaken[questIndex].Name;
+                QuestObjective.text = PlayerController.Main.QuestsTaken[questIndex].Objective;
                 // The deadline is truncated to whole days, so 2.9 shows as "2 days".
-                Deadline.text = "Expires in " + ((int)PlayerController.Main.QuestsTaken[p].TimeToComplete).ToString() + " days";
+                Deadline.text = "Expires in " + ((int)PlayerController.Main.QuestsTaken[questIndex].TimeToComplete).ToString() + " days";
 
-                 Quest quest = PlayerController.Main.QuestsTaken[p];
+                 Quest quest = PlayerController.Main.QuestsTaken[questIndex];
                  if (quest.GetTarget() != null){
                      UIMap.Main.AddMarker(quest.GetTarget(), UIMarker.UIMarkerType.Quest, 1);
                  }
