@@ -155,17 +155,17 @@ public class Core : MonoBehaviour
     /// </summary>
     public List<SpaceBase> GetClosestBases(SpaceBase bs, int n = 3)
     {
-        List<SpaceBase> codeList = new List<SpaceBase>();
+        List<SpaceBase> closest = new List<SpaceBase>();
         float minDistance = 10000f;
 
-        foreach (SpaceBase ship in Base.Values)
+        foreach (SpaceBase station in Base.Values)
         {
-            if (ship != bs && Vector3.Distance(bs.transform.position, ship.transform.position) < minDistance)
+            if (station != bs && Vector3.Distance(bs.transform.position, station.transform.position) < minDistance)
             {
 
-                if (codeList.Count < n)
+                if (closest.Count < n)
                 {
-                    codeList.Add(ship);
+                    closest.Add(station);
                 }
                 else
                 {
@@ -175,22 +175,22 @@ public class Core : MonoBehaviour
                     int maxI = 0;
                     for (int i = 0; i < n; i++)
                     {
-                        if (Vector3.Distance(bs.transform.position, codeList[i].transform.position) > maxD)
+                        if (Vector3.Distance(bs.transform.position, closest[i].transform.position) > maxD)
                         {
                             maxI = i;
-                            maxD = Vector3.Distance(bs.transform.position, codeList[i].transform.position);
+                            maxD = Vector3.Distance(bs.transform.position, closest[i].transform.position);
                         }
                     }
-                    if (Vector3.Distance(bs.transform.position, ship.transform.position) < maxD)
+                    if (Vector3.Distance(bs.transform.position, station.transform.position) < maxD)
                     {
-                        codeList.RemoveAt(maxI);
-                        codeList.Add(ship);
+                        closest.RemoveAt(maxI);
+                        closest.Add(station);
                     }
                 }
             }
         }
 
-        return codeList;
+        return closest;
     }
 
     /// <summary>
@@ -198,17 +198,17 @@ public class Core : MonoBehaviour
     /// </summary>
     public List<SpaceBase> GetClosestBases(Vector3 pos, int n = 3)
     {
-        List<SpaceBase> codeList = new List<SpaceBase>();
+        List<SpaceBase> closest = new List<SpaceBase>();
         float minDistance = 10000f;
 
-        foreach (SpaceBase ship in Base.Values)
+        foreach (SpaceBase station in Base.Values)
         {
-            if (Vector3.Distance(pos, ship.transform.position) < minDistance)
+            if (Vector3.Distance(pos, station.transform.position) < minDistance)
             {
 
-                if (codeList.Count < n)
+                if (closest.Count < n)
                 {
-                    codeList.Add(ship);
+                    closest.Add(station);
                 }
                 else
                 {
@@ -216,22 +216,22 @@ public class Core : MonoBehaviour
                     int maxI = 0;
                     for (int i = 0; i < n; i++)
                     {
-                        if (Vector3.Distance(pos, codeList[i].transform.position) > maxD)
+                        if (Vector3.Distance(pos, closest[i].transform.position) > maxD)
                         {
                             maxI = i;
-                            maxD = Vector3.Distance(pos, codeList[i].transform.position);
+                            maxD = Vector3.Distance(pos, closest[i].transform.position);
                         }
                     }
-                    if (Vector3.Distance(pos, ship.transform.position) < maxD)
+                    if (Vector3.Distance(pos, station.transform.position) < maxD)
                     {
-                        codeList.RemoveAt(maxI);
-                        codeList.Add(ship);
+                        closest.RemoveAt(maxI);
+                        closest.Add(station);
                     }
                 }
             }
         }
 
-        return codeList;
+        return closest;
     }
 
     public void AddEntityToBase(Entity ent)
