@@ -22,31 +22,31 @@ public class EquipmentShopFiller : MonoBehaviour
     /// </summary>
     public List<Item> FillShop(EquipmentShopFunctionality shop , bool ifEquip = true)
     {
-        List<Item> temp = new List<Item>();
-        int TempInt = shop.GetComponentInParent<SpaceBase>().Modules.Count / 2;
+        List<Item> items = new List<Item>();
+        int count = shop.GetComponentInParent<SpaceBase>().Modules.Count / 2;
         List<ItemTemplate> Options = new List<ItemTemplate>();
 
         var ItemTemplates = DatabaseCollection.Main.itemTemplates.GetAllEquipment();
         // When ifEquip is false no options are gathered, so the shop always comes back empty.
         if (ifEquip)
         {
-            foreach(EquipmentTemplate Item in ItemTemplates)
+            foreach(EquipmentTemplate template in ItemTemplates)
             {
-                if(Item.CheckConditions() && shop.FindTagsIn(Item.Tags))
+                if(template.CheckConditions() && shop.FindTagsIn(template.Tags))
                 {
-                    Options.Add(Item);
+                    Options.Add(template);
                 }
             }
         }
         if (Options.Count > 0)
         {
-            for (int i = 0; i < TempInt; i++)
+            for (int i = 0; i < count; i++)
             {
                 // Picks are with replacement, so the same template can appear more than once.
                 // Random.Range with ints excludes the upper bound.
-                temp.Add(ItemFactory.GetItemFromTemplate(Options[Random.Range(0, Options.Count)]));
+                items.Add(ItemFactory.GetItemFromTemplate(Options[Random.Range(0, Options.Count)]));
             }
         }
-        return temp;
+        return items;
     }
 }

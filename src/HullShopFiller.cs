@@ -24,7 +24,7 @@ public class HullShopFiller : MonoBehaviour
     {
         List<HullToSell> list = new List<HullToSell>();
         var HullTemplates = DatabaseCollection.Main.hullTemplates.GetAll();
-        int TempInt = shop.GetComponentInParent<SpaceBase>().Modules.Count/3;
+        int count = shop.GetComponentInParent<SpaceBase>().Modules.Count/3;
         List<HullTemplate> Options = new List<HullTemplate>();
         // The collection is walked as objects and filtered by type, so entries that are not
         // HullTemplate are skipped.
@@ -40,7 +40,7 @@ public class HullShopFiller : MonoBehaviour
         }
         if (Options.Count > 0)
         {
-            for (int i = 0; i < TempInt; i++)
+            for (int i = 0; i < count; i++)
             {
                 list.Add(HullToSell.GenerateFromTemplate(Options[Random.Range(0, Options.Count)]));
             }
