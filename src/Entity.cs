@@ -148,17 +148,17 @@ public class Entity : MonoBehaviour
 
         // Finished events are collected and removed after the loop so the list does not change
         // while it is being walked.
-        List<Event> odj = new List<Event>();
+        List<Event> finished = new List<Event>();
         for (int i = 0; i < currentEvents.Count; i++)
         {
             currentEvents[i].Update(time);
             if (currentEvents[i].CheckIfFinished())
             {
-                odj.Add(currentEvents[i]);
+                finished.Add(currentEvents[i]);
             }
         }
 
-        foreach (var item in odj)
+        foreach (var item in finished)
         {
             currentEvents.Remove(item);
         }
