@@ -216,7 +216,7 @@ public class PlayerController : Controller
             }
             // Counts down the cooldown that Interact checks, so interactions fire at most every
             // 0.1 s.
-            tempInt -= Time.deltaTime;
+            interactCooldown -= Time.deltaTime;
             if (CheckIfShipped())
             {
                 if (person != null)
@@ -306,7 +306,7 @@ public class PlayerController : Controller
         Roll(movement);
     }
 
-    float tempInt = 0;
+    float interactCooldown = 0;
     /// <summary>
     /// Same ray and priority rules as the hover prompt in LateUpdate, so what the player sees
     /// highlighted is what gets used.
@@ -317,7 +317,7 @@ public class PlayerController : Controller
         {
             return;
         }
-        if (tempInt < 0)
+        if (interactCooldown < 0)
         {
             if (CheckIfShipped()&&JoystickControlledMenu.OpenMenu==null)
             {
@@ -341,7 +341,7 @@ public class PlayerController : Controller
                 }
             }
             // Restarts the cooldown whether or not anything was hit.
-            tempInt = 0.1f;
+            interactCooldown = 0.1f;
         }
 
 
