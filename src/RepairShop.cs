@@ -16,7 +16,7 @@ public class RepairShop : JoystickControlledMenu
 
     public Text BaseName;
     public Text MoneyIndicator;
-    float temp;
+    float timeSinceInput;
 
     public Vector3 orPos;
     public int ChosenWindow;
@@ -47,9 +47,9 @@ public class RepairShop : JoystickControlledMenu
     protected void Update()
     {
         // Counts time since the last button press, stopping at 0.15 s.
-        if (temp < 0.15f)
+        if (timeSinceInput < 0.15f)
         {
-            temp += Time.deltaTime;
+            timeSinceInput += Time.deltaTime;
         }
     }
     public override void SendInput(Vector2 input)
@@ -95,7 +95,7 @@ public class RepairShop : JoystickControlledMenu
             ToSell.Shop = this;
             ToSell.IsBuy = false;
             BaseName.text = shop.GetComponentInParent<SpaceBase>().Name;
-            temp = 0;
+            timeSinceInput = 0;
             MoneyIndicator.text = PlayerController.Main.person.Money.ToString() + " credits";
             ViewItem();
         }
@@ -108,7 +108,7 @@ public class RepairShop : JoystickControlledMenu
     }
     public override void SendButtonWest()
     {
-        temp = 0;
+        timeSinceInput = 0;
         base.SendButtonWest();
        
     }
@@ -118,7 +118,7 @@ public class RepairShop : JoystickControlledMenu
     }
     public override void SendButtonEast()
     {
-        temp = 0;
+        timeSinceInput = 0;
         // The east button repairs the selected item.
         Repair();
         base.SendButtonEast();
