@@ -64,29 +64,29 @@ public class ModuleShopFunctionality : SpaceBaseModuleFunctionality, Interactabl
     }
     public List<ShopItem> ProcessShopItems(List<Item> items, bool sell = false)
     {
-        List<ShopItem> i=new List<ShopItem>();
+        List<ShopItem> shopItems=new List<ShopItem>();
         foreach (Item it in items)
-            i.Add(new ShopItem(it, (int)FormPrice(it, sell)));
-        return i;
+            shopItems.Add(new ShopItem(it, (int)FormPrice(it, sell)));
+        return shopItems;
     }
     public List<RepairItem> ProcessRepairItems(Ship sh, bool sell = false)
     {
-        List<RepairItem> i = new List<RepairItem>();
+        List<RepairItem> repairItems = new List<RepairItem>();
         foreach (EquipmentSlot sl in sh.EquipmentSlots)
             if (sl.localContainer.Items.Count > 0)
             {
                 Equipment eq = sl.localContainer.Items[0] as Equipment;
                 // Repair costs half the worn fraction of the full price, so 25 of 100 durability
                 // on a price of 200 gives 200 * 0.75 / 2 = 75, truncated to int.
-                i.Add(new RepairItem(eq, (int)((FormPrice(eq, false)) * (1 - (float)eq.Durability / (float)eq.MaxDurability) / 2), true));
+                repairItems.Add(new RepairItem(eq, (int)((FormPrice(eq, false)) * (1 - eq.Durability / eq.MaxDurability) / 2), true));
             }
         foreach(Item a in sh.Cargo.Items)
             if(a is Equipment)
             {
                 Equipment eq = a as Equipment;
-                i.Add(new RepairItem(eq, (int)((FormPrice(eq, false)) * (1 - (float)eq.Durability / (float)eq.MaxDurability) / 2), false));
+                repairItems.Add(new RepairItem(eq, (int)((FormPrice(eq, false)) * (1 - eq.Durability / eq.MaxDurability) / 2), false));
             }
-        return i;
+        return repairItems;
     }
     public virtual void UpdateShop()
     {
