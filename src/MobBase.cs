@@ -371,18 +371,18 @@ public class MobBase : Entity, Interactable, Requestable, Damageable
     public void AttemptSpawn()
     {
         float currentRatio = 0;
-        List<float> returnArr = new List<float>();
+        List<float> bounds = new List<float>();
 
-        List<SpawnParams> P = new List<SpawnParams>();
+        List<SpawnParams> spawns = new List<SpawnParams>();
 
-        foreach(SpawnParams PS in Params)
+        foreach(SpawnParams spawn in Params)
         {
-            P.Add(PS);
+            spawns.Add(spawn);
         }
-        foreach (SpawnParams S in P)
+        foreach (SpawnParams spawn in spawns)
         {
-                currentRatio += S.Probability;
-                returnArr.Add(currentRatio);
+                currentRatio += spawn.Probability;
+                bounds.Add(currentRatio);
         }
 
         // Never spawns more than SpawnAttempts ships per call, nor past MaxMobs. A zero or
@@ -392,11 +392,11 @@ public class MobBase : Entity, Interactable, Requestable, Damageable
             // The 0.001 margin keeps the roll below the last bound so some bucket always matches.
             // An empty Params list gives a negative range and no bucket.
             float selection = Random.Range(0, currentRatio - 0.001f);
-            for (int j = 0; j < returnArr.Count; j++)
+            for (int j = 0; j < bounds.Count; j++)
             {
-                if (selection < returnArr[j])
+                if (selection < bounds[j])
                 {
-                    SpawnAttempt(P[j]);
+                    SpawnAttempt(spawns[j]);
                     break;
                 }
             }
