@@ -146,7 +146,7 @@ public class PlayerController : Controller
     public override void LoadFromString(string s)
     {
         base.LoadFromString(s);
-        var ser =(PlayerStateSerialization) JsonUtility.FromJson<PlayerStateSerialization>(s);
+        var ser = JsonUtility.FromJson<PlayerStateSerialization>(s);
         
         FillFromSerialization(ser);
         
@@ -370,10 +370,9 @@ public class PlayerController : Controller
     {
 
         person.controller = this;
-        Person p = person;
         // Starts the chat tree through the first ArtificialController found in the scene, with the
         // player's person as context.
-        FindObjectOfType<ArtificialController>().React(DatabaseCollection.Main.treeBase.GetNodeFromID("Chat").GetFirst(p));
+        FindObjectOfType<ArtificialController>().React(DatabaseCollection.Main.treeBase.GetNodeFromID("Chat").GetFirst(person));
        
 
 
