@@ -126,9 +126,9 @@ public class EntityFactory : MonoBehaviour
     public GameObject CreateShipFromTemplate(ShipTemplate template, Vector2 pos, float rot = 0, string prod = "none")
     {
         GameObject shipGO = GameObject.Instantiate(ShipPrefab, pos, Quaternion.Euler(0, 0, rot));
-        Ship Ship = shipGO.GetComponent<Ship>();
-        Ship.FillFromTemplate(template);
-        Ship.Producer = prod;
+        Ship ship = shipGO.GetComponent<Ship>();
+        ship.FillFromTemplate(template);
+        ship.Producer = prod;
         return shipGO;
     }
     public GameObject CreateDecorationFromTemplate(DecorationTemplate dec, Vector2 pos, float rot = 0)
