@@ -134,12 +134,12 @@ public class Entity : MonoBehaviour
     public virtual void DependentUpdate(float time) //для режима редактирования он не вызывается
     {
         Velocity = Velocity * Mathf.Exp(-Friction * time / Mass);
-        int l;
+        int queued;
         // Only the actions queued at the start of the frame run; actions added while running wait
         // for the next frame.
-        if ((l = PlannedActions.Count) > 0)
+        if ((queued = PlannedActions.Count) > 0)
         {
-            for (int i = 0; i < l; i++)
+            for (int i = 0; i < queued; i++)
             {
                 PlannedActions[0].Execute(time, this);
                 PlannedActions.RemoveAt(0);
