@@ -96,11 +96,11 @@ public class InteractOnlyEntity : Entity, Interactable, Damageable, Requestable
     {
         // The graphic is spawned, parented and aligned to this object, then scaled by Scale on top
         // of its own scale.
-        GameObject Object = GameObject.Instantiate(DatabaseCollection.Main.graphics.GetGraphics(image, 1));
-        Object.transform.position = transform.position;
-        Object.transform.SetParent(transform);
-        Object.transform.rotation = transform.rotation;
-        Object.transform.localScale *= Scale;
+        GameObject graphic = GameObject.Instantiate(DatabaseCollection.Main.graphics.GetGraphics(image, 1));
+        graphic.transform.position = transform.position;
+        graphic.transform.SetParent(transform);
+        graphic.transform.rotation = transform.rotation;
+        graphic.transform.localScale *= Scale;
     }
 
     public void FillFromTemplate(InteractOnlyEntityTemplate template)
@@ -219,9 +219,9 @@ public class InteractOnlyEntity : Entity, Interactable, Damageable, Requestable
                 context.AbsorbContext(PlayerController.Main.person.PersonalContext);
             }
             context.SetObject("Object", gameObject);
-            var tempTemp = SequenceFactory.GetSequenceByID(SequenceOnDeath, context, PlayerController.Main.person);
-            Debug.Log(tempTemp?.ID + " launched due to the death of IOE");
-            tempTemp?.Launch();
+            var sequence = SequenceFactory.GetSequenceByID(SequenceOnDeath, context, PlayerController.Main.person);
+            Debug.Log(sequence?.ID + " launched due to the death of IOE");
+            sequence?.Launch();
         }
         base.Kill(addScale);
     }
