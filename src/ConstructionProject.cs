@@ -84,7 +84,7 @@ public class ConstructionProject
         return Parent + "project.sb_module";
     }
 
-    public GameObject Prefab;
+    public GameObject Site;
 
     public Vector3 pos;
 
@@ -118,10 +118,7 @@ public class ConstructionProject
             spot.Taken = true;
         }
 
-        GameObject obj;
-        obj = GameObject.Instantiate(Convener.CPSitePrefab, pos, Convener.CPSitePrefab.transform.rotation);
-
-        Prefab = obj;
+        Site = GameObject.Instantiate(Convener.CPSitePrefab, pos, Convener.CPSitePrefab.transform.rotation);
     }
 
     public virtual void OnExecution()
@@ -136,7 +133,7 @@ public class ConstructionProject
     {
         if (!Failed)
         {
-            GameObject.Destroy(Prefab.gameObject);
+            GameObject.Destroy(Site.gameObject);
             if (Type == ConstructionType.Module)
             {
                 

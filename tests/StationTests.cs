@@ -69,7 +69,7 @@ public class StationTests
         sb.Refresh();
         Assert.Equal("Outpost construction", sb.CurrentProject.Name);
         Assert.True(spot.Taken);
-        Assert.Equal(spot.transform.position, sb.CurrentProject.Prefab.transform.position);
+        Assert.Equal(spot.transform.position, sb.CurrentProject.Site.transform.position);
         Assert.Equal(new[] { plasma }, sb.Researching);
         Assert.Equal(2f * sb.Modules.Count, plasma.ResearchDone);
         Assert.Equal(15f, TechProgress.Main.Progress);
@@ -77,7 +77,7 @@ public class StationTests
 
         sb.Refresh();
         Assert.DoesNotContain(mod, sb.modifiers);
-        GameObject site = sb.CurrentProject.Prefab;
+        GameObject site = sb.CurrentProject.Site;
         for (int day = 0; day < 8 && sb.CurrentProject != null; day++) sb.Refresh();
         Assert.Null(sb.CurrentProject);
         Game.Frames(1);
