@@ -114,14 +114,14 @@ public class AuroraRoad : Entity
     /// Counts markers from this one to the tail, e.g. a chain of three started at the head gives 3.
     /// Recursion depth equals chain length, and a cyclic chain would never return.
     /// </summary>
-    public int GetLength(int st = 0)
+    public int GetLength(int count = 0)
     {
-        st++;
+        count++;
         if (Next != null)
         {
-            st = Next.GetLength(st);
+            count = Next.GetLength(count);
         }
-        return st;
+        return count;
     }
     /// <summary>
     /// Appends this marker and every later one in order; pass null to start a new list.
@@ -186,13 +186,13 @@ public class AuroraRoad : Entity
             {
                 renderer.enabled = true;
                 List<AuroraRoad> points = GetAllNext(null);
-                Vector3[] p = new Vector3[points.Count];
-                for (int i = 0; i < p.Length; i++)
+                Vector3[] positions = new Vector3[points.Count];
+                for (int i = 0; i < positions.Length; i++)
                 {
-                    p[i] = points[i].transform.position;
+                    positions[i] = points[i].transform.position;
                 }
-                renderer.positionCount = p.Length;
-                renderer.SetPositions(p);
+                renderer.positionCount = positions.Length;
+                renderer.SetPositions(positions);
                     
             }
             else
