@@ -85,7 +85,7 @@ public class Container : Requestable
             if (!i.Stackable) { Items.Add(i); }
             else
             {
-                bool enc = false;
+                bool merged = false;
                 foreach(Item item in Items)
                 {
                     // Stacks merge by ID; the incoming item is not added, so the caller's
@@ -93,10 +93,10 @@ public class Container : Requestable
                     if(item.ID == i.ID)
                     {
                         item.Quantity += i.Quantity;
-                        enc = true;
+                        merged = true;
                     }
                 }
-                if (!enc) { Items.Add(i); }
+                if (!merged) { Items.Add(i); }
             }
         }
     }
