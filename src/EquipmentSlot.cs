@@ -46,9 +46,7 @@ public class EquipmentSlot : Updateable, Requestable
             DataPath = Core.DataPath;
         }
 
-        string path = filename;
-
-        SlotSerializedRepresentation temp = JsonUtility.FromJson<SlotSerializedRepresentation>(File.ReadAllText(DataPath + path));
+        SlotSerializedRepresentation temp = JsonUtility.FromJson<SlotSerializedRepresentation>(File.ReadAllText(DataPath + filename));
 
         // The slot type is taken from the file and replaces the one given at construction.
         localContainer.LoadFromFile(temp.LocalContainer, DataPath);
