@@ -106,10 +106,10 @@ public class Gate : MonoBehaviour
             //Move around to the gate closest to the player
             if (GateEntity.Gates.Count > 0){
                 int chosen = 0;
-                float dist2 = 100000000;
+                float closestDist = 100000000;
                 for (int i = 0; i < GateEntity.Gates.Count; i++){
-                    if (Vector3.Distance(ship.transform.position, GateEntity.Gates[i].transform.position) < dist2){
-                        dist2 = Vector3.Distance(ship.transform.position, GateEntity.Gates[i].transform.position);
+                    if (Vector3.Distance(ship.transform.position, GateEntity.Gates[i].transform.position) < closestDist){
+                        closestDist = Vector3.Distance(ship.transform.position, GateEntity.Gates[i].transform.position);
                         chosen = i;
                     }
                 }
