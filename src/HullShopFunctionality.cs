@@ -68,7 +68,7 @@ public class HullShopFunctionality : SpaceBaseModuleFunctionality, Interactable
     {
         // The target is one docked ship per two modules. Each refresh spawns (shortfall/6)+1
         // ships, so it can overshoot by a few.
-        int NumOfSlots = GetComponentInParent<SpaceBase>().Modules.Count / 2;
+        int targetCount = GetComponentInParent<SpaceBase>().Modules.Count / 2;
 
         FillTemplates();
 
@@ -82,9 +82,9 @@ public class HullShopFunctionality : SpaceBaseModuleFunctionality, Interactable
 
         if (Templates.Count > 0)
         {
-            if (NumOfSlots > Children.Count)
+            if (targetCount > Children.Count)
             {
-                for (int i = 0; i < ((NumOfSlots - Children.Count) / 6) + 1; i++)
+                for (int i = 0; i < ((targetCount - Children.Count) / 6) + 1; i++)
                 {
                     float ang = Random.Range(0f, Mathf.PI * 2f);
                     Vector2 pos = (Vector2)transform.position + new Vector2(Mathf.Cos(ang), Mathf.Sin(ang)) * 14f;
