@@ -6,52 +6,50 @@ using UnityEngine;
 /// </summary>
 public static class ItemFactory
 {
-    public static Item GetItemFromTemplate(ItemTemplate temp)
+    public static Item GetItemFromTemplate(ItemTemplate template)
     {
-        if (temp == null)
+        if (template == null)
         {
             return null;
         }
 
         // The subclass checks sit inside the equipment branch; an equipment template of no listed
         // subtype falls through to a plain Item.
-        if (temp is EquipmentTemplate)
+        if (template is EquipmentTemplate)
         {
-            if (temp is EngineTemplate)
+            if (template is EngineTemplate)
             {
-                return new Engine(temp);
+                return new Engine(template);
             }
 
-            if (temp is WeaponTemplate)
+            if (template is WeaponTemplate)
             {
-                return new Weapon(temp);
+                return new Weapon(template);
             }
 
-            if (temp is AccessoryTemplate)
+            if (template is AccessoryTemplate)
             {
-                return new Accessory(temp);
+                return new Accessory(template);
             }
 
-            if (temp is RadarTemplate)
+            if (template is RadarTemplate)
             {
-                return new Radar(temp);
+                return new Radar(template);
             }
 
-            if (temp is ServiceDroidTemplate)
+            if (template is ServiceDroidTemplate)
             {
-                return new ServiceDroid(temp);
+                return new ServiceDroid(template);
             }
 
-            if (temp is FieldGeneratorTemplate)
+            if (template is FieldGeneratorTemplate)
             {
-                return new FieldGenerator(temp);
+                return new FieldGenerator(template);
             }
         }
 
         // Any non-equipment template yields a base Item.
-        Item i = new Item(temp);
-
-        return i;
+        return new Item(template);
     }
 
     /// <summary>
@@ -68,19 +66,19 @@ public static class ItemFactory
         string txt = File.ReadAllText(filename);
         // Parsed first as a plain Item to read itemType, then parsed again as the concrete type so
         // subclass fields are kept.
-        Item temp = JsonUtility.FromJson<Item>(txt);
+        Item item = JsonUtility.FromJson<Item>(txt);
 
-        if (temp.itemType == ItemType.Equipment)
+        if (item.itemType == ItemType.Equipment)
         {
             switch (JsonUtility.FromJson<Equipment>(txt).Type)
             {
                 case EquipmentType.Accessories:
                     return JsonUtility.FromJson<Accessory>(txt);
                 case EquipmentType.Engine:
-                    Engine temp1 = JsonUtility.FromJson<Engine>(txt);
+                    Engine engine = JsonUtility.FromJson<Engine>(txt);
                     // A loaded engine always starts with its dash ready.
-                    temp1.dashAvailable = true;
-                    return temp1;
+                    engine.dashAvailable = true;
+                    return engine;
                 case EquipmentType.Radar:
                     return JsonUtility.FromJson<Radar>(txt);
                 case EquipmentType.ServiceDroid:
@@ -93,7 +91,7 @@ public static class ItemFactory
         }
 
         // Equipment whose Type matches no case is returned as a plain Item.
-        return temp;
+        return item;
     }
 
     /// <summary>
