@@ -26,27 +26,27 @@ public class TimerLauncher : MonoBehaviour
     {
         public delegate void Func();
         public Func func;
-        public float TimeLeft;
+        public float Period;
         /// <summary>
-        /// Time remaining; TimeLeft holds the full period for resets.
+        /// Time remaining; Period holds the full period for resets.
         /// </summary>
-        public float temp;
+        public float Remaining;
         public bool Repeat;
         public bool Counting = true;
 
-        public Timer(Func f, float TimeLeft)
+        public Timer(Func f, float Period)
         {
-            this.TimeLeft = TimeLeft;
+            this.Period = Period;
             func = f;
-            temp = TimeLeft;
+            Remaining = Period;
         }
         public void Reset()
         {
-            temp = TimeLeft;
+            Remaining = Period;
         }
         public void Stop() { if (TimerLauncher.Main != null) { TimerLauncher.Main.RegisterFinished(this); } }
         /// <summary>
-        /// Fires once temp drops below zero, so a 0 delay fires on the first tick. A repeat
+        /// Fires once Remaining drops below zero, so a 0 delay fires on the first tick. A repeat
         /// restarts from the full period and drops the overshoot.
         /// </summary>
         public void Update(float f)
@@ -55,13 +55,13 @@ public class TimerLauncher : MonoBehaviour
             {
                 if (Counting)
                 {
-                    temp -= f;
-                    if (temp < 0)
+                    Remaining -= f;
+                    if (Remaining < 0)
                     {
                         Execute();
                         if (Repeat)
                         {
-                            temp = TimeLeft;
+                            Remaining = Period;
                         }
                         else
                         {
