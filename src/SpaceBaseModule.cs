@@ -173,12 +173,12 @@ public class SpaceBaseModule : MonoBehaviour
     /// </summary>
     public virtual void GenerateFrom(SpaceBaseModuleTemplate template){
         System.Reflection.FieldInfo[] fields = this.GetType().GetFields();
-        System.Reflection.FieldInfo[] fields1 = template.GetType().GetFields();
+        System.Reflection.FieldInfo[] templateFields = template.GetType().GetFields();
 
         foreach(System.Reflection.FieldInfo f in fields){ 
-            foreach(System.Reflection.FieldInfo f1 in fields1){
-                if(f1.Name == f.Name && f1.FieldType.Equals(f.FieldType)){
-                    f.SetValue(this, f1.GetValue(template));
+            foreach(System.Reflection.FieldInfo templateField in templateFields){
+                if(templateField.Name == f.Name && templateField.FieldType.Equals(f.FieldType)){
+                    f.SetValue(this, templateField.GetValue(template));
                 }
             }
         }
