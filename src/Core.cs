@@ -118,16 +118,16 @@ public class Core : MonoBehaviour
 
     public List<Ship> GetShipsWithTag(string Tag)
     {
-        List<Ship> a = new List<Ship>();
+        List<Ship> ships = new List<Ship>();
         foreach (KeyValuePair<string, Ship> kvp in Ships)
         {
             if (kvp.Value.CheckTag(Tag))
             {
-                a.Add(kvp.Value);
+                ships.Add(kvp.Value);
             }
         }
 
-        return a;
+        return ships;
     }
 
     /// <summary>
@@ -135,19 +135,19 @@ public class Core : MonoBehaviour
     /// </summary>
     public List<Ship> GetPeopleWithTag(string Tag)
     {
-        List<Ship> a = new List<Ship>();
+        List<Ship> ships = new List<Ship>();
         foreach (KeyValuePair<string, Ship> kvp in Ships)
         {
             if (kvp.Value.Passengers.Passengers.Count > 0)
             {
                 if (kvp.Value.Passengers.Passengers[0].CheckTag(Tag))
                 {
-                    a.Add(kvp.Value);
+                    ships.Add(kvp.Value);
                 }
             }
         }
 
-        return a;
+        return ships;
     }
 
     /// <summary>
@@ -399,16 +399,16 @@ public class Core : MonoBehaviour
     /// </summary>
     public void FinalizeLoading(string Destination)
     {
-        List<Person> b = new List<Person>();
+        List<Person> pilots = new List<Person>();
         foreach (Ship s in FindObjectsOfType<Ship>())
         {
             if (s.Passengers.Passengers.Count > 0)
             {
-                Person t = s.Passengers.Passengers[0];
-                b.Add(t);
+                Person pilot = s.Passengers.Passengers[0];
+                pilots.Add(pilot);
             }
         }
-        foreach (Person p in b)
+        foreach (Person p in pilots)
         {
             if (p != PlayerController.Main.person && !IsInEditMode)
             {
@@ -643,29 +643,29 @@ public class Core : MonoBehaviour
 
     public List<Entity> GetEntitiesInRadius(Vector2 pos, float radius)
     {
-        List<Entity> b = new List<Entity>();
-        Collider2D[] a = Physics2D.OverlapCircleAll(pos, radius);
-        foreach (Collider2D c in a)
+        List<Entity> entities = new List<Entity>();
+        Collider2D[] colliders = Physics2D.OverlapCircleAll(pos, radius);
+        foreach (Collider2D c in colliders)
         {
             // A collider with an Entity on itself is added once, by the first check.
             if (c.GetComponent<Entity>() != null)
             {
-                b.Add(c.GetComponent<Entity>());
+                entities.Add(c.GetComponent<Entity>());
             }
             else if (c.GetComponentInParent<Entity>() != null)
             {
-                b.Add(c.GetComponentInParent<Entity>());
+                entities.Add(c.GetComponentInParent<Entity>());
             }
         }
 
-        return b;
+        return entities;
     }
 
     public List<Person> GetPeopleInRadius(Vector2 pos, float radius)
     {
-        List<Person> b = new List<Person>();
-        Collider2D[] a = Physics2D.OverlapCircleAll(pos, radius);
-        foreach (Collider2D c in a)
+        List<Person> people = new List<Person>();
+        Collider2D[] colliders = Physics2D.OverlapCircleAll(pos, radius);
+        foreach (Collider2D c in colliders)
         {
             if (c.GetComponent<Ship>() != null)
             {
@@ -673,12 +673,12 @@ public class Core : MonoBehaviour
 
                 if (sh.Passengers.Passengers.Count > 0)
                 {
-                    b.Add(sh.Passengers.Passengers[0]);
+                    people.Add(sh.Passengers.Passengers[0]);
                 }
             }
         }
 
-        return b;
+        return people;
     }
 
     public bool CheckGlobalConditions(List<string> conditions)
@@ -704,9 +704,9 @@ public class Core : MonoBehaviour
     {
         // The quest is built from its template and taken at once; the caller gets the live
         // instance.
-        Quest a = new Quest(DatabaseCollection.Main.qtBase.GetByID(ID));
-        a.OnQuestTaken();
+        Quest quest = new Quest(DatabaseCollection.Main.qtBase.GetByID(ID));
+        quest.OnQuestTaken();
 
-        return a;
+        return quest;
     }
 }
