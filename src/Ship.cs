@@ -255,21 +255,21 @@ public class Ship : Entity, Updateable, Requestable, Damageable, CanFeedInfo
     {
         float maxAngle = 360;
 
-        var rrq = new DataRequestMove();
+        var request = new DataRequestMove();
 
-        var res = Request(rrq);
-        float am = 0;
+        var res = Request(request);
+        float sidewaysThrust = 0;
         foreach (var x in res)
         {
             if (x is DataReturnMove)
             {
-                am += (x as DataReturnMove).SidewaysThrust;
+                sidewaysThrust += (x as DataReturnMove).SidewaysThrust;
             }
         }
 
         // Turn rate per frame decays with mass relative to summed sideways thrust. With no thrust,
-        // am is 0, the exponent goes to minus infinity and the angle becomes 0.
-        maxAngle *= Time.deltaTime * Mathf.Exp(-GetMass() * 100 / am);
+        // sidewaysThrust is 0, the exponent goes to minus infinity and the angle becomes 0.
+        maxAngle *= Time.deltaTime * Mathf.Exp(-GetMass() * 100 / sidewaysThrust);
         return maxAngle;
     }
 
@@ -526,12 +526,12 @@ public class Ship : Entity, Updateable, Requestable, Damageable, CanFeedInfo
 
         if (request is DamageRequest)
         {
-            var requests = Request(new TakeDamageRequest());
+            var takers = Request(new TakeDamageRequest());
             // Damage goes to later responders first, and each absorbs up to its DamageTaken. Any
             // remainder carries over to the next one.
-            requests.Reverse();
+            takers.Reverse();
 
-            foreach (var x in requests)
+            foreach (var x in takers)
             {
                 if (x is TakeDamageData)
                 {
