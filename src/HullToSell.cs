@@ -51,29 +51,29 @@ public class HullToSell
 
     public string GenerateDescription()
     {
-        string ta = "";
+        string descr = "";
 
-        ta += "<Weight>    " + Weight.ToString() + "   ";
-        ta += "<Repair>   " + MaxHealth.ToString() + "\n";
-        ta += "Equipment slots:\n";
+        descr += "<Weight>    " + Weight.ToString() + "   ";
+        descr += "<Repair>   " + MaxHealth.ToString() + "\n";
+        descr += "Equipment slots:\n";
         // Groups the slots by type in enum order, e.g. three weapon slots give one line "+Weapon
         // x3".
         foreach (EquipmentType set in System.Enum.GetValues(typeof(EquipmentType)))
         {
-            int cc = 0;
+            int count = 0;
             foreach (EquipmentType st in Slots)
             {
                 if (st == set)
                 {
-                    cc++;
+                    count++;
                 }
             }
-            if (cc > 0)
+            if (count > 0)
             {
-                ta += "   +" + set.ToString() + " x" + cc.ToString() + "\n";
+                descr += "   +" + set.ToString() + " x" + count.ToString() + "\n";
             }
         }
-        ta += "\n" + Description;
-        return TextParser.Parse(ta);
+        descr += "\n" + Description;
+        return TextParser.Parse(descr);
     }
 }
