@@ -71,27 +71,27 @@ public class SpaceBase: Entity {
 
 				// Picks a free cell at random. The list is rebuilt for every module and cleared at
 				// the end of each iteration.
-				var frandom = free[Random.Range(0, free.Count)];
+				var cell = free[Random.Range(0, free.Count)];
 				var newmod = Instantiate(ModulePrefab);
 				var charDistance = template.CharDistance;
 				// Example: with N=5, CharDistance=40 and cell (3,2), the offset is (3-2, 2-2)*40 =
 				// (40, 0), plus random jitter up to Randomness.
-				newmod.transform.position = transform.position + (new Vector3(frandom.x-size/2,frandom.y-size/2) * charDistance)+(Vector3)Random.insideUnitCircle*template.Randomness;
+				newmod.transform.position = transform.position + (new Vector3(cell.x-size/2,cell.y-size/2) * charDistance)+(Vector3)Random.insideUnitCircle*template.Randomness;
 				newmod.transform.SetParent(transform);
 				newmod.GetComponent<SpaceBaseModule>().GenerateFrom(template.ModuleTemplates[i]);
 				
 				Modules.Add(newmod.GetComponent<SpaceBaseModule>());
-				grid[frandom.x, frandom.y] = newmod.GetComponent<SpaceBaseModule>();
+				grid[cell.x, cell.y] = newmod.GetComponent<SpaceBaseModule>();
 
 				// Connects the new module to every occupied cell in its 3×3 neighbourhood,
 				// diagonals included, with bounds checks because the cell may lie on the grid
 				// edge.
 				for (int j = -1; j < 2; j++) {
 					for (int k = -1; k < 2; k++) {
-						if (frandom.x+j>=0 && frandom.x+j<size && 
-						    frandom.y+k>=0 && frandom.y+k<size &&
-						    grid[frandom.x+j,frandom.y+k]!=null) {
-							newmod.GetComponent<SpaceBaseModule>().ConnectTo(grid[frandom.x+j,frandom.y+k]);
+						if (cell.x+j>=0 && cell.x+j<size && 
+						    cell.y+k>=0 && cell.y+k<size &&
+						    grid[cell.x+j,cell.y+k]!=null) {
+							newmod.GetComponent<SpaceBaseModule>().ConnectTo(grid[cell.x+j,cell.y+k]);
 						}
 
 					}
