@@ -5,11 +5,11 @@ using UnityEngine;
 /// </summary>
 public class ConsumptionRequest : DataRequest
 {
-    public string mname;
+    public string ResourceName;
 
-    public ConsumptionRequest(string mname)
+    public ConsumptionRequest(string resourceName)
     {
-        this.mname = mname;
+        ResourceName = resourceName;
     }
 }
 

@@ -29,7 +29,7 @@ public class ResourceModifier : Modifier
             foreach (var rule in rules)
             {
                 // Substring match, so the name "ore" also matches a rule for "iron ore".
-                if (rule.Contains((dataRequest as ConsumptionRequest).mname))
+                if (rule.Contains((dataRequest as ConsumptionRequest).ResourceName))
                 {
                     string[] parts = rule.Split(':');
                     // One return per matching rule, so the caller must sum them; a rule with

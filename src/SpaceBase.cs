@@ -381,33 +381,33 @@ public class SpaceBase: Entity {
 	}
 
 
-	public int GetModulesForProduction(string mname) {
+	public int GetModulesForProduction(string resource) {
 		int modules = 0;
-		if (mname=="Food") {
+		if (resource=="Food") {
 			modules = Modules.Count(x=>x.Type==SpaceBaseModuleType.FoPlant);
 		}
-		if (mname=="ConstructionGoods") {
+		if (resource=="ConstructionGoods") {
 			modules = Modules.Count(x=>x.Type==SpaceBaseModuleType.CoPlant);
 		}
-		if (mname=="Water") {
+		if (resource=="Water") {
 			modules = Modules.Count(x=>x.Type==SpaceBaseModuleType.WaPlant);
 		}
-		if (mname=="Electronics") {
+		if (resource=="Electronics") {
 			modules = Modules.Count(x=>x.Type==SpaceBaseModuleType.ElPlant);
 		}
-		if (mname=="Metals") {
+		if (resource=="Metals") {
 			modules = Modules.Count(x=>x.Type==SpaceBaseModuleType.MePlant);
 		}
-		if (mname=="LuxuryGoods") {
+		if (resource=="LuxuryGoods") {
 			modules = Modules.Count(x=>x.Type==SpaceBaseModuleType.LuPlant);
 		}
-		if (mname=="Fuel") {
+		if (resource=="Fuel") {
 			modules = Modules.Count(x=>x.Type==SpaceBaseModuleType.FuPlant);
 		}
-		if (mname=="Medicaments") {
+		if (resource=="Medicaments") {
 			modules = Modules.Count(x=>x.Type==SpaceBaseModuleType.Science);
 		}
-		if (mname=="IllegalGoods") {
+		if (resource=="IllegalGoods") {
 			modules = Modules.Count(x=>x.Type==SpaceBaseModuleType.Population);
 		}
 
@@ -415,7 +415,7 @@ public class SpaceBase: Entity {
 		// exponent is never zero from modules alone.
 		modules++;
 		foreach (var item in modifiers) {
-			var f = item.Request(new ConsumptionRequest(mname));
+			var f = item.Request(new ConsumptionRequest(resource));
 			foreach (var c in f) {
 				modules += ((ConsumptionReturn) c).Production;
 			}
@@ -423,46 +423,46 @@ public class SpaceBase: Entity {
 		
 		return modules;
 	}
-	public int GetModulesForConsumption(string mname) {
+	public int GetModulesForConsumption(string resource) {
 		int modules = 0;
 		// Some branches assign and others add, but each name matches only one branch, so both
 		// start from zero.
-		if (mname=="Food") {
+		if (resource=="Food") {
 			modules = Modules.Count;
 		}
-		if (mname=="ConstructionGoods") {
+		if (resource=="ConstructionGoods") {
 			modules = Modules.Count/4;
 		}
-		if (mname=="Medicaments") {
+		if (resource=="Medicaments") {
 			modules = Modules.Count(x=>x.Type==SpaceBaseModuleType.Population);
 		}
-		if (mname=="Water") {
+		if (resource=="Water") {
 			modules += Modules.Count(x=>x.Type==SpaceBaseModuleType.Science);
 			modules += Modules.Count(x=>x.Type==SpaceBaseModuleType.MePlant);
 			modules += Modules.Count(x=>x.Type==SpaceBaseModuleType.FuPlant);
 			modules += Modules.Count(x=>x.Type==SpaceBaseModuleType.Population);
 			modules += Modules.Count(x=>x.Type==SpaceBaseModuleType.FoPlant);
 		}
-		if (mname=="Electronics") {
+		if (resource=="Electronics") {
 			modules += Modules.Count(x=>x.Type==SpaceBaseModuleType.EquipmentShop);
 			modules += Modules.Count(x=>x.Type==SpaceBaseModuleType.Harbour);
 		}
-		if (mname=="Metals") {
+		if (resource=="Metals") {
 			modules += Modules.Count(x=>x.Type==SpaceBaseModuleType.Science);
 			modules += Modules.Count(x=>x.Type==SpaceBaseModuleType.EquipmentShop);
 			modules += Modules.Count(x=>x.Type==SpaceBaseModuleType.Harbour);
 		}
-		if (mname=="LuxuryGoods") {
+		if (resource=="LuxuryGoods") {
 			modules = Modules.Count(x=>x.Type==SpaceBaseModuleType.Population);
 		}
-		if (mname=="Fuel") {
+		if (resource=="Fuel") {
 			modules += Modules.Count(x=>x.Type==SpaceBaseModuleType.Harbour);
 		}
-		if (mname=="IllegalGoods") {
+		if (resource=="IllegalGoods") {
 			modules = Modules.Count(x=>x.Type==SpaceBaseModuleType.Population);
 		}
 		foreach (var item in modifiers) {
-			var f = item.Request(new ConsumptionRequest(mname));
+			var f = item.Request(new ConsumptionRequest(resource));
 			foreach (var c in f) {
 				modules += ((ConsumptionReturn) c).Consumption;
 			}
