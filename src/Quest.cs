@@ -396,7 +396,7 @@ public class Quest : Requestable
         {
             // A delivery completes only at the taker base and only while the exact item instance
             // is still in cargo.
-            if (Type == QuestType.Delivery && ((TalkToStationRequest)req).sbs == Taker && (PlayerController.Main.person.Container.HostEntity as Ship).Cargo.Items.Contains(ObjectForAction as Item))
+            if (Type == QuestType.Delivery && ((TalkToStationRequest)req).Station == Taker && (PlayerController.Main.person.Container.HostEntity as Ship).Cargo.Items.Contains(ObjectForAction as Item))
             {
                 OnQuestCompletion();
             }

@@ -5,9 +5,9 @@ using UnityEngine;
 /// </summary>
 public class TalkToStationRequest:DataRequest
 {
-    public SpaceBase sbs;
+    public SpaceBase Station;
     public TalkToStationRequest(SpaceBase bs)
     {
-        this.sbs = bs;
+        this.Station = bs;
     }
 }
