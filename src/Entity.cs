@@ -254,12 +254,12 @@ public class Entity : MonoBehaviour
 
     IEnumerator Birth()
     {
-        Vector3 stsc = transform.localScale;
+        Vector3 fullScale = transform.localScale;
         // 21 steps of 0.05 with 0.01s waits, so an entity grows to full size in roughly a fifth of
         // a second, at least one frame per step.
         for (int i = 0; i <= 20; i++)
         {
-            transform.localScale = i * 0.05f * stsc;
+            transform.localScale = i * 0.05f * fullScale;
             yield return new WaitForSeconds(0.01f);
         }
 

@@ -37,12 +37,12 @@ public class ItemCrate : MonoBehaviour, Interactable
 
     IEnumerator Birth()
     {
-        Vector3 stsc = transform.localScale;
+        Vector3 fullScale = transform.localScale;
         // Grows scale from zero to full in 0.05 steps, about twenty frames of at least 0.01
         // seconds.
         for (int i = 0; i <= 20; i++)
         {
-            transform.localScale = stsc*(i*0.05f);
+            transform.localScale = fullScale*(i*0.05f);
             yield return new WaitForSeconds(0.01f);
         }
     }

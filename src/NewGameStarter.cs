@@ -63,8 +63,8 @@ public class NewGameStarter : MonoBehaviour
         {
 
             GameObject go = Instantiate(ProfilePrefab, ContentPanel.transform);
-            RectTransform gotran = go.GetComponent<RectTransform>();
-            gotran.localPosition = gotran.localPosition + ((float)i*Vector3.right * 430f);
+            RectTransform rect = go.GetComponent<RectTransform>();
+            rect.localPosition = rect.localPosition + (i*Vector3.right * 430f);
             go.GetComponent<NewGameProfile>().LoadMannedShipTemplate(tmp);
             Profiles.Add(go.GetComponent<NewGameProfile>());
             i++;
