@@ -261,12 +261,12 @@ public class Core : MonoBehaviour
         {
             // With a target, the explosion copies its placement and scale and ignores scale;
             // without one, the prefab scale is multiplied by scale.
-            g = Instantiate(ExplosionPrefab, target.transform.position, target.transform.rotation) as GameObject;
+            g = Instantiate(ExplosionPrefab, target.transform.position, target.transform.rotation);
             g.transform.localScale = target.transform.localScale;
         }
         else
         {
-            g = Instantiate(ExplosionPrefab, pos, ExplosionPrefab.transform.rotation) as GameObject;
+            g = Instantiate(ExplosionPrefab, pos, ExplosionPrefab.transform.rotation);
             g.transform.localScale = g.transform.localScale * scale;;
         }
         
