@@ -37,19 +37,19 @@ public class GlobalTime : MonoBehaviour
     }
     public string GetDate(float s)
     {
-        float temp;
+        float days;
 
         int day;
         int month;
         int year;
 
-        temp = Mathf.Floor(s);
+        days = Mathf.Floor(s);
 
         // Year, month and day are each taken from the whole day count on their own, with 365-day
         // years and twelve 30-day months, so they do not stay in step: day 400 gives 2301/02/11.
-        year = (int)temp / 365 + 2300;
-        month = ((int)temp / 30) % 12;
-        day = ((int)temp) % 30;
+        year = (int)days / 365 + 2300;
+        month = ((int)days / 30) % 12;
+        day = ((int)days) % 30;
         return string.Format("{0:0000}/{1:00}/{2:00}", year, month + 1, day + 1);
     }
 
