@@ -266,8 +266,8 @@ public class SpaceBase: Entity {
 			damageTaken += item.DamageTaken;
 		}
 
-		var reqMo = GetRepairCost(sh);
-		if (sh.Passengers.Passengers[0].Money<reqMo) {
+		var cost = GetRepairCost(sh);
+		if (sh.Passengers.Passengers[0].Money<cost) {
 			// If the full repair is unaffordable, it is limited to what the first passenger's
 			// money buys.
 			damageTaken = GetMaxRepairPointsForSum(sh.Passengers.Passengers[0].Money);
@@ -589,8 +589,8 @@ public class SpaceBase: Entity {
 		}
 		
 		
-		var pfunc = GetComponentsInChildren<SpaceBaseModuleFunctionality>();
-		foreach (var item in pfunc) {
+		var functionalities = GetComponentsInChildren<SpaceBaseModuleFunctionality>();
+		foreach (var item in functionalities) {
 			item.OnRefresh();
 		}
 
@@ -625,18 +625,18 @@ public class SpaceBase: Entity {
 			}
 		}
 
-		var list = new List<Modifier>();
+		var expired = new List<Modifier>();
 		foreach (var item in modifiers) {
 			// Modifiers are collected first and removed afterwards, because removing while
 			// enumerating the collection would throw. A modifier is kept while its
 			// TimeUntilExpires is zero.
 			item.TimeUntilExpires--;
 			if (item.TimeUntilExpires<0) {
-				list.Add(item);
+				expired.Add(item);
 			}
 		}
 
-		foreach (var item in list) {
+		foreach (var item in expired) {
 			modifiers.Remove(item);
 		}
 		
