@@ -588,10 +588,10 @@ public class Ship : Entity, Updateable, Requestable, Damageable, CanFeedInfo
         {
             ThrustRequest thr = new ThrustRequest();
             thr.Direction = (request as MoveRequest).Direction;
-            var req = Request(thr);
+            var thrusts = Request(thr);
             Vector2 thrust = Vector2.zero;
 
-            foreach(var x in req)
+            foreach(var x in thrusts)
             {
                 if(x is ThrustData)
                 {
@@ -608,12 +608,12 @@ public class Ship : Entity, Updateable, Requestable, Damageable, CanFeedInfo
 
         if (request is DashRequest)
         {
-            DashItemRequest thr = new DashItemRequest((request as DashRequest).Direction);
-            thr.Direction = (request as DashRequest).Direction;
-            var req = Request(thr);
+            DashItemRequest dashRequest = new DashItemRequest((request as DashRequest).Direction);
+            dashRequest.Direction = (request as DashRequest).Direction;
+            var dashes = Request(dashRequest);
             Vector2 thrust = Vector2.zero;
 
-            foreach (var x in req)
+            foreach (var x in dashes)
             {
                 if (x is DashData)
                 {
