@@ -64,7 +64,7 @@ public class EquipmentSlot : Updateable, Requestable
             {
                 // The count is captured first because each move shrinks the list; the current
                 // contents are emptied back into the source container.
-                for (int lc = localContainer.Items.Count, i = 0; i < lc; i++)
+                for (int count = localContainer.Items.Count, i = 0; i < count; i++)
                 {
                     localContainer.GiveItem(container, localContainer.Items[0]);
                 }
