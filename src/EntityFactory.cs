@@ -180,13 +180,11 @@ public class EntityFactory : MonoBehaviour
     }
     public GameObject CreateAuroraRoad(Vector2 pos)
     {
-        GameObject AuroraRoadGO = GameObject.Instantiate(AuroraPrefab, pos, Quaternion.Euler(0, 0, 0));
-        return AuroraRoadGO;
+        return GameObject.Instantiate(AuroraPrefab, pos, Quaternion.Euler(0, 0, 0));
     }
     public GameObject CreateSpaceBaseSpot(Vector2 pos)
     {
-        GameObject BaseSpotGO = GameObject.Instantiate(SpaceBaseSpotPrefab, pos, Quaternion.Euler(0, 0, 0));
-        return BaseSpotGO;
+        return GameObject.Instantiate(SpaceBaseSpotPrefab, pos, Quaternion.Euler(0, 0, 0));
     }
     /// <summary>
     /// The *FromFile methods take the JSON text itself in info, not a filename; the object is
