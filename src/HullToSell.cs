@@ -26,27 +26,25 @@ public class HullToSell
     /// Builds a priced offer from a template, randomising Space and Armor around the template
     /// values.
     /// </summary>
-    public static HullToSell GenerateFromTemplate (HullTemplate tlt)
+    public static HullToSell GenerateFromTemplate (HullTemplate template)
     {
-        HullToSell hl = new HullToSell()
+        return new HullToSell()
         {
-            origHull = tlt,
-            ID = tlt.ID,
-            Name = tlt.Name,
-            Description = tlt.Description,
-            Producer = tlt.Producer,
-            Series = tlt.Series,
-            Space = UnityEngine.Random.Range(tlt.Space-tlt.SpaceSigma, tlt.Space + tlt.SpaceSigma),
-            Price = tlt.BasePrice,
-            Armor = UnityEngine.Random.Range(tlt.Armor - tlt.ArmorSigma, tlt.Armor + tlt.ArmorSigma),
-            Weight = tlt.Weight,
-            Image = tlt.Image,
-            BackgroundDialog = tlt.BackgroundDialog,
-            MaxHealth = tlt.MaxHealth,
-            Slots = tlt.Slots,
+            origHull = template,
+            ID = template.ID,
+            Name = template.Name,
+            Description = template.Description,
+            Producer = template.Producer,
+            Series = template.Series,
+            Space = UnityEngine.Random.Range(template.Space-template.SpaceSigma, template.Space + template.SpaceSigma),
+            Price = template.BasePrice,
+            Armor = UnityEngine.Random.Range(template.Armor - template.ArmorSigma, template.Armor + template.ArmorSigma),
+            Weight = template.Weight,
+            Image = template.Image,
+            BackgroundDialog = template.BackgroundDialog,
+            MaxHealth = template.MaxHealth,
+            Slots = template.Slots,
         };
-
-        return hl;
     }
 
     public string GenerateDescription()
