@@ -116,18 +116,17 @@ public class ModuleShopFunctionality : SpaceBaseModuleFunctionality, Interactabl
     }
     public void BuyItemDialog(ShopItem i, Container c,Person seller,ShoppingView shopToReinitialize)
     {
-        var view = shopToReinitialize;
         // Items that cannot stack skip the quantity dialog and are traded one at a time.
         if (!i.ItemToSell.Stackable)
         {
             BuyItem(i, c, seller);
-            view.Shop.Initialize(view.Shop.Shop);
+            shopToReinitialize.Shop.Initialize(shopToReinitialize.Shop.Shop);
             return;
         }
         QuantitySelector.IntVoidFunc v = new QuantitySelector.IntVoidFunc((int num) =>
         {
             BuyItem(i, c, seller, num);
-            view.Shop.Initialize(view.Shop.Shop);
+            shopToReinitialize.Shop.Initialize(shopToReinitialize.Shop.Shop);
         });
 
         QuantitySelector.Main.Initialize("Buy", v, i.ItemToSell, i.Price);
@@ -135,11 +134,10 @@ public class ModuleShopFunctionality : SpaceBaseModuleFunctionality, Interactabl
     }
     public void SellItemDialog(ShopItem i, Container c, Person seller, ShoppingView shopToReinitialize)
     {
-        var view = shopToReinitialize;
         if (!i.ItemToSell.Stackable)
         {
             SellItem(i, c, seller);
-            view.Shop.Initialize(view.Shop.Shop);
+            shopToReinitialize.Shop.Initialize(shopToReinitialize.Shop.Shop);
             return;
         }
         QuantitySelector.IntVoidFunc v = new QuantitySelector.IntVoidFunc((int num) =>
@@ -147,7 +145,7 @@ public class ModuleShopFunctionality : SpaceBaseModuleFunctionality, Interactabl
             
             SellItem(i, c, seller, num);
             
-            view.Shop.Initialize(view.Shop.Shop);
+            shopToReinitialize.Shop.Initialize(shopToReinitialize.Shop.Shop);
         });
         QuantitySelector.Main.Initialize("Sell", v, i.ItemToSell, i.Price);
 
