@@ -100,11 +100,6 @@ public class EntityFactory : MonoBehaviour
     /// </summary>
     public GameObject GetFromString(string s, Vector2 pos, float rot = 0)
     {
-        var temp = FindFromID(s);
-        if (temp is MannedShipTemplate)
-        {
-            temp = temp as MannedShipTemplate;
-        }
         return CreateFromTemplate(FindFromID(s),pos,rot);
     }
     public GameObject CreateMobBaseFromTemplate(MobBaseTemplate template, Vector2 pos , float rot = 0)
