@@ -75,7 +75,6 @@ public class HullTemplate : Saveable,Linkable
         // Overwrites this instance's fields from the file; fields absent from the JSON keep their
         // current values.
         JsonUtility.FromJsonOverwrite(s,this);
-        ItemTemplate temp = JsonUtility.FromJson<ItemTemplate>(s);
     }
 
     public override string ToString()
