@@ -18,7 +18,6 @@ public class EquipmentTemplate : ItemTemplate
         Conditions = item.Conditions;
         // Modifiers are not copied from the source item; they always start empty.
         Modifiers = new List<string>();
-        Conditions = item.Conditions;
     }
 
     override public string ToString()
