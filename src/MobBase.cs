@@ -258,7 +258,6 @@ public class MobBase : Entity, Interactable, Requestable, Damageable
         Name = template.Name;
         ID = template.ID;
 
-        Name = template.Name;
         Boss = template.Boss;
 
         MaxHealth = template.Health;
