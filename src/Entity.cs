@@ -134,12 +134,12 @@ public class Entity : MonoBehaviour
     public virtual void DependentUpdate(float time) //для режима редактирования он не вызывается
     {
         Velocity = Velocity * Mathf.Exp(-Friction * time / Mass);
-        int l;
+        int queued;
         // Only the actions queued at the start of the frame run; actions added while running wait
         // for the next frame.
-        if ((l = PlannedActions.Count) > 0)
+        if ((queued = PlannedActions.Count) > 0)
         {
-            for (int i = 0; i < l; i++)
+            for (int i = 0; i < queued; i++)
             {
                 PlannedActions[0].Execute(time, this);
                 PlannedActions.RemoveAt(0);
@@ -148,17 +148,17 @@ public class Entity : MonoBehaviour
 
         // Finished events are collected and removed after the loop so the list does not change
         // while it is being walked.
-        List<Event> odj = new List<Event>();
+        List<Event> finished = new List<Event>();
         for (int i = 0; i < currentEvents.Count; i++)
         {
             currentEvents[i].Update(time);
             if (currentEvents[i].CheckIfFinished())
             {
-                odj.Add(currentEvents[i]);
+                finished.Add(currentEvents[i]);
             }
         }
 
-        foreach (var item in odj)
+        foreach (var item in finished)
         {
             currentEvents.Remove(item);
         }
@@ -254,12 +254,12 @@ public class Entity : MonoBehaviour
 
     IEnumerator Birth()
     {
-        Vector3 stsc = transform.localScale;
+        Vector3 fullScale = transform.localScale;
         // 21 steps of 0.05 with 0.01s waits, so an entity grows to full size in roughly a fifth of
         // a second, at least one frame per step.
         for (int i = 0; i <= 20; i++)
         {
-            transform.localScale = i * 0.05f * stsc;
+            transform.localScale = i * 0.05f * fullScale;
             yield return new WaitForSeconds(0.01f);
         }
 

@@ -100,11 +100,6 @@ public class EntityFactory : MonoBehaviour
     /// </summary>
     public GameObject GetFromString(string s, Vector2 pos, float rot = 0)
     {
-        var temp = FindFromID(s);
-        if (temp is MannedShipTemplate)
-        {
-            temp = temp as MannedShipTemplate;
-        }
         return CreateFromTemplate(FindFromID(s),pos,rot);
     }
     public GameObject CreateMobBaseFromTemplate(MobBaseTemplate template, Vector2 pos , float rot = 0)
@@ -126,9 +121,9 @@ public class EntityFactory : MonoBehaviour
     public GameObject CreateShipFromTemplate(ShipTemplate template, Vector2 pos, float rot = 0, string prod = "none")
     {
         GameObject shipGO = GameObject.Instantiate(ShipPrefab, pos, Quaternion.Euler(0, 0, rot));
-        Ship Ship = shipGO.GetComponent<Ship>();
-        Ship.FillFromTemplate(template);
-        Ship.Producer = prod;
+        Ship ship = shipGO.GetComponent<Ship>();
+        ship.FillFromTemplate(template);
+        ship.Producer = prod;
         return shipGO;
     }
     public GameObject CreateDecorationFromTemplate(DecorationTemplate dec, Vector2 pos, float rot = 0)
@@ -180,13 +175,11 @@ public class EntityFactory : MonoBehaviour
     }
     public GameObject CreateAuroraRoad(Vector2 pos)
     {
-        GameObject AuroraRoadGO = GameObject.Instantiate(AuroraPrefab, pos, Quaternion.Euler(0, 0, 0));
-        return AuroraRoadGO;
+        return GameObject.Instantiate(AuroraPrefab, pos, Quaternion.Euler(0, 0, 0));
     }
     public GameObject CreateSpaceBaseSpot(Vector2 pos)
     {
-        GameObject BaseSpotGO = GameObject.Instantiate(SpaceBaseSpotPrefab, pos, Quaternion.Euler(0, 0, 0));
-        return BaseSpotGO;
+        return GameObject.Instantiate(SpaceBaseSpotPrefab, pos, Quaternion.Euler(0, 0, 0));
     }
     /// <summary>
     /// The *FromFile methods take the JSON text itself in info, not a filename; the object is

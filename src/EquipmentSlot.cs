@@ -46,9 +46,7 @@ public class EquipmentSlot : Updateable, Requestable
             DataPath = Core.DataPath;
         }
 
-        string path = filename;
-
-        SlotSerializedRepresentation temp = JsonUtility.FromJson<SlotSerializedRepresentation>(File.ReadAllText(DataPath + path));
+        SlotSerializedRepresentation temp = JsonUtility.FromJson<SlotSerializedRepresentation>(File.ReadAllText(DataPath + filename));
 
         // The slot type is taken from the file and replaces the one given at construction.
         localContainer.LoadFromFile(temp.LocalContainer, DataPath);
@@ -66,7 +64,7 @@ public class EquipmentSlot : Updateable, Requestable
             {
                 // The count is captured first because each move shrinks the list; the current
                 // contents are emptied back into the source container.
-                for (int lc = localContainer.Items.Count, i = 0; i < lc; i++)
+                for (int count = localContainer.Items.Count, i = 0; i < count; i++)
                 {
                     localContainer.GiveItem(container, localContainer.Items[0]);
                 }

@@ -71,27 +71,27 @@ public class SpaceBase: Entity {
 
 				// Picks a free cell at random. The list is rebuilt for every module and cleared at
 				// the end of each iteration.
-				var frandom = free[Random.Range(0, free.Count)];
+				var cell = free[Random.Range(0, free.Count)];
 				var newmod = Instantiate(ModulePrefab);
 				var charDistance = template.CharDistance;
 				// Example: with N=5, CharDistance=40 and cell (3,2), the offset is (3-2, 2-2)*40 =
 				// (40, 0), plus random jitter up to Randomness.
-				newmod.transform.position = transform.position + (new Vector3(frandom.x-size/2,frandom.y-size/2) * charDistance)+(Vector3)Random.insideUnitCircle*template.Randomness;
+				newmod.transform.position = transform.position + (new Vector3(cell.x-size/2,cell.y-size/2) * charDistance)+(Vector3)Random.insideUnitCircle*template.Randomness;
 				newmod.transform.SetParent(transform);
 				newmod.GetComponent<SpaceBaseModule>().GenerateFrom(template.ModuleTemplates[i]);
 				
 				Modules.Add(newmod.GetComponent<SpaceBaseModule>());
-				grid[frandom.x, frandom.y] = newmod.GetComponent<SpaceBaseModule>();
+				grid[cell.x, cell.y] = newmod.GetComponent<SpaceBaseModule>();
 
 				// Connects the new module to every occupied cell in its 3×3 neighbourhood,
 				// diagonals included, with bounds checks because the cell may lie on the grid
 				// edge.
 				for (int j = -1; j < 2; j++) {
 					for (int k = -1; k < 2; k++) {
-						if (frandom.x+j>=0 && frandom.x+j<size && 
-						    frandom.y+k>=0 && frandom.y+k<size &&
-						    grid[frandom.x+j,frandom.y+k]!=null) {
-							newmod.GetComponent<SpaceBaseModule>().ConnectTo(grid[frandom.x+j,frandom.y+k]);
+						if (cell.x+j>=0 && cell.x+j<size && 
+						    cell.y+k>=0 && cell.y+k<size &&
+						    grid[cell.x+j,cell.y+k]!=null) {
+							newmod.GetComponent<SpaceBaseModule>().ConnectTo(grid[cell.x+j,cell.y+k]);
 						}
 
 					}
@@ -266,8 +266,8 @@ public class SpaceBase: Entity {
 			damageTaken += item.DamageTaken;
 		}
 
-		var reqMo = GetRepairCost(sh);
-		if (sh.Passengers.Passengers[0].Money<reqMo) {
+		var cost = GetRepairCost(sh);
+		if (sh.Passengers.Passengers[0].Money<cost) {
 			// If the full repair is unaffordable, it is limited to what the first passenger's
 			// money buys.
 			damageTaken = GetMaxRepairPointsForSum(sh.Passengers.Passengers[0].Money);
@@ -381,33 +381,33 @@ public class SpaceBase: Entity {
 	}
 
 
-	public int GetModulesForProduction(string mname) {
+	public int GetModulesForProduction(string resource) {
 		int modules = 0;
-		if (mname=="Food") {
+		if (resource=="Food") {
 			modules = Modules.Count(x=>x.Type==SpaceBaseModuleType.FoPlant);
 		}
-		if (mname=="ConstructionGoods") {
+		if (resource=="ConstructionGoods") {
 			modules = Modules.Count(x=>x.Type==SpaceBaseModuleType.CoPlant);
 		}
-		if (mname=="Water") {
+		if (resource=="Water") {
 			modules = Modules.Count(x=>x.Type==SpaceBaseModuleType.WaPlant);
 		}
-		if (mname=="Electronics") {
+		if (resource=="Electronics") {
 			modules = Modules.Count(x=>x.Type==SpaceBaseModuleType.ElPlant);
 		}
-		if (mname=="Metals") {
+		if (resource=="Metals") {
 			modules = Modules.Count(x=>x.Type==SpaceBaseModuleType.MePlant);
 		}
-		if (mname=="LuxuryGoods") {
+		if (resource=="LuxuryGoods") {
 			modules = Modules.Count(x=>x.Type==SpaceBaseModuleType.LuPlant);
 		}
-		if (mname=="Fuel") {
+		if (resource=="Fuel") {
 			modules = Modules.Count(x=>x.Type==SpaceBaseModuleType.FuPlant);
 		}
-		if (mname=="Medicaments") {
+		if (resource=="Medicaments") {
 			modules = Modules.Count(x=>x.Type==SpaceBaseModuleType.Science);
 		}
-		if (mname=="IllegalGoods") {
+		if (resource=="IllegalGoods") {
 			modules = Modules.Count(x=>x.Type==SpaceBaseModuleType.Population);
 		}
 
@@ -415,7 +415,7 @@ public class SpaceBase: Entity {
 		// exponent is never zero from modules alone.
 		modules++;
 		foreach (var item in modifiers) {
-			var f = item.Request(new ConsumptionRequest(mname));
+			var f = item.Request(new ConsumptionRequest(resource));
 			foreach (var c in f) {
 				modules += ((ConsumptionReturn) c).Production;
 			}
@@ -423,46 +423,46 @@ public class SpaceBase: Entity {
 		
 		return modules;
 	}
-	public int GetModulesForConsumption(string mname) {
+	public int GetModulesForConsumption(string resource) {
 		int modules = 0;
 		// Some branches assign and others add, but each name matches only one branch, so both
 		// start from zero.
-		if (mname=="Food") {
+		if (resource=="Food") {
 			modules = Modules.Count;
 		}
-		if (mname=="ConstructionGoods") {
+		if (resource=="ConstructionGoods") {
 			modules = Modules.Count/4;
 		}
-		if (mname=="Medicaments") {
+		if (resource=="Medicaments") {
 			modules = Modules.Count(x=>x.Type==SpaceBaseModuleType.Population);
 		}
-		if (mname=="Water") {
+		if (resource=="Water") {
 			modules += Modules.Count(x=>x.Type==SpaceBaseModuleType.Science);
 			modules += Modules.Count(x=>x.Type==SpaceBaseModuleType.MePlant);
 			modules += Modules.Count(x=>x.Type==SpaceBaseModuleType.FuPlant);
 			modules += Modules.Count(x=>x.Type==SpaceBaseModuleType.Population);
 			modules += Modules.Count(x=>x.Type==SpaceBaseModuleType.FoPlant);
 		}
-		if (mname=="Electronics") {
+		if (resource=="Electronics") {
 			modules += Modules.Count(x=>x.Type==SpaceBaseModuleType.EquipmentShop);
 			modules += Modules.Count(x=>x.Type==SpaceBaseModuleType.Harbour);
 		}
-		if (mname=="Metals") {
+		if (resource=="Metals") {
 			modules += Modules.Count(x=>x.Type==SpaceBaseModuleType.Science);
 			modules += Modules.Count(x=>x.Type==SpaceBaseModuleType.EquipmentShop);
 			modules += Modules.Count(x=>x.Type==SpaceBaseModuleType.Harbour);
 		}
-		if (mname=="LuxuryGoods") {
+		if (resource=="LuxuryGoods") {
 			modules = Modules.Count(x=>x.Type==SpaceBaseModuleType.Population);
 		}
-		if (mname=="Fuel") {
+		if (resource=="Fuel") {
 			modules += Modules.Count(x=>x.Type==SpaceBaseModuleType.Harbour);
 		}
-		if (mname=="IllegalGoods") {
+		if (resource=="IllegalGoods") {
 			modules = Modules.Count(x=>x.Type==SpaceBaseModuleType.Population);
 		}
 		foreach (var item in modifiers) {
-			var f = item.Request(new ConsumptionRequest(mname));
+			var f = item.Request(new ConsumptionRequest(resource));
 			foreach (var c in f) {
 				modules += ((ConsumptionReturn) c).Consumption;
 			}
@@ -589,8 +589,8 @@ public class SpaceBase: Entity {
 		}
 		
 		
-		var pfunc = GetComponentsInChildren<SpaceBaseModuleFunctionality>();
-		foreach (var item in pfunc) {
+		var functionalities = GetComponentsInChildren<SpaceBaseModuleFunctionality>();
+		foreach (var item in functionalities) {
 			item.OnRefresh();
 		}
 
@@ -625,18 +625,18 @@ public class SpaceBase: Entity {
 			}
 		}
 
-		var list = new List<Modifier>();
+		var expired = new List<Modifier>();
 		foreach (var item in modifiers) {
 			// Modifiers are collected first and removed afterwards, because removing while
 			// enumerating the collection would throw. A modifier is kept while its
 			// TimeUntilExpires is zero.
 			item.TimeUntilExpires--;
 			if (item.TimeUntilExpires<0) {
-				list.Add(item);
+				expired.Add(item);
 			}
 		}
 
-		foreach (var item in list) {
+		foreach (var item in expired) {
 			modifiers.Remove(item);
 		}
 		
