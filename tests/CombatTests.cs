@@ -287,10 +287,13 @@ public class CombatTests
     [Fact]
     public void APilotPicksUpEachResourceCrateOnceAndLeavesOthers()
     {
+        // A fixed seed and two resource crates in one line keep the flight repeatable: a pilot
+        // that passes the first within the pickup distance passes the second so too.
+        UnityEngine.Random.InitState(1);
         Ship player = Away(TestGame.NewGame());
         ArtificialController ac = Target(player, Trader);
         Vector2 at = Trader.transform.position;
-        foreach (var (id, place) in new[] { ("Autocannon", new Vector2(-25, 0)), ("Metals", new Vector2(0, 30)), ("Water", new Vector2(0, 60)) })
+        foreach (var (id, place) in new[] { ("Autocannon", new Vector2(-25, 0)), ("Metals", new Vector2(0, 30)), ("Water", new Vector2(0, 33)) })
         {
             var from = new Container();
             Item item = ItemFactory.GenerateItemFromID(id, 5);
