@@ -176,7 +176,7 @@ public class CombatTests
         // The bar follows the base's health.
         nest.Request(new DamageRequest(nest.MaxHealth / 4, player));
         Game.Frames(1);
-        Assert.Equal(0.75f, UnityEngine.Object.FindObjectOfType<MobBaseHealthBar>().Bar.size, 2);
+        Assert.Equal(0.75f, UnityEngine.Object.FindObjectOfType<MobBaseHealthBar>().Bar.size, 0.01);
         nest.Request(new DamageRequest(nest.MaxHealth, player));
         Assert.True(Game.Until(() => nest == null, 10));
         Game.Frames(2);

@@ -130,13 +130,13 @@ public class EditorTests
         Entity asteroid = MapEditor.Main.SelectedEntity;
         float unitsPerPixel = 2 * Camera.main.orthographicSize / Screen.height;
         Game.Run("drag MoveHandle 108 -54");
-        Assert.Equal(10 + 108 * unitsPerPixel, asteroid.transform.position.x, 3);
-        Assert.Equal(-10 - 54 * unitsPerPixel, asteroid.transform.position.y, 3);
+        Assert.Equal(10 + 108 * unitsPerPixel, asteroid.transform.position.x, 0.001);
+        Assert.Equal(-10 - 54 * unitsPerPixel, asteroid.transform.position.y, 0.001);
 
         // Dragging across the handle's right axis turns by the pixels dragged across it.
         float heading = asteroid.transform.eulerAngles.z;
         Game.Run("drag RotateHandle 0 30");
-        Assert.Equal((heading + 30 * Mathf.Cos(heading * Mathf.Deg2Rad) + 360) % 360, asteroid.transform.eulerAngles.z, 2);
+        Assert.Equal((heading + 30 * Mathf.Cos(heading * Mathf.Deg2Rad) + 360) % 360, asteroid.transform.eulerAngles.z, 0.01);
         Assert.Empty(Runtime.Exceptions);
     }
 
@@ -183,7 +183,7 @@ public class EditorTests
         Game.Run("mouse 1068 540");
         Game.Run("mouse 1068 540");
         Game.Run("release <Mouse>/rightButton");
-        Assert.Equal(x - 108 * unitsPerPixel, cam.transform.position.x, 3);
+        Assert.Equal(x - 108 * unitsPerPixel, cam.transform.position.x, 0.001);
 
         // With the decorations' layer off, a click on an asteroid places a new one instead of picking it.
         Game.Run("click Place DE_Asteroid");

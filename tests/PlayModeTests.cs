@@ -36,8 +36,8 @@ public class PlayModeTests
 
         // W for one frame: the engine's forward thrust over the ship's mass, along its nose.
         Game.Run("key w");
-        Assert.Equal(forward.y * Time.fixedDeltaTime / ship.Mass, ship.Velocity.y, 3);
-        Assert.Equal(0, ship.Velocity.x, 3);
+        Assert.Equal(forward.y * Time.fixedDeltaTime / ship.Mass, ship.Velocity.y, 0.001);
+        Assert.Equal(0, ship.Velocity.x, 0.001);
 
         // A hard mouse move to the right turns the ship clockwise for that frame, as far as the hull allows.
         Game.Run("mouse 960 540");
@@ -59,7 +59,7 @@ public class PlayModeTests
 
         // A worn-out engine still gives 30 percent of its thrust.
         ship.EquipmentSlots.SelectMany(s => s.localContainer.Items).OfType<Engine>().Single().Durability = 0;
-        Assert.Equal(0.3f * forward.y, Thrust(ship, Vector2.up).y, 3);
+        Assert.Equal(0.3f * forward.y, Thrust(ship, Vector2.up).y, 0.001);
     }
 
     [Fact]
@@ -101,7 +101,7 @@ public class PlayModeTests
         Game.Run("slider FOW 0.8");
         Game.Run("click SettingsBack");
         Game.Run("click PauseResume");
-        Assert.Equal(20, GameCamera.Main.MainCamera.orthographicSize, 3);
+        Assert.Equal(20, GameCamera.Main.MainCamera.orthographicSize, 0.001);
 
         // Markers: the player, both stations' command modules, Haven's market/workshop/harbour, on both maps.
         Assert.Contains(UIMap.Main.Markers, m => m.Type == UIMarker.UIMarkerType.Player && m.Aim == ship.transform);
@@ -167,8 +167,8 @@ public class PlayModeTests
         Assert.True(Game.Until(() => GlobalTime.Main.DayNumber == 1, 100));
         Assert.Equal(stations.Length, TimerLauncher.Main.Timers.Count(t => t.func.Target is SpaceBase));
         Game.Run("waits 0.2");
-        Assert.Equal(1 + Mathf.Log(1 + GlobalTime.Main.GTime / 100), Economics.Main.Inflation, 3);
-        Assert.Equal(price * Economics.Main.Inflation / inflation, market.FormPrice(item, false), 1);
+        Assert.Equal(1 + Mathf.Log(1 + GlobalTime.Main.GTime / 100), Economics.Main.Inflation, 0.001);
+        Assert.Equal(price * Economics.Main.Inflation / inflation, market.FormPrice(item, false), 0.1);
 
         // Within 3 s every station has refreshed: revenue comes in (or a project takes it).
         Game.Run("waits 3");

@@ -20,12 +20,12 @@ public class SettingsTests
         Game.Run("slider SoundVolume 1"); // full volume is a value like any other
         Assert.Equal(0.5f, Core.MusicVolume);
         Assert.Equal(1f, Core.SoundVolume);
-        Assert.Equal(0.06f, Volume("Music"), 4);
+        Assert.Equal(0.06f, Volume("Music"), 0.0001);
         Assert.Equal(1f, Volume("UISound"));
 
         Core.MusicVolume = Core.SoundVolume = 0;
         Game.Start(folder);
-        Assert.Equal(0.06f, Volume("Music"), 4);
+        Assert.Equal(0.06f, Volume("Music"), 0.0001);
         Assert.Equal(1f, Volume("UISound"));
         Game.Run("click SettingsButton");
         Assert.Equal(0.5f, Game.Find("MusicVolume").GetComponent<Slider>().value);
@@ -41,7 +41,7 @@ public class SettingsTests
         Ship ship = TestGame.FromMenu();
         Game.Seconds(8);
         // At rest the engine plays at VolumeMin (0.3), halved by the setting.
-        Assert.Equal(0.15f, ship.EngineSound.volume, 2);
+        Assert.Equal(0.15f, ship.EngineSound.volume, 0.01);
     }
 
     [Fact]
@@ -102,13 +102,13 @@ public class SettingsTests
 
         TestGame.NewGame(folder);
         Camera cam = Game.Find("GameCamera").GetComponent<Camera>();
-        Assert.Equal(15f, cam.orthographicSize, 3);
+        Assert.Equal(15f, cam.orthographicSize, 0.001);
         Game.Run("key escape");
         Game.Run("click PauseSettings");
         Game.Run("slider FOW 1");
         Game.Run("click SettingsBack");
         Assert.Equal(1f, PlayerPrefs.GetFloat("FOW"));
-        Assert.Equal(25f, cam.orthographicSize, 3);
+        Assert.Equal(25f, cam.orthographicSize, 0.001);
         Assert.NotNull(Game.Find("PauseSettings"));
     }
 

@@ -19,7 +19,7 @@ public class StartTests
         Assert.False(Core.Main.Paused);
         // Each entity grows from nothing to its full scale (the asteroid's is 3).
         Game.Seconds(1);
-        Assert.Equal(3f, Asteroid.transform.localScale.x, 4);
+        Assert.Equal(3f, Asteroid.transform.localScale.x, 0.0001);
     }
 
     /// <summary>New game, fly off a little, earn some money, then the pause menu's Save.</summary>

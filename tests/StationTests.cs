@@ -112,7 +112,7 @@ public class StationTests
         Assert.Equal(10000 - offer.Price, Player.Money);
         Assert.Contains(offer.ItemToSell, ship.Cargo.Items);
         Assert.DoesNotContain(offer.ItemToSell, workshop.ItemContainer.Items);
-        Assert.Equal(revenue + 0.1f * offer.Price, Haven.Revenue, 2);
+        Assert.Equal(revenue + 0.1f * offer.Price, Haven.Revenue, 0.01);
 
         // The ship's cargo, bought back at the worn price x0.95.
         ShopItem back = shop.ToSell.CurrentList.Last();
@@ -223,7 +223,7 @@ public class StationTests
         float missing = laser.MaxDurability - laser.Durability;
         Game.Run("click RepairButton");
         Assert.Equal(0, Player.Money);
-        Assert.Equal(laser.MaxDurability - missing + missing * (item.Price / 2) / item.Price, laser.Durability, 2);
+        Assert.Equal(laser.MaxDurability - missing + missing * (item.Price / 2) / item.Price, laser.Durability, 0.01);
 
         Player.Money = 5000;
         item = repair.ToSell.CurrentList.Single(r => r.ItemToSell == laser);
@@ -272,7 +272,7 @@ public class StationTests
         int cost = Haven.GetRepairCost(ship);
         Assert.True(cost > 0);
         Game.Run("click HullRepair");
-        Assert.Equal(ship.MaxHealth, ship.CurrentHealth, 1);
+        Assert.Equal(ship.MaxHealth, ship.CurrentHealth, 0.1);
         Assert.Equal(2000 - cost, Player.Money);
 
         // Short of money: the repair buys what the money covers.
@@ -280,7 +280,7 @@ public class StationTests
         Player.Money = cost / 4;
         Game.Run("click HullRepair");
         Assert.Equal(0, Player.Money);
-        Assert.Equal(ship.MaxHealth - 75, ship.CurrentHealth, 1);
+        Assert.Equal(ship.MaxHealth - 75, ship.CurrentHealth, 0.1);
         Game.Run("click HullClose");
 
         // The Repair action (key r) at the station: the player is no citizen.
@@ -325,7 +325,7 @@ public class StationTests
         // Docked ships come around the harbour, not around the world's origin.
         Haven.Refresh();
         Ship docked = Assert.Single(harbour.Children);
-        Assert.Equal(14f, Vector2.Distance(docked.transform.position, harbour.transform.position), 2);
+        Assert.Equal(14f, Vector2.Distance(docked.transform.position, harbour.transform.position), 0.01);
         Assert.Equal("trader", docked.Passengers.Passengers[0].Tags.Split('|')[0]);
     }
 

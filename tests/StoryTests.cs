@@ -120,7 +120,7 @@ public class StoryTests
 
         TestGame.Console("ShowFloatingText(\"Hello\", 0.5, 100)"); // text, fade-in seconds, offset down
         OnScreenTextLine line = OnScreenText.instance.lines.Last();
-        Assert.Equal(140, line.transform.localPosition.y, 3);
+        Assert.Equal(140, line.transform.localPosition.y, 0.001);
         Assert.Equal(0.5f, line.FadeIn);
         TestGame.Console("ClearFloatingText()");
         Assert.Empty(OnScreenText.instance.lines);
